@@ -1,0 +1,359 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+using Borland.Vcl;
+using Borland.Vcl.Forms;
+using System.Reflection;
+using Borland.Vcl.TypInfo;
+using Borland.Vcl.Classes;
+using System.Runtime.CompilerServices;
+using Borland.Vcl.Menus;
+using SysUtils = Borland.Vcl.SysUtils.Unit;
+
+
+namespace raltaLia
+{
+    public partial class TsiCustomLang : Component, IDisposable, IComponentHooks, ILanguageNotifier
+    {
+        private const int ComponentStateDesigning = 16;
+
+        /// <summary>
+        /// Copies like a 1-based Pascal Copy and never throws: a null string, a Count of zero or
+        /// less, or an Index past the end gives "". An Index below 1 is treated as 1, and Count is
+        /// cut at the string's end. CopyText("abcdef", 3, 99) gives "cdef".
+        /// </summary>
+        private static string CopyText(string S, int Index, int Count)
+        {
+            if (S == null)
+                return "";
+            if (Index < 1)
+                Index = 1;
+            if (Count <= 0 || Index > S.Length)
+                return "";
+            if (Count > S.Length - Index + 1)
+                Count = S.Length - Index + 1;
+            return S.Substring(Index - 1, Count);
+        }
+
+        private static bool SameString(string A, string B)
+        {
+            return string.CompareOrdinal(A ?? "", B ?? "") == 0;
+        }
+
+        /// <summary>
+        /// Builds a 256-bit character set as 32 bytes, one bit per character code. Only the low 8
+        /// bits of C are used. For C = 59 the bit lands in byte 7 (59 &gt;&gt; 3), bit 3 (59 &amp;
+        /// 7).
+        /// </summary>
+        private static byte[] CharToSet(int C)
+        {
+            byte[] Result = new byte[32];
+            Result[(C & 0xFF) >> 3] |= (byte)(1 << (C & 7));
+            return Result;
+        }
+
+        /// <summary>
+        /// Collects every TStrings found under a "Properties" sub-object of the owner's components
+        /// into FMultiLines, one row per "Comp.Properties.Prop". Lang components, dispatchers and
+        /// names in FDoNotList are skipped.
+        /// </summary>
+        private static void UpdateComponentLanguages(TsiCustomLang Self)
+        {
+            int i;
+            int I_2;
+            int I;
+            int I_1;
+            int J;
+            int K;
+            Component Comp;
+            TsiPropInfoList PList;
+            TsiPropInfoList __PList;
+            MemberInfo __PInfo;
+            MarshalByRefObject __I;
+            object __OList;
+            string str;
+            string SName;
+            string Path;
+
+            for (I = 0, I_1 = TComponentHelper.get_ComponentCount(TComponentHelper.get_Owner(Self)) - 1; I <= I_1; I++)
+            {
+                Comp = TComponentHelper.get_Components(TComponentHelper.get_Owner(Self), I);
+                if (!(Comp is TsiCustomLang) && !(Comp is TsiLangDispatcher) && Self.FDoNotList.IndexOf(TComponentHelper.get_Name(Comp)) < 0)
+                {
+                    PList = new TsiPropInfoList(Comp, (TTypeKinds)(1 << (int)TTypeKind.tkClass));
+                    try
+                    {
+                        __PInfo = PList.Find("Properties");
+                        if (__PInfo == null || Self.FExProps.IndexOf("Properties") > -1)
+                            continue;
+                        __I = Unit.siGetObjectProp(Comp, __PInfo) as MarshalByRefObject;
+                        if (__I == null)
+                            continue;
+                        __PList = new TsiPropInfoList(__I, (TTypeKinds)(1 << (int)TTypeKind.tkClass));
+                        try
+                        {
+                            for (I_2 = 0, i = __PList.Count - 1; I_2 <= i; I_2++)
+                            {
+                                __OList = Unit.siGetObjectProp(__I, __PList[I_2]);
+                                if (!(__OList is TStrings))
+                                    continue;
+
+                                if (Self.FExProps.IndexOf("Properties." + __PList[I_2].Name) > -1)
+                                {
+                                    Self.RemoveSmartExcl(Self.FMultiLines, TComponentHelper.get_Name(Comp), "Properties." + __PList[I_2].Name, TStringsType.stMultiLines);
+                                    continue;
+                                }
+
+                                if (Self.FSmartProps.IndexOf(TComponentHelper.get_Name(Comp) + ".Properties." + __PList[I_2].Name) > -1)
+                                    continue;
+
+                                str = (__OList as TStrings).CommaText;
+                                Path = TComponentHelper.get_Name(Comp) + "." + __PInfo.Name + "." + __PList[I_2].Name;
+                                J = -1;
+                                for (K = 0; K <= Self.FMultiLines.Count - 1; K++)
+                                {
+                                    // AnsiPos returning 1 means the row begins with Path. A longer
+                                    // path that shares this prefix also matches, and the first
+                                    // such row wins.
+                                    if (SysUtils.AnsiPos(Path, Self.FMultiLines[K]) == 1)
+                                    {
+                                        J = K;
+                                        // An existing row is overwritten only at design time, and
+                                        // only when its text differs from the live value. A stored
+                                        // empty text is kept unless the active language is 1.
+                                        if (((int)TComponentHelper.get_ComponentState(Self) & ComponentStateDesigning) != 0
+                                            && !SameString(Self.GetTextFromByIndex(Self.FMultiLines, J, false), str)
+                                            && !(SameString(Self.GetTextFromByIndex(Self.FMultiLines, J, false), "") && Self.FActLang != 1))
+                                        {
+                                            Self.ReplaceStringValue(Self.FMultiLines, str, Path, Self.FActLang);
+                                        }
+                                        break;
+                                    }
+                                }
+
+                                // Reaching here means no row exists yet for this path.
+                                if (J <= -1)
+                                {
+                                    SName = di(Self, str);
+                                    if (!SameString(SName, ""))
+                                    {
+                                        // Keeps what follows the first delimiter of the di result
+                                        // and puts this row's own Path in front of it.
+                                        SName = Path + (char)Self.FLangDelim + CopyText(SName, SysUtils.AnsiPos(((char)Self.FLangDelim).ToString(), SName) + 1, int.MaxValue);
+                                        Self.FMultiLines.Add(SName);
+                                    }
+                                    else
+                                    {
+                                        // A new row is Path, delimiter, value, then FNumLang more
+                                        // delimiters. With FNumLang = 2 and value "a" the row is
+                                        // Path + d + "a" + d + d.
+                                        for (K = 1; K <= Self.FNumLang; K++)
+                                        {
+                                            str += (char)Self.FLangDelim;
+                                        }
+                                        str = Path + (char)Self.FLangDelim + str;
+                                        Self.FMultiLines.Add(str);
+                                    }
+                                }
+                            }
+                        }
+                        finally
+                        {
+                            __PList.Free();
+                        }
+                    }
+                    finally
+                    {
+                        PList.Free();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns the text before the first language delimiter. A row without a delimiter gives ""
+        /// because AnsiPos returns 0 and the count becomes -1.
+        /// </summary>
+        static private string ExtractKey(TsiCustomLang Self, string AString)
+        {
+            string Result;
+
+            Result = CopyText(AString, 1, SysUtils.AnsiPos(((char)Self.FLangDelim).ToString(), AString) - 1);
+            return Result;
+        }
+
+        static private bool ContainsKey(TsiCustomLang Self, string ID, TStrings AStrings)
+        {
+            int Index;
+            int Index_1;
+            bool Result;
+
+            Result = false;
+            for (Index_1 = 0, Index = AStrings.Count - 1; Index_1 <= Index; Index_1++)
+            {
+                // The comparison ignores case, so keys differing only in case count as the same.
+                if (SysUtils.AnsiCompareText(ID, ExtractKey(Self, AStrings[Index_1])) == 0)
+                {
+                    Result = true;
+                    break;
+                }
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// Adds delimiters until each row holds FNumLang + 1 of them. A row with 1 delimiter and
+        /// FNumLang = 2 gets 2 more. Rows that already have enough are left as they are.
+        /// </summary>
+        static private void PadLanguageColumns(TsiCustomLang Self, TStrings AList)
+        {
+            int I_1;
+            int i;
+            int I;
+            int Count;
+            string S;
+
+            for (I_1 = 0, i = AList.Count - 1; I_1 <= i; I_1++)
+            {
+                S = AList[I_1];
+                Count = Unit.CharCount(S, CharToSet((int)Self.FLangDelim));
+                for (I = Count; I <= Self.FNumLang; I++)
+                {
+                    S += (char)Self.FLangDelim;
+                }
+                AList[I_1] = S;
+            }
+        }
+
+        /// <summary>
+        /// Path is either "Prop[n]..." or "Prop....". The name before "[" is tried first, then the
+        /// name before ".". The member found is handed back through V_1.
+        /// </summary>
+        static private object ResolvePropertyPath(ref MemberHolder V_1, string Path, object Obj)
+        {
+            object Result;
+            int S_1;
+
+            Result = null;
+            var PList = new TsiPropInfoList(Obj, (TTypeKinds)((1 << (int)TTypeKind.tkInteger) | (1 << (int)TTypeKind.tkChar) | (1 << (int)TTypeKind.tkEnumeration) | (1 << (int)TTypeKind.tkFloat) | (1 << (int)TTypeKind.tkString) | (1 << (int)TTypeKind.tkSet) | (1 << (int)TTypeKind.tkClass) | (1 << (int)TTypeKind.tkWChar) | (1 << (int)TTypeKind.tkLString) | (1 << (int)TTypeKind.tkWString) | (1 << (int)TTypeKind.tkVariant) | (1 << (int)TTypeKind.tkArray) | (1 << (int)TTypeKind.tkRecord) | (1 << (int)TTypeKind.tkInterface) | (1 << (int)TTypeKind.tkInt64) | (1 << (int)TTypeKind.tkDynArray)));
+            try
+            {
+                V_1.Member = PList.Find(CopyText(Path, 1, SysUtils.AnsiPos("[", Path) - 1));
+                if (V_1.Member == null)
+                    V_1.Member = PList.Find(CopyText(Path, 1, SysUtils.AnsiPos(".", Path) - 1));
+
+                if (V_1.Member != null)
+                {
+                    Result = Unit.siGetObjectProp(Obj, V_1.Member);
+                    if (Result is TCollection)
+                    {
+                        S_1 = SysUtils.AnsiPos("[", Path);
+                        int S_5 = SysUtils.AnsiPos("]", Path);
+                        // StrToInt raises if the text between the brackets is not an integer.
+                        int S_4 = SysUtils.StrToInt(CopyText(Path, S_1 + 1, S_5 - S_1 - 1));
+                        // For a collection property, the item at the bracketed index is returned
+                        // instead of the collection.
+                        Result = (Result as TCollection).get_Items(S_4);
+                    }
+                }
+            }
+            finally
+            {
+                PList.Free();
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// With no ancestor there is nothing to compare against, so the data always counts as
+        /// changed.
+        /// </summary>
+        private static bool HasChangesFromAncestor(TsiCustomLang Self, ref FilerContext V_1)
+        {
+            TStringsType S_2;
+            TStrings S_1;
+            TStrings S;
+            if (V_1.Filer.Ancestor == null)
+                return true;
+
+            bool Result = false;
+            // When inherited data is used, nothing is reported as changed.
+            if (Self.UseInheritedData)
+                return Result;
+
+            // Walks each list type from stCaptions through stMenus inclusive and stops at the
+            // first list whose text differs. Types where either side has no list are skipped.
+            for (S_2 = TStringsType.stCaptions; ; S_2++)
+            {
+                {
+                    S = Self.GetPropListByType(S_2);
+                    S_1 = (V_1.Filer.Ancestor as TsiCustomLang).GetPropListByType(S_2);
+                    if (S != null && S_1 != null && SysUtils.AnsiCompareStr(S.Text, S_1.Text) != 0)
+                    {
+                        Result = true;
+                        break;
+                    }
+                }
+                {
+                    // The exit test comes after the body so that stMenus itself is compared before
+                    // the loop ends.
+                    if (S_2 == TStringsType.stMenus) break;
+                }
+            }
+            return Result;
+        }
+
+        static private string ExtractKeyText(TsiCustomLang Self, string AString)
+        {
+            string Result;
+
+            Result = CopyText(AString, 1, SysUtils.AnsiPos(((char)Self.FLangDelim).ToString(), AString) - 1);
+
+            return Result;
+        }
+        static private bool ContainsKeyText(TsiCustomLang Self, string ID, TStrings AStrings)
+        {
+            int Index;
+            int Index_1;
+            bool Result = false;
+            for (Index_1 = 0, Index = AStrings.Count - 1; Index_1 <= Index; Index_1++)
+            {
+                if (SysUtils.AnsiCompareText(ID, ExtractKeyText(Self, AStrings[Index_1])) == 0)
+                {
+                    Result = true;
+                    break;
+                }
+            }
+            return Result;
+        }
+
+        [CLSCompliantAttribute(false)]
+        [ComVisibleAttribute(false)]
+        public partial class ClassFactory : Borland.Delphi.System.ClassReference
+        {
+            public ClassFactory()
+            {
+                FInstanceTypeHandle = typeof(TsiCustomLang).TypeHandle;
+            }
+
+            static ClassFactory()
+            {
+                DefaultParent = new ClassFactory();
+                // Forces TsiCustomLang's static constructor to run when the factory is first used.
+                RuntimeHelpers.RunClassConstructor(typeof(TsiCustomLang).TypeHandle);
+            }
+
+            public virtual object CreateComponent(
+              Component AOwner)
+            {
+                return new TsiCustomLang(AOwner);
+            }
+
+            protected virtual internal void UpdateRegistry(bool Register, [In] string ClassID,
+              [In] string ProgID)
+            {
+                TComponentHelper.UpdateRegistry(this, Register, ClassID, ProgID);
+            }
+        }
+    }
+}
