@@ -276,6 +276,10 @@ namespace MemIni
 				Disposed_ = true;
 			}
 		}
+		public void Free()
+		{
+			TObjectHelper.Free(this);
+		}
 		public void Clear()
 		{
 			int i;

@@ -11,7 +11,7 @@ namespace MemIni {
     using Borland.Vcl.SysUtils;
     using Borland.Vcl.TypInfo;
     using raltaLia;
-    using Unit = Borland.Delphi.System.Unit;
+    using DelphiUnit = Borland.Delphi.System.Unit;
     using SysUtils = Borland.Vcl.SysUtils.Unit;
     
     /// <summary>TCustomIniFile = class</summary>
@@ -112,11 +112,11 @@ namespace MemIni {
             string IntStr = ReadString(Section, Ident, "");
             // C-style hex is rewritten to the "$" prefix that StrToIntDef accepts. For example,
             // "0x1F" becomes "$1F", which gives 31. The length test leaves a bare "0x" untouched.
-            if ((Unit.Length(IntStr) > 2) && (IntStr[0] == '0')) {
+            if ((DelphiUnit.Length(IntStr) > 2) && (IntStr[0] == '0')) {
                 if ((IntStr[1] == 'X') || (IntStr[1] == 'x')) {
                     // Copy is 1-based, so starting at 3 drops the leading "0x" while the C#
                     // indexing above is 0-based.
-                    IntStr = ("$" + Unit.Copy(IntStr, 3, int.MaxValue));
+                    IntStr = ("$" + DelphiUnit.Copy(IntStr, 3, int.MaxValue));
                 }
             }
             Result = SysUtils.StrToIntDef(IntStr, Default);
@@ -155,21 +155,21 @@ namespace MemIni {
             // Result is preset to Default so that both the empty path and the swallowed conversion
             // error return it.
             Result = Default;
-            if (Unit.String_op_Inequality(DateStr, "")) {
+            if (DelphiUnit.String_op_Inequality(DateStr, "")) {
                 try {
                     Result = SysUtils.StrToDate(DateStr);
                 }
                 catch (EConvertError E) {
                     // Sets and then clears the shared exception slot, leaving it null after the
                     // swallowed error.
-                    Unit.E = E;
-                    Unit.E = null;
+                    DelphiUnit.E = E;
+                    DelphiUnit.E = null;
                 }
                 catch (Exception E) {
                     // Non-Exception throwables arrive wrapped; the inner object is what gets
                     // stored in the slot before rethrowing.
                     object _E = ((E is RuntimeWrappedException) ? ((RuntimeWrappedException)(E)).WrappedException : E);
-                    Unit.E = _E;
+                    DelphiUnit.E = _E;
                     throw;
                 }
             }
@@ -183,17 +183,17 @@ namespace MemIni {
             TDateTime Result = default;
             string DateStr = ReadString(Section, Name, "");
             Result = Default;
-            if (Unit.String_op_Inequality(DateStr, "")) {
+            if (DelphiUnit.String_op_Inequality(DateStr, "")) {
                 try {
                     Result = SysUtils.StrToDateTime(DateStr);
                 }
                 catch (EConvertError E) {
-                    Unit.E = E;
-                    Unit.E = null;
+                    DelphiUnit.E = E;
+                    DelphiUnit.E = null;
                 }
                 catch (Exception E) {
                     object _E = ((E is RuntimeWrappedException) ? ((RuntimeWrappedException)(E)).WrappedException : E);
-                    Unit.E = _E;
+                    DelphiUnit.E = _E;
                     throw;
                 }
             }
@@ -207,17 +207,17 @@ namespace MemIni {
             double Result = default;
             string FloatStr = ReadString(Section, Name, "");
             Result = Default;
-            if (Unit.String_op_Inequality(FloatStr, "")) {
+            if (DelphiUnit.String_op_Inequality(FloatStr, "")) {
                 try {
                     Result = SysUtils.StrToFloat(FloatStr);
                 }
                 catch (EConvertError E) {
-                    Unit.E = E;
-                    Unit.E = null;
+                    DelphiUnit.E = E;
+                    DelphiUnit.E = null;
                 }
                 catch (Exception E) {
                     object _E = ((E is RuntimeWrappedException) ? ((RuntimeWrappedException)(E)).WrappedException : E);
-                    Unit.E = _E;
+                    DelphiUnit.E = _E;
                     throw;
                 }
             }
@@ -231,17 +231,17 @@ namespace MemIni {
             TDateTime Result = default;
             string DateStr = ReadString(Section, Name, "");
             Result = Default;
-            if (Unit.String_op_Inequality(DateStr, "")) {
+            if (DelphiUnit.String_op_Inequality(DateStr, "")) {
                 try {
                     Result = SysUtils.StrToTime(DateStr);
                 }
                 catch (EConvertError E) {
-                    Unit.E = E;
-                    Unit.E = null;
+                    DelphiUnit.E = E;
+                    DelphiUnit.E = null;
                 }
                 catch (Exception E) {
                     object _E = ((E is RuntimeWrappedException) ? ((RuntimeWrappedException)(E)).WrappedException : E);
-                    Unit.E = _E;
+                    DelphiUnit.E = _E;
                     throw;
                 }
             }
@@ -343,6 +343,14 @@ namespace MemIni {
         public void Dispatch(ref object Message) {
             TObjectHelper.Dispatch(this, ref Message);
         }
+        
+        /// <summary>TCustomIniFileClass = class of TCustomIniFile</summary>
+        [ComVisible(false)]
+        public class CustomIniFileRef : ClassReference {
+            public CustomIniFileRef() {
+                FInstanceTypeHandle = typeof(TCustomIniFile).TypeHandle;
+            }
+        }
     }
     
     /// <summary>Boolean2String = array[Boolean];</summary>
@@ -434,6 +442,14 @@ namespace MemIni {
         public void Dispatch(ref object Message) {
             TObjectHelper.Dispatch(this, ref Message);
         }
+        
+        /// <summary>TMemIniValueClass = class of TMemIniValue</summary>
+        [ComVisible(false)]
+        public class IniValueFactory : ClassReference {
+            public IniValueFactory() {
+                FInstanceTypeHandle = typeof(TMemIniValue).TypeHandle;
+            }
+        }
     }
     
     /// <summary>TMemIniFile = class</summary>
@@ -472,9 +488,9 @@ namespace MemIni {
             }
             catch (Exception E) {
                 object _E = ((E is RuntimeWrappedException) ? ((RuntimeWrappedException)(E)).WrappedException : E);
-                Unit.E = _E;
+                DelphiUnit.E = _E;
                 Result.Free();
-                Unit.E = null;
+                DelphiUnit.E = null;
             }
             return Result;
         }
@@ -482,7 +498,7 @@ namespace MemIni {
         internal void LoadValues() {
             // With no file name or no existing file, the contents are emptied instead of loaded,
             // so a new file starts blank.
-            if (Unit.String_op_Inequality(FileName, "") 
+            if (DelphiUnit.String_op_Inequality(FileName, "") 
                         && SysUtils.FileExists(FileName)) {
                 TStringList Strings = new TStringList();
                 try {
@@ -695,7 +711,7 @@ namespace MemIni {
             if (FSections.Find(Section, ref I)) {
                 E = (((TMemIniEntry)(FSections.get_Objects(I))));
                 if (E.Find(Ident, ref I)) {
-                    Result = Unit.Copy(E.get_Entries(I), (Unit.Length(Ident) + 2), 
+                    Result = DelphiUnit.Copy(E.get_Entries(I), (DelphiUnit.Length(Ident) + 2), 
                             int.MaxValue);
                 }
                 else {
@@ -732,11 +748,11 @@ namespace MemIni {
                 Stop = (Stop + 1);
                 do {
                     S = List.get_Strings(I);
-                    if (Unit.String_op_Inequality(S, "") && (S[0] != ';')) {
+                    if (DelphiUnit.String_op_Inequality(S, "") && (S[0] != ';')) {
                         // A header must begin with '[' and end with ']'. The name is the text in
                         // between: "[Main]" has length 6, so Copy(S, 2, 4) gives "Main".
-                        if ((S[0] == '[') && (S[(Unit.Length(S) - 1)] == ']')) {
-                            E = AddSection(Unit.Copy(S, 2, (Unit.Length(S) - 2)));
+                        if ((S[0] == '[') && (S[(DelphiUnit.Length(S) - 1)] == ']')) {
+                            E = AddSection(DelphiUnit.Copy(S, 2, (DelphiUnit.Length(S) - 2)));
                         }
                         else {
                             // Every other line is kept verbatim, including any spaces around '='.

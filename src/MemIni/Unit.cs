@@ -8,6 +8,11 @@ namespace MemIni
 	public class Unit
 	{
 		/// <summary>
+		/// The ini file that LoadAllFromStream parses once and keeps while it loads each list, so
+		/// that the per-list loaders read it instead of parsing the stream again.
+		/// </summary>
+		public static TsiMemIniFile siGlobalMemIniFile;
+		/// <summary>
 		/// Returns the 1-based start of the first match of pat in Text, 0 if there is none, and 1
 		/// for an empty pat. The skip table uses only the low byte of each char, which stays valid
 		/// because a mismatch is still compared in full.
@@ -77,8 +82,8 @@ namespace MemIni
 			return code < 256 && (WordDelims[code >> 3] & (1 << (code & 7))) != 0;
 		}
 		/// <summary>
-		/// Returns the 1-based start of word N, or the string length if it is not found. Only one
-		/// delimiter is skipped before each word.
+		/// Returns the 1-based start of word N, or 0 if it is not found. Only one delimiter is
+		/// skipped before each word.
 		/// </summary>
 		internal static int FindWordStart([In] int N, [In] string S, [In] byte[] WordDelims)
 		{
@@ -87,7 +92,7 @@ namespace MemIni
 			int i;
 			Count = 0;
 			i = 1;
-			Result = S?.Length ?? 0;
+			Result = 0;
 			while (i <= (S?.Length ?? 0) && Count != N)
 			{
 				if (i <= (S?.Length ?? 0) && IsDelimiter(WordDelims, S[i - 1])) i++;
@@ -104,15 +109,12 @@ namespace MemIni
 		{
 			int I, J;
 			I = FindWordStart(N, S, WordDelims);
-			// A start equal to the length is treated as not found, so a one-char last word also
-			// yields "".
 			if (I != 0)
-				if (I != (S?.Length ?? 0))
-				{
-					J = I;
-					while (I <= (S?.Length ?? 0) && !IsDelimiter(WordDelims, S[I - 1])) I++;
-					return S.Substring(J - 1, I - J);
-				}
+			{
+				J = I;
+				while (I <= (S?.Length ?? 0) && !IsDelimiter(WordDelims, S[I - 1])) I++;
+				return S.Substring(J - 1, I - J);
+			}
 			return "";
 		}
 		/// <summary>

@@ -19,6 +19,9 @@ namespace MemIni
 {
 	public partial class TMemIniEntry : MarshalByRefObject, IDisposable, ILanguageNotifier
 	{
+		/// <summary>The section's keys, sorted, each with its TMemIniValue as the object.</summary>
+		internal TStringList FKeys;
+		protected internal bool Disposed_;
 		internal int GetStringCount()
 		{
 			int result;
@@ -58,8 +61,8 @@ namespace MemIni
 			p = Borland.Vcl.SysUtils.Unit.AnsiPos("=", S);
 			if (p > 0)
 			{
-				Key = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(S, 1, p - 1);
-				Value = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(S, p + 1, Int32.MaxValue);
+				Key = Borland.Delphi.System.Unit.Copy(S, 1, p - 1);
+				Value = Borland.Delphi.System.Unit.Copy(S, p + 1, Int32.MaxValue);
 			}
 			else
 			{
@@ -296,6 +299,7 @@ namespace MemIni
 		[CLSCompliant(false)]
 		public partial class EntryMetaclass : ClassReference
 		{
+			public static EntryMetaclass Instance;
 			public EntryMetaclass()
 			{
 				FInstanceTypeHandle = typeof(TMemIniEntry).TypeHandle;
@@ -305,7 +309,7 @@ namespace MemIni
 			/// </summary>
 			static EntryMetaclass()
 			{
-				el = new EntryMetaclass();
+				Instance = new EntryMetaclass();
 				RuntimeHelpers.RunClassConstructor(typeof(TMemIniEntry).TypeHandle);
 			}
 			public virtual object CreateInstance()

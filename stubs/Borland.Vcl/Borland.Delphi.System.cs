@@ -1,0 +1,123 @@
+// Stand-in for VCL.NET's Borland.Delphi.System unit, written from this project's callers:
+// the Delphi string routines (1-based), TObject's helper and the metaclass base.
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace Borland.Delphi.System
+{
+	public static partial class Unit
+	{
+		/// <summary>The exception being handled (ExceptObject), set and cleared by the callers' handlers.</summary>
+		public static object E;
+
+		public static int Length(string S) => S?.Length ?? 0;
+
+		public static bool String_op_Equality(string A, string B) => string.CompareOrdinal(A ?? "", B ?? "") == 0;
+
+		public static bool String_op_Inequality(string A, string B) => !String_op_Equality(A, B);
+
+		/// <summary>Delphi's Copy: Count chars from the 1-based Index, clipped to the string.</summary>
+		public static string Copy(string S, int Index, int Count)
+		{
+			S = S ?? "";
+			if (Index < 1) Index = 1;
+			if (Index > S.Length || Count <= 0) return "";
+			return S.Substring(Index - 1, (int)Math.Min((long)Count, S.Length - Index + 1));
+		}
+
+		/// <summary>Delphi's Pos: the 1-based place of Substr in S, 0 when absent or empty.</summary>
+		public static int Pos(string Substr, string S)
+		{
+			if (string.IsNullOrEmpty(Substr) || S == null) return 0;
+			return S.IndexOf(Substr, StringComparison.Ordinal) + 1;
+		}
+	}
+
+	/// <summary>TObject's methods over System.Object (VCL.NET's class helper).</summary>
+	public static class TObjectHelper
+	{
+		static Type TypeOf(object Self) => Self is ClassReference C ? C.InstanceType : Self.GetType();
+
+		/// <summary>Free calls the destructor, which VCL.NET maps to IDisposable.Dispose.</summary>
+		public static void Free(object Self) => (Self as IDisposable)?.Dispose();
+
+		public static ClassReference ClassType(object Self) => ClassReference.Of(Self.GetType());
+
+		public static string ClassName(object Self) => TypeOf(Self).Name;
+
+		public static bool ClassNameIs(object Self, string Name) => string.Equals(ClassName(Self), Name, StringComparison.OrdinalIgnoreCase);
+
+		public static ClassReference ClassParent(object Self)
+		{
+			Type Parent = TypeOf(Self).BaseType;
+			return Parent == null ? null : ClassReference.Of(Parent);
+		}
+
+		public static Type ClassInfo(object Self) => TypeOf(Self);
+
+		public static bool InheritsFrom(object Self, ClassReference AClass) => AClass != null && AClass.InstanceType.IsAssignableFrom(TypeOf(Self));
+
+		public static MemberInfo MethodAddress(object Self, string AName) =>
+			TypeOf(Self).GetMethod(AName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.IgnoreCase);
+
+		public static string MethodName(object Self, MemberInfo ACode) => ACode?.Name ?? "";
+
+		public static object FieldAddress(object Self, string AName) =>
+			Self.GetType().GetField(AName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(Self);
+
+		/// <summary>No message methods are declared on the callers' classes, so a message goes unhandled.</summary>
+		public static void Dispatch(object Self, ref object Message)
+		{
+		}
+	}
+
+	/// <summary>A metaclass (class of T): names the instance type and creates instances of it.</summary>
+	public class ClassReference
+	{
+		protected RuntimeTypeHandle FInstanceTypeHandle;
+		protected ClassReference FClassParent;
+
+		public Type InstanceType => Type.GetTypeFromHandle(FInstanceTypeHandle);
+
+		public static ClassReference Of(Type T) => new ClassReference { FInstanceTypeHandle = T.TypeHandle };
+
+		public override bool Equals(object obj) => obj is ClassReference C && C.InstanceType == InstanceType;
+
+		public override int GetHashCode() => InstanceType.GetHashCode();
+	}
+
+	public class TClass : ClassReference
+	{
+	}
+
+	/// <summary>Marks a member whose Delphi type is an alias of the given type.</summary>
+	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+	public class TAliasTypeAttribute : Attribute
+	{
+		public TAliasTypeAttribute(Type AType)
+		{
+		}
+	}
+
+	/// <summary>Delphi's TDateTime: days since 1899-12-30, the time as the fraction.</summary>
+	public struct TDateTime
+	{
+		public double Value;
+
+		public TDateTime(double AValue)
+		{
+			Value = AValue;
+		}
+
+		public static implicit operator double(TDateTime D) => D.Value;
+
+		public static implicit operator TDateTime(double D) => new TDateTime(D);
+
+		public static TDateTime FromDateTime(DateTime D) => new TDateTime(D.ToOADate());
+
+		public DateTime ToDateTime() => DateTime.FromOADate(Value);
+
+		public override string ToString() => Value.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for VCL.NET's Borland.Vcl.Buttons unit, written from this project's callers.
+namespace Borland.Vcl.Buttons
+{
+	public static partial class Unit
+	{
+	}
+}
