@@ -39,8 +39,23 @@ namespace Borland.Delphi.System
 	{
 		static Type TypeOf(object Self) => Self is ClassReference C ? C.InstanceType : Self.GetType();
 
-		/// <summary>Free calls the destructor, which VCL.NET maps to IDisposable.Dispose.</summary>
-		public static void Free(object Self) => (Self as IDisposable)?.Dispose();
+		/// <summary>
+		/// Free calls the destructor, which VCL.NET maps to Dispose: the most derived public
+		/// Dispose(), since the callers' classes redeclare it.
+		/// </summary>
+		public static void Free(object Self)
+		{
+			if (Self == null) return;
+			MethodInfo M = Self.GetType().GetMethod("Dispose", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+			try
+			{
+				if (M != null) M.Invoke(Self, null); else (Self as IDisposable)?.Dispose();
+			}
+			catch (TargetInvocationException E) when (E.InnerException != null)
+			{
+				global::System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(E.InnerException).Throw();
+			}
+		}
 
 		public static ClassReference ClassType(object Self) => ClassReference.Of(Self.GetType());
 

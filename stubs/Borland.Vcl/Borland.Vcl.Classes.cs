@@ -500,3 +500,654 @@ namespace Borland.Vcl.Classes
 		}
 	}
 }
+
+namespace Borland.Vcl.Classes
+{
+	using System.ComponentModel;
+	using System.Reflection;
+	using System.Runtime.CompilerServices;
+
+	public delegate void TNotifyEvent(object Sender);
+	public delegate void TGetChildProc(Component Child);
+	public delegate void TGetStrProc(string S);
+	public delegate void TStreamProc(TStream Stream);
+
+	public enum TOperation { opInsert, opRemove }
+
+	/// <summary>TComponentState: bit 1 &lt;&lt; ordinal, in VCL's order.</summary>
+	[Flags]
+	public enum TComponentState
+	{
+		csLoading = 1, csReading = 2, csWriting = 4, csDestroying = 8, csDesigning = 16, csAncestor = 32,
+		csUpdating = 64, csFixups = 128, csFreeNotification = 256, csInline = 512, csDesignInstance = 1024,
+		Loading = csLoading, Designing = csDesigning
+	}
+
+	/// <summary>TComponent's virtual hooks, which the callers' components implement.</summary>
+	public interface IComponentHooks
+	{
+		Component GetChildOwner();
+		Component GetChildParent();
+		void GetChildren(TGetChildProc Proc, Component Root);
+		void Loaded();
+		void Notification(Component AComponent, TOperation Operation);
+		void PaletteCreated();
+		void ReadState(TReader Reader);
+		void SetChildOrder(Component Child, int Order);
+		void SetName(string NewName);
+		void Updated();
+		void Updating();
+		void ValidateContainer(Component AComponent);
+		void ValidateInsert(Component AComponent);
+		void ValidateRename(Component AComponent, string CurName, string NewName);
+		void WriteState(TWriter Writer);
+	}
+
+	public class TReader : TFiler
+	{
+	}
+
+	public class TWriter : TFiler
+	{
+	}
+
+	public class EComponentError : Exception
+	{
+		public EComponentError(string Msg) : base(Msg)
+		{
+		}
+	}
+
+	/// <summary>An action; the components' ExecuteAction/UpdateAction take one.</summary>
+	public class TBasicAction : Component
+	{
+	}
+
+	/// <summary>
+	/// TComponent's methods over System.ComponentModel.Component: Owner, Name, Components,
+	/// ComponentState and Tag live per instance in a side table; the virtuals run through
+	/// IComponentHooks where the component implements it.
+	/// </summary>
+	public static class TComponentHelper
+	{
+		class Data
+		{
+			public Component Owner;
+			public string Name = "";
+			public object Tag;
+			public TComponentState State;
+			public readonly List<Component> Components = new List<Component>();
+			public readonly List<Component> FreeNotifies = new List<Component>();
+		}
+
+		static readonly ConditionalWeakTable<Component, Data> Table = new ConditionalWeakTable<Component, Data>();
+
+		static Data Of(Component Self) => Table.GetValue(Self, C => new Data());
+
+		public static void Create(Component Self, Component AOwner)
+		{
+			Self.Disposed += (Sender, Args) => HandleDisposed(Self, Sender, Args);
+			if (AOwner != null) InsertComponent(AOwner, Self);
+		}
+
+		/// <summary>Creates a component of the class with its (Owner) constructor.</summary>
+		public static Component Create(ClassReference AClass, Component AOwner) =>
+			(Component)Activator.CreateInstance(AClass.InstanceType, AOwner);
+
+		/// <summary>
+		/// The end of a component (Component.Dispose raises Disposed): its free notifications get
+		/// opRemove, it frees what it owns and leaves its owner.
+		/// </summary>
+		public static void HandleDisposed(Component Self, object Sender, EventArgs Args)
+		{
+			Data D = Of(Self);
+			if (D.Owner == null && D.Components.Count == 0 && D.FreeNotifies.Count == 0 && (D.State & TComponentState.csDestroying) != 0) return;
+			Destroying(Self);
+			foreach (Component C in D.FreeNotifies.ToArray())
+			{
+				Of(C).FreeNotifies.Remove(Self);
+				Notify(C, Self, TOperation.opRemove);
+			}
+			D.FreeNotifies.Clear();
+			DestroyComponents(Self);
+			if (D.Owner != null) RemoveComponent(D.Owner, Self);
+		}
+
+		public static Component get_Owner(Component Self) => Self == null ? null : Of(Self).Owner;
+
+		public static string get_Name(Component Self) => Of(Self).Name;
+
+		public static int get_ComponentCount(Component Self) => Of(Self).Components.Count;
+
+		public static Component get_Components(Component Self, int Index)
+		{
+			List<Component> L = Of(Self).Components;
+			if (Index < 0 || Index >= L.Count) throw new EListError(string.Format("List index out of bounds ({0})", Index));
+			return L[Index];
+		}
+
+		public static TComponentState get_ComponentState(Component Self) => Of(Self).State;
+
+		public static object GetTag(Component Self) => Of(Self).Tag;
+
+		public static void SetTag(Component Self, object Value) => Of(Self).Tag = Value;
+
+		public static Component FindComponent(Component Self, string AName)
+		{
+			if (string.IsNullOrEmpty(AName)) return null;
+			foreach (Component C in Of(Self).Components)
+				if (string.Equals(Of(C).Name, AName, StringComparison.OrdinalIgnoreCase)) return C;
+			return null;
+		}
+
+		/// <summary>Sends a notification to the component's own hook, or to the default when it has none.</summary>
+		public static void Notify(Component Target, Component AComponent, TOperation Operation)
+		{
+			if (Target is IComponentHooks H)
+				H.Notification(AComponent, Operation);
+			else
+				Notification(Target, AComponent, Operation);
+		}
+
+		/// <summary>The default: drop a removed component's free notification, and tell every owned component.</summary>
+		public static void Notification(Component Self, Component AComponent, TOperation Operation)
+		{
+			if (Operation == TOperation.opRemove && AComponent != null) Of(Self).FreeNotifies.Remove(AComponent);
+			foreach (Component C in Of(Self).Components.ToArray())
+				Notify(C, AComponent, Operation);
+		}
+
+		public static void InsertComponent(Component Self, Component AComponent)
+		{
+			ValidateRename(AComponent, null, get_Name(AComponent), Self);
+			Data D = Of(AComponent);
+			if (D.Owner != null) RemoveComponent(D.Owner, AComponent);
+			Of(Self).Components.Add(AComponent);
+			D.Owner = Self;
+			if ((Of(Self).State & TComponentState.csDesigning) != 0) D.State |= TComponentState.csDesigning;
+			Notify(Self, AComponent, TOperation.opInsert);
+		}
+
+		public static void RemoveComponent(Component Self, Component AComponent)
+		{
+			Notify(Self, AComponent, TOperation.opRemove);
+			Of(Self).Components.Remove(AComponent);
+			Of(AComponent).Owner = null;
+		}
+
+		public static void FreeNotification(Component Self, Component AComponent)
+		{
+			if (AComponent == null || AComponent == Self) return;
+			if (!Of(Self).FreeNotifies.Contains(AComponent)) Of(Self).FreeNotifies.Add(AComponent);
+			if (!Of(AComponent).FreeNotifies.Contains(Self)) Of(AComponent).FreeNotifies.Add(Self);
+			Of(Self).State |= TComponentState.csFreeNotification;
+		}
+
+		public static void RemoveFreeNotification(Component Self, Component AComponent)
+		{
+			Of(Self).FreeNotifies.Remove(AComponent);
+			if (AComponent != null) Of(AComponent).FreeNotifies.Remove(Self);
+		}
+
+		public static void DestroyComponents(Component Self)
+		{
+			List<Component> L = Of(Self).Components;
+			while (L.Count > 0)
+			{
+				Component C = L[L.Count - 1];
+				RemoveComponent(Self, C);
+				TObjectHelper.Free(C);
+			}
+		}
+
+		public static void Destroying(Component Self) => Of(Self).State |= TComponentState.csDestroying;
+
+		public static void Loaded(Component Self) => Of(Self).State &= ~TComponentState.csLoading;
+
+		public static void SetState(Component Self, TComponentState Flags, bool Value)
+		{
+			if (Value) Of(Self).State |= Flags; else Of(Self).State &= ~Flags;
+		}
+
+		public static void SetDesigning(Component Self, bool Value, bool SetChildren)
+		{
+			SetState(Self, TComponentState.csDesigning, Value);
+			if (SetChildren)
+				foreach (Component C in Of(Self).Components) SetDesigning(C, Value, true);
+		}
+
+		public static void SetDesignInstance(Component Self, bool Value) => SetState(Self, TComponentState.csDesignInstance, Value);
+
+		public static void SetInline(Component Self, bool Value) => SetState(Self, TComponentState.csInline, Value);
+
+		public static void SetAncestor(Component Self, bool Value) => SetState(Self, TComponentState.csAncestor, Value);
+
+		public static void SetSubComponent(Component Self, bool IsSubComponent)
+		{
+		}
+
+		public static void Updating(Component Self) => Of(Self).State |= TComponentState.csUpdating;
+
+		public static void Updated(Component Self) => Of(Self).State &= ~TComponentState.csUpdating;
+
+		static bool IsValidIdent(string S)
+		{
+			if (string.IsNullOrEmpty(S) || !(char.IsLetter(S[0]) || S[0] == '_')) return false;
+			foreach (char C in S)
+				if (!(char.IsLetterOrDigit(C) || C == '_')) return false;
+			return true;
+		}
+
+		static void ValidateRename(Component Self, Component AComponent, string NewName, Component Owner)
+		{
+			if (string.IsNullOrEmpty(NewName) || Owner == null) return;
+			Component Found = FindComponent(Owner, NewName);
+			if (Found != null && Found != Self)
+				throw new EComponentError(string.Format("A component named {0} already exists", NewName));
+		}
+
+		/// <summary>The default check of a new name: it must be unique among the owner's components.</summary>
+		public static void ValidateRename(Component Self, Component AComponent, string CurName, string NewName)
+		{
+			if (AComponent != null && !string.Equals(CurName, NewName, StringComparison.OrdinalIgnoreCase))
+				ValidateRename(AComponent, null, NewName, Self);
+		}
+
+		public static void ValidateInsert(Component Self, Component AComponent)
+		{
+		}
+
+		public static void ValidateContainer(Component Self, Component AComponent)
+		{
+		}
+
+		/// <summary>Renames the component: checks the identifier and asks the owner to validate it.</summary>
+		public static void SetName(Component Self, string NewName)
+		{
+			if (get_Name(Self) == NewName) return;
+			if (!string.IsNullOrEmpty(NewName) && !IsValidIdent(NewName))
+				throw new EComponentError(string.Format("'{0}' is not a valid component name", NewName));
+			Component Owner = get_Owner(Self);
+			if (Owner is IComponentHooks H)
+				H.ValidateRename(Self, get_Name(Self), NewName);
+			else if (Owner != null)
+				ValidateRename(Owner, Self, get_Name(Self), NewName);
+			ChangeName(Self, NewName);
+		}
+
+		public static void ChangeName(Component Self, string NewName) => Of(Self).Name = NewName ?? "";
+
+		public static void ChangeComponentName(Component Instance, string NewName) => ChangeName(Instance, NewName);
+
+		public static string GetName(Component Self) => get_Name(Self);
+
+		public static string GetNamePath(Component Self) => get_Name(Self);
+
+		public static MarshalByRefObject GetOwner(Component Self) => get_Owner(Self);
+
+		public static bool stored_Name(Component Self) => true;
+
+		public static void DefineProperties(Component Self, TFiler Filer)
+		{
+		}
+
+		public static void GetChildren(Component Self, TGetChildProc Proc, Component Root)
+		{
+		}
+
+		public static Component GetChildOwner(Component Self) => null;
+
+		public static Component GetChildParent(Component Self) => null;
+
+		public static Component GetParentComponent(Component Self) => null;
+
+		public static bool HasParent(Component Self) => false;
+
+		public static void SetParentComponent(Component Self, Component Value)
+		{
+		}
+
+		public static void SetChildOrder(Component Self, Component Child, int Order)
+		{
+		}
+
+		public static void PaletteCreated(Component Self)
+		{
+		}
+
+		public static void ReadState(Component Self, TReader Reader)
+		{
+		}
+
+		public static void WriteState(Component Self, TWriter Writer)
+		{
+		}
+
+		public static bool ExecuteAction(Component Self, TBasicAction Action) => false;
+
+		public static bool UpdateAction(Component Self, TBasicAction Action) => false;
+
+		public static bool IsImplementorOf(Component Self, object I) => false;
+
+		public static bool ReferenceInterface(Component Self, object I, TOperation Operation) => false;
+
+		public static object GetSiteObject(Component Self) => null;
+
+		/// <summary>COM registration: nothing is registered here.</summary>
+		public static void UpdateRegistry(ClassReference Self, bool Register, string ClassID, string ProgID)
+		{
+		}
+	}
+
+	/// <summary>A list of object references.</summary>
+	public class TList : IDisposable
+	{
+		readonly List<object> FItems = new List<object>();
+
+		public int Count => FItems.Count;
+
+		void CheckIndex(int Index)
+		{
+			if (Index < 0 || Index >= FItems.Count) throw new EListError(string.Format("List index out of bounds ({0})", Index));
+		}
+
+		public object get_Items(int Index)
+		{
+			CheckIndex(Index);
+			return FItems[Index];
+		}
+
+		public void set_Items(int Index, object Value)
+		{
+			CheckIndex(Index);
+			FItems[Index] = Value;
+		}
+
+		public object this[int Index]
+		{
+			get => get_Items(Index);
+			set => set_Items(Index, value);
+		}
+
+		public int Add(object Item)
+		{
+			FItems.Add(Item);
+			return FItems.Count - 1;
+		}
+
+		public void Insert(int Index, object Item)
+		{
+			if (Index < 0 || Index > FItems.Count) throw new EListError(string.Format("List index out of bounds ({0})", Index));
+			FItems.Insert(Index, Item);
+		}
+
+		public void Delete(int Index)
+		{
+			CheckIndex(Index);
+			FItems.RemoveAt(Index);
+		}
+
+		public int IndexOf(object Item) => FItems.IndexOf(Item);
+
+		public int Remove(object Item)
+		{
+			int Index = FItems.IndexOf(Item);
+			if (Index >= 0) FItems.RemoveAt(Index);
+			return Index;
+		}
+
+		public virtual void Clear() => FItems.Clear();
+
+		public virtual void Dispose() => Clear();
+
+		public void Free() => Dispose();
+	}
+
+	/// <summary>An item of a TCollection; setting Index moves it.</summary>
+	public class TCollectionItem : MarshalByRefObject, IDisposable
+	{
+		TCollection FCollection;
+
+		public TCollectionItem(TCollection Collection)
+		{
+			this.Collection = Collection;
+		}
+
+		public TCollection Collection
+		{
+			get => FCollection;
+			set
+			{
+				if (FCollection == value) return;
+				FCollection?.RemoveItem(this);
+				value?.InsertItem(this);
+			}
+		}
+
+		internal void SetCollection(TCollection Value) => FCollection = Value;
+
+		public int Index
+		{
+			get => FCollection == null ? -1 : FCollection.IndexOfItem(this);
+			set => FCollection?.MoveItem(this, value);
+		}
+
+		public virtual string GetDisplayName() => GetType().Name;
+
+		public virtual string DisplayName => GetDisplayName();
+
+		protected internal virtual void AssignTo(MarshalByRefObject Dest) => TPersistentHelper.AssignTo(this, Dest);
+
+		protected internal virtual void DefineProperties(TFiler Filer)
+		{
+		}
+
+		public virtual void Assign(MarshalByRefObject Source)
+		{
+			if (Source is TCollectionItem I)
+				I.AssignTo(this);
+			else
+				TPersistentHelper.Assign(this, Source);
+		}
+
+		public virtual void Dispose() => Collection = null;
+
+		public void Free() => Dispose();
+
+		/// <summary>class of TCollectionItem: creates an item in a collection.</summary>
+		public class CollectionItemClass : ClassReference
+		{
+			public CollectionItemClass()
+			{
+				FInstanceTypeHandle = typeof(TCollectionItem).TypeHandle;
+			}
+
+			public virtual object CreateInstance(TCollection Collection) =>
+				Activator.CreateInstance(InstanceType, Collection);
+		}
+	}
+
+	/// <summary>A list of TCollectionItem of one item class.</summary>
+	public class TCollection : MarshalByRefObject, IDisposable
+	{
+		readonly List<TCollectionItem> FItems = new List<TCollectionItem>();
+		readonly TCollectionItem.CollectionItemClass FItemClass;
+		int FUpdateCount;
+
+		public TCollection(TCollectionItem.CollectionItemClass ItemClass)
+		{
+			FItemClass = ItemClass;
+		}
+
+		public TCollectionItem.CollectionItemClass ItemClass => FItemClass;
+
+		public int Count => FItems.Count;
+
+		internal int IndexOfItem(TCollectionItem Item) => FItems.IndexOf(Item);
+
+		internal void InsertItem(TCollectionItem Item)
+		{
+			FItems.Add(Item);
+			Item.SetCollection(this);
+			Changed();
+		}
+
+		internal void RemoveItem(TCollectionItem Item)
+		{
+			FItems.Remove(Item);
+			Item.SetCollection(null);
+			Changed();
+		}
+
+		internal void MoveItem(TCollectionItem Item, int NewIndex)
+		{
+			int Old = FItems.IndexOf(Item);
+			if (Old < 0 || Old == NewIndex) return;
+			if (NewIndex < 0 || NewIndex >= FItems.Count) throw new EListError(string.Format("List index out of bounds ({0})", NewIndex));
+			FItems.RemoveAt(Old);
+			FItems.Insert(NewIndex, Item);
+			Changed();
+		}
+
+		public TCollectionItem Add() => (TCollectionItem)FItemClass.CreateInstance(this);
+
+		public TCollectionItem get_Items(int Index)
+		{
+			if (Index < 0 || Index >= FItems.Count) throw new EListError(string.Format("List index out of bounds ({0})", Index));
+			return FItems[Index];
+		}
+
+		public void set_Items(int Index, TCollectionItem Value) => get_Items(Index).Assign(Value);
+
+		public TCollectionItem this[int Index]
+		{
+			get => get_Items(Index);
+			set => set_Items(Index, value);
+		}
+
+		public void Delete(int Index) => get_Items(Index).Free();
+
+		public void Clear()
+		{
+			BeginUpdate();
+			try
+			{
+				while (FItems.Count > 0) FItems[FItems.Count - 1].Free();
+			}
+			finally
+			{
+				EndUpdate();
+			}
+		}
+
+		public void BeginUpdate() => FUpdateCount++;
+
+		public void EndUpdate()
+		{
+			FUpdateCount--;
+			Changed();
+		}
+
+		protected virtual void Update(TCollectionItem Item)
+		{
+		}
+
+		void Changed()
+		{
+			if (FUpdateCount == 0) Update(null);
+		}
+
+		public virtual MarshalByRefObject GetOwner() => null;
+
+		public virtual void Assign(MarshalByRefObject Source)
+		{
+			if (!(Source is TCollection S))
+			{
+				TPersistentHelper.Assign(this, Source);
+				return;
+			}
+			BeginUpdate();
+			try
+			{
+				Clear();
+				for (int I = 0; I < S.Count; I++) Add().Assign(S[I]);
+			}
+			finally
+			{
+				EndUpdate();
+			}
+		}
+
+		public virtual void Dispose() => Clear();
+
+		public void Free() => Dispose();
+
+		/// <summary>class of TCollection: creates a collection of an item class.</summary>
+		public class CollectionClass : ClassReference
+		{
+			public static CollectionClass Instance = new CollectionClass();
+
+			public CollectionClass()
+			{
+				FInstanceTypeHandle = typeof(TCollection).TypeHandle;
+			}
+
+			public virtual object CreateInstance(TCollectionItem.CollectionItemClass ItemClass) =>
+				Activator.CreateInstance(InstanceType, ItemClass);
+		}
+	}
+
+	/// <summary>A stream in memory.</summary>
+	public class TMemoryStream : THandleStream
+	{
+		public TMemoryStream()
+		{
+			FStream = new global::System.IO.MemoryStream();
+		}
+
+		public void Clear() => FStream.SetLength(0);
+
+		public byte[] ToArray() => ((global::System.IO.MemoryStream)FStream).ToArray();
+	}
+
+	public partial class Unit
+	{
+		static readonly Dictionary<string, ClassReference> Classes = new Dictionary<string, ClassReference>(StringComparer.OrdinalIgnoreCase);
+
+		public static void RegisterClass(ClassReference AClass) => Classes[AClass.InstanceType.Name] = AClass;
+
+		/// <summary>A registered class, else a component class of that name in the loaded assemblies.</summary>
+		public static ClassReference GetClass(string AClassName)
+		{
+			ClassReference Result;
+			if (AClassName == null) return null;
+			if (Classes.TryGetValue(AClassName, out Result)) return Result;
+			foreach (Assembly A in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] Types;
+				try
+				{
+					Types = A.GetTypes();
+				}
+				catch (ReflectionTypeLoadException E)
+				{
+					Types = E.Types;
+				}
+				foreach (Type T in Types)
+					if (T != null && string.Equals(T.Name, AClassName, StringComparison.OrdinalIgnoreCase) && typeof(MarshalByRefObject).IsAssignableFrom(T))
+						return ClassReference.Of(T);
+			}
+			return null;
+		}
+
+		public static ClassReference FindClass(string AClassName) =>
+			GetClass(AClassName) ?? throw new EClassNotFound(string.Format("Class {0} not found", AClassName));
+	}
+
+	public class EClassNotFound : Exception
+	{
+		public EClassNotFound(string Msg) : base(Msg)
+		{
+		}
+	}
+}
