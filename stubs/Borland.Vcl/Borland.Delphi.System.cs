@@ -26,6 +26,67 @@ namespace Borland.Delphi.System
 			return S.Substring(Index - 1, (int)Math.Min((long)Count, S.Length - Index + 1));
 		}
 
+		public static string copy(string S, int Index, int Count) => Copy(S, Index, Count);
+
+		/// <summary>Delphi's Delete: removes Count chars from the 1-based Index; out of range does nothing.</summary>
+		public static void Delete(ref string S, int Index, int Count)
+		{
+			if (S == null || Index < 1 || Index > S.Length || Count <= 0) return;
+			S = S.Remove(Index - 1, (int)Math.Min((long)Count, S.Length - Index + 1));
+		}
+
+		public static void delete(ref string S, int Index, int Count) => Delete(ref S, Index, Count);
+
+		/// <summary>Delphi's Insert: puts Source before the 1-based Index, clipped to the string's ends.</summary>
+		public static void Insert(string Source, ref string S, int Index)
+		{
+			S = S ?? "";
+			Index = Math.Max(1, Math.Min(Index, S.Length + 1));
+			S = S.Insert(Index - 1, Source ?? "");
+		}
+
+		/// <summary>S[Index] := C, 1-based.</summary>
+		public static void SetStringChar(ref string S, int Index, char C)
+		{
+			char[] A = (S ?? "").ToCharArray();
+			A[Index - 1] = C;
+			S = new string(A);
+		}
+
+		public static string Chr(char C) => C.ToString();
+
+		public static string Chr(int X) => ((char)X).ToString();
+
+		public static int CompareStr(string A, string B) => string.CompareOrdinal(A ?? "", B ?? "");
+
+		public static int Compare(string A, string B) => CompareStr(A, B);
+
+		/// <summary>ANSI text: one byte a char, as Latin-1 maps them.</summary>
+		public static readonly global::System.Text.Encoding Ansi = global::System.Text.Encoding.GetEncoding(28591);
+
+		public static byte[] BytesOf(string S) => Ansi.GetBytes(S ?? "");
+
+		public static byte[] BytesOf(AnsiString S) => S.Data ?? new byte[0];
+
+		public static string StringOf(byte[] B) => B == null ? "" : Ansi.GetString(B);
+
+		/// <summary>A ShortString's bytes: the length byte, then the chars.</summary>
+		public static string ShortStrToStr(byte[] Data) => Data == null || Data.Length == 0 ? "" : Ansi.GetString(Data, 1, Math.Min(Data[0], Data.Length - 1));
+
+		/// <summary>Resizes a small set; the bits keep their places.</summary>
+		public static ulong SetExpand(ulong S, int DestSize, int DestLow, int SrcSize, int SrcLow) => S;
+
+		/// <summary>
+		/// A resourcestring: Id is "Unit:Name", read from the unit class's constant or static
+		/// field of that name.
+		/// </summary>
+		public static string LoadResString(Type UnitType, string Id)
+		{
+			string Name = Id.Substring(Id.IndexOf(':') + 1);
+			FieldInfo F = UnitType.GetField(Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+			return F?.GetValue(null) as string ?? "";
+		}
+
 		/// <summary>Delphi's Pos: the 1-based place of Substr in S, 0 when absent or empty.</summary>
 		public static int Pos(string Substr, string S)
 		{
@@ -134,5 +195,71 @@ namespace Borland.Delphi.System
 		public DateTime ToDateTime() => DateTime.FromOADate(Value);
 
 		public override string ToString() => Value.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>A single-byte char.</summary>
+	public struct AnsiChar
+	{
+		public byte Value;
+
+		public static explicit operator AnsiChar(int X) => new AnsiChar { Value = (byte)X };
+
+		public static explicit operator AnsiChar(byte X) => new AnsiChar { Value = X };
+
+		public static bool operator ==(AnsiChar A, AnsiChar B) => A.Value == B.Value;
+
+		public static bool operator !=(AnsiChar A, AnsiChar B) => A.Value != B.Value;
+
+		public override bool Equals(object obj) => obj is AnsiChar C && C.Value == Value;
+
+		public override int GetHashCode() => Value;
+	}
+
+	/// <summary>A byte string (AnsiString): Data holds its chars.</summary>
+	public struct AnsiString
+	{
+		public byte[] Data;
+
+		public static AnsiString TypeCast(string S) => new AnsiString { Data = Unit.BytesOf(S) };
+
+		public static string TypeCast(AnsiString S) => Unit.StringOf(S.Data);
+
+		public static void Assign(ref AnsiString Dest, AnsiString Source) => Dest.Data = Source.Data == null ? null : (byte[])Source.Data.Clone();
+
+		public static AnsiString operator +(AnsiString A, AnsiChar C)
+		{
+			byte[] D = new byte[(A.Data?.Length ?? 0) + 1];
+			A.Data?.CopyTo(D, 0);
+			D[D.Length - 1] = C.Value;
+			return new AnsiString { Data = D };
+		}
+
+		public static bool operator ==(AnsiString A, string B) => TypeCast(A) == (B ?? "");
+
+		public static bool operator !=(AnsiString A, string B) => !(A == B);
+
+		public override bool Equals(object obj) => obj is AnsiString A && TypeCast(A) == TypeCast(this);
+
+		public override int GetHashCode() => TypeCast(this).GetHashCode();
+
+		public override string ToString() => TypeCast(this);
+	}
+
+	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+	public class TSetElementTypeAttribute : Attribute
+	{
+		public TSetElementTypeAttribute(Type AType)
+		{
+		}
+	}
+
+	/// <summary>Base of the types that only give a Delphi type another name.</summary>
+	public class TAliasTypeBase
+	{
+	}
+
+	/// <summary>Base of the types that make a Delphi type distinct (type T = type X).</summary>
+	public class TUniqueTypeModifier
+	{
 	}
 }

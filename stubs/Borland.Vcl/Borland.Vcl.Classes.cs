@@ -39,8 +39,35 @@ namespace Borland.Vcl.Classes
 	{
 	}
 
-	/// <summary>Base of the component reader and writer.</summary>
+	/// <summary>Base of the component reader and writer: where the components' own data is defined.</summary>
 	public class TFiler
+	{
+		/// <summary>The inherited instance the writer compares against; none here.</summary>
+		public object Ancestor { get; set; }
+
+		public virtual void DefineBinaryProperty(string Name, TStreamProc ReadData, TStreamProc WriteData, bool HasData)
+		{
+		}
+	}
+
+	/// <summary>Marks a string as a component name.</summary>
+	[AttributeUsage(AttributeTargets.All)]
+	public class TComponentNameAttribute : Attribute
+	{
+	}
+
+	/// <summary>A help context number.</summary>
+	public struct THelpContext
+	{
+		public int Value;
+
+		public static explicit operator THelpContext(int X) => new THelpContext { Value = X };
+
+		public static implicit operator int(THelpContext H) => H.Value;
+	}
+
+	/// <summary>The site a designer gives a component; none here.</summary>
+	public class TComponentSite
 	{
 	}
 
@@ -380,7 +407,7 @@ namespace Borland.Vcl.Classes
 	}
 
 	/// <summary>A byte stream with Delphi's Read/Write/Position/Size.</summary>
-	public abstract class TStream : MarshalByRefObject, IDisposable
+	public abstract partial class TStream : MarshalByRefObject, IDisposable
 	{
 		public abstract long Position { get; set; }
 
@@ -541,14 +568,6 @@ namespace Borland.Vcl.Classes
 		void ValidateInsert(Component AComponent);
 		void ValidateRename(Component AComponent, string CurName, string NewName);
 		void WriteState(TWriter Writer);
-	}
-
-	public class TReader : TFiler
-	{
-	}
-
-	public class TWriter : TFiler
-	{
 	}
 
 	public class EComponentError : Exception
@@ -831,7 +850,7 @@ namespace Borland.Vcl.Classes
 
 		public static bool ReferenceInterface(Component Self, object I, TOperation Operation) => false;
 
-		public static object GetSiteObject(Component Self) => null;
+		public static TComponentSite GetSiteObject(Component Self) => null;
 
 		/// <summary>COM registration: nothing is registered here.</summary>
 		public static void UpdateRegistry(ClassReference Self, bool Register, string ClassID, string ProgID)
@@ -913,6 +932,7 @@ namespace Borland.Vcl.Classes
 			this.Collection = Collection;
 		}
 
+		[Browsable(false)]
 		public TCollection Collection
 		{
 			get => FCollection;
@@ -926,6 +946,7 @@ namespace Borland.Vcl.Classes
 
 		internal void SetCollection(TCollection Value) => FCollection = Value;
 
+		[Browsable(false)]
 		public int Index
 		{
 			get => FCollection == null ? -1 : FCollection.IndexOfItem(this);
@@ -934,6 +955,7 @@ namespace Borland.Vcl.Classes
 
 		public virtual string GetDisplayName() => GetType().Name;
 
+		[Browsable(false)]
 		public virtual string DisplayName => GetDisplayName();
 
 		protected internal virtual void AssignTo(MarshalByRefObject Dest) => TPersistentHelper.AssignTo(this, Dest);
@@ -979,6 +1001,7 @@ namespace Borland.Vcl.Classes
 			FItemClass = ItemClass;
 		}
 
+		[Browsable(false)]
 		public TCollectionItem.CollectionItemClass ItemClass => FItemClass;
 
 		public int Count => FItems.Count;
@@ -1148,6 +1171,653 @@ namespace Borland.Vcl.Classes
 	{
 		public EClassNotFound(string Msg) : base(Msg)
 		{
+		}
+	}
+}
+
+namespace Borland.Vcl.Classes
+{
+	using System.ComponentModel;
+	using System.Globalization;
+	using System.Linq;
+	using System.Reflection;
+	using System.Text;
+
+	/// <summary>
+	/// The published properties of a class, as streaming sees them: public instance properties
+	/// that are not [Browsable(false)] and either can be set or hold a persistent object (a list,
+	/// a collection or a sub-object), base class first.
+	/// </summary>
+	public static class TPublished
+	{
+		public static List<PropertyInfo> Properties(Type T)
+		{
+			List<Type> Chain = new List<Type>();
+			for (Type B = T; B != null && B != typeof(Component) && B != typeof(MarshalByRefObject) && B != typeof(object); B = B.BaseType) Chain.Insert(0, B);
+			List<PropertyInfo> Result = new List<PropertyInfo>();
+			foreach (Type B in Chain)
+				foreach (PropertyInfo P in B.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).OrderBy(P => P.MetadataToken))
+				{
+					if (P.GetIndexParameters().Length > 0 || P.GetGetMethod() == null) continue;
+					BrowsableAttribute Br = (BrowsableAttribute)Attribute.GetCustomAttribute(P, typeof(BrowsableAttribute));
+					if (Br != null && !Br.Browsable) continue;
+					if (P.GetSetMethod() == null && !IsPersistent(P.PropertyType)) continue;
+					int Old = Result.FindIndex(R => R.Name == P.Name);
+					if (Old >= 0) Result[Old] = T.GetProperty(P.Name, BindingFlags.Public | BindingFlags.Instance, null, P.PropertyType, Type.EmptyTypes, null) ?? P;
+					else Result.Add(P);
+				}
+			return Result;
+		}
+
+		/// <summary>An object that is streamed inside its owner: not a component, not a value.</summary>
+		public static bool IsPersistent(Type T) => typeof(MarshalByRefObject).IsAssignableFrom(T) && !typeof(Component).IsAssignableFrom(T);
+
+		public static PropertyInfo Find(Type T, string Name) => Properties(T).FirstOrDefault(P => string.Equals(P.Name, Name, StringComparison.OrdinalIgnoreCase));
+
+		public static bool IsStored(object Instance, PropertyInfo P)
+		{
+			MethodInfo M = Instance.GetType().GetMethod("stored_" + P.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
+			return M == null || M.ReturnType != typeof(bool) || (bool)M.Invoke(Instance, null);
+		}
+
+		/// <summary>A value type that converts to and from int (colours, charsets, help contexts).</summary>
+		public static MethodInfo Conversion(Type From, Type To) =>
+			From.GetMethods(BindingFlags.Public | BindingFlags.Static).Concat(To.GetMethods(BindingFlags.Public | BindingFlags.Static))
+				.FirstOrDefault(M => (M.Name == "op_Implicit" || M.Name == "op_Explicit") && M.ReturnType == To && M.GetParameters().Length == 1 && M.GetParameters()[0].ParameterType == From);
+	}
+
+	/// <summary>Writes components in the text form format: object Name: TClass, Prop = value, end.</summary>
+	public class TWriter : TFiler
+	{
+		readonly StringBuilder FText = new StringBuilder();
+		string FIndent = "";
+		Component FRoot;
+		readonly List<object> FWriting = new List<object>();
+
+		public string Text => FText.ToString();
+
+		void Line(string S) => FText.Append(FIndent).Append(S).Append("\r\n");
+
+		public static string QuoteString(string S)
+		{
+			if (string.IsNullOrEmpty(S)) return "''";
+			StringBuilder B = new StringBuilder();
+			bool InQuote = false;
+			foreach (char C in S)
+			{
+				if (C >= ' ' && C < 127)
+				{
+					if (!InQuote) { B.Append('\''); InQuote = true; }
+					B.Append(C == '\'' ? "''" : C.ToString());
+				}
+				else
+				{
+					if (InQuote) { B.Append('\''); InQuote = false; }
+					B.Append('#').Append(((int)C).ToString(CultureInfo.InvariantCulture));
+				}
+			}
+			if (InQuote) B.Append('\'');
+			return B.ToString();
+		}
+
+		public void WriteRootComponent(Component Root)
+		{
+			FRoot = Root;
+			WriteComponent(Root);
+		}
+
+		void WriteComponent(Component C)
+		{
+			string Name = TComponentHelper.get_Name(C);
+			Line("object " + (Name != "" ? Name + ": " : "") + C.GetType().Name);
+			FIndent += "  ";
+			TComponentHelper.SetState(C, TComponentState.csWriting, true);
+			try
+			{
+				WriteProperties(C, "");
+				(C as ILanguageNotifier)?.DefineProperties(this);
+			}
+			finally
+			{
+				TComponentHelper.SetState(C, TComponentState.csWriting, false);
+			}
+			if (C == FRoot)
+				for (int I = 0; I < TComponentHelper.get_ComponentCount(C); I++) WriteComponent(TComponentHelper.get_Components(C, I));
+			FIndent = FIndent.Substring(2);
+			Line("end");
+		}
+
+		void WriteProperties(object Instance, string Prefix)
+		{
+			foreach (PropertyInfo P in TPublished.Properties(Instance.GetType()))
+			{
+				object Value;
+				try
+				{
+					if (!TPublished.IsStored(Instance, P)) continue;
+					Value = P.GetValue(Instance, null);
+				}
+				catch (Exception)
+				{
+					continue;
+				}
+				if (Value == null) continue;
+				DefaultValueAttribute D = (DefaultValueAttribute)Attribute.GetCustomAttribute(P, typeof(DefaultValueAttribute));
+				if (D != null && D.Value != null && ValueText(D.Value, P.PropertyType) == ValueText(Value, P.PropertyType)) continue;
+				string Name = Prefix + P.Name;
+				if (Value is TStrings S)
+				{
+					if (S.Count == 0) continue;
+					Line(Name + ".Strings = (");
+					for (int I = 0; I < S.Count; I++) Line("  " + QuoteString(S[I]) + (I == S.Count - 1 ? ")" : ""));
+				}
+				else if (Value is TCollection Col)
+				{
+					if (Col.Count == 0) { Line(Name + " = <>"); continue; }
+					Line(Name + " = <");
+					FIndent += "  ";
+					for (int I = 0; I < Col.Count; I++)
+					{
+						Line("item");
+						FIndent += "  ";
+						WriteProperties(Col[I], "");
+						FIndent = FIndent.Substring(2);
+						Line(I == Col.Count - 1 ? "end>" : "end");
+					}
+					FIndent = FIndent.Substring(2);
+				}
+				else if (Value is Delegate Dl)
+				{
+					if (Dl.Target == FRoot && FRoot != null) Line(Name + " = " + Dl.Method.Name);
+				}
+				else if (Value is Component Ref)
+				{
+					string RefName = TComponentHelper.get_Name(Ref);
+					if (RefName != "" && (TComponentHelper.get_Owner(Ref) == FRoot || Ref == FRoot)) Line(Name + " = " + RefName);
+				}
+				else if (TPublished.IsPersistent(P.PropertyType) || TPublished.IsPersistent(Value.GetType()))
+				{
+					if (FWriting.Contains(Value)) continue;
+					FWriting.Add(Value);
+					WriteProperties(Value, Name + ".");
+					FWriting.Remove(Value);
+				}
+				else
+				{
+					string Text = ValueText(Value, P.PropertyType);
+					if (Text != null) Line(Name + " = " + Text);
+				}
+			}
+		}
+
+		static string ValueText(object Value, Type T)
+		{
+			if (Value is string S) return QuoteString(S);
+			if (Value is bool B) return B ? "True" : "False";
+			if (Value is char C) return QuoteString(C.ToString());
+			if (Value is Enum E)
+			{
+				Type ET = E.GetType();
+				if (!Attribute.IsDefined(ET, typeof(FlagsAttribute))) return Enum.GetName(ET, E) ?? Convert.ToInt64(E).ToString(CultureInfo.InvariantCulture);
+				long Bits = Convert.ToInt64(E);
+				List<string> Names = new List<string>();
+				foreach (FieldInfo F in ET.GetFields(BindingFlags.Public | BindingFlags.Static).OrderBy(F => F.MetadataToken))
+				{
+					long Bit = Convert.ToInt64(F.GetValue(null));
+					if (Bit != 0 && (Bit & (Bit - 1)) == 0 && (Bits & Bit) != 0)
+					{
+						Names.Add(F.Name);
+						Bits &= ~Bit;
+					}
+				}
+				return "[" + string.Join(", ", Names) + "]";
+			}
+			if (Value is double || Value is float || Value is decimal) return Convert.ToDouble(Value).ToString("R", CultureInfo.InvariantCulture);
+			if (Value is IConvertible && Value.GetType().IsPrimitive) return Convert.ToInt64(Value).ToString(CultureInfo.InvariantCulture);
+			if (Value.GetType().IsValueType)
+			{
+				MethodInfo M = TPublished.Conversion(Value.GetType(), typeof(int));
+				if (M != null) return ((int)M.Invoke(null, new[] { Value })).ToString(CultureInfo.InvariantCulture);
+			}
+			return null;
+		}
+
+		/// <summary>A component's own data: written as hex bytes when it has any.</summary>
+		public override void DefineBinaryProperty(string Name, TStreamProc ReadData, TStreamProc WriteData, bool HasData)
+		{
+			if (!HasData || WriteData == null) return;
+			TMemoryStream M = new TMemoryStream();
+			WriteData(M);
+			byte[] Bytes = M.ToArray();
+			Line(Name + " = {");
+			for (int I = 0; I < Bytes.Length; I += 32)
+				Line("  " + BitConverter.ToString(Bytes, I, Math.Min(32, Bytes.Length - I)).Replace("-", "") + (I + 32 >= Bytes.Length ? "}" : ""));
+			if (Bytes.Length == 0) Line("  }");
+		}
+	}
+
+	/// <summary>Reads the text form format back: creates the components, sets the properties, binds the events.</summary>
+	public class TReader : TFiler
+	{
+		readonly string FText;
+		int FPos;
+		Component FRoot;
+		Component FOwner;
+		string FPropName;
+		bool FHandled;
+		byte[] FBinary;
+		readonly List<Component> FLoaded = new List<Component>();
+		readonly List<Action> FFixups = new List<Action>();
+
+		public TReader(string Text)
+		{
+			FText = Text ?? "";
+		}
+
+		EReadError Error(string Msg) => new EReadError(Msg);
+
+		void SkipBlanks()
+		{
+			while (FPos < FText.Length && char.IsWhiteSpace(FText[FPos])) FPos++;
+		}
+
+		char Peek()
+		{
+			SkipBlanks();
+			return FPos < FText.Length ? FText[FPos] : '\0';
+		}
+
+		void Expect(char C)
+		{
+			if (Peek() != C) throw Error(string.Format("'{0}' expected at {1}", C, FPos));
+			FPos++;
+		}
+
+		string Ident()
+		{
+			SkipBlanks();
+			int Start = FPos;
+			while (FPos < FText.Length && (char.IsLetterOrDigit(FText[FPos]) || FText[FPos] == '_' || FText[FPos] == '.')) FPos++;
+			if (FPos == Start) throw Error(string.Format("Identifier expected at {0}", Start));
+			return FText.Substring(Start, FPos - Start);
+		}
+
+		bool IsIdent(string Word)
+		{
+			SkipBlanks();
+			return string.Compare(FText, FPos, Word, 0, Word.Length, StringComparison.OrdinalIgnoreCase) == 0
+				&& (FPos + Word.Length >= FText.Length || !char.IsLetterOrDigit(FText[FPos + Word.Length]));
+		}
+
+		/// <summary>'text' and #nn pieces, joined by + across lines.</summary>
+		string StringValue()
+		{
+			StringBuilder B = new StringBuilder();
+			while (true)
+			{
+				char C = Peek();
+				if (C == '\'')
+				{
+					FPos++;
+					while (true)
+					{
+						if (FPos >= FText.Length) throw Error("Unterminated string");
+						if (FText[FPos] == '\'')
+						{
+							if (FPos + 1 < FText.Length && FText[FPos + 1] == '\'') { B.Append('\''); FPos += 2; continue; }
+							FPos++;
+							break;
+						}
+						B.Append(FText[FPos++]);
+					}
+				}
+				else if (C == '#')
+				{
+					FPos++;
+					int Start = FPos;
+					while (FPos < FText.Length && char.IsDigit(FText[FPos])) FPos++;
+					B.Append((char)int.Parse(FText.Substring(Start, FPos - Start), CultureInfo.InvariantCulture));
+				}
+				else if (C == '+' && B.Length >= 0)
+				{
+					int Save = FPos;
+					FPos++;
+					char N = Peek();
+					if (N != '\'' && N != '#') { FPos = Save; break; }
+				}
+				else break;
+			}
+			return B.ToString();
+		}
+
+		/// <summary>A parsed value: string, long, double, bool, identifier, set, list, collection or bytes.</summary>
+		class Ident_ { public string Name; }
+		class Set_ { public List<string> Names = new List<string>(); }
+		class Collection_ { public List<List<KeyValuePair<string, object>>> Items = new List<List<KeyValuePair<string, object>>>(); }
+
+		object Value()
+		{
+			char C = Peek();
+			if (C == '\'' || C == '#') return StringValue();
+			if (C == '-' || C == '$' || char.IsDigit(C))
+			{
+				int Start = FPos;
+				FPos++;
+				while (FPos < FText.Length && (char.IsLetterOrDigit(FText[FPos]) || FText[FPos] == '.' || ((FText[FPos] == '-' || FText[FPos] == '+') && char.ToUpperInvariant(FText[FPos - 1]) == 'E'))) FPos++;
+				string N = FText.Substring(Start, FPos - Start);
+				if (N.StartsWith("$")) return long.Parse(N.Substring(1), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture);
+				if (N.IndexOfAny(new[] { '.', 'E', 'e' }) >= 0) return double.Parse(N, CultureInfo.InvariantCulture);
+				return long.Parse(N, CultureInfo.InvariantCulture);
+			}
+			if (C == '[')
+			{
+				FPos++;
+				Set_ S = new Set_();
+				while (Peek() != ']')
+				{
+					S.Names.Add(Ident());
+					if (Peek() == ',') FPos++;
+				}
+				FPos++;
+				return S;
+			}
+			if (C == '(')
+			{
+				FPos++;
+				List<object> L = new List<object>();
+				while (Peek() != ')') L.Add(Value());
+				FPos++;
+				return L;
+			}
+			if (C == '{')
+			{
+				FPos++;
+				StringBuilder H = new StringBuilder();
+				while (FPos < FText.Length && FText[FPos] != '}')
+				{
+					if (!char.IsWhiteSpace(FText[FPos])) H.Append(FText[FPos]);
+					FPos++;
+				}
+				FPos++;
+				byte[] Bytes = new byte[H.Length / 2];
+				for (int I = 0; I < Bytes.Length; I++) Bytes[I] = byte.Parse(H.ToString(I * 2, 2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture);
+				return Bytes;
+			}
+			if (C == '<')
+			{
+				FPos++;
+				Collection_ Col = new Collection_();
+				while (Peek() != '>')
+				{
+					if (!IsIdent("item")) throw Error("'item' expected");
+					Ident();
+					List<KeyValuePair<string, object>> Props = new List<KeyValuePair<string, object>>();
+					while (!IsIdent("end"))
+					{
+						string Name = Ident();
+						Expect('=');
+						Props.Add(new KeyValuePair<string, object>(Name, Value()));
+					}
+					Ident();
+					Col.Items.Add(Props);
+				}
+				FPos++;
+				return Col;
+			}
+			string Id = Ident();
+			if (string.Equals(Id, "True", StringComparison.OrdinalIgnoreCase)) return true;
+			if (string.Equals(Id, "False", StringComparison.OrdinalIgnoreCase)) return false;
+			return new Ident_ { Name = Id };
+		}
+
+		/// <summary>
+		/// Reads one component: into Instance when one is given (the root), else into a new object
+		/// of the named class. Loaded runs on each component read once the whole tree is in.
+		/// </summary>
+		public Component ReadRootComponent(Component Instance)
+		{
+			FRoot = Instance;
+			FOwner = Instance == null ? null : TComponentHelper.get_Owner(Instance);
+			Component Result = ReadComponent(Instance, null);
+			foreach (Action F in FFixups) F();
+			foreach (Component C in FLoaded)
+				if (C is IComponentHooks H) H.Loaded(); else TComponentHelper.Loaded(C);
+			return Result;
+		}
+
+		Component ReadComponent(Component Instance, Component Parent)
+		{
+			if (IsIdent("object") || IsIdent("inherited") || IsIdent("inline")) Ident();
+			else throw Error("'object' expected");
+			string Name = Ident(), ClassName = Name;
+			if (Peek() == ':') { FPos++; ClassName = Ident(); }
+			else Name = "";
+			if (Instance == null)
+			{
+				ClassReference Class = Unit.GetClass(ClassName);
+				if (Class == null) throw new EClassNotFound(string.Format("Class {0} not found", ClassName));
+				Component Owner = FRoot ?? FOwner;
+				Instance = (Component)(Class.InstanceType.GetConstructor(new[] { typeof(Component) }) != null
+					? Activator.CreateInstance(Class.InstanceType, Owner) : Activator.CreateInstance(Class.InstanceType));
+				if (FRoot == null) FRoot = Instance;
+				if (Name != "")
+				{
+					TComponentHelper.ChangeName(Instance, Name);
+					FieldInfo F = FRoot == Instance ? null : FRoot.GetType().GetField(Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
+					if (F != null && F.FieldType.IsInstanceOfType(Instance)) F.SetValue(FRoot, Instance);
+				}
+				if (Parent != null)
+				{
+					PropertyInfo P = Instance.GetType().GetProperty("Parent", BindingFlags.Public | BindingFlags.Instance);
+					if (P != null && P.CanWrite && P.PropertyType.IsInstanceOfType(Parent)) P.SetValue(Instance, Parent, null);
+				}
+			}
+			else if (Name != "" && TComponentHelper.get_Name(Instance) == "")
+				TComponentHelper.ChangeName(Instance, Name);
+			TComponentHelper.SetState(Instance, TComponentState.csLoading | TComponentState.csReading, true);
+			FLoaded.Add(Instance);
+			try
+			{
+				while (!IsIdent("end"))
+				{
+					if (IsIdent("object") || IsIdent("inherited") || IsIdent("inline"))
+					{
+						ReadComponent(null, Instance);
+						continue;
+					}
+					string Prop = Ident();
+					Expect('=');
+					ReadProperty(Instance, Prop, Value());
+				}
+				Ident();
+			}
+			finally
+			{
+				TComponentHelper.SetState(Instance, TComponentState.csReading, false);
+			}
+			return Instance;
+		}
+
+		void ReadProperty(object Instance, string Path, object Value)
+		{
+			string Context = TObjectHelper.ClassName(Instance) + "." + Path;
+			if (Value is byte[] Bytes && Instance is ILanguageNotifier N)
+			{
+				FPropName = Path;
+				FHandled = false;
+				FBinary = Bytes;
+				N.DefineProperties(this);
+				if (FHandled) return;
+			}
+			string[] Parts = Path.Split('.');
+			object Target = Instance;
+			for (int I = 0; I < Parts.Length - 1; I++)
+			{
+				if (Target is TStrings && string.Equals(Parts[I + 1], "Strings", StringComparison.OrdinalIgnoreCase)) break;
+				PropertyInfo Sub = TPublished.Find(Target.GetType(), Parts[I]);
+				Target = Sub?.GetValue(Target, null) ?? throw Error(string.Format("Error reading {0}: Property {1} does not exist", Context, Parts[I]));
+			}
+			string Last = Parts[Parts.Length - 1];
+			if (string.Equals(Last, "Strings", StringComparison.OrdinalIgnoreCase) && Parts.Length > 1)
+			{
+				PropertyInfo LP = TPublished.Find(Target.GetType(), Parts[Parts.Length - 2]);
+				if (Target is TStrings || (LP != null && typeof(TStrings).IsAssignableFrom(LP.PropertyType)))
+				{
+					TStrings S = Target as TStrings ?? (TStrings)LP.GetValue(Target, null);
+					S.Clear();
+					foreach (object Item in (List<object>)Value) S.Add(Item as string ?? System.Convert.ToString(Item, CultureInfo.InvariantCulture));
+					return;
+				}
+			}
+			PropertyInfo P = TPublished.Find(Target.GetType(), Last);
+			if (P == null) throw Error(string.Format("Error reading {0}: Property {1} does not exist", Context, Last));
+			try
+			{
+				SetValue(Target, P, Value);
+			}
+			catch (Exception E) when (!(E is EReadError))
+			{
+				throw Error(string.Format("Error reading {0}: {1}", Context, (E is TargetInvocationException && E.InnerException != null ? E.InnerException : E).Message));
+			}
+		}
+
+		void SetValue(object Target, PropertyInfo P, object Value)
+		{
+			Type T = P.PropertyType;
+			if (Value is Collection_ Col)
+			{
+				TCollection C = (TCollection)P.GetValue(Target, null);
+				C.Clear();
+				foreach (List<KeyValuePair<string, object>> Item in Col.Items)
+				{
+					TCollectionItem New = C.Add();
+					foreach (KeyValuePair<string, object> KV in Item) ReadProperty(New, KV.Key, KV.Value);
+				}
+				return;
+			}
+			if (typeof(Delegate).IsAssignableFrom(T))
+			{
+				string Method = ((Ident_)Value).Name;
+				MethodInfo M = FRoot.GetType().GetMethod(Method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
+				if (M == null) throw Error(string.Format("Method '{0}' not found in {1}", Method, FRoot.GetType().Name));
+				P.SetValue(Target, Delegate.CreateDelegate(T, FRoot, M), null);
+				return;
+			}
+			if (typeof(Component).IsAssignableFrom(T))
+			{
+				string RefName = ((Ident_)Value).Name;
+				FFixups.Add(() =>
+				{
+					Component Ref = string.Equals(TComponentHelper.get_Name(FRoot), RefName, StringComparison.OrdinalIgnoreCase) ? FRoot : TComponentHelper.FindComponent(FRoot, RefName);
+					if (Ref == null) throw Error(string.Format("Invalid property value: component {0} not found", RefName));
+					P.SetValue(Target, Ref, null);
+				});
+				return;
+			}
+			P.SetValue(Target, Convert(Value, T), null);
+		}
+
+		object Convert(object Value, Type T)
+		{
+			if (T == typeof(string)) return Value as string ?? throw Error("Invalid property value");
+			if (T == typeof(char)) return Value is string S && S.Length == 1 ? S[0] : throw Error("Invalid property value");
+			if (T == typeof(bool)) return Value is bool B ? B : throw Error("Invalid property value");
+			if (T.IsEnum)
+			{
+				if (Value is Set_ Set)
+				{
+					long Bits = 0;
+					foreach (string Name in Set.Names) Bits |= System.Convert.ToInt64(Enum.Parse(T, Name, true));
+					return Enum.ToObject(T, Bits);
+				}
+				if (Value is Ident_ Id) return Enum.Parse(T, Id.Name, true);
+				if (Value is long L) return Enum.ToObject(T, L);
+				throw Error("Invalid property value");
+			}
+			if (T == typeof(double) || T == typeof(float) || T == typeof(decimal)) return System.Convert.ChangeType(Value is long L2 ? (double)L2 : Value, T, CultureInfo.InvariantCulture);
+			if (T.IsPrimitive) return System.Convert.ChangeType(Value is long L3 ? L3 : throw Error("Invalid property value"), T, CultureInfo.InvariantCulture);
+			if (T.IsValueType && Value is long L4)
+			{
+				MethodInfo M = TPublished.Conversion(typeof(int), T);
+				if (M != null) return M.Invoke(null, new object[] { (int)L4 });
+			}
+			throw Error("Invalid property value");
+		}
+
+		/// <summary>When the property being read is the one defined, hands its bytes to ReadData.</summary>
+		public override void DefineBinaryProperty(string Name, TStreamProc ReadData, TStreamProc WriteData, bool HasData)
+		{
+			if (FHandled || !string.Equals(Name, FPropName, StringComparison.OrdinalIgnoreCase) || ReadData == null) return;
+			TMemoryStream M = new TMemoryStream();
+			M.Write(FBinary, FBinary.Length);
+			M.Position = 0;
+			ReadData(M);
+			FHandled = true;
+		}
+	}
+
+	public abstract partial class TStream
+	{
+		/// <summary>Writes the component, with what it owns when it is a root, as text form data.</summary>
+		public void WriteComponent(Component Instance)
+		{
+			TWriter Writer = new TWriter();
+			Writer.WriteRootComponent(Instance);
+			byte[] Bytes = Borland.Delphi.System.Unit.BytesOf(Writer.Text);
+			WriteBuffer(Bytes, Bytes.Length);
+		}
+
+		/// <summary>Reads one component written by WriteComponent, into Instance or a new object.</summary>
+		public Component ReadComponent(Component Instance)
+		{
+			long Start = Position;
+			byte[] Bytes = new byte[Size - Start];
+			Read(Bytes, 0, Bytes.Length);
+			string Text = Borland.Delphi.System.Unit.StringOf(Bytes);
+			int End = ComponentEnd(Text);
+			Position = Start + End;
+			return new TReader(Text.Substring(0, End)).ReadRootComponent(Instance);
+		}
+
+		/// <summary>Where the first object ... end block of the text ends (strings and data skipped).</summary>
+		static int ComponentEnd(string Text)
+		{
+			int Depth = 0;
+			for (int I = 0; I < Text.Length; I++)
+			{
+				char C = Text[I];
+				if (C == '\'') { I = Text.IndexOf('\'', I + 1); if (I < 0) break; continue; }
+				if (C == '{') { I = Text.IndexOf('}', I); if (I < 0) break; continue; }
+				if (!char.IsLetter(C) || (I > 0 && (char.IsLetterOrDigit(Text[I - 1]) || Text[I - 1] == '_' || Text[I - 1] == '.'))) continue;
+				int J = I;
+				while (J < Text.Length && (char.IsLetterOrDigit(Text[J]) || Text[J] == '_')) J++;
+				string Word = Text.Substring(I, J - I).ToLowerInvariant();
+				if (Word == "object" || Word == "inherited" || Word == "inline" || Word == "item") Depth++;
+				else if (Word == "end" && --Depth == 0)
+				{
+					while (J < Text.Length && (Text[J] == '\r' || Text[J] == '\n')) J++;
+					return J;
+				}
+				I = J - 1;
+			}
+			return Text.Length;
+		}
+	}
+
+	public partial class Unit
+	{
+		/// <summary>
+		/// Reads a class's view, the text form data embedded as the resource "ClassName.dfm" of
+		/// its assembly, into Instance; false when the class has none.
+		/// </summary>
+		public static bool InitInheritedComponent(Component Instance, Type RootAncestor)
+		{
+			Type T = Instance.GetType();
+			global::System.IO.Stream S = T.Assembly.GetManifestResourceStream(T.Name + ".dfm");
+			if (S == null) return false;
+			using (global::System.IO.StreamReader R = new global::System.IO.StreamReader(S, Borland.Delphi.System.Unit.Ansi))
+				new TReader(R.ReadToEnd()).ReadRootComponent(Instance);
+			return true;
 		}
 	}
 }

@@ -167,6 +167,131 @@ namespace Borland.Vcl.SysUtils
 			return TDateTime.FromDateTime(D);
 		}
 
+		public static string EmptyStr = "";
+		public static string CurrencyString = "$";
+		public static string TimeAMString = "AM";
+		public static string TimePMString = "PM";
+		public static string LongDateFormat = "dddd, mmmm d, yyyy";
+		public static string ShortTimeFormat = "h:nn";
+		public static string[] ShortMonthNames = CultureInfo.InvariantCulture.DateTimeFormat.AbbreviatedMonthNames;
+		public static string[] LongMonthNames = CultureInfo.InvariantCulture.DateTimeFormat.MonthNames;
+		public static string[] ShortDayNames = CultureInfo.InvariantCulture.DateTimeFormat.AbbreviatedDayNames;
+		public static string[] LongDayNames = CultureInfo.InvariantCulture.DateTimeFormat.DayNames;
+
+		public static TDateTime Now() => TDateTime.FromDateTime(DateTime.Now);
+
+		static EConvertError FormatError(string Format) => new EConvertError(string.Format("Format '{0}' invalid or incompatible with argument", Format));
+
+		/// <summary>
+		/// Delphi's Format: %[index:][-][width][.precision]type with d u x e f g n m p s; "*" takes
+		/// a width or precision from the arguments; a missing or wrong argument is EConvertError.
+		/// </summary>
+		public static string Format(string Format, object[] Args)
+		{
+			StringBuilder B = new StringBuilder();
+			int Arg = 0, I = 0;
+			Format = Format ?? "";
+			Args = Args ?? new object[0];
+			while (I < Format.Length)
+			{
+				char C = Format[I++];
+				if (C != '%') { B.Append(C); continue; }
+				if (I < Format.Length && Format[I] == '%') { B.Append('%'); I++; continue; }
+				Func<int> Number = () =>
+				{
+					if (I < Format.Length && Format[I] == '*')
+					{
+						I++;
+						if (Arg >= Args.Length || !(Args[Arg] is int)) throw FormatError(Format);
+						return (int)Args[Arg++];
+					}
+					int Start = I;
+					while (I < Format.Length && char.IsDigit(Format[I])) I++;
+					return I > Start ? int.Parse(Format.Substring(Start, I - Start), CultureInfo.InvariantCulture) : -1;
+				};
+				int Width = Number();
+				if (I < Format.Length && Format[I] == ':') { Arg = Math.Max(Width, 0); I++; Width = -1; }
+				bool Left = false;
+				if (I < Format.Length && Format[I] == '-') { Left = true; I++; }
+				if (Width < 0) Width = Number();
+				int Precision = -1;
+				if (I < Format.Length && Format[I] == '.') { I++; Precision = Math.Max(Number(), 0); }
+				if (I >= Format.Length || Arg >= Args.Length) throw FormatError(Format);
+				object Value = Args[Arg++];
+				string Text;
+				switch (char.ToLowerInvariant(Format[I++]))
+				{
+					case 'd':
+					case 'u':
+						if (!(Value is int || Value is long || Value is short || Value is byte || Value is uint || Value is ushort || Value is sbyte)) throw FormatError(Format);
+						long L = Convert.ToInt64(Value);
+						Text = Math.Abs(L).ToString(CultureInfo.InvariantCulture).PadLeft(Math.Max(Precision, 0), '0');
+						if (L < 0) Text = "-" + Text;
+						break;
+					case 'x':
+						if (!(Value is int || Value is long || Value is uint || Value is short || Value is byte)) throw FormatError(Format);
+						Text = (Value is long ? ((long)Value).ToString("X") : unchecked((uint)Convert.ToInt32(Value)).ToString("X")).PadLeft(Math.Max(Precision, 0), '0');
+						break;
+					case 's':
+						if (Value is char) Value = Value.ToString();
+						if (!(Value is string) && Value != null) throw FormatError(Format);
+						Text = (string)Value ?? "";
+						if (Precision >= 0 && Precision < Text.Length) Text = Text.Substring(0, Precision);
+						break;
+					case 'f': Text = FloatArg(Value, Format).ToString("F" + (Precision < 0 ? 2 : Precision), FloatFormat()); break;
+					case 'n': Text = FloatArg(Value, Format).ToString("N" + (Precision < 0 ? 2 : Precision), FloatFormat()); break;
+					case 'm': Text = FloatArg(Value, Format).ToString("N" + (Precision < 0 ? 2 : Precision), FloatFormat()) + CurrencyString; break;
+					case 'e': Text = FloatArg(Value, Format).ToString((Precision < 0 ? "0.00000000000000" : "0." + new string('0', Math.Max(Precision - 1, 0))) + "E+000", FloatFormat()); break;
+					case 'g': Text = FloatArg(Value, Format).ToString("G" + (Precision < 0 ? 15 : Precision), FloatFormat()); break;
+					case 'p': Text = Convert.ToInt64(Value is IntPtr P ? P.ToInt64() : Value).ToString("X8"); break;
+					default: throw FormatError(Format);
+				}
+				B.Append(Left ? Text.PadRight(Math.Max(Width, 0)) : Text.PadLeft(Math.Max(Width, 0)));
+			}
+			return B.ToString();
+		}
+
+		static double FloatArg(object Value, string Format)
+		{
+			if (!(Value is double || Value is float || Value is decimal)) throw FormatError(Format);
+			return Convert.ToDouble(Value, CultureInfo.InvariantCulture);
+		}
+
+		public static string Trim(string S) => (S ?? "").Trim('\0', ' ', '\t', '\r', '\n', '\x01', '\x02', '\x03', '\x04', '\x05', '\x06', '\x07', '\x08', '\x0B', '\x0C', '\x0E', '\x0F', '\x10', '\x11', '\x12', '\x13', '\x14', '\x15', '\x16', '\x17', '\x18', '\x19', '\x1A', '\x1B', '\x1C', '\x1D', '\x1E', '\x1F');
+
+		/// <summary>UpperCase and LowerCase change only the ASCII letters; the Ansi forms change all.</summary>
+		public static string UpperCase(string S)
+		{
+			char[] A = (S ?? "").ToCharArray();
+			for (int I = 0; I < A.Length; I++)
+				if (A[I] >= 'a' && A[I] <= 'z') A[I] = (char)(A[I] - 32);
+			return new string(A);
+		}
+
+		public static string LowerCase(string S)
+		{
+			char[] A = (S ?? "").ToCharArray();
+			for (int I = 0; I < A.Length; I++)
+				if (A[I] >= 'A' && A[I] <= 'Z') A[I] = (char)(A[I] + 32);
+			return new string(A);
+		}
+
+		public static string AnsiUpperCase(string S) => (S ?? "").ToUpperInvariant();
+
+		public static string AnsiLowerCase(string S) => (S ?? "").ToLowerInvariant();
+
+		public static int CompareText(string S1, string S2) => string.CompareOrdinal(UpperCase(S1), UpperCase(S2));
+
+		public static bool SameText(string S1, string S2) => CompareText(S1, S2) == 0;
+
+		public static int AnsiCompareText(string S1, string S2) => string.Compare(S1 ?? "", S2 ?? "", StringComparison.OrdinalIgnoreCase);
+
+		public static int AnsiCompareStr(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
+
+		public static string ExpandFileName(string FileName) => global::System.IO.Path.GetFullPath(FileName);
+
+		public static string ExtractFileExt(string FileName) => global::System.IO.Path.GetExtension(FileName ?? "");
+
 		public static bool FileExists(string FileName) => !string.IsNullOrEmpty(FileName) && global::System.IO.File.Exists(FileName);
 
 		public static int AnsiPos(string Substr, string S) => Borland.Delphi.System.Unit.Pos(Substr, S);
