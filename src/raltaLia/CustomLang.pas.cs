@@ -134,10 +134,10 @@ namespace raltaLia
                                 // Reaching here means no row exists yet for this path.
                                 if (J <= -1)
                                 {
-                                    SName = di(Self, str);
+                                    SName = RetComp(Self, str);
                                     if (!SameString(SName, ""))
                                     {
-                                        // Keeps what follows the first delimiter of the di result
+                                        // Keeps what follows the first delimiter of the RetComp result
                                         // and puts this row's own Path in front of it.
                                         SName = Path + (char)Self.FLangDelim + CopyText(SName, SysUtils.AnsiPos(((char)Self.FLangDelim).ToString(), SName) + 1, int.MaxValue);
                                         Self.FMultiLines.Add(SName);

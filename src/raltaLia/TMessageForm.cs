@@ -17,7 +17,7 @@
         using TReader = Borland.Vcl.Classes.TReader;
         using TWriter = Borland.Vcl.Classes.TWriter;
 
-        internal class TMessageForm : System.ComponentModel.Component, Borland.Vcl.Classes.IComponentHooks, Borland.Vcl.Classes.ILanguageNotifier
+        internal partial class TMessageForm : System.ComponentModel.Component, Borland.Vcl.Classes.IComponentHooks, Borland.Vcl.Classes.ILanguageNotifier
         {
             /// <summary>
             /// Runs the unit's class constructor before any member of this type is used, so
@@ -42,7 +42,7 @@
             /// </summary>
             [System.CLSCompliant(false)]
             [System.Runtime.InteropServices.ComVisible(false)]
-            protected internal class MessageFormClass : ClassReference
+            protected internal partial class MessageFormClass : ClassReference
             {
                 public MessageFormClass() : base()
                 {

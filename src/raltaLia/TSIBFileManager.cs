@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Text;
 using Borland.Delphi.System;
 using Borland.Vcl.Classes;
@@ -8,7 +9,7 @@ using Borland.Vcl.Forms;
 
 namespace raltaLia
 {
-    public partial class TSIBFileManager : MarshalByRefObject, IDisposable
+    public partial class TSIBFileManager : MarshalByRefObject, IDisposable, ILanguageNotifier
   {
       #region FileManager
     internal string GetOwnerNames(int Index)
@@ -764,5 +765,108 @@ namespace raltaLia
     TObjectHelper.Dispatch(this, ref Message);
   }
   #endregion
+  // Carried over from TSiLangSourceCode.delphi.txt.cs: the two-argument constructor, the
+  // TPersistent hooks, ClassType and the class reference.
+		/// <summary>
+		/// The file is read only if it exists. Otherwise the manager starts empty. NowriteMode is
+		/// not used here.
+		/// </summary>
+		public TSIBFileManager([In] string AFileName, [In, DefaultParameterValue(default(SettingKind))] SettingKind NowriteMode) : 
+				this()
+		{
+			if (Borland.Vcl.SysUtils.Unit.FileExists(AFileName))
+				ReadFileContent(AFileName);
+		}
+
+		void ILanguageNotifier.AssignTo(MarshalByRefObject Dest)
+		{
+			AssignTo(Dest);
+		}
+
+		void ILanguageNotifier.DefineProperties(TFiler Filer)
+		{
+			DefineProperties(Filer);
+		}
+
+		MarshalByRefObject ILanguageNotifier.GetOwner()
+		{
+			return GetOwner();
+		}
+
+		[return: TAliasType(typeof(TClass))]
+		public ClassReference ClassType()
+		{
+			return TObjectHelper.ClassType(this);
+		}
+
+		public static string ClassName(TSIBFileManagerClass Self)
+		{
+			return TObjectHelper.ClassName(Self);
+		}
+
+		public static bool ClassNameIs(TSIBFileManagerClass Self, [In] string Name)
+		{
+			return TObjectHelper.ClassNameIs(Self, Name);
+		}
+
+		[return: TAliasType(typeof(TClass))]
+		public static ClassReference ClassParent(TSIBFileManagerClass Self)
+		{
+			return TObjectHelper.ClassParent(Self);
+		}
+
+		public static Type ClassInfo(TSIBFileManagerClass Self)
+		{
+			return TObjectHelper.ClassInfo(Self);
+		}
+
+		public static bool InheritsFrom(TSIBFileManagerClass Self, ClassReference AClass)
+		{
+			return TObjectHelper.InheritsFrom(Self, AClass);
+		}
+
+		public static System.Reflection.MemberInfo MethodAddress(TSIBFileManagerClass Self, [In] string AName)
+		{
+			return TObjectHelper.MethodAddress(Self, AName);
+		}
+
+		public static string MethodName(TSIBFileManagerClass Self, System.Reflection.MemberInfo ACode)
+		{
+			return TObjectHelper.MethodName(Self, ACode);
+		}
+
+
+		static TSIBFileManager()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
+		}
+
+		[CLSCompliant(false)]
+		[ComVisible(false)]
+		public partial class TSIBFileManagerClass : ClassReference
+		{
+			public TSIBFileManagerClass()
+			{
+				FInstanceTypeHandle = typeof(TSIBFileManager).TypeHandle;
+			}
+
+			static TSIBFileManagerClass()
+			{
+				Instance = new TSIBFileManagerClass();
+				RuntimeHelpers.RunClassConstructor(typeof(TSIBFileManager).TypeHandle);
+			}
+
+			public virtual object CreateInstance()
+			{
+				return new TSIBFileManager();
+			}
+
+			public virtual object CreateWithFileName([In] string AFileName, [In, DefaultParameterValue(default(SettingKind))] SettingKind NowriteMode)
+			{
+				return new TSIBFileManager(AFileName, NowriteMode);
+			}
+
+		}
+
 }
 }

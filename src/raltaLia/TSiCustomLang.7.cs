@@ -132,12 +132,12 @@ public partial class TsiCustomLang : Component {
                             }
                           }
                           if (!F) {
-                            // When di returns a row, its fields are reused under the new key.
+                            // When RetComp returns a row, its fields are reused under the new key.
                             // AnsiPos is 1-based, so Substring at that index drops everything up
                             // to and including the first delimiter. For example, with ";" and
                             // "X;a;b", AnsiPos is 2 and Substring(2) is "a;b", giving Base +
                             // ";a;b".
-                            TSE = di(Self, Temp);
+                            TSE = RetComp(Self, Temp);
                             if (!SameStr(TSE, "")) {
                               TSE = Base + Delim + TSE.Substring(SysUtils.AnsiPos(Delim, TSE));
                               AStrings.Add(TSE);
@@ -170,7 +170,7 @@ public partial class TsiCustomLang : Component {
                               }
                             }
                             if (!F) {
-                              TSE = di(Self, Temp);
+                              TSE = RetComp(Self, Temp);
                               if (!SameStr(TSE, "")) {
                                 TSE = Base + Delim + TSE.Substring(SysUtils.AnsiPos(Delim, TSE));
                                 AStrings.Add(TSE);
@@ -204,7 +204,7 @@ public partial class TsiCustomLang : Component {
                                     }
                                   }
                                   if (!F) {
-                                    TSE = di(Self, Temp);
+                                    TSE = RetComp(Self, Temp);
                                     if (!SameStr(TSE, "")) {
                                       TSE = Base + Delim + TSE.Substring(SysUtils.AnsiPos(Delim, TSE));
                                       AStrings.Add(TSE);
@@ -261,7 +261,7 @@ public partial class TsiCustomLang : Component {
                                   }
                                 }
                                 if (!F) {
-                                  TSE = di(Self, Temp);
+                                  TSE = RetComp(Self, Temp);
                                   if (!SameStr(TSE, "")) {
                                     TSE = Base + Delim + TSE.Substring(SysUtils.AnsiPos(Delim, TSE));
                                     AStrings.Add(TSE);
@@ -367,7 +367,7 @@ public partial class TsiCustomLang : Component {
                       break;
                     }
                     if (Index == -1) {
-                      W = di(Self, Temp);
+                      W = RetComp(Self, Temp);
                       if (!SameStr(W, "")) {
                         if (Propty == TStringsType.stMultiLines) W = CompName + "." + L[G].Name + Delim + W.Substring(SysUtils.AnsiPos(Delim, W)); else {
                           if (Propty == TStringsType.stFonts && !Self.NotHandledProperty(CompName, "Charset")) {
@@ -468,7 +468,7 @@ public partial class TsiCustomLang : Component {
                       }
                     }
                     if (!F) {
-                      W = di(Self, Temp);
+                      W = RetComp(Self, Temp);
                       if (!SameStr(W, "")) {
                         W = Base + "." + L[G].Name + Delim + W.Substring(SysUtils.AnsiPos(Delim, W));
                         AStrings.Add(W);
@@ -504,7 +504,7 @@ public partial class TsiCustomLang : Component {
                           }
                         }
                         if (!F) {
-                          W = di(Self, Temp);
+                          W = RetComp(Self, Temp);
                           if (!SameStr(W, "")) {
                             W = Base + "." + L[G].Name + "." + K1[H].Name + Delim + W.Substring(SysUtils.AnsiPos(Delim, W));
                             AStrings.Add(W);

@@ -153,7 +153,14 @@ namespace raltaLia
 		stLocales = 8,
 		stCollections = 9,
 		stCharSets = 10,
-		stListView_TreeView_Items = 11
+		stListView_TreeView_Items = 11,
+		stMenus = 12,
+		stGlyphs = 13,
+		stRecords = 14,
+		stActionsVisibility = 15,
+		stWebDispatcherItems = 16,
+		stCurrentSLangs = 17,
+		stCount = 18
 	}
 	public enum TTestModeKind : byte
 	{

@@ -56,7 +56,7 @@ namespace raltaLia
 			int stop_ = base.Count - 1;
 			for (i = 0; i <= stop_; i++)
 			{
-				if (SysUtils.Unit.AnsiCompareText(Identifier, this[i].Identifier) == 0)
+				if (Borland.Vcl.SysUtils.Unit.AnsiCompareText(Identifier, this[i].Identifier) == 0)
 				{
 					Result = this[i];
 					break;
@@ -98,12 +98,12 @@ namespace raltaLia
 			}
 
 			/// <summary>
-			/// Factory used to create the collection from its class reference. The item class and
-			/// the owner are passed through unchanged.
+			/// Factory used to create the collection from its class reference. The item class is
+			/// passed through unchanged; the base signature carries no owner, so it is nil.
 			/// </summary>
-			public override object CreateInstance([TAliasType(typeof(TsiExtendedItemClass))] TsiExtendedItem.ExtendedItemFactory ItemClass, Component AOwner)
+			public override object CreateInstance([TAliasType(typeof(TsiExtendedItemClass))] TCollectionItem.CollectionItemClass ItemClass)
 			{
-				return new TsiExtendedItems(ItemClass, AOwner);
+				return new TsiExtendedItems((TsiExtendedItem.ExtendedItemFactory)ItemClass, null);
 			}
 
 		}

@@ -86,7 +86,7 @@ namespace raltaLia
             return Result;
         }
 
-        private static object FindObjectByPath([In] ref e Frame, [In] string Path, [In] object Obj)
+        private static object FindObjectByPath([In] ref MemberHolder Frame, [In] string Path, [In] object Obj)
         {
             object Result = null;
             TsiPropInfoList L = new TsiPropInfoList(Obj, (Borland.Vcl.TypInfo.TTypeKinds)261886);
@@ -94,17 +94,17 @@ namespace raltaLia
             {
                 // Tries the part before '[' first for indexed paths, then falls back to the part
                 // before '.'; when neither is present both lookups use an empty name.
-                Frame.PP = L.Find(Path.Substring(0, Math.Max(Borland.Delphi.System.Unit.Pos("[", Path) - 1, 0)));
-                if (Frame.PP == null)
-                    Frame.PP = L.Find(Path.Substring(0, Math.Max(Borland.Delphi.System.Unit.Pos(".", Path) - 1, 0)));
+                Frame.Member = L.Find(Path.Substring(0, Math.Max(Borland.Delphi.System.Unit.Pos("[", Path) - 1, 0)));
+                if (Frame.Member == null)
+                    Frame.Member = L.Find(Path.Substring(0, Math.Max(Borland.Delphi.System.Unit.Pos(".", Path) - 1, 0)));
 
-                if (Frame.PP == null)
+                if (Frame.Member == null)
                 {
                     return Result;
                 }
                 else
                 {
-                    Result = Unit.siGetObjectProp(Obj, Frame.PP);
+                    Result = Unit.siGetObjectProp(Obj, Frame.Member);
                     if (Result is TCollection)
                     {
                         int PStart = Borland.Delphi.System.Unit.Pos("[", Path);
@@ -126,7 +126,7 @@ namespace raltaLia
             return Result;
         }
 
-        private static bool HasDataToStore([In] TsiCustomLang Self, [In] ref i Frame)
+        private static bool HasDataToStore([In] TsiCustomLang Self, [In] ref FilerContext Frame)
         {
             bool Result = false;
             
@@ -161,7 +161,7 @@ namespace raltaLia
             return Result;
         }
 
-        private static int IndexOfStoredText([In] ref h Frame, [In] string SText)
+        private static int IndexOfStoredText([In] ref TReadPropsFrame Frame, [In] string SText)
         {
             int Result = Frame.STList.IndexOf(Frame.Lst.get_Strings(Frame.I));
             if (Result < 0)

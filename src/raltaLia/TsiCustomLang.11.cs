@@ -1,6 +1,5 @@
 namespace raltaLia {
-    public partial class TsiCustomLang : System.ComponentModel.Component, System.IDisposable, Borland.Vcl.Classes.__nf5c2e5201f92e8f1eee2e061, Borland.Vcl.Classes.__n25f2fd84ce619450d147d096 {
-        private const int StringsTypeCount = 12;
+    public partial class TsiCustomLang : System.ComponentModel.Component, System.IDisposable, Borland.Vcl.Classes.IComponentHooks, Borland.Vcl.Classes.ILanguageNotifier {
         private const Borland.Vcl.TypInfo.TTypeKinds PropertyTypeKinds = (Borland.Vcl.TypInfo.TTypeKinds)261886;
 
         internal void SetLangDispatcher([System.Runtime.InteropServices.In] TsiLangDispatcher Value) {
@@ -64,8 +63,8 @@ namespace raltaLia {
             } else if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) {
                 // The error includes the owner's class name when there is an owner, to show which
                 // form holds the bad value.
-                if ((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this) != null) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.at.fh, "%s: %d - is not a valid property value!\rValue must be within [1..%d]!", new object[3] {Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.__nef0726f7190bd53527b35cfc((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this))), (object)Value, (object)this.NumOfLanguages});
-                throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.at.fh, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {(object)Value, (object)this.NumOfLanguages});
+                if ((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this) != null) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%s: %d - is not a valid property value!\rValue must be within [1..%d]!", new object[3] {Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this))), (object)Value, (object)this.NumOfLanguages});
+                throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {(object)Value, (object)this.NumOfLanguages});
             }
         }
         internal void SetNumLang(int Value) {
@@ -74,7 +73,7 @@ namespace raltaLia {
                     // Trimming only happens when the count shrinks. A larger count is padded
                     // afterwards by NormalizeStrings rather than here.
                     for (int typeIndex = 0; typeIndex < StringsTypeCount; typeIndex++) {
-                        Borland.Vcl.Classes.TStrings list = this.GetPropListByType((raltaLia.TsiCustomLang.TStringsType)typeIndex);
+                        Borland.Vcl.Classes.TStrings list = this.GetPropListByType((raltaLia.TStringsType)typeIndex);
                         if ((object)list != null) {
                             for (int index = 0; index < list.Count; index++) {
                                 // Each stored line holds one text per language, separated by the
@@ -82,7 +81,7 @@ namespace raltaLia {
                                 // Value + 2 keeps the first Value + 1 fields: the leading field
                                 // plus one text per remaining language. For example, with 3
                                 // languages reduced to 2, "Name|A|B|C" becomes "Name|A|B".
-                                list.set_Strings(index, Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(list.get_Strings(index), 1, raltaLia.Unit.WordPosition(Value + 2, list.get_Strings(index), Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b((char)this.FLangDelim)) - 1));
+                                list.set_Strings(index, Borland.Delphi.System.Unit.Copy(list.get_Strings(index), 1, raltaLia.Unit.WordPosition(Value + 2, list.get_Strings(index), Borland.Delphi.System.Unit.Chr((char)this.FLangDelim)) - 1));
                             }
                         }
                     }
@@ -252,7 +251,7 @@ namespace raltaLia {
             }
         }
         internal bool GetTranslateOwner() {
-            return this.FDoNotList.IndexOf(Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.__nef0726f7190bd53527b35cfc((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this)))) < 0;
+            return this.FDoNotList.IndexOf(Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this)))) < 0;
         }
         internal void SetStringsTypes(Borland.Vcl.Classes.TStrings Value) {
             if (!object.Equals((object)Value, (object)this.FStringsTypes)) {
@@ -276,7 +275,7 @@ namespace raltaLia {
             if (this.FResourceLanguageIndex != Value) {
                 // The range is checked only at run time. While loading, any value is accepted
                 // because FNumLang may not be known yet.
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) if ((int)Value < 1 || (int)Value > this.FNumLang) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.at.fh, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {(object)Value, (object)this.NumOfLanguages});
+                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) if ((int)Value < 1 || (int)Value > this.FNumLang) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {(object)Value, (object)this.NumOfLanguages});
                 this.FResourceLanguageIndex = Value;
                 // At run time the string collection is re-sorted by the new resource language
                 // index.
@@ -297,7 +296,7 @@ namespace raltaLia {
                 int length = values?.Length ?? 0;
                 for (int position = 1; position <= length; position++) {
                     // position is 1-based, so position - 1 addresses the character.
-                    if ((int)values[position - 1] == (int)OldDelim) Borland.Delphi.System.Unit.__ncafe2d68e7e29d260da0ace1(ref values, position - 1, (char)NewDelim);
+                    if ((int)values[position - 1] == (int)OldDelim) Borland.Delphi.System.Unit.SetStringChar(ref values, position - 1, (char)NewDelim);
                 }
                 this.FExtendedTranslations[itemIndex].Values = values;
             }
@@ -391,7 +390,7 @@ namespace raltaLia {
                 // trailing delimiter.
                 if (this.FSysChange && this.FSystem.Count == 0) {
                     for (int index = 1; index < 16; index++) {
-                        this.FSystem.Add(string.Concat(raltaLia.Unit.LocalesNames[index - 1], Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b((char)this.FLangDelim), this.MyLocales[index - 1], Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b((char)this.FLangDelim)));
+                        this.FSystem.Add(string.Concat(raltaLia.Unit.LocalesNames[index - 1], Borland.Delphi.System.Unit.Chr((char)this.FLangDelim), this.MyLocales[index - 1], Borland.Delphi.System.Unit.Chr((char)this.FLangDelim)));
                     }
                 }
             }
@@ -433,7 +432,7 @@ namespace raltaLia {
                         // Padding is inserted from the end toward the start, stepping back two
                         // characters each time, and wraps to the end once the position reaches 1.
                         // This spreads the padding through the text.
-                        Borland.Delphi.System.Unit.__n82cadd7a30a501b551c24b94(Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b(this.FLangDispatcher.FTestModeInfo.FPaddingChar), ref result, insertPosition);
+                        Borland.Delphi.System.Unit.Insert(Borland.Delphi.System.Unit.Chr(this.FLangDispatcher.FTestModeInfo.FPaddingChar), ref result, insertPosition);
                         insertPosition -= 2;
                         if (insertPosition <= 1) insertPosition = (result?.Length ?? 0) - 1;
                     }
@@ -459,11 +458,11 @@ namespace raltaLia {
                 if (kind == Borland.Vcl.TypInfo.TTypeKind.tkWString) {
                     if (this.FStoreAsUTF8) {
                         Borland.Delphi.System.AnsiString utf8Value;
-                        utf8Value.Data = Borland.Delphi.System.Unit.__nb13b4484d67b9c3774c37499(value);
+                        utf8Value.Data = Borland.Delphi.System.Unit.as_AnsiString(value);
                         Borland.Vcl.TypInfo.Unit.SetWideStrProp(AObject, PInfo, raltaLia.Unit.siUTF8Decode(utf8Value));
                     } else {
                         Borland.Delphi.System.AnsiString ansiValue;
-                        ansiValue.Data = Borland.Delphi.System.Unit.__nb13b4484d67b9c3774c37499(value);
+                        ansiValue.Data = Borland.Delphi.System.Unit.as_AnsiString(value);
                         Borland.Vcl.TypInfo.Unit.SetWideStrProp(AObject, PInfo, raltaLia.Unit.AnsiStringToWideStringCP(ansiValue, this.CurrentCharset));
                     }
                 } else Borland.Vcl.TypInfo.Unit.SetStrProp(AObject, PInfo, value);
@@ -479,7 +478,7 @@ namespace raltaLia {
         internal void IntSetStringProp([System.Runtime.InteropServices.In] object Obj, [System.Runtime.InteropServices.In] string PropName, [System.Runtime.InteropServices.In] string PropValue) {
             // Properties are looked up by name on the object's class. An unknown name does
             // nothing.
-            System.Reflection.MemberInfo propInfo = Borland.Vcl.TypInfo.Unit.GetPropInfo(Borland.Delphi.System.TObjectHelper.ClassInfo(Borland.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(Obj)), PropName);
+            System.Reflection.MemberInfo propInfo = Borland.Vcl.TypInfo.Unit.GetPropInfo(Borland.Delphi.System.TObjectHelper.ClassInfo(Borland.Delphi.System.Unit.as_TObject(Obj)), PropName);
             if ((object)propInfo != null) this.siSetStrProp(Obj, propInfo, PropValue);
         }
         internal void SetDefaultLanguage([System.Runtime.InteropServices.In] int Value) {
@@ -512,14 +511,14 @@ namespace raltaLia {
             caption = this.GetTextFrom(this.FDlgsCaptions, caption, true);
             if (this.FStoreAsUTF8) {
                 Borland.Delphi.System.AnsiString utf8Caption;
-                utf8Caption.Data = Borland.Delphi.System.Unit.__nb13b4484d67b9c3774c37499(caption);
+                utf8Caption.Data = Borland.Delphi.System.Unit.as_AnsiString(caption);
                 return raltaLia.Unit.siUTF8Decode(utf8Caption);
             } else return caption;
         }
         internal string SpecialTrim([System.Runtime.InteropServices.In] string S) {
             string result = S;
-            while (!string.IsNullOrEmpty(result) && (int)result[0] == (int)this.FLangDelim) Borland.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref result, 1, 1);
-            while (!string.IsNullOrEmpty(result) && (int)result[result.Length - 1] == (int)this.FLangDelim) Borland.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref result, result.Length, 1);
+            while (!string.IsNullOrEmpty(result) && (int)result[0] == (int)this.FLangDelim) Borland.Delphi.System.Unit.Delete(ref result, 1, 1);
+            while (!string.IsNullOrEmpty(result) && (int)result[result.Length - 1] == (int)this.FLangDelim) Borland.Delphi.System.Unit.Delete(ref result, result.Length, 1);
             return result;
         }
         internal void SetOnLanguageChanging([System.Runtime.InteropServices.In] raltaLia.TLanguageChangingEvent Value) {

@@ -18,7 +18,7 @@ namespace raltaLia
 		for (J = 0; J <= J1; J ++)
 		{
 			// The first match wins, so duplicate texts later in the list are never returned.
-			if (Unit.SameText(Self.GetTextFromByIndex(Self.FTmpStrings, J, true), NewValue))
+			if (Borland.Vcl.SysUtils.Unit.SameText(Self.GetTextFromByIndex(Self.FTmpStrings, J, true), NewValue))
 			{
 				Result = Self.FTmpStrings[J];
 				break;

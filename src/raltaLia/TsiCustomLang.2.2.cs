@@ -3,7 +3,7 @@ using Borland.Vcl.Classes;
 namespace raltaLia
 {
     /// <summary>Non-visual component to store, load, change an application's translations.</summary>
-    public partial class TsiCustomLang : System.ComponentModel.Component, System.IDisposable, ILocalAndRemote, ILocalOnly
+    public partial class TsiCustomLang : System.ComponentModel.Component, System.IDisposable, IComponentHooks, ILanguageNotifier
     {
         private const int csDesigningFlag = 16;
         private const int StringsTypeCount = 12;
@@ -156,7 +156,7 @@ namespace raltaLia
 
         }
 
-        void ILocalAndRemote.Notification(System.ComponentModel.Component AComponent, TOperation Operation)
+        void IComponentHooks.Notification(System.ComponentModel.Component AComponent, TOperation Operation)
         {
             Notification(AComponent, Operation);
         }
@@ -377,9 +377,9 @@ namespace raltaLia
         /// <summary>Adjusts all of the values in the strings to contain the same number of delimiters. </summary>
         protected internal void NormalizeStrings()
         {
-            NormalizeList(FStrings);
-            NormalizeList(FDlgsCaptions);
-            NormalizeList(FSystem);
+            PadLanguageColumns(this, FStrings);
+            PadLanguageColumns(this, FDlgsCaptions);
+            PadLanguageColumns(this, FSystem);
         }
 
         /// <summary>Returns a translation record that holds Value for one language and is empty for the others.</summary>
@@ -458,7 +458,7 @@ namespace raltaLia
                 Frame.I = 0;
                 while (Frame.I < Frame.Lst.Count)
                 {
-                    Index = GetSectionIndex(ref Frame, Frame.Lst.get_Strings(Frame.I));
+                    Index = IndexOfStoredText(ref Frame, Frame.Lst.get_Strings(Frame.I));
                     if (Index > -1 && Frame.I < Frame.Lst.Count - 1)
                     {
                         Frame.I = Frame.I + 1;
@@ -480,7 +480,7 @@ namespace raltaLia
                         {
                             List.Clear();
                         };
-                        while (Frame.I < Frame.Lst.Count && GetSectionIndex(ref Frame, Frame.Lst.get_Strings(Frame.I)) <= -1)
+                        while (Frame.I < Frame.Lst.Count && IndexOfStoredText(ref Frame, Frame.Lst.get_Strings(Frame.I)) <= -1)
                         {
                             if (List != null)
                             {
@@ -557,10 +557,7 @@ namespace raltaLia
                 {
                     string S = Borland.Vcl.TypInfo.Unit.GetEnumName(typeof(TStringsType), (int)st) + "\r\n";
                     byte[] Bytes = Borland.Delphi.System.Unit.BytesOf(S);
-                    // The byte count is S.Length << 1, two bytes per character, so this assumes
-                    // BytesOf returns two bytes per char; for "stCaptions\r\n" (12 chars) it
-                    // writes 24 bytes.
-                    Stream.Write(Bytes, S.Length << 1);
+                    Stream.Write(Bytes, Bytes.Length);
                     S = "";
                     int Count = List.Count;
                     for (int i = 0; i < Count; i++)
@@ -572,7 +569,7 @@ namespace raltaLia
                     if (S != "")
                     {
                         Bytes = Borland.Delphi.System.Unit.BytesOf(S);
-                        Stream.Write(Bytes, S.Length << 1);
+                        Stream.Write(Bytes, Bytes.Length);
                     };
                 };
             }
@@ -581,13 +578,13 @@ namespace raltaLia
         /// <summary>Called by the streaming system to register the binary translation data property.</summary>
         protected internal virtual void DefineProperties(TFiler Filer)
         {
-            TDefinePropsFrame Frame = new TDefinePropsFrame();
+            FilerContext Frame = new FilerContext();
             Frame.Filer = Filer;
             TComponentHelper.DefineProperties(this, Frame.Filer);
-            Frame.Filer.DefineBinaryProperty("TranslationData", ReadOurStrProps, WriteOurStrProps, HasTranslationData(this, ref Frame));
+            Frame.Filer.DefineBinaryProperty("TranslationData", ReadOurStrProps, WriteOurStrProps, HasDataToStore(this, ref Frame));
         }
 
-        void ILocalOnly.DefineProperties(TFiler Filer)
+        void ILanguageNotifier.DefineProperties(TFiler Filer)
         {
             DefineProperties(Filer);
         }
@@ -681,7 +678,7 @@ namespace raltaLia
             };
         }
 
-        void ILocalAndRemote.Loaded()
+        void IComponentHooks.Loaded()
         {
             Loaded();
         }
@@ -707,7 +704,7 @@ namespace raltaLia
                     if ((CurValue ?? "") != (Values ?? ""))
                     {
                         Values = "";
-                        TsiExtendedTranslation Item = FExtendedTranslations[i];
+                        TsiExtendedItem Item = FExtendedTranslations[i];
                         int LangCount = FNumLang;
                         for (int Lang = 1; Lang <= LangCount; Lang++)
                         {

@@ -1,11 +1,10 @@
 namespace raltaLia {
-    public partial class TsiCustomLang : System.ComponentModel.Component, System.IDisposable, Borland.Vcl.Classes.__nf5c2e5201f92e8f1eee2e061, Borland.Vcl.Classes.__n25f2fd84ce619450d147d096 {
+    public partial class TsiCustomLang : System.ComponentModel.Component, System.IDisposable, Borland.Vcl.Classes.IComponentHooks, Borland.Vcl.Classes.ILanguageNotifier {
         /// <summary>
         /// Type-kind sets and the component-state bit are passed as raw integers. ClassTypeKinds is
         /// used wherever a property must be an object-typed TFont.
         /// </summary>
         private const int ClassTypeKinds = 128;
-        private const int PropertyTypeKinds = 261886;
         private const int DesigningComponentState = 16;
         /// <summary>
         /// Button set and the result compared against it for the Yes/No prompt in the constructor;
@@ -21,7 +20,7 @@ namespace raltaLia {
             // batch changes and then call this once.
             if (!FSIBLoading && (object)owner != null && !BlockLanguageChanging)
             {
-                ChangeLanguageFrame frame = new ChangeLanguageFrame();
+                TestModeState frame = new TestModeState();
                 // Test mode needs a dispatcher. Without FLangDispatcher the frame never enters
                 // test mode.
                 frame.TestMode = (object)FLangDispatcher != null && FLangDispatcher.TestModeInfo.Active;
@@ -30,9 +29,9 @@ namespace raltaLia {
                 // end), never both. They also run only on a full pass (FPropForChange == -1), not
                 // when a single list is being refreshed.
                 if (FTranslateExtendedFirst && FPropForChange == -1) ChangeLangForExtended();
-                string ownerClassName = Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.__nef0726f7190bd53527b35cfc((object)owner));
-                string langDelimiter = Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b((char)FLangDelim);
-                Borland.Vcl.TypInfo.TTypeKinds stringKinds = (Borland.Vcl.TypInfo.TTypeKinds)(int)(uint)Borland.Delphi.System.Unit.__n6ffda8d2dab056e496fa4ef9((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0);
+                string ownerClassName = Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject((object)owner));
+                string langDelimiter = Borland.Delphi.System.Unit.Chr((char)FLangDelim);
+                Borland.Vcl.TypInfo.TTypeKinds stringKinds = (Borland.Vcl.TypInfo.TTypeKinds)(int)(uint)Unit.tkStrings;
                 Borland.Vcl.Graphics.TFont font;
                 string text, translation;
                 try {
@@ -42,56 +41,56 @@ namespace raltaLia {
                     if (FCaptions.Count > 0 && TranslateOwner && FSmartProps.IndexOf(string.Concat(ownerClassName, ".Caption")) < 0 && ObjectHasProperty(owner, "Caption", "", stringKinds))
                     {
                         text = FCaptions.get_Strings(0);
-                        if (Unit.siCompareText(Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(text, 1, Borland.Delphi.System.Unit.Pos(langDelimiter, text) - 1), ownerClassName) == 0)
+                        if (Unit.siCompareText(Borland.Delphi.System.Unit.Copy(text, 1, Borland.Delphi.System.Unit.Pos(langDelimiter, text) - 1), ownerClassName) == 0)
                         {
                             translation = IntExtractTranslation(text, FLangDelim, FActLang);
                             // In test mode an empty translation for any language after the first
                             // is replaced by a generated marker string, so untranslated text stays
                             // visible. Language 1 is left alone.
-                            if (frame.TestMode && Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(text, FLangDelim);
+                            if (frame.TestMode && Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(text, FLangDelim);
                             // With ttGetDefault an empty translation falls back to the default
                             // text of the same entry. With ttNoChange the current caption is kept,
                             // because an empty result is never assigned.
-                            if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = GetTextFromByIndex(FCaptions, 0, true);
-                            if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(translation, "") != 0) SetObjectStrProperty(owner, "Caption", translation);
+                            if (Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = GetTextFromByIndex(FCaptions, 0, true);
+                            if (Borland.Delphi.System.Unit.CompareStr(translation, "") != 0) SetObjectStrProperty(owner, "Caption", translation);
                         }
                     }
                     if (FHints.Count > 0 && TranslateOwner && FSmartProps.IndexOf(string.Concat(ownerClassName, ".Hint")) < 0 && ObjectHasProperty(owner, "Hint", "", stringKinds))
                     {
                         text = FHints.get_Strings(0);
-                        if (Unit.siCompareText(Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(text, 1, Borland.Delphi.System.Unit.Pos(langDelimiter, text) - 1), ownerClassName) == 0)
+                        if (Unit.siCompareText(Borland.Delphi.System.Unit.Copy(text, 1, Borland.Delphi.System.Unit.Pos(langDelimiter, text) - 1), ownerClassName) == 0)
                         {
                             translation = IntExtractTranslation(text, FLangDelim, FActLang);
-                            if (frame.TestMode && Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(text, FLangDelim);
-                            if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = GetTextFromByIndex(FHints, 0, true);
-                            if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(translation, "") != 0) SetObjectStrProperty(owner, "Hint", translation);
+                            if (frame.TestMode && Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(text, FLangDelim);
+                            if (Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = GetTextFromByIndex(FHints, 0, true);
+                            if (Borland.Delphi.System.Unit.CompareStr(translation, "") != 0) SetObjectStrProperty(owner, "Hint", translation);
                         }
                     }
                 }
                 catch (System.Exception error) {
-                    Borland.Delphi.System.Unit.__n27183e02080b4dd4d85181a9 = error;
-                    Borland.Delphi.System.Unit.__n27183e02080b4dd4d85181a9 = null;
+                    Borland.Delphi.System.Unit.E = error;
+                    Borland.Delphi.System.Unit.E = null;
                 }
 
                 // FPropForChange selects one list: 0 captions, 1 hints, 2 display labels, 3 or 10
                 // fonts, 4 multilines, 7 others, 8 locales, 9 collections. -1 means all of them.
-                if (FPropForChange == -1 || FPropForChange == 0) ChangeStringsProps(ref frame, this, FCaptions, TStringsType.stCaptions);
-                if (FPropForChange == -1 || FPropForChange == 1) ChangeStringsProps(ref frame, this, FHints, TStringsType.stHints);
-                if (FPropForChange == -1 || FPropForChange == 2) ChangeStringsProps(ref frame, this, FDisplayLabels, TStringsType.stDisplayLabels);
+                if (FPropForChange == -1 || FPropForChange == 0) dp(ref frame, this, FCaptions, TStringsType.stCaptions);
+                if (FPropForChange == -1 || FPropForChange == 1) dp(ref frame, this, FHints, TStringsType.stHints);
+                if (FPropForChange == -1 || FPropForChange == 2) dp(ref frame, this, FDisplayLabels, TStringsType.stDisplayLabels);
                 // Font lists are skipped when the owner has no TFont Font property; the
                 // constructor sets FDontHandleFonts for that case.
-                if (FPropForChange == -1 || FPropForChange == 3 || FPropForChange == 10) if (!FDontHandleFonts) ChangeStringsProps(ref frame, this, FFonts, TStringsType.stFonts);
+                if (FPropForChange == -1 || FPropForChange == 3 || FPropForChange == 10) if (!FDontHandleFonts) dp(ref frame, this, FFonts, TStringsType.stFonts);
                 // The owner's font row is handled here, after the control fonts and regardless of
                 // FPropForChange. It uses entry 0 of FFonts only when that entry's name matches
                 // the owner class.
                 if (FFonts.Count > 0 && TranslateOwner && FSmartProps.IndexOf(string.Concat(ownerClassName, ".Font")) < 0 && ObjectHasProperty(owner, "Font", "TFont", (Borland.Vcl.TypInfo.TTypeKinds)ClassTypeKinds))
                 {
                     text = FFonts.get_Strings(0);
-                    if (Unit.siCompareText(Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(text, 1, Borland.Delphi.System.Unit.Pos(langDelimiter, text) - 1), ownerClassName) == 0)
+                    if (Unit.siCompareText(Borland.Delphi.System.Unit.Copy(text, 1, Borland.Delphi.System.Unit.Pos(langDelimiter, text) - 1), ownerClassName) == 0)
                     {
                         translation = MemIni.Unit.ExtractTranslation(text, FLangDelim, FActLang);
-                        if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = GetTextFromByIndex(FFonts, 0, true);
-                        if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(translation, "") != 0)
+                        if (Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = GetTextFromByIndex(FFonts, 0, true);
+                        if (Borland.Delphi.System.Unit.CompareStr(translation, "") != 0)
                         {
                             // The owner was checked above to have a TFont "Font" property, so the
                             // cast is expected to succeed.
@@ -104,7 +103,7 @@ namespace raltaLia {
                         text = GetStringValue(FCharSets, ownerClassName, FActLang);
                         for (int charsetIndex = 0; charsetIndex < 19; charsetIndex++)
                         {
-                            if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(Unit.CHARSETSTR[charsetIndex], text) == 0)
+                            if (Borland.Delphi.System.Unit.CompareStr(Unit.CHARSETSTR[charsetIndex], text) == 0)
                             {
                                 font = Unit.siGetObjectProp(owner, Borland.Vcl.TypInfo.Unit.GetPropInfo((object)owner, "Font", default(Borland.Vcl.TypInfo.TTypeKinds))) as Borland.Vcl.Graphics.TFont;
                                 font.Charset = (Borland.Vcl.Graphics.TFontCharset)Unit.CHARSETVALS[charsetIndex];
@@ -113,15 +112,15 @@ namespace raltaLia {
                         }
                     }
                 }
-                if (FPropForChange == -1 || FPropForChange == 4) ChangeStringsProps(ref frame, this, FMultiLines, TStringsType.stMultiLines);
-                if (FPropForChange == -1 || FPropForChange == 7) ChangeStringsProps(ref frame, this, FOthers, TStringsType.stOtherStrings);
+                if (FPropForChange == -1 || FPropForChange == 4) dp(ref frame, this, FMultiLines, TStringsType.stMultiLines);
+                if (FPropForChange == -1 || FPropForChange == 7) dp(ref frame, this, FOthers, TStringsType.stOtherStrings);
                 // Locale settings are applied only when FSysChange is set, even on a full pass.
-                if (FPropForChange == -1 || FPropForChange == 8) if (FSysChange) ChangeStringsProps(ref frame, this, FSystem, TStringsType.stLocales);
-                if (FPropForChange == -1 || FPropForChange == 9) ChangeStringsProps(ref frame, this, FCollections, TStringsType.stCollections);
+                if (FPropForChange == -1 || FPropForChange == 8) if (FSysChange) dp(ref frame, this, FSystem, TStringsType.stLocales);
+                if (FPropForChange == -1 || FPropForChange == 9) dp(ref frame, this, FCollections, TStringsType.stCollections);
                 if (!FTranslateExtendedFirst && FPropForChange == -1) ChangeLangForExtended();
                 // The event fires once, after every selected list and the extended items have been
                 // applied.
-                if ((object)FOnChangeLanguage != null) OnChangeLanguage.Invoke(this);
+                if ((object)FOnChangeLanguage != null) FOnChangeLanguage.Invoke(this);
             }
         }
 
@@ -189,19 +188,19 @@ namespace raltaLia {
             // For 12 short months this yields 12 names with 11 commas.
             for (int month = 1; month <= 12; month++)
                 MyLocales[11] = string.Concat(MyLocales[11], Borland.Vcl.SysUtils.Unit.ShortMonthNames[month - 1], ",");
-            Borland.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref MyLocales[11], MyLocales[11]?.Length ?? 0, 1);
+            Borland.Delphi.System.Unit.Delete(ref MyLocales[11], MyLocales[11]?.Length ?? 0, 1);
             MyLocales[12] = "";
             for (int month = 1; month <= 12; month++)
                 MyLocales[12] = string.Concat(MyLocales[12], Borland.Vcl.SysUtils.Unit.LongMonthNames[month - 1], ",");
-            Borland.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref MyLocales[12], MyLocales[12]?.Length ?? 0, 1);
+            Borland.Delphi.System.Unit.Delete(ref MyLocales[12], MyLocales[12]?.Length ?? 0, 1);
             MyLocales[13] = "";
             for (int day = 1; day <= 7; day++)
                 MyLocales[13] = string.Concat(MyLocales[13], Borland.Vcl.SysUtils.Unit.ShortDayNames[day - 1], ",");
-            Borland.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref MyLocales[13], MyLocales[13]?.Length ?? 0, 1);
+            Borland.Delphi.System.Unit.Delete(ref MyLocales[13], MyLocales[13]?.Length ?? 0, 1);
             MyLocales[14] = "";
             for (int day = 1; day <= 7; day++)
                 MyLocales[14] = string.Concat(MyLocales[14], Borland.Vcl.SysUtils.Unit.LongDayNames[day - 1], ",");
-            Borland.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref MyLocales[14], MyLocales[14]?.Length ?? 0, 1);
+            Borland.Delphi.System.Unit.Delete(ref MyLocales[14], MyLocales[14]?.Length ?? 0, 1);
             FOptions = default(TsiLangOptions);
             FNeedAllDlgs = false;
             FChangingCursor = Borland.Vcl.Controls.Unit.crNone;
@@ -210,13 +209,13 @@ namespace raltaLia {
             FOverrideActionsValues = false;
             FStringsTypes = new Borland.Vcl.Classes.TStringList();
             for (int i = 1; i <= 2; i++)
-                FStringsTypes.Add(Borland.Delphi.System.Unit.__n433a4fb8f6cf7cb9320e9275(Unit.AdditionalNames[i - 1].Data));
+                FStringsTypes.Add(Borland.Delphi.System.Unit.StringOf(Unit.AdditionalNames[i - 1].Data));
             FSmartProps = new Borland.Vcl.Classes.TStringList();
             FOnInher = false;
             FFixedLanguages = new Borland.Vcl.Classes.TStringList();
-            FStringsColl = new TsiStringsCollection(TsiStringsCollectionItem.MetaClass.Instance, this);
-            FLangStringsColl = new TsiStringsCollection(TsiStringsCollectionItem.MetaClass.Instance, this);
-            FExtendedTranslations = new TsiExtendedItems(TsiExtendedItem.MetaClass.Instance, this);
+            FStringsColl = new TsiStringsCollection(TsiStringsCollectionItem.StringsCollectionItemFactory.Instance, this);
+            FLangStringsColl = new TsiStringsCollection(TsiStringsCollectionItem.StringsCollectionItemFactory.Instance, this);
+            FExtendedTranslations = new TsiExtendedItems(TsiExtendedItem.ExtendedItemFactory.Instance, this);
             FResourceLanguageIndex = 1;
             IgnoreRemoval = false;
             // Without an owner, font handling stays enabled. With an owner, it is disabled when
@@ -281,7 +280,7 @@ namespace raltaLia {
                 // Removed entries are moved into FTmpStrings rather than discarded outright.
                 if ((object)FTmpStrings == null) FTmpStrings = new Borland.Vcl.Classes.TStringList();
                 System.ComponentModel.Component owner = Borland.Vcl.Classes.TComponentHelper.get_Owner((System.ComponentModel.Component)this);
-                string langDelimiter = Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b((char)FLangDelim);
+                string langDelimiter = Borland.Delphi.System.Unit.Chr((char)FLangDelim);
                 string name;
                 if (Propty == TStringsType.stCollections)
                 {
@@ -289,8 +288,8 @@ namespace raltaLia {
                     // that slid into this slot.
                     for (int index = 0; index <= AStrings.Count - 1; index++)
                     {
-                        name = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(AStrings.get_Strings(index), 1, Borland.Delphi.System.Unit.Pos(langDelimiter, AStrings.get_Strings(index)) - 1);
-                        string componentName = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(name, 1, Borland.Delphi.System.Unit.Pos(".", name) - 1);
+                        name = Borland.Delphi.System.Unit.Copy(AStrings.get_Strings(index), 1, Borland.Delphi.System.Unit.Pos(langDelimiter, AStrings.get_Strings(index)) - 1);
+                        string componentName = Borland.Delphi.System.Unit.Copy(name, 1, Borland.Delphi.System.Unit.Pos(".", name) - 1);
                         if ((object)Borland.Vcl.Classes.TComponentHelper.FindComponent(owner, componentName) == null)
                         {
                             FTmpStrings.Add(AStrings.get_Strings(index));
@@ -299,21 +298,21 @@ namespace raltaLia {
                         }
                         else
                         {
-                            name = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(name, Borland.Delphi.System.Unit.Pos(".", name) + 1, int.MaxValue);
+                            name = Borland.Delphi.System.Unit.Copy(name, Borland.Delphi.System.Unit.Pos(".", name) + 1, int.MaxValue);
                             bool viaProperties = false;
                             // Names look like "Component.Prop[n]" or
                             // "Component.Properties.Prop[n]". In the second form the lookup goes
                             // through the component's Properties object.
-                            if (Borland.Delphi.System.Unit.Pos("Properties.", name) != 1) name = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(name, 1, Borland.Delphi.System.Unit.Pos(".", name) - 1); else
+                            if (Borland.Delphi.System.Unit.Pos("Properties.", name) != 1) name = Borland.Delphi.System.Unit.Copy(name, 1, Borland.Delphi.System.Unit.Pos(".", name) - 1); else
                             {
                                 viaProperties = true;
-                                Borland.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref name, 1, Borland.Delphi.System.Unit.Pos(".", name));
-                                name = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(name, 1, Borland.Delphi.System.Unit.Pos(".", name) - 1);
+                                Borland.Delphi.System.Unit.Delete(ref name, 1, Borland.Delphi.System.Unit.Pos(".", name));
+                                name = Borland.Delphi.System.Unit.Copy(name, 1, Borland.Delphi.System.Unit.Pos(".", name) - 1);
                             }
                             // The item index is the text between "[" and the last character. For
                             // "Items[3]" it is 3. A non-numeric index makes StrToInt throw.
-                            int itemIndex = Borland.Vcl.SysUtils.Unit.StrToInt(Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(name, Borland.Delphi.System.Unit.Pos("[", name) + 1, (name?.Length ?? 0) - Borland.Delphi.System.Unit.Pos("[", name) - 1));
-                            name = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(name, 1, Borland.Delphi.System.Unit.Pos("[", name) - 1);
+                            int itemIndex = Borland.Vcl.SysUtils.Unit.StrToInt(Borland.Delphi.System.Unit.Copy(name, Borland.Delphi.System.Unit.Pos("[", name) + 1, (name?.Length ?? 0) - Borland.Delphi.System.Unit.Pos("[", name) - 1));
+                            name = Borland.Delphi.System.Unit.Copy(name, 1, Borland.Delphi.System.Unit.Pos("[", name) - 1);
                             object instance = Borland.Vcl.Classes.TComponentHelper.FindComponent(owner, componentName);
                             if (viaProperties) instance = Unit.siGetObjectProp(instance, Borland.Vcl.TypInfo.Unit.GetPropInfo(Borland.Delphi.System.TObjectHelper.ClassInfo(Borland.Delphi.System.TObjectHelper.ClassType(instance)), "Properties"));
                             TsiPropInfoList props = new TsiPropInfoList(instance, (Borland.Vcl.TypInfo.TTypeKinds)PropertyTypeKinds);
@@ -321,7 +320,7 @@ namespace raltaLia {
                                 int propCount = props.Count;
                                 for (int propIndex = 0; propIndex < propCount; propIndex++)
                                 {
-                                    if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(props[propIndex].Name, name) == 0 && Unit.siGetObjectProp(instance, props[propIndex]) is Borland.Vcl.Classes.TCollection)
+                                    if (Borland.Delphi.System.Unit.CompareStr(props[propIndex].Name, name) == 0 && Unit.siGetObjectProp(instance, props[propIndex]) is Borland.Vcl.Classes.TCollection)
                                     {
                                         // The entry is dropped when its item index lies past the
                                         // end of the current collection. For example, index 5 with
@@ -365,7 +364,7 @@ namespace raltaLia {
                     if (captionsOrHints || Propty == TStringsType.stFonts || Propty == TStringsType.stCharSets) index = 1; else index = 0;
                     if (index == 1)
                     {
-                        Borland.Vcl.TypInfo.TTypeKinds stringKinds = (Borland.Vcl.TypInfo.TTypeKinds)(int)(uint)Borland.Delphi.System.Unit.__n6ffda8d2dab056e496fa4ef9((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0);
+                        Borland.Vcl.TypInfo.TTypeKinds stringKinds = (Borland.Vcl.TypInfo.TTypeKinds)(int)(uint)Unit.tkStrings;
                         switch (Propty) {
                             case TStringsType.stCaptions:
                                 if (!ObjectHasProperty(owner, "Caption", "", stringKinds)) index--;
@@ -379,7 +378,7 @@ namespace raltaLia {
                                 break;
                         }
                     }
-                    string ownerClassName = Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.__nef0726f7190bd53527b35cfc((object)owner));
+                    string ownerClassName = Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject((object)owner));
                     // The owner row is removed when the owner takes its caption or hint from an
                     // action, since the action supplies the text.
                     if (captionsOrHints && index == 1 && IsSameAsAction(owner, Propty) && AStrings.Count > 0 && Borland.Delphi.System.Unit.Pos(string.Concat(ownerClassName, langDelimiter), AStrings.get_Strings(0)) > 0)
@@ -391,13 +390,13 @@ namespace raltaLia {
                     // A while loop is used because deleting an entry must not advance the index;
                     // only a kept entry increments it.
                     while (index <= AStrings.Count - 1) {
-                        name = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(AStrings.get_Strings(index), 1, Borland.Delphi.System.Unit.Pos(langDelimiter, AStrings.get_Strings(index)) - 1);
+                        name = Borland.Delphi.System.Unit.Copy(AStrings.get_Strings(index), 1, Borland.Delphi.System.Unit.Pos(langDelimiter, AStrings.get_Strings(index)) - 1);
                         if (namesWithProperty)
                         {
-                            name = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(name, 1, Borland.Delphi.System.Unit.Pos(".", name) - 1);
+                            name = Borland.Delphi.System.Unit.Copy(name, 1, Borland.Delphi.System.Unit.Pos(".", name) - 1);
                             // An entry named after the owner class is kept even though
                             // FindComponent cannot find the owner by class name.
-                            if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(ownerClassName, name) != 0 && (object)Borland.Vcl.Classes.TComponentHelper.FindComponent(owner, name) == null)
+                            if (Borland.Delphi.System.Unit.CompareStr(ownerClassName, name) != 0 && (object)Borland.Vcl.Classes.TComponentHelper.FindComponent(owner, name) == null)
                             {
                                 FTmpStrings.Add(AStrings.get_Strings(index));
                                 AStrings.Delete(index);
@@ -431,7 +430,7 @@ namespace raltaLia {
         public virtual Borland.Vcl.Classes.TStrings GetPropListByType(TStringsType PropType) {
             // The first two characters of the enum name are dropped to get the property name. For
             // example, stCaptions becomes "Captions".
-            string propName = Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(Borland.Vcl.TypInfo.Unit.GetEnumName(typeof(TStringsType), (int)PropType), 3, int.MaxValue);
+            string propName = Borland.Delphi.System.Unit.Copy(Borland.Vcl.TypInfo.Unit.GetEnumName(typeof(TStringsType), (int)PropType), 3, int.MaxValue);
             return GetPropListByName(propName);
         }
 

@@ -387,27 +387,27 @@ namespace raltaLia
 
 
         /// <summary>
-        /// Clears the lists of excluded properties and runs RemoveExcludedProps for every type
+        /// Clears the lists of excluded properties and runs RemoveUnhandledProperties for every type
         /// still included.
         /// </summary>
         public void ExcludeProperties()
         {
             TStringsType stringsType;
 
-            TStringsTypes included;
+            StringsFlags included;
             included = 0;
             if (FExProps.IndexOf("Caption") >= 0)
                 FCaptions.Clear();
             else
-                included |= TStringsTypes.stCaptions;
+                included |= StringsFlags.stCaptions;
             if (FExProps.IndexOf("Hint") >= 0)
                 FHints.Clear();
             else
-                included |= TStringsTypes.stHints;
+                included |= StringsFlags.stHints;
             if (FExProps.IndexOf("DisplayLabel") >= 0)
                 FDisplayLabels.Clear();
             else
-                included |= TStringsTypes.stDisplayLabels;
+                included |= StringsFlags.stDisplayLabels;
             // Excluding Font also clears the charsets, since both are removed when components are
             // removed.
             if (FExProps.IndexOf("Font") >= 0)
@@ -416,18 +416,18 @@ namespace raltaLia
                 FCharSets.Clear();
             }
             else
-                included |= TStringsTypes.stFonts;
+                included |= StringsFlags.stFonts;
             if (FExProps.IndexOf("Charset") >= 0)
                 FCharSets.Clear();
             else
-                included |= TStringsTypes.stCharSets;
+                included |= StringsFlags.stCharSets;
             // These kinds have no exclusion switch and are always included.
-            included |= TStringsTypes.stMultiLines | TStringsTypes.stOtherStrings | TStringsTypes.stCollections;
+            included |= StringsFlags.stMultiLines | StringsFlags.stOtherStrings | StringsFlags.stCollections;
             stringsType = TStringsType.stCaptions;
             do
             {
                 if (((int) included & (1 << (byte) stringsType)) != 0)
-                    RemoveExcludedProps(this, stringsType);
+                    RemoveUnhandledProperties(this, stringsType);
                 stringsType = (TStringsType) ((byte) stringsType + 1);
             }
             while ((byte) stringsType != StringsTypeBound);

@@ -474,7 +474,7 @@ namespace raltaLia {
                     FDontChange = OldDC;
                     for (i = 0; i < Added.Count; i++) {
                         F = GetPropListByType(PropType);
-                        if ((PropInPropList(this, ExtractPropName(this, Added[i]), F) == false)) 
+                        if ((ItemIdExists(this, ExtractItemId(this, Added[i]), F) == false)) 
                             GetPropListByType(PropType).Add(Added[i]);
                     }
                 }
@@ -608,18 +608,6 @@ namespace raltaLia {
         // Class name of the owning component.
         private string OwnerClassName() {
             return Borland.Vcl.Classes.TComponentHelper.get_Owner(this).GetType().Name;
-        }
-
-        // 1-based substring that clamps like the Delphi Copy function.
-        private static string CopyStr(string S, int Index, int Count) {
-            int len = (S == null) ? 0 : S.Length;
-            if (Index < 1) 
-                Index = 1;
-            if ((Count <= 0) || (Index > len)) 
-                return "";
-            if (Count > (len - Index + 1)) 
-                Count = (len - Index + 1);
-            return S.Substring((Index - 1), Count);
         }
 
         // Replaces the character at a 0-based position.

@@ -519,11 +519,28 @@ namespace raltaLia
 		}
 
 		/// <summary>
-		/// Read-only. It supplies the translated dialog and button captions used above.
+		/// It supplies the translated dialog and button captions used above.
 		/// </summary>
 		public Borland.Vcl.Classes.TStrings DlgsCaptions
 		{
 			get { return FDlgsCaptions; }
+			set { SetDlgsCaptions(value); }
+		}
+
+		public bool stored_DlgsCaptions()
+		{
+			return false;
+		}
+
+		public Borland.Vcl.Classes.TStrings OtherStrings
+		{
+			get { return FOthers; }
+			set { SetOthers(value); }
+		}
+
+		public bool stored_OtherStrings()
+		{
+			return false;
 		}
 
 	}

@@ -18,7 +18,7 @@ namespace raltaLia
     public partial class TsiCustomLang : Component
     {
         #region - HelperMethods -
-        private static void dp(ref TTranslateFrame Frame, TsiCustomLang Self, TStrings AStrings, TStringsType Propty)
+        private static void dp(ref TestModeState Frame, TsiCustomLang Self, TStrings AStrings, TStringsType Propty)
         {
             string S = String.Empty;
             int i, j, n;
@@ -831,32 +831,6 @@ namespace raltaLia
                     }
                 }
             }
-        }
-
-        /// <summary>
-        /// Works like Delphi Copy: Index is 1-based and the result is clipped, never an error. For
-        /// example, CopyStr("abc", 2, 10) gives "bc", and a Count of 0 or less gives "".
-        /// </summary>
-        private static string CopyStr(string S, int Index, int Count)
-        {
-            if (S == null || Count <= 0)
-            {
-                return "";
-            }
-            // An Index below 1 is treated as 1, so a Pos result of 0 still copies from the start.
-            if (Index < 1)
-            {
-                Index = 1;
-            }
-            if (Index > S.Length)
-            {
-                return "";
-            }
-            if (Count > S.Length - Index + 1)
-            {
-                Count = S.Length - Index + 1;
-            }
-            return S.Substring(Index - 1, Count);
         }
 
         /// <summary>

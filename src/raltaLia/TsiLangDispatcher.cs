@@ -29,10 +29,10 @@ public partial class TsiLangDispatcher : Component, IDisposable, IComponentHooks
   [ComVisible(false)]
   public class DispatcherClass : ClassReference
   {
-    public static DispatcherClass Instance;
+    public static DispatcherClass dispatcherSingleton;
     static DispatcherClass()
     {
-      Instance = new DispatcherClass();
+      dispatcherSingleton = new DispatcherClass();
       // Runs the dispatcher's own static constructor once the shared instance exists.
       RuntimeHelpers.RunClassConstructor(typeof(TsiLangDispatcher).TypeHandle);
     }

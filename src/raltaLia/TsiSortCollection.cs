@@ -84,7 +84,7 @@ namespace raltaLia
             public SortCollectionClass()
             {
                 FInstanceTypeHandle = typeof(TsiSortCollection).TypeHandle;
-                FClassParent = TCollection.CollectionClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TCollection.CollectionClass.Instance;
             }
 
             static SortCollectionClass()

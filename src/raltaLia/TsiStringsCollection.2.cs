@@ -61,7 +61,7 @@ public partial class TsiStringsCollection
     return Result;
   }
 
-  public TsiStringsCollection(TsiStringsCollectionItem.ao ItemClass, System.ComponentModel.Component AOwner)
+  public TsiStringsCollection([TAliasType(typeof(TsiStringsCollectionClass))] TsiStringsCollectionItem.StringsCollectionItemFactory ItemClass, System.ComponentModel.Component AOwner)
     : base(ItemClass)
   {
     FOwner = AOwner;
@@ -120,7 +120,7 @@ public partial class TsiStringsCollection
     // With FStoreAsUTF8 set, a found value is converted to the code page of the requested
     // language's charset.
     if (!string.IsNullOrEmpty(RetStr) && (FOwner as TsiCustomLang).FStoreAsUTF8)
-      RetStr = Borland.Delphi.System.Unit.__n295aa26e710f203661a48328(Unit.siUTF8ToAnsi(RetStr, (byte)(FOwner as TsiCustomLang).GetCharsetForLanguage(RetLang)).Data);
+      RetStr = Borland.Delphi.System.Unit.StringOf(Unit.siUTF8ToAnsi(RetStr, (byte)(FOwner as TsiCustomLang).GetCharsetForLanguage(RetLang)).Data);
     return RetStr;
   }
 
@@ -183,7 +183,7 @@ public partial class TsiStringsCollection
       if (!Exited && (FOwner as TsiCustomLang).UsedInCPP)
         RetStr = Unit.StrEscapedToString(RetStr);
       if (!string.IsNullOrEmpty(RetStr) && (FOwner as TsiCustomLang).FStoreAsUTF8)
-        RetStr = Borland.Delphi.System.Unit.__n295aa26e710f203661a48328(Unit.siUTF8ToAnsi(RetStr, (byte)(FOwner as TsiCustomLang).GetCharsetForLanguage(RetLang)).Data);
+        RetStr = Borland.Delphi.System.Unit.StringOf(Unit.siUTF8ToAnsi(RetStr, (byte)(FOwner as TsiCustomLang).GetCharsetForLanguage(RetLang)).Data);
     }
     return RetStr;
   }
@@ -242,7 +242,7 @@ public partial class TsiStringsCollection
       if (!Exited && (FOwner as TsiCustomLang).UsedInCPP)
         RetStr = Unit.StrEscapedToString(RetStr);
       if (!string.IsNullOrEmpty(RetStr) && (FOwner as TsiCustomLang).FStoreAsUTF8)
-        RetStr = Borland.Delphi.System.Unit.__n295aa26e710f203661a48328(Unit.siUTF8ToAnsi(RetStr, (byte)(FOwner as TsiCustomLang).GetCharsetForLanguage(RetLang)).Data);
+        RetStr = Borland.Delphi.System.Unit.StringOf(Unit.siUTF8ToAnsi(RetStr, (byte)(FOwner as TsiCustomLang).GetCharsetForLanguage(RetLang)).Data);
     }
     return RetStr;
   }
@@ -316,18 +316,18 @@ public partial class TsiStringsCollection
   [CLSCompliant(false)]
   [System.Runtime.InteropServices.ComVisible(false)]
   public class MetaTsiStringsCollection
-    : TsiSortCollection.MetaTsiSortCollection
+    : TsiSortCollection.SortCollectionClass
   {
     public static new MetaTsiStringsCollection Instance;
-    public MetaTsiStringsCollection() { FInstanceTypeHandle = typeof(TsiStringsCollection).TypeHandle; FClassParent = TsiSortCollection.MetaTsiSortCollection.Instance;  }
+    public MetaTsiStringsCollection() { FInstanceTypeHandle = typeof(TsiStringsCollection).TypeHandle; FClassParent = TsiSortCollection.SortCollectionClass.eu;  }
     static MetaTsiStringsCollection()
     {
       Instance = new TsiStringsCollection.MetaTsiStringsCollection();
       System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TsiStringsCollection).TypeHandle);
     }
-    public override Object __n44d8890f883820620ec58307(TsiStringsCollectionItem.ao ItemClass, System.ComponentModel.Component AOwner)
+    public override Object CreateInstance(TCollectionItem.CollectionItemClass ItemClass)
     {
-      return new TsiStringsCollection(ItemClass, AOwner);
+      return new TsiStringsCollection((TsiStringsCollectionItem.StringsCollectionItemFactory)ItemClass, null);
     }
   }
   static TsiStringsCollection()

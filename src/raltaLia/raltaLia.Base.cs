@@ -75,7 +75,7 @@ namespace raltaLia
 							// Keeps entries that existed only in memory: an old identifier absent
 							// from the merged list is appended unchanged, while identifiers
 							// present in the file keep the file's values.
-							if ( !DoesContainIdentifier(this, GetTextIdentifier(this, saveProp.get_Strings(i)), pList) )
+							if ( !LangIdExists(this, ExtractLangId(this, saveProp.get_Strings(i)), pList) )
 							  pList.Add ( saveProp.get_Strings(i) );
 						}
 						
@@ -467,7 +467,7 @@ namespace raltaLia
 		public void SaveAllToBinaryFile ( [System.Runtime.InteropServices.In] string FileName )
 		{
 			TSIBFileManager sibMgr;
-			sibMgr = new TSIBFileManager ( FileName, default ( TSaveOptions ) );
+			sibMgr = new TSIBFileManager ( FileName, default ( SettingKind ) );
 			try {
 				sibMgr.Add ( this );
 			 

@@ -335,7 +335,7 @@ namespace raltaLia
 		{
 		}
 	}
-	public class TsiLabel : TLabel
+	public partial class TsiLabel : TLabel
 	{
 		internal TTextStyle FTextStyle;
 		internal TColor FShadowColor;

@@ -591,8 +591,8 @@ namespace raltaLia
 
     static ClassFactory()
     {
-      // Instance is created before this type's static constructor is forced to run.
-      Instance = new ClassFactory();
+      // formStorageSingleton is created before this type's static constructor is forced to run.
+      formStorageSingleton = new ClassFactory();
       System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TsiFormStorage).TypeHandle);
     }
 

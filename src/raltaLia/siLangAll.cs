@@ -10,7 +10,7 @@ namespace raltaLia {
     using Borland.Vcl.Classes;
     using Borland.Vcl.SysUtils;
     using Borland.Vcl.TypInfo;
-    using Unit = Borland.Delphi.System.Unit;
+    using DelphiUnit = Borland.Delphi.System.Unit;
     using SysUtils = Borland.Vcl.SysUtils.Unit;
     
     /// <summary>
@@ -59,12 +59,12 @@ namespace raltaLia {
             if ((FRelComponent != null)) {
                 if (FRelComponent.Equals(TComponentHelper.get_Owner(((raltaLia.TsiExtendedItems)(Collection)).GetOwner() as Component))) {
                     return (TObjectHelper.ClassName(TObjectHelper.ClassType(TComponentHelper.get_Owner(((raltaLia.TsiExtendedItems)(Collection)).GetOwner() as Component))) +
-                        Unit.Copy(FIdentifier, Unit.Pos(".", FIdentifier), 
+                        DelphiUnit.Copy(FIdentifier, DelphiUnit.Pos(".", FIdentifier), 
                                     int.MaxValue));
                 }
                 else {
-                    return (TComponentHelper.get_Name(FRelComponent) + Unit.Copy(FIdentifier, 
-                                    Unit.Pos(".", FIdentifier), int.MaxValue));
+                    return (TComponentHelper.get_Name(FRelComponent) + DelphiUnit.Copy(FIdentifier, 
+                                    DelphiUnit.Pos(".", FIdentifier), int.MaxValue));
                 }
             }
             return FIdentifier;
@@ -85,7 +85,7 @@ namespace raltaLia {
         protected override string GetDisplayName() {
             string Result = default;
             Result = FIdentifier;
-            if (Unit.String_op_Equality(Result, "")) {
+            if (DelphiUnit.String_op_Equality(Result, "")) {
                 Result = base.GetDisplayName();
             }
             return Result;
@@ -101,7 +101,7 @@ namespace raltaLia {
             else {
                 Buffer = new byte[System.Math.Max(0, ((int)(Stream.Size)))];
                 Stream.Read(ref Buffer, ((int)(Stream.Size)));
-                FValues = Unit.StringOf(Buffer);
+                FValues = DelphiUnit.StringOf(Buffer);
             }
         }
         
@@ -109,9 +109,9 @@ namespace raltaLia {
         /// <remarks>Original declaration: procedure WriteValues(Stream: TStream); protected;</remarks>
         protected internal void WriteValues(TStream Stream) {
             byte[] Buffer = default;
-            if (Unit.String_op_Inequality(FValues, "")) {
-                Buffer = Unit.BytesOf(FValues);
-                Stream.Write(Buffer, Unit.Length(FValues));
+            if (DelphiUnit.String_op_Inequality(FValues, "")) {
+                Buffer = DelphiUnit.BytesOf(FValues);
+                Stream.Write(Buffer, DelphiUnit.Length(FValues));
             }
         }
         
@@ -187,14 +187,9 @@ namespace raltaLia {
             }
         }
 
-        [SpecialName()]
-        public string get_Values() {
-            return FValues;
-        }
-        
-        [SpecialName()]
-        public void set_Values([System.Runtime.InteropServices.In()] string Value) {
-            SetValues(Value);
+        public string Values {
+            get { return FValues; }
+            set { SetValues(value); }
         }
         
         /// <summary>TsiExtendedItem.stored_Values</summary>
@@ -202,7 +197,7 @@ namespace raltaLia {
         public bool stored_Values() {
             // The "&& false" makes this always return false, so Values is never written as an
             // ordinary property. The data travels only through "ValuesEx".
-            return (Unit.String_op_Inequality(FValues, SysUtils.EmptyStr) && false);
+            return (DelphiUnit.String_op_Inequality(FValues, SysUtils.EmptyStr) && false);
         }
         
         /// <summary>
@@ -214,14 +209,14 @@ namespace raltaLia {
         private static bool IsValueChanged([System.Runtime.InteropServices.In()] TsiExtendedItem Self, ref FilerState State) {
             bool Result;
             if ((State.Filer.Ancestor == null)) {
-                Result = Unit.String_op_Inequality(Self.FValues, SysUtils.EmptyStr);
+                Result = DelphiUnit.String_op_Inequality(Self.FValues, SysUtils.EmptyStr);
             }
             else {
                 Result = false;
                 TsiExtendedItems Items = Self.Collection as TsiExtendedItems;
                 if (!((Items != null) && (Items.GetOwner() is TsiCustomLang) 
                             && ((TsiCustomLang)(Items.GetOwner())).UseInheritedData)) {
-                    Result = (Unit.String_op_Inequality(Self.FValues, SysUtils.EmptyStr) 
+                    Result = (DelphiUnit.String_op_Inequality(Self.FValues, SysUtils.EmptyStr) 
                                 && (SysUtils.AnsiCompareStr(Self.FValues, (State.Filer.Ancestor as TsiExtendedItem).FValues) != 0));
                 }
             }

@@ -55,6 +55,12 @@ namespace Borland.Delphi.System
 
 		public static string Chr(char C) => C.ToString();
 
+		/// <summary>The object as a TObject, for the TObject helper's calls.</summary>
+		public static object as_TObject(object O) => O;
+
+		/// <summary>A string's AnsiString bytes.</summary>
+		public static byte[] as_AnsiString(string S) => BytesOf(S);
+
 		public static string Chr(int X) => ((char)X).ToString();
 
 		public static int CompareStr(string A, string B) => string.CompareOrdinal(A ?? "", B ?? "");
@@ -237,6 +243,12 @@ namespace Borland.Delphi.System
 		public static bool operator ==(AnsiString A, string B) => TypeCast(A) == (B ?? "");
 
 		public static bool operator !=(AnsiString A, string B) => !(A == B);
+
+		public static bool operator ==(AnsiString A, AnsiString B) => TypeCast(A) == TypeCast(B);
+
+		public static bool operator !=(AnsiString A, AnsiString B) => !(A == B);
+
+		public static implicit operator string(AnsiString A) => TypeCast(A);
 
 		public override bool Equals(object obj) => obj is AnsiString A && TypeCast(A) == TypeCast(this);
 

@@ -2,8 +2,13 @@
 // lists, streams and TPersistent's helper and hooks.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using Borland.Delphi.System;
+
+// The callers override the protected internal hooks (GetOwner, Loaded, Notification …) as
+// protected internal, which C# allows across assemblies only to a friend.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LanveVel")]
 
 namespace Borland.Vcl.Classes
 {
@@ -48,6 +53,11 @@ namespace Borland.Vcl.Classes
 		public virtual void DefineBinaryProperty(string Name, TStreamProc ReadData, TStreamProc WriteData, bool HasData)
 		{
 		}
+	}
+
+	/// <summary>TCollectionItemClass, the Delphi name that the callers' aliases point at.</summary>
+	public class TCollectionItemClass : TAliasTypeBase
+	{
 	}
 
 	/// <summary>Marks a string as a component name.</summary>
@@ -191,6 +201,82 @@ namespace Borland.Vcl.Classes
 		public void EndUpdate() => FUpdateCount--;
 
 		protected virtual int CompareStrings(string S1, string S2) => string.Compare(S1, S2, StringComparison.OrdinalIgnoreCase);
+
+		public virtual void Move(int CurIndex, int NewIndex)
+		{
+			if (CurIndex == NewIndex) return;
+			CheckIndex(CurIndex, Count - 1);
+			CheckIndex(NewIndex, Count - 1);
+			string S = FStrings[CurIndex];
+			object O = FObjects[CurIndex];
+			Delete(CurIndex);
+			InsertItem(NewIndex, S, O);
+		}
+
+		/// <summary>
+		/// The lines separated by commas; a line with a space, comma or quote is double-quoted with
+		/// its quotes doubled. Setting splits at commas and blanks outside quotes.
+		/// </summary>
+		public string CommaText
+		{
+			get
+			{
+				StringBuilder B = new StringBuilder();
+				for (int I = 0; I < Count; I++)
+				{
+					string S = FStrings[I];
+					if (I > 0) B.Append(',');
+					if (S.Length == 0 || S.IndexOfAny(new[] { ' ', ',', '"', '\t', '\r', '\n' }) >= 0 || S.Any(C => C < ' '))
+						B.Append('"').Append(S.Replace("\"", "\"\"")).Append('"');
+					else
+						B.Append(S);
+				}
+				return B.ToString();
+			}
+			set
+			{
+				BeginUpdate();
+				try
+				{
+					Clear();
+					string T = value ?? "";
+					int I = 0;
+					while (I < T.Length && T[I] <= ' ') I++;
+					while (I < T.Length)
+					{
+						StringBuilder Item = new StringBuilder();
+						if (T[I] == '"')
+						{
+							I++;
+							while (I < T.Length)
+							{
+								if (T[I] == '"')
+								{
+									if (I + 1 < T.Length && T[I + 1] == '"') { Item.Append('"'); I += 2; continue; }
+									I++;
+									break;
+								}
+								Item.Append(T[I++]);
+							}
+						}
+						else
+							while (I < T.Length && T[I] > ' ' && T[I] != ',') Item.Append(T[I++]);
+						Add(Item.ToString());
+						while (I < T.Length && T[I] <= ' ') I++;
+						if (I < T.Length && T[I] == ',')
+						{
+							I++;
+							while (I < T.Length && T[I] <= ' ') I++;
+							if (I >= T.Length) Add("");
+						}
+					}
+				}
+				finally
+				{
+					EndUpdate();
+				}
+			}
+		}
 
 		public virtual int IndexOf(string S)
 		{
@@ -421,6 +507,54 @@ namespace Borland.Vcl.Classes
 
 		public int Write(byte[] Buffer, int Count) => Write(Buffer, 0, Count);
 
+		public int Read(ref byte[] Buffer, ushort Count) => Read(Buffer, 0, Count);
+
+		public int Read(ref ushort Buffer, int Count)
+		{
+			byte[] B = new byte[2];
+			int N = Read(B, 0, Math.Min(Count, 2));
+			Buffer = BitConverter.ToUInt16(B, 0);
+			return N;
+		}
+
+		public int Read(ref uint Buffer, int Count)
+		{
+			byte[] B = new byte[4];
+			int N = Read(B, 0, Math.Min(Count, 4));
+			Buffer = BitConverter.ToUInt32(B, 0);
+			return N;
+		}
+
+		public int Read(ref AnsiChar Buffer, int Count)
+		{
+			byte[] B = new byte[1];
+			int N = Read(B, 0, Math.Min(Count, 1));
+			Buffer = (AnsiChar)B[0];
+			return N;
+		}
+
+		public int Write(byte[] Buffer, ushort Count) => Write(Buffer, 0, Count);
+
+		public int Write(ushort Buffer, int Count) => Write(BitConverter.GetBytes(Buffer), 0, Math.Min(Count, 2));
+
+		public int Write(uint Buffer, int Count) => Write(BitConverter.GetBytes(Buffer), 0, Math.Min(Count, 4));
+
+		public int Write(AnsiChar Buffer, int Count) => Write(new[] { Buffer.Value }, 0, Math.Min(Count, 1));
+
+		/// <summary>Copies Count bytes from Source's position; 0 copies all of Source from its start.</summary>
+		public long CopyFrom(TStream Source, long Count)
+		{
+			if (Count == 0)
+			{
+				Source.Position = 0;
+				Count = Source.Size;
+			}
+			byte[] B = new byte[Count];
+			Source.ReadBuffer(B, (int)Count);
+			WriteBuffer(B, (int)Count);
+			return Count;
+		}
+
 		public void ReadBuffer(byte[] Buffer, int Count)
 		{
 			if (Read(Buffer, 0, Count) != Count) throw new EReadError("Stream read error");
@@ -548,6 +682,12 @@ namespace Borland.Vcl.Classes
 		csLoading = 1, csReading = 2, csWriting = 4, csDestroying = 8, csDesigning = 16, csAncestor = 32,
 		csUpdating = 64, csFixups = 128, csFreeNotification = 256, csInline = 512, csDesignInstance = 1024,
 		Loading = csLoading, Designing = csDesigning
+	}
+
+	/// <summary>A component that sits in a parent (a control).</summary>
+	public interface IComponentParent
+	{
+		void SetParentComponent(Component Value);
 	}
 
 	/// <summary>TComponent's virtual hooks, which the callers' components implement.</summary>
@@ -826,6 +966,12 @@ namespace Borland.Vcl.Classes
 		{
 		}
 
+		/// <summary>Sets the parent of a component that has one (a control); others have none.</summary>
+		public static void SetComponentParent(Component Instance, Component Parent)
+		{
+			if (Instance is IComponentParent C) C.SetParentComponent(Parent);
+		}
+
 		public static void SetChildOrder(Component Self, Component Child, int Order)
 		{
 		}
@@ -908,6 +1054,15 @@ namespace Borland.Vcl.Classes
 
 		public int IndexOf(object Item) => FItems.IndexOf(Item);
 
+		public void Move(int CurIndex, int NewIndex)
+		{
+			CheckIndex(CurIndex);
+			CheckIndex(NewIndex);
+			object Item = FItems[CurIndex];
+			FItems.RemoveAt(CurIndex);
+			FItems.Insert(NewIndex, Item);
+		}
+
 		public int Remove(object Item)
 		{
 			int Index = FItems.IndexOf(Item);
@@ -953,14 +1108,14 @@ namespace Borland.Vcl.Classes
 			set => FCollection?.MoveItem(this, value);
 		}
 
-		public virtual string GetDisplayName() => GetType().Name;
+		protected virtual string GetDisplayName() => GetType().Name;
 
 		[Browsable(false)]
 		public virtual string DisplayName => GetDisplayName();
 
-		protected internal virtual void AssignTo(MarshalByRefObject Dest) => TPersistentHelper.AssignTo(this, Dest);
+		protected virtual void AssignTo(MarshalByRefObject Dest) => TPersistentHelper.AssignTo(this, Dest);
 
-		protected internal virtual void DefineProperties(TFiler Filer)
+		protected virtual void DefineProperties(TFiler Filer)
 		{
 		}
 
@@ -972,9 +1127,12 @@ namespace Borland.Vcl.Classes
 				TPersistentHelper.Assign(this, Source);
 		}
 
-		public virtual void Dispose() => Collection = null;
+		/// <summary>The destructor: the item leaves its collection.</summary>
+		public virtual void Destroy() => Collection = null;
 
-		public void Free() => Dispose();
+		public void Dispose() => Destroy();
+
+		public void Free() => Destroy();
 
 		/// <summary>class of TCollectionItem: creates an item in a collection.</summary>
 		public class CollectionItemClass : ClassReference
@@ -1080,7 +1238,7 @@ namespace Borland.Vcl.Classes
 			if (FUpdateCount == 0) Update(null);
 		}
 
-		public virtual MarshalByRefObject GetOwner() => null;
+		protected internal virtual MarshalByRefObject GetOwner() => null;
 
 		public virtual void Assign(MarshalByRefObject Source)
 		{
@@ -1453,9 +1611,13 @@ namespace Borland.Vcl.Classes
 		string StringValue()
 		{
 			StringBuilder B = new StringBuilder();
+			bool First = true;
 			while (true)
 			{
-				char C = Peek();
+				// Pieces join only when they touch ('a'#13'b') or stand around a +.
+				char C = First ? Peek() : FPos < FText.Length ? FText[FPos] : '\0';
+				if (!First && char.IsWhiteSpace(C)) C = Peek() == '+' ? '+' : '\0';
+				First = false;
 				if (C == '\'')
 				{
 					FPos++;
@@ -1478,12 +1640,14 @@ namespace Borland.Vcl.Classes
 					while (FPos < FText.Length && char.IsDigit(FText[FPos])) FPos++;
 					B.Append((char)int.Parse(FText.Substring(Start, FPos - Start), CultureInfo.InvariantCulture));
 				}
-				else if (C == '+' && B.Length >= 0)
+				else if (C == '+')
 				{
 					int Save = FPos;
+					Peek();
 					FPos++;
 					char N = Peek();
 					if (N != '\'' && N != '#') { FPos = Save; break; }
+					First = true;
 				}
 				else break;
 			}
@@ -1670,6 +1834,12 @@ namespace Borland.Vcl.Classes
 				}
 			}
 			PropertyInfo P = TPublished.Find(Target.GetType(), Last);
+			EventInfo Ev = P == null && Value is Ident_ Handler ? Target.GetType().GetEvent(Last, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase) : null;
+			if (Ev != null)
+			{
+				Ev.AddEventHandler(Target, MethodOfRoot(Ev.EventHandlerType, ((Ident_)Value).Name));
+				return;
+			}
 			if (P == null) throw Error(string.Format("Error reading {0}: Property {1} does not exist", Context, Last));
 			try
 			{
@@ -1697,10 +1867,7 @@ namespace Borland.Vcl.Classes
 			}
 			if (typeof(Delegate).IsAssignableFrom(T))
 			{
-				string Method = ((Ident_)Value).Name;
-				MethodInfo M = FRoot.GetType().GetMethod(Method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
-				if (M == null) throw Error(string.Format("Method '{0}' not found in {1}", Method, FRoot.GetType().Name));
-				P.SetValue(Target, Delegate.CreateDelegate(T, FRoot, M), null);
+				P.SetValue(Target, MethodOfRoot(T, ((Ident_)Value).Name), null);
 				return;
 			}
 			if (typeof(Component).IsAssignableFrom(T))
@@ -1715,6 +1882,14 @@ namespace Borland.Vcl.Classes
 				return;
 			}
 			P.SetValue(Target, Convert(Value, T), null);
+		}
+
+		/// <summary>An event binding: the root's method of that name.</summary>
+		Delegate MethodOfRoot(Type T, string Method)
+		{
+			MethodInfo M = FRoot.GetType().GetMethod(Method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
+			if (M == null) throw Error(string.Format("Method '{0}' not found in {1}", Method, FRoot.GetType().Name));
+			return Delegate.CreateDelegate(T, FRoot, M);
 		}
 
 		object Convert(object Value, Type T)

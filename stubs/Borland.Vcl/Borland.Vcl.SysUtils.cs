@@ -7,6 +7,12 @@ using Borland.Delphi.System;
 
 namespace Borland.Vcl.SysUtils
 {
+	/// <summary>Marks a string as a file name.</summary>
+	[AttributeUsage(AttributeTargets.All)]
+	public class TFileNameAttribute : Attribute
+	{
+	}
+
 	public class EConvertError : Exception
 	{
 		public EConvertError(string Msg) : base(Msg)
@@ -21,10 +27,10 @@ namespace Borland.Vcl.SysUtils
 		public const int fmOpenReadWrite = 2;
 
 		// Format settings, as Delphi's globals.
-		public static char DecimalSeparator = '.';
-		public static char ThousandSeparator = ',';
-		public static char DateSeparator = '/';
-		public static char TimeSeparator = ':';
+		public static string DecimalSeparator = ".";
+		public static string ThousandSeparator = ",";
+		public static string DateSeparator = "/";
+		public static string TimeSeparator = ":";
 		public static string ShortDateFormat = "m/d/yyyy";
 		public static string LongTimeFormat = "hh:nn:ss";
 
@@ -64,8 +70,8 @@ namespace Borland.Vcl.SysUtils
 		static NumberFormatInfo FloatFormat()
 		{
 			NumberFormatInfo F = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
-			F.NumberDecimalSeparator = DecimalSeparator.ToString();
-			F.NumberGroupSeparator = ThousandSeparator.ToString();
+			F.NumberDecimalSeparator = DecimalSeparator;
+			F.NumberGroupSeparator = ThousandSeparator;
 			return F;
 		}
 
@@ -96,8 +102,8 @@ namespace Borland.Vcl.SysUtils
 					case 'h': B.Append(N > 1 ? D.Hour.ToString("00") : D.Hour.ToString()); break;
 					case 'n': B.Append(N > 1 ? D.Minute.ToString("00") : D.Minute.ToString()); break;
 					case 's': B.Append(N > 1 ? D.Second.ToString("00") : D.Second.ToString()); break;
-					case '/': B.Append(DateSeparator, N); break;
-					case ':': B.Append(TimeSeparator, N); break;
+					case '/': for (int K = 0; K < N; K++) B.Append(DateSeparator); break;
+					case ':': for (int K = 0; K < N; K++) B.Append(TimeSeparator); break;
 					default: B.Append(Format, I, N); break;
 				}
 				I += N;
@@ -115,9 +121,9 @@ namespace Borland.Vcl.SysUtils
 			return D.TimeOfDay == TimeSpan.Zero ? DateToStr(Value) : DateToStr(Value) + " " + TimeToStr(Value);
 		}
 
-		static int[] Numbers(string S, char Separator, int Max)
+		static int[] Numbers(string S, string Separator, int Max)
 		{
-			string[] Parts = S.Trim().Split(Separator);
+			string[] Parts = S.Trim().Split(new[] { Separator }, StringSplitOptions.None);
 			if (Parts.Length < 2 || Parts.Length > Max) return null;
 			int[] Result = new int[Parts.Length];
 			for (int I = 0; I < Parts.Length; I++)
@@ -286,6 +292,8 @@ namespace Borland.Vcl.SysUtils
 
 		public static int AnsiCompareText(string S1, string S2) => string.Compare(S1 ?? "", S2 ?? "", StringComparison.OrdinalIgnoreCase);
 
+		public static int CompareStr(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
+
 		public static int AnsiCompareStr(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
 
 		public static string ExpandFileName(string FileName) => global::System.IO.Path.GetFullPath(FileName);
@@ -295,5 +303,24 @@ namespace Borland.Vcl.SysUtils
 		public static bool FileExists(string FileName) => !string.IsNullOrEmpty(FileName) && global::System.IO.File.Exists(FileName);
 
 		public static int AnsiPos(string Substr, string S) => Borland.Delphi.System.Unit.Pos(Substr, S);
+	}
+
+	/// <summary>The Exception constructors that take a class reference (Exception.CreateFmt …).</summary>
+	public static class ExceptionHelper
+	{
+		static Exception Create(ClassReference Self, string Msg, int HelpContext)
+		{
+			Exception E = (Exception)Activator.CreateInstance(Self.InstanceType, Msg);
+			if (HelpContext != 0) E.Data["HelpContext"] = HelpContext;
+			return E;
+		}
+
+		public static Exception CreateFmt(ClassReference Self, string Msg, object[] Args) => Create(Self, Unit.Format(Msg, Args), 0);
+
+		public static Exception CreateHelp(ClassReference Self, string Msg, int AHelpContext) => Create(Self, Msg, AHelpContext);
+
+		public static Exception CreateFmtHelp(ClassReference Self, string Msg, object[] Args, int AHelpContext) => Create(Self, Unit.Format(Msg, Args), AHelpContext);
+
+		public static int HResult(Exception Self) => Self.HResult;
 	}
 }

@@ -1,7 +1,150 @@
-// Stand-in for VCL.NET's Borland.Vcl.Windows unit, written from this project's callers.
+// Stand-in for VCL.NET's Borland.Vcl.Windows unit, written from this project's callers: MulDiv
+// and the global atom table are real; handles are plain values and drawing records nothing, so
+// DrawText only measures, as the canvas does (a fixed formula on the font size).
+using System;
+using System.Collections.Generic;
+using Borland.Vcl.Graphics;
+using Borland.Vcl.Types;
+
 namespace Borland.Vcl.Windows
 {
 	public static partial class Unit
 	{
+		public const int DEFAULT_CHARSET = 1;
+		public const uint HKEY_CURRENT_USER = 0x80000001;
+		public const int SW_SHOWNORMAL = 1;
+		public const int SM_CXICON = 11;
+		public const int SM_CYICON = 12;
+		public const int DT_LEFT = 0x0;
+		public const int DT_WORDBREAK = 0x10;
+		public const int DT_SINGLELINE = 0x20;
+		public const int DT_EXPANDTABS = 0x40;
+		public const int DT_CALCRECT = 0x400;
+
+		/// <summary>Number * Numerator / Denominator with a 64-bit product, rounded half away from zero;
+		/// -1 when Denominator is 0 or the result does not fit.</summary>
+		public static int MulDiv(int Number, int Numerator, int Denominator)
+		{
+			if (Denominator == 0) return -1;
+			long P = (long)Number * Numerator;
+			long Q = (Math.Abs(P) + Math.Abs((long)Denominator) / 2) / Math.Abs((long)Denominator);
+			if ((P < 0) != (Denominator < 0)) Q = -Q;
+			return Q > int.MaxValue || Q < int.MinValue ? -1 : (int)Q;
+		}
+
+		public static bool SetRect(out TRect R, int ALeft, int ATop, int ARight, int ABottom)
+		{
+			R = Types.Unit.Rect(ALeft, ATop, ARight, ABottom);
+			return true;
+		}
+
+		// The process-wide atom table: string atoms from 0xC000 up, names compared in any case, each
+		// with a reference count.
+		static readonly Dictionary<string, ushort> Atoms = new Dictionary<string, ushort>(StringComparer.OrdinalIgnoreCase);
+		static readonly Dictionary<ushort, int> AtomRefs = new Dictionary<ushort, int>();
+		static ushort NextAtom = 0xC000;
+
+		/// <summary>"#n" names the integer atom n (1..0xBFFF).</summary>
+		static ushort IntegerAtom(string Name) =>
+			Name != null && Name.StartsWith("#") && ushort.TryParse(Name.Substring(1), out ushort N) && N < 0xC000 ? N : (ushort)0;
+
+		/// <summary>Adds the name (or a reference to it) to the table; returns its atom, 0 on failure.</summary>
+		public static ushort GlobalAddAtom(string AString)
+		{
+			if (string.IsNullOrEmpty(AString) || AString.Length > 255) return 0;
+			if (AString.StartsWith("#")) return IntegerAtom(AString);
+			lock (Atoms)
+			{
+				if (Atoms.TryGetValue(AString, out ushort A)) { AtomRefs[A]++; return A; }
+				if (NextAtom == 0) return 0;
+				A = NextAtom++;
+				Atoms[AString] = A;
+				AtomRefs[A] = 1;
+				return A;
+			}
+		}
+
+		/// <summary>The atom of the name, 0 when it is not in the table.</summary>
+		public static ushort GlobalFindAtom(string AString)
+		{
+			if (string.IsNullOrEmpty(AString)) return 0;
+			if (AString.StartsWith("#")) return IntegerAtom(AString);
+			lock (Atoms)
+				return Atoms.TryGetValue(AString, out ushort A) ? A : (ushort)0;
+		}
+
+		/// <summary>Drops one reference; the name leaves the table with the last. Returns 0 on success,
+		/// the atom itself when it is not in the table.</summary>
+		public static ushort GlobalDeleteAtom(ushort nAtom)
+		{
+			if (nAtom != 0 && nAtom < 0xC000) return 0;
+			lock (Atoms)
+			{
+				if (!AtomRefs.TryGetValue(nAtom, out int Refs)) return nAtom;
+				if (Refs > 1) { AtomRefs[nAtom] = Refs - 1; return 0; }
+				AtomRefs.Remove(nAtom);
+				foreach (KeyValuePair<string, ushort> E in Atoms)
+					if (E.Value == nAtom) { Atoms.Remove(E.Key); break; }
+				return 0;
+			}
+		}
+
+		/// <summary>Window and device handles are plain values.</summary>
+		public static IntPtr GetDesktopWindow() => new IntPtr(0x10010);
+
+		public static IntPtr GetDC(object hWnd) => new IntPtr(0x2000);
+
+		/// <summary>The handle of a system icon is the icon's id.</summary>
+		public static IntPtr LoadIcon(int hInstance, int lpIconName) => new IntPtr(lpIconName);
+
+		/// <summary>Icons are 32 x 32; other metrics are 0.</summary>
+		public static int GetSystemMetrics(int nIndex) => nIndex == SM_CXICON || nIndex == SM_CYICON ? 32 : 0;
+
+		/// <summary>Draws nothing; measures the text as the canvas owning hDC does (a fixed formula on its
+		/// font's size; a default canvas for other handles). Count -1 (or beyond the end) takes the
+		/// whole string. Lines break at line breaks unless DT_SINGLELINE, and with DT_WORDBREAK at
+		/// spaces to fit the rectangle's width; tabs count 8 characters with DT_EXPANDTABS. With
+		/// DT_CALCRECT the rectangle's right and bottom are set to bound the text. Returns the text's
+		/// height.</summary>
+		public static int DrawText(object hDC, string Text, int Count, ref TRect Rect, uint Format)
+		{
+			TCanvas Canvas = TCanvas.FromHandle(hDC) ?? new TCanvas();
+			int CharWidth = Math.Max(1, Canvas.TextWidth("x"));
+			string S = Text ?? "";
+			if (Count >= 0 && Count < S.Length) S = S.Substring(0, Count);
+			if ((Format & DT_EXPANDTABS) != 0) S = S.Replace("\t", "        ");
+			var Lines = new List<string>();
+			if ((Format & DT_SINGLELINE) != 0) Lines.Add(S);
+			else
+			{
+				int MaxChars = (Format & DT_WORDBREAK) != 0 && Rect.Right > Rect.Left ? Math.Max(1, (Rect.Right - Rect.Left) / CharWidth) : int.MaxValue;
+				foreach (string Para in S.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n'))
+				{
+					string Line = Para;
+					while (Line.Length > MaxChars)
+					{
+						int Break = Line.LastIndexOf(' ', MaxChars);
+						if (Break <= 0) Break = Line.IndexOf(' ', MaxChars);
+						if (Break <= 0) break;
+						Lines.Add(Line.Substring(0, Break));
+						Line = Line.Substring(Break + 1);
+					}
+					Lines.Add(Line);
+				}
+			}
+			int Width = 0;
+			int Height = 0;
+			foreach (string L in Lines)
+			{
+				Width = Math.Max(Width, Canvas.TextWidth(L));
+				Height += Canvas.TextHeight(L);
+			}
+			if ((Format & DT_CALCRECT) != 0)
+			{
+				Rect.Right = Rect.Left + Width;
+				Rect.Bottom = Rect.Top + Height;
+			}
+			return Height;
+		}
 	}
 }

@@ -1,0 +1,148 @@
+// Stand-in for VCL.NET's Borland.Vcl.Dialogs unit, written from this project's callers: the
+// message and input dialogs build a real form (label, edit, one button per choice, each with its
+// modal result) and go through TCustomForm.ShowModal.
+using System;
+using Borland.Vcl.Controls;
+using Borland.Vcl.ExtCtrls;
+using Borland.Vcl.Forms;
+using Borland.Vcl.StdCtrls;
+
+namespace Borland.Vcl.Dialogs
+{
+	public enum TMsgDlgType { mtWarning, mtError, mtInformation, mtConfirmation, mtCustom }
+
+	public enum TMsgDlgBtn { mbYes, mbNo, mbOK, mbCancel, mbAbort, mbRetry, mbIgnore, mbAll, mbNoToAll, mbYesToAll, mbHelp }
+
+	/// <summary>A set of TMsgDlgBtn: bit 1 &lt;&lt; ordinal, the same names.</summary>
+	[Flags]
+	public enum TMsgDlgButtons
+	{
+		mbYes = 1, mbNo = 2, mbOK = 4, mbCancel = 8, mbAbort = 16, mbRetry = 32, mbIgnore = 64, mbAll = 128,
+		mbNoToAll = 256, mbYesToAll = 512, mbHelp = 1024
+	}
+
+	public static partial class Unit
+	{
+		static readonly string[] Captions = { "Warning", "Error", "Information", "Confirm", "" };
+		static readonly string[] ButtonNames = { "Yes", "No", "OK", "Cancel", "Abort", "Retry", "Ignore", "All", "NoToAll", "YesToAll", "Help" };
+		static readonly string[] ButtonCaptions = { "&Yes", "&No", "OK", "Cancel", "&Abort", "&Retry", "&Ignore", "&All", "N&o to All", "Yes to &All", "&Help" };
+		static readonly int[] ModalResults = { 6, 7, 1, 2, 3, 4, 5, 8, 9, 10, 0 };
+
+		/// <summary>
+		/// The message form: owned by Application, captioned by the type (mtCustom: the application
+		/// title), an "Image" for the types with an icon, a "Message" label, and per button one
+		/// TButton named as the button ("OK", "Yes", …) with its modal result. The default button
+		/// is OK, else Yes, else the first; the cancel button is Cancel, else No, else OK.
+		/// </summary>
+		public static TForm CreateMessageDialog(string Msg, TMsgDlgType DlgType, TMsgDlgButtons Buttons)
+		{
+			TForm Form = new TForm(Forms.Unit.Application, 0, default(FormCreateOptions));
+			Form.BorderStyle = TFormBorderStyle.bsDialog;
+			Form.Position = TPosition.poScreenCenter;
+			Form.Caption = DlgType == TMsgDlgType.mtCustom ? Forms.Unit.Application.Title : Captions[(int)DlgType];
+			int CharW = Form.Canvas.TextWidth("0"), LineH = Form.Canvas.TextHeight("0");
+			int Margin = 2 * CharW, Left = Margin;
+			if (DlgType != TMsgDlgType.mtCustom)
+			{
+				TImage Image = new TImage(Form) { Name = "Image", Parent = Form };
+				Image.SetBounds(Margin, Margin, 32, 32);
+				Left += 32 + Margin;
+			}
+			TLabel Message = new TLabel(Form) { Name = "Message", Parent = Form, WordWrap = true };
+			Message.Constraints.MaxWidth = (TConstraintSize)(Forms.Unit.Screen.Width / 2);
+			Message.Caption = Msg;
+			Message.SetBounds(Left, Margin, Message.Width, Message.Height);
+			int ButtonTop = Margin + Math.Max(Message.Height, Left > Margin ? 32 : 0) + Margin;
+			TMsgDlgBtn DefaultBtn = (Buttons & TMsgDlgButtons.mbOK) != 0 ? TMsgDlgBtn.mbOK : (Buttons & TMsgDlgButtons.mbYes) != 0 ? TMsgDlgBtn.mbYes : (TMsgDlgBtn)(-1);
+			TMsgDlgBtn CancelBtn = (Buttons & TMsgDlgButtons.mbCancel) != 0 ? TMsgDlgBtn.mbCancel : (Buttons & TMsgDlgButtons.mbNo) != 0 ? TMsgDlgBtn.mbNo : TMsgDlgBtn.mbOK;
+			int X = Margin, ButtonW = 0;
+			foreach (string C in ButtonCaptions) ButtonW = Math.Max(ButtonW, Form.Canvas.TextWidth(C) + 2 * Margin);
+			for (TMsgDlgBtn B = TMsgDlgBtn.mbYes; B <= TMsgDlgBtn.mbHelp; B++)
+			{
+				if (((int)Buttons & (1 << (int)B)) == 0) continue;
+				if ((int)DefaultBtn < 0) DefaultBtn = B;
+				TButton Button = new TButton(Form) { Name = ButtonNames[(int)B], Parent = Form, Caption = ButtonCaptions[(int)B], ModalResult = ModalResults[(int)B] };
+				Button.Default = B == DefaultBtn;
+				Button.Cancel = B == CancelBtn;
+				if (Button.Default) Form.ActiveControl = Button;
+				if (B == TMsgDlgBtn.mbHelp) Button.OnClick = Sender => Forms.Unit.Application.HelpContext(Form.HelpContext);
+				Button.SetBounds(X, ButtonTop, ButtonW, LineH * 2);
+				X += ButtonW + CharW;
+			}
+			Form.ClientWidth = Math.Max(X, Message.Left + Message.Width + Margin);
+			Form.ClientHeight = ButtonTop + LineH * 2 + Margin;
+			Form.Left = (Forms.Unit.Screen.Width - Form.Width) / 2;
+			Form.Top = (Forms.Unit.Screen.Height - Form.Height) / 2;
+			return Form;
+		}
+
+		public static int MessageDlg(string Msg, TMsgDlgType DlgType, TMsgDlgButtons Buttons, int HelpCtx) =>
+			MessageDlgPosHelp(Msg, DlgType, Buttons, HelpCtx, -1, -1, "");
+
+		public static int MessageDlgPos(string Msg, TMsgDlgType DlgType, TMsgDlgButtons Buttons, int HelpCtx, int X, int Y) =>
+			MessageDlgPosHelp(Msg, DlgType, Buttons, HelpCtx, X, Y, "");
+
+		/// <summary>Shows the message form modally (X, Y ≥ 0 place it) and returns the pressed button's modal result.</summary>
+		public static int MessageDlgPosHelp(string Msg, TMsgDlgType DlgType, TMsgDlgButtons Buttons, int HelpCtx, int X, int Y, string HelpFileName)
+		{
+			TForm Form = CreateMessageDialog(Msg, DlgType, Buttons);
+			try
+			{
+				Form.HelpContext = (Borland.Vcl.Classes.THelpContext)HelpCtx;
+				Form.HelpFile = HelpFileName;
+				if (X >= 0) Form.Left = X;
+				if (Y >= 0) Form.Top = Y;
+				return Form.ShowModal();
+			}
+			finally
+			{
+				Form.Free();
+			}
+		}
+
+		public static void ShowMessage(string Msg) => MessageDlg(Msg, TMsgDlgType.mtCustom, TMsgDlgButtons.mbOK, 0);
+
+		/// <summary>
+		/// Asks for a text on a form with a "Prompt" label, an "Edit" holding Value and the buttons
+		/// "OK" and "Cancel"; OK copies the edit's text to Value and returns true.
+		/// </summary>
+		public static bool InputQuery(string ACaption, string APrompt, ref string Value)
+		{
+			TForm Form = new TForm(Forms.Unit.Application, 0, default(FormCreateOptions));
+			try
+			{
+				Form.BorderStyle = TFormBorderStyle.bsDialog;
+				Form.Position = TPosition.poScreenCenter;
+				Form.Caption = ACaption;
+				int CharW = Form.Canvas.TextWidth("0"), LineH = Form.Canvas.TextHeight("0"), Margin = 2 * CharW;
+				Form.ClientWidth = 45 * CharW;
+				TLabel Prompt = new TLabel(Form) { Name = "Prompt", Parent = Form, Caption = APrompt };
+				Prompt.Left = Margin;
+				Prompt.Top = Margin;
+				TEdit Edit = new TEdit(Form) { Name = "Edit", Parent = Form, MaxLength = 255, Text = Value };
+				Edit.SetBounds(Margin, Prompt.Top + Prompt.Height + 5, Form.ClientWidth - 2 * Margin, LineH + 8);
+				int ButtonTop = Edit.Top + Edit.Height + 15, ButtonW = 12 * CharW;
+				TButton OK = new TButton(Form) { Name = "OK", Parent = Form, Caption = "OK", ModalResult = Controls.Unit.mrOk, Default = true };
+				OK.SetBounds(Form.ClientWidth / 2 - ButtonW - 4, ButtonTop, ButtonW, LineH * 2);
+				TButton Cancel = new TButton(Form) { Name = "Cancel", Parent = Form, Caption = "Cancel", ModalResult = Controls.Unit.mrCancel, Cancel = true };
+				Cancel.SetBounds(Form.ClientWidth / 2 + 4, ButtonTop, ButtonW, LineH * 2);
+				Form.ClientHeight = ButtonTop + Cancel.Height + 13;
+				Form.ActiveControl = Edit;
+				if (Form.ShowModal() != Controls.Unit.mrOk) return false;
+				Value = Edit.Text;
+				return true;
+			}
+			finally
+			{
+				Form.Free();
+			}
+		}
+
+		public static string InputBox(string ACaption, string APrompt, string ADefault)
+		{
+			string Result = ADefault;
+			InputQuery(ACaption, APrompt, ref Result);
+			return Result;
+		}
+	}
+}
