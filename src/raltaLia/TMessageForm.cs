@@ -56,7 +56,7 @@
                     // A single shared instance is created when the type is first touched, before
                     // TMessageForm's own static constructor is forced to run. Keep this order so
                     // the reference exists while the outer class initialises.
-                    ex = new TMessageForm.MessageFormClass();
+                    Instance = new TMessageForm.MessageFormClass();
                     System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TMessageForm).TypeHandle);
                 }
 

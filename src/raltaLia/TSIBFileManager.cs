@@ -471,9 +471,8 @@ namespace raltaLia
       }
       AStream.Position = CurPos;
       
-      // The count is twice the character count, so a name of 5 characters writes 10 bytes. The
-      // reader reads exactly this many bytes.
-      Count = (ushort)((CommentsFileName != null) ? (CommentsFileName.Length << 1) : 0);
+      // The count is the byte count of the ANSI name, which the reader reads exactly.
+      Count = (ushort)((CommentsFileName != null) ? CommentsFileName.Length : 0);
            
       AStream.Write(Count, sizeof(ushort));
       _str = Borland.Delphi.System.Unit.BytesOf(CommentsFileName);

@@ -176,7 +176,7 @@ namespace raltaLia
             /// </summary>
             static TestModeInfoClass()
             {
-                es = new TestModeInfoClass();
+                Instance = new TestModeInfoClass();
                 global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TTestModeInfo).TypeHandle);
             }
 

@@ -89,7 +89,7 @@ namespace raltaLia
 
             static SortCollectionClass()
             {
-                eu = new SortCollectionClass();
+                Instance = new SortCollectionClass();
                 global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TsiSortCollection).TypeHandle);
             }
 

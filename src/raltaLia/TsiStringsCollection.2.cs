@@ -319,7 +319,7 @@ public partial class TsiStringsCollection
     : TsiSortCollection.SortCollectionClass
   {
     public static new MetaTsiStringsCollection Instance;
-    public MetaTsiStringsCollection() { FInstanceTypeHandle = typeof(TsiStringsCollection).TypeHandle; FClassParent = TsiSortCollection.SortCollectionClass.eu;  }
+    public MetaTsiStringsCollection() { FInstanceTypeHandle = typeof(TsiStringsCollection).TypeHandle; FClassParent = TsiSortCollection.SortCollectionClass.Instance;  }
     static MetaTsiStringsCollection()
     {
       Instance = new TsiStringsCollection.MetaTsiStringsCollection();

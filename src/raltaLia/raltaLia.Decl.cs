@@ -579,7 +579,7 @@ namespace raltaLia
 
         public partial class TestModeInfoClass
         {
-            public static TestModeInfoClass es;
+            public static TestModeInfoClass Instance;
         }
     }
 
@@ -590,7 +590,7 @@ namespace raltaLia
         internal TList siList;
         internal TStrings FFixedLanguages;
         internal AnsiString FSibHeader;
-        internal string CommentsFileName;
+        public string CommentsFileName;
         protected internal bool Disposed_;
 
         public partial class TSIBFileManagerClass
@@ -639,7 +639,7 @@ namespace raltaLia
     {
         public partial class SortCollectionClass
         {
-            public static SortCollectionClass eu;
+            public static SortCollectionClass Instance;
         }
     }
 
@@ -696,7 +696,7 @@ namespace raltaLia
 
         protected internal partial class MessageFormClass
         {
-            public static MessageFormClass ex;
+            public static MessageFormClass Instance;
         }
     }
 

@@ -31,7 +31,9 @@ namespace raltaLia
         /// </summary>
         protected internal TFontCharset GetCharsetForLanguage(int ALang)
         {
-            string CharsetName = GetStringValue(FCharSets, TObjectHelper.ClassName(TComponentHelper.get_Owner(this)), ALang);
+            // A component read from a SIB stream has no owner yet while its data is read.
+            Component Owner = TComponentHelper.get_Owner(this);
+            string CharsetName = Owner == null ? "" : GetStringValue(FCharSets, TObjectHelper.ClassName(Owner), ALang);
             for (int I = 0; I < 19; I++)
             {
                 if (Unit.siCompareStr(Unit.CHARSETSTR[I], CharsetName) == 0)

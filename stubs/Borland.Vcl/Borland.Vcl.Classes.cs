@@ -1119,6 +1119,9 @@ namespace Borland.Vcl.Classes
 		{
 		}
 
+		/// <summary>Lets the reader and writer reach the item's own data.</summary>
+		internal void DefinePropertiesOf(TFiler Filer) => DefineProperties(Filer);
+
 		public virtual void Assign(MarshalByRefObject Source)
 		{
 			if (Source is TCollectionItem I)
@@ -1479,6 +1482,7 @@ namespace Borland.Vcl.Classes
 						Line("item");
 						FIndent += "  ";
 						WriteProperties(Col[I], "");
+						Col[I].DefinePropertiesOf(this);
 						FIndent = FIndent.Substring(2);
 						Line(I == Col.Count - 1 ? "end>" : "end");
 					}
@@ -1805,12 +1809,12 @@ namespace Borland.Vcl.Classes
 		void ReadProperty(object Instance, string Path, object Value)
 		{
 			string Context = TObjectHelper.ClassName(Instance) + "." + Path;
-			if (Value is byte[] Bytes && Instance is ILanguageNotifier N)
+			if (Value is byte[] Bytes && (Instance is ILanguageNotifier || Instance is TCollectionItem))
 			{
 				FPropName = Path;
 				FHandled = false;
 				FBinary = Bytes;
-				N.DefineProperties(this);
+				if (Instance is TCollectionItem Item) Item.DefinePropertiesOf(this); else ((ILanguageNotifier)Instance).DefineProperties(this);
 				if (FHandled) return;
 			}
 			string[] Parts = Path.Split('.');

@@ -244,7 +244,15 @@ namespace Borland.Vcl.Forms
 		/// <summary>Creates a form (or any component) owned by the application; the first form becomes MainForm.</summary>
 		public void CreateForm(ClassReference InstanceClass, out Component Reference)
 		{
-			Reference = (Component)Activator.CreateInstance(InstanceClass.InstanceType, this);
+			try
+			{
+				Reference = (Component)Activator.CreateInstance(InstanceClass.InstanceType, this);
+			}
+			catch (System.Reflection.TargetInvocationException E) when (E.InnerException != null)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(E.InnerException).Throw();
+				throw;
+			}
 			if (MainForm == null && Reference is TCustomForm F) MainForm = F;
 		}
 

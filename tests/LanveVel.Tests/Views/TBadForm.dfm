@@ -1,0 +1,5 @@
+object BadForm: TBadForm
+  object Button1: TButton
+    OnClick = NoSuchMethod
+  end
+end
