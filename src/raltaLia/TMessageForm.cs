@@ -98,16 +98,15 @@
             /// </summary>
             internal void HelpButtonClick(object Sender)
             {
-                // The class reference from ClassType() is cast with "as". If it is not a
-                // MessageFormClass, ClassInfo receives null.
-                System.Reflection.MemberInfo PropInfo = Borland.Vcl.TypInfo.Unit.GetPropInfo(ClassInfo(ClassType() as TMessageForm.MessageFormClass), "HelpContext");
+                // The property is the dialog form's (MessageForm), not this helper's.
+                System.Reflection.MemberInfo PropInfo = Borland.Vcl.TypInfo.Unit.GetPropInfo(TObjectHelper.ClassInfo(MessageForm), "HelpContext");
                 // If no "HelpContext" property is found, the click does nothing; no help is opened
                 // and no error is raised.
                 if (PropInfo != null) 
                 {
                     // Help contexts are ordinal values, so the property is read as an integer and
                     // then cast to THelpContext for the application call.
-                    int i = Borland.Vcl.TypInfo.Unit.GetOrdProp(this, PropInfo);
+                    int i = Borland.Vcl.TypInfo.Unit.GetOrdProp(MessageForm, PropInfo);
                     // The application-wide help system shows the topic, not this component.
                     Borland.Vcl.Forms.Unit.Application.HelpContext((THelpContext)i);
                 };

@@ -505,15 +505,10 @@ namespace raltaLia {
         }
         internal string GetDlgButtonCaption([System.Runtime.InteropServices.In] Borland.Vcl.Dialogs.TMsgDlgBtn B) {
             // The button's name is looked up with underscores turned into spaces, then translated
-            // from the dialog captions.
+            // from the dialog captions; GetTextFrom has already decoded a text stored as UTF-8.
             string caption = raltaLia.Unit.DelphiButtonNames[(int)B];
             caption = raltaLia.Unit.ReplaceStr(caption, "_", " ", true);
-            caption = this.GetTextFrom(this.FDlgsCaptions, caption, true);
-            if (this.FStoreAsUTF8) {
-                Borland.Delphi.System.AnsiString utf8Caption;
-                utf8Caption.Data = Borland.Delphi.System.Unit.as_AnsiString(caption);
-                return raltaLia.Unit.siUTF8Decode(utf8Caption);
-            } else return caption;
+            return this.GetTextFrom(this.FDlgsCaptions, caption, true);
         }
         internal string SpecialTrim([System.Runtime.InteropServices.In] string S) {
             string result = S;

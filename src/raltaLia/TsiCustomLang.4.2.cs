@@ -237,10 +237,14 @@ namespace raltaLia
                     position = 1;
                 // SearchBM gives a position of at least 1 on a match. The copy from there starts
                 // at the line break, which comes before the ID, so ExtractTranslation still sees
-                // the ID as column 0.
+                // the ID as column 0. The copy ends at the next line break, so the last column
+                // stops at the end of its line.
                 if (position > 0)
                 {
                     rest = CopyString(text, position, int.MaxValue);
+                    int lineEnd = rest.IndexOf("\r\n", 1, System.StringComparison.Ordinal);
+                    if (lineEnd > 0)
+                        rest = rest.Substring(0, lineEnd);
                     text = MemIni.Unit.ExtractTranslation(rest, FLangDelim, FActLang);
                     if (FLangDispatcher != null && FLangDispatcher.TestModeInfo.Active && string.IsNullOrEmpty(text) && FActLang > 1)
                         text = CreateStrForTestMode(rest, FLangDelim);

@@ -234,6 +234,9 @@ namespace raltaLia
 					prfn = Borland.Vcl.TypInfo.Unit.GetPropInfo(NewButton.GetType(), "Cancel");
 					if ((prfn != null) && (B == CancelButton))
 						Borland.Vcl.TypInfo.Unit.SetOrdProp(NewButton, prfn, 1);
+					// Help closes nothing: it asks the helper to show the dialog's help topic.
+					if (B == TMsgDlgBtn.mbHelp)
+						(NewButton as TButton).OnClick = MsgForm.HelpButtonClick;
 					// Buttons sit one VertSpacing below the text block and are laid out left to
 					// right in enum order.
 					NewButton.SetBounds(ButtonLeft, TextHeight + VertMargin + VertSpacing, ButtonWidth, ButtonHeight);

@@ -46,6 +46,8 @@ namespace Borland.Vcl.Forms
 
 	public delegate void TIdleEvent(object Sender, ref bool Done);
 
+	public delegate bool THelpEvent(ushort Command, int Data, ref bool CallHelp);
+
 	/// <summary>
 	/// A form. ShowModal shows it, runs OnShow and OnActivate, then calls Application.HandleMessage
 	/// until ModalResult is set; with no OnIdle handler (nobody there), or when OnIdle has done
@@ -274,8 +276,14 @@ namespace Borland.Vcl.Forms
 		{
 		}
 
-		/// <summary>No help system is there: no topic is shown.</summary>
-		public bool HelpContext(THelpContext Context) => false;
+		/// <summary>Asks OnHelp for the topic (HELP_CONTEXT = 1); no help system is there, so no topic is shown.</summary>
+		public bool HelpContext(THelpContext Context)
+		{
+			bool CallHelp = true;
+			return OnHelp != null && OnHelp(1, Context, ref CallHelp);
+		}
+
+		public THelpEvent OnHelp { get; set; }
 	}
 
 	public class TMonitor
