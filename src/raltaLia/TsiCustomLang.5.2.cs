@@ -328,12 +328,13 @@ namespace raltaLia {
         public virtual void SaveAllToStream(Borland.Vcl.Classes.TStream AStream, [System.Runtime.InteropServices.In()] string Delimiter) {
             TStringsType enumTemp;
             // All types accumulate in one memory stream, because each SaveToStream reads back the
-            // text the previous ones wrote. The result is appended to AStream at its current
-            // position.
+            // text the previous ones wrote, from the start it is put back to. The result is
+            // appended to AStream at its current position.
             Borland.Vcl.Classes.TMemoryStream TempStream = new Borland.Vcl.Classes.TMemoryStream();
             try {
                 enumTemp = TStringsType.stCaptions;
                 do {
+                    TempStream.Position = 0;
                     SaveToStream(enumTemp, TempStream, Delimiter);
                     enumTemp = (TStringsType) ((byte) enumTemp + 1);
                 }

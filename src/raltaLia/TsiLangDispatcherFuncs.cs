@@ -60,8 +60,17 @@ public partial class TsiLangDispatcher
       }
     }
 
+    // The first component's language list becomes the dispatcher's list before Loaded relinks
+    // the components, as AddReference gives each one the dispatcher's names and count; with no
+    // components, the list stays as it was.
+    if (FSIComponents.Count > 0)
     {
-      // The loop runs once per linked component but always calls Loaded on the first one.
+      FLangNames.Assign(((TsiCustomLang)FSIComponents[0]).FLangNames);
+      FNumOfLanguages = ((TsiCustomLang)FSIComponents[0]).NumOfLanguages;
+    }
+    {
+      // The loop runs once per linked component and calls Loaded on the first one each time:
+      // Loaded relinks it through AddReference, which moves it to the end of the list.
       I = FSIComponents.Count - 1;
       II = 0;
       if (I >= II)
@@ -75,14 +84,6 @@ public partial class TsiLangDispatcher
           I = I - 1;
         }
     }
-    // The first component's language list becomes the dispatcher's list; with no components, the
-    // list stays as it was.
-    if (FSIComponents.Count > 0)
-    {
-      FLangNames.Assign(((TsiCustomLang)FSIComponents[0]).FLangNames);
-      FNumOfLanguages = ((TsiCustomLang)FSIComponents[0]).NumOfLanguages;
-    }
-
   }
   /// <summary>
   /// Each component writes to the same file with the given delimiter, in link order.
