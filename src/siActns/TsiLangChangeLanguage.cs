@@ -111,10 +111,10 @@ namespace siActns {
 			{
 				LSiLang.ActiveLanguage = ActiveLanguage;
 			}
-			else
+			else if (LDispatcher != null)
 			{
-				// Reached with both null when nothing is linked or found. UpdateTarget keeps the
-				// action disabled in that case.
+				// Both are null when nothing is linked or found: then nothing is switched, and
+				// UpdateTarget keeps the action disabled.
 				LDispatcher.ActiveLanguage = ActiveLanguage;
 			}
 		}

@@ -85,7 +85,7 @@ namespace siDialog
 		/// </summary>
 		public static void Register()
 		{
-			Borland.Vcl.Classes.Unit.RegisterComponents("siDialogs", new ClassReference[] {TsiOpenDialog.cg.gp, TsiSaveDialog.ch.gq, TsiOpenPictureDialog.co.gx, TsiSavePictureDialog.cp.gy, TsiFontDialog.cj.gs, TsiColorDialog.ci.gr, TsiPrintDialog.cl.gu, TsiPrinterSetupDialog.ck.gt, TsiFindDialog.cm.gv, TsiReplaceDialog.cn.gw, TsiBrowseForFolder.cf.go});
+			Borland.Vcl.Classes.Unit.RegisterComponents("siDialogs", new ClassReference[] {ClassReference.Of(typeof(TsiOpenDialog)), ClassReference.Of(typeof(TsiSaveDialog)), ClassReference.Of(typeof(TsiOpenPictureDialog)), ClassReference.Of(typeof(TsiSavePictureDialog)), ClassReference.Of(typeof(TsiFontDialog)), ClassReference.Of(typeof(TsiColorDialog)), ClassReference.Of(typeof(TsiPrintDialog)), ClassReference.Of(typeof(TsiPrinterSetupDialog)), ClassReference.Of(typeof(TsiFindDialog)), ClassReference.Of(typeof(TsiReplaceDialog)), ClassReference.Of(typeof(TsiBrowseForFolder))});
 		}
 		/// <summary>
 		/// These class constructors are run explicitly so that dependent units are initialized in
@@ -120,7 +120,7 @@ namespace siDialog
 		/// </summary>
 		public static void siDialog()
 		{
-			Borland.Vcl.Classes.Unit.GroupDescendentsWith(TsiBrowseForFolder.cf.go, TCommonDialog.__nb6eeb449d5aba2bb6685ee39.__nb235c1e93c71e7796b98d39c);
+			Borland.Vcl.Classes.Unit.GroupDescendentsWith(ClassReference.Of(typeof(TsiBrowseForFolder)), ClassReference.Of(typeof(TCommonDialog)));
 		}
 	}
 	public enum TBIFlag : byte

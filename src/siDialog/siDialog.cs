@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Borland.Vcl.Buttons;
 using Borland.Vcl.Classes;
+using Borland.Vcl.Dialogs;
 using Borland.Vcl.ExtCtrls;
 using Borland.Vcl.ExtDlgs;
 using Borland.Vcl.Forms;
@@ -312,4 +313,103 @@ namespace siDialog
 		{
 		}
 	}
+
+	/// <summary>
+	/// The other translated dialogs that siDialog.Unit.Register and siDialog_reg name. Their
+	/// callers use only the classes themselves.
+	/// </summary>
+	public class TsiOpenDialog : TOpenDialog
+	{
+		public TsiOpenDialog(Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TsiSaveDialog : TSaveDialog
+	{
+		public TsiSaveDialog(Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TsiFontDialog : TFontDialog
+	{
+		public TsiFontDialog(Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TsiColorDialog : TColorDialog
+	{
+		public TsiColorDialog(Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TsiPrintDialog : TPrintDialog
+	{
+		public TsiPrintDialog(Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TsiPrinterSetupDialog : TPrinterSetupDialog
+	{
+		public TsiPrinterSetupDialog(Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TsiFindDialog : TFindDialog
+	{
+		public TsiFindDialog(Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TsiReplaceDialog : TReplaceDialog
+	{
+		public TsiReplaceDialog(Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	/// <summary>
+	/// The folder browser. It is no common dialog (siDialog.Unit only groups it with them);
+	/// BrowseCallbackProc hands it the dialog window on BFFM_INITIALIZED (FHandle, then DoShow),
+	/// the selected item on BFFM_SELCHANGED and a refused typed path on BFFM_VALIDATEFAILED.
+	/// </summary>
+	public class TsiBrowseForFolder : Component
+	{
+		internal uint FHandle;
+
+		public TsiBrowseForFolder(Component AOwner)
+		{
+			TComponentHelper.Create(this, AOwner);
+		}
+
+		public TNotifyEvent OnShow { get; set; }
+
+		public TSelectionChangedEvent OnSelectionChanged { get; set; }
+
+		public TValidateFailedEvent OnValidateFailed { get; set; }
+
+		protected internal virtual void DoShow()
+		{
+			if (OnShow != null) OnShow(this);
+		}
+
+		protected internal virtual void DoSelectionChanged(IntPtr PIDL)
+		{
+			string Path;
+			Borland.Vcl.ShlObj.Unit.SHGetPathFromIDList(PIDL, out Path);
+			if (OnSelectionChanged != null) OnSelectionChanged(this, Path, PIDL);
+		}
+
+		protected internal virtual void DoValidateFailed(string Path)
+		{
+			if (OnValidateFailed != null) OnValidateFailed(this, Path);
+		}
+	}
 }
+

@@ -22,6 +22,9 @@ namespace siLangCombo
 {
     public partial class TLanguageInfos : Borland.Vcl.Classes.TCollection
     {
+        // The combo the collection belongs to; TLanguageInfo reads it to find the combo to repaint.
+        internal System.ComponentModel.Component FOwner;
+
         #region Get\Set Methods for published Properties
 
         /// <summary>
@@ -37,7 +40,7 @@ namespace siLangCombo
         /// Reports the owning component, so the collection's items have a parent for naming and
         /// persistence.
         /// </summary>
-        protected override System.MarshalByRefObject GetOwner()
+        protected internal override System.MarshalByRefObject GetOwner()
         {
            return FOwner;
         }
@@ -80,6 +83,8 @@ namespace siLangCombo
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         public partial class LanguageInfosClass : Borland.Vcl.Classes.TCollection.CollectionClass
         {
+            public static LanguageInfosClass Instance2;
+
             public LanguageInfosClass()
             {
                 this.FInstanceTypeHandle=typeof(TLanguageInfos).TypeHandle;
@@ -94,7 +99,7 @@ namespace siLangCombo
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TLanguageInfos).TypeHandle);
             }
             
-            public override Object CreateInstance([TAliasType(typeof(TLanguageInfoClass))]TLanguageInfo.LanguageInfoFactory ItemClass, System.ComponentModel.Component AOwner)
+            public virtual Object CreateInstance([TAliasType(typeof(TLanguageInfoClass))]TLanguageInfo.LanguageInfoFactory ItemClass, System.ComponentModel.Component AOwner)
             {
                 return new TLanguageInfos(ItemClass, AOwner);
             }

@@ -667,6 +667,17 @@ namespace siLangCombo
             else if (FsiLang != null) ItemIndex = FsiLang.ActiveLanguage - 1;
         }
 
+        /// <summary>
+        /// Choosing an item switches the dispatcher, else the linked component, to that language:
+        /// the inverse of Loaded, item 0 is language 1.
+        /// </summary>
+        protected override void Change()
+        {
+            base.Change();
+            if (FsiLangDispatcher != null) FsiLangDispatcher.ActiveLanguage = ItemIndex + 1;
+            else if (FsiLang != null) FsiLang.ActiveLanguage = ItemIndex + 1;
+        }
+
 
         public TsiLangCombo(Component AOwner) : base(AOwner)
         {

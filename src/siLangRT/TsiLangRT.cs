@@ -382,12 +382,12 @@ namespace siLangRT
         public partial class RuntimeComponentFactory : TsiCustomLang.ClassFactory
         {
             /// <summary>
-            /// Stores the single factory instance in fp, then forces TsiLangRT's static constructor
-            /// to run.
+            /// Stores the single factory instance in runtimeComponentSingleton, then forces
+            /// TsiLangRT's static constructor to run.
             /// </summary>
             static RuntimeComponentFactory()
             {
-                fp = new TsiLangRT.RuntimeComponentFactory();
+                runtimeComponentSingleton = new TsiLangRT.RuntimeComponentFactory();
                 RuntimeHelpers.RunClassConstructor(typeof(TsiLangRT).TypeHandle);
             }
 

@@ -23,15 +23,17 @@ namespace siLngLnk
 
         /// <summary>
         /// Ignores a value equal to the current container or equal to this component, so a
-        /// component never links to itself. When the value changes outside form loading, Loaded
-        /// runs again at once to copy the new container's data; during loading, the streaming
-        /// system calls Loaded later.
+        /// component never links to itself. The container, which sits on another form or data
+        /// module, is asked to tell of its removal. When the value changes outside form loading,
+        /// Loaded runs again at once to copy the new container's data; during loading, the
+        /// streaming system calls Loaded later.
         /// </summary>
         internal void SetCommonContainer(TsiCustomLang Value)
         {
             if (!object.Equals(FCommonContainer, (object)Value) && !object.Equals((object)Value, (object)this))
             {
                 FCommonContainer = Value;
+                if (Value != null) Value.FreeNotification(this);
                 if ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0) Loaded();
             }
         }
@@ -82,12 +84,12 @@ namespace siLngLnk
         public partial class LinkedComponentFactory : TsiCustomLang.ClassFactory
         {
             /// <summary>
-            /// Registers the single factory instance in fn, then makes sure the component's own
-            /// static setup has run.
+            /// Registers the single factory instance in linkedComponentSingleton, then makes sure the
+            /// component's own static setup has run.
             /// </summary>
             static LinkedComponentFactory()
             {
-                fn = new TsiLangLinked.LinkedComponentFactory();
+                linkedComponentSingleton = new TsiLangLinked.LinkedComponentFactory();
                 RuntimeHelpers.RunClassConstructor(typeof(TsiLangLinked).TypeHandle);
             }
 

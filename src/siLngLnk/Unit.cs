@@ -38,7 +38,7 @@ namespace siLngLnk
 			// Registers the class only when no class named TsiLangLinked is already known, so
 			// loading the unit again does not register it twice.
 			if (Classes.Unit.GetClass("TsiLangLinked") == null)
-				Classes.Unit.RegisterClass((ClassReference) TsiLangLinked.LinkedComponentFactory.fn);
+				Classes.Unit.RegisterClass((ClassReference) TsiLangLinked.LinkedComponentFactory.linkedComponentSingleton);
 		}
 	}
 }

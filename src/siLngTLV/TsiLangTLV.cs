@@ -13,7 +13,9 @@ namespace siLngTLV
   {
     // Fields
     
-    private Borland.Vcl.Classes.TStrings FLVTVItems;
+    // The list is created with the field, before the base constructor runs: the base
+    // constructor's nag dialog already sends notifications, and Notification reads this list.
+    private Borland.Vcl.Classes.TStrings FLVTVItems = new Borland.Vcl.Classes.TStringList();
     
     private bool Disposed_;
     
@@ -95,9 +97,7 @@ namespace siLngTLV
     public TsiLangTLV(System.ComponentModel.Component AOwner) : 
         base(AOwner)
     {
-      // The list is created here and freed in Dispose, so this component owns it for its whole
-      // lifetime.
-      this.FLVTVItems = new Borland.Vcl.Classes.TStringList();
+      // The list is freed in Dispose, so this component owns it for its whole lifetime.
     }
     
     public override void Dispose()
@@ -563,18 +563,19 @@ namespace siLngTLV
     /// The list is returned directly rather than as a copy, so changes made by the caller go into
     /// the component's own list.
     /// </summary>
-    [global::System.Runtime.CompilerServices.SpecialName]
-    public Borland.Vcl.Classes.TStrings get_ListView_TreeView_Items()
+    public Borland.Vcl.Classes.TStrings ListView_TreeView_Items
     {
-      return this.FLVTVItems;
-    }
-    
-    [global::System.Runtime.CompilerServices.SpecialName]
-    public void set_ListView_TreeView_Items([In] Borland.Vcl.Classes.TStrings Value)
-    {
-      // Setting the property copies the value through SetLVTVItems and does not replace the list
-      // reference.
-      this.SetLVTVItems(Value);
+      get
+      {
+        return this.FLVTVItems;
+      }
+      [param: In]
+      set
+      {
+        // Setting the property copies the value through SetLVTVItems and does not replace the list
+        // reference.
+        this.SetLVTVItems(value);
+      }
     }
     
     /// <summary>
@@ -706,7 +707,7 @@ namespace siLngTLV
       
       // Fields
       
-      public static TsiLangTLV.LangFactory Instance;
+      public static TsiLangTLV.LangFactory langTLVSingleton;
       
       // Methods
       
@@ -722,7 +723,7 @@ namespace siLngTLV
       {
         // The single instance is created when the factory type is first used. The component type's
         // static constructor is then forced to run.
-        siLngTLV.TsiLangTLV.LangFactory.Instance = new TsiLangTLV.LangFactory();
+        siLngTLV.TsiLangTLV.LangFactory.langTLVSingleton = new TsiLangTLV.LangFactory();
         global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(siLngTLV.TsiLangTLV).TypeHandle);
       }
       

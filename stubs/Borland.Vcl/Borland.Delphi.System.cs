@@ -275,3 +275,55 @@ namespace Borland.Delphi.System
 	{
 	}
 }
+
+namespace Borland.Delphi.System
+{
+	/// <summary>A unit's finalization section.</summary>
+	public delegate void _FinalizeHandler();
+
+	/// <summary>Marks a ShortString of the given maximum length.</summary>
+	[AttributeUsage(AttributeTargets.All)]
+	public class TShortStringAttribute : Attribute
+	{
+		public TShortStringAttribute(byte MaxLength)
+		{
+		}
+	}
+
+	public static partial class Unit
+	{
+		static readonly global::System.Collections.Generic.List<_FinalizeHandler> Finalizers = new global::System.Collections.Generic.List<_FinalizeHandler>();
+
+		/// <summary>Runs the units' finalization sections when the program ends, the last registered first.</summary>
+		public static void RegisterFinalizer(_FinalizeHandler Handler)
+		{
+			lock (Finalizers)
+			{
+				if (Finalizers.Count == 0)
+					AppDomain.CurrentDomain.ProcessExit += (Sender, Args) =>
+					{
+						_FinalizeHandler[] All;
+						lock (Finalizers) { All = Finalizers.ToArray(); Finalizers.Clear(); }
+						for (int I = All.Length - 1; I >= 0; I--) All[I]();
+					};
+				Finalizers.Add(Handler);
+			}
+		}
+
+		/// <summary>S as a ShortString of at most MaxLen chars: the length byte, then the chars.</summary>
+		public static void StrToShortStr(ref byte[] Dest, int MaxLen, string S)
+		{
+			byte[] B = Ansi.GetBytes(S ?? "");
+			int N = Math.Min(Math.Min(B.Length, MaxLen), 255);
+			if (Dest == null || Dest.Length < N + 1) Dest = new byte[Math.Max(N, MaxLen) + 1];
+			Dest[0] = (byte)N;
+			Array.Copy(B, 0, Dest, 1, N);
+		}
+
+		/// <summary>Copies the ShortString Source into Dest, cut to MaxLen chars.</summary>
+		public static void ShortStrCopy(ref byte[] Dest, byte[] Source, int MaxLen) => StrToShortStr(ref Dest, MaxLen, ShortStrToStr(Source));
+
+		/// <summary>A ShortString's text; no format applies to it.</summary>
+		public static string FormatShortStr(byte[] Data, string Format, IFormatProvider Provider) => ShortStrToStr(Data);
+	}
+}

@@ -165,6 +165,8 @@ namespace Borland.Vcl.Classes
 
 		public int Add(string S) => AddObject(S, null);
 
+		public void Append(string S) => Add(S);
+
 		public virtual int AddObject(string S, object O)
 		{
 			InsertItem(Count, S, O);
@@ -674,6 +676,10 @@ namespace Borland.Vcl.Classes
 	public delegate void TStreamProc(TStream Stream);
 
 	public enum TOperation { opInsert, opRemove }
+
+	/// <summary>The keys and mouse buttons held: bit 1 &lt;&lt; ordinal, in VCL's order.</summary>
+	[Flags]
+	public enum TShiftState { ssShift = 1, ssAlt = 2, ssCtrl = 4, ssLeft = 8, ssRight = 16, ssMiddle = 32, ssDouble = 64 }
 
 	/// <summary>TComponentState: bit 1 &lt;&lt; ordinal, in VCL's order.</summary>
 	[Flags]
@@ -1326,6 +1332,21 @@ namespace Borland.Vcl.Classes
 
 		public static ClassReference FindClass(string AClassName) =>
 			GetClass(AClassName) ?? throw new EClassNotFound(string.Format("Class {0} not found", AClassName));
+
+		/// <summary>The palette the design package fills: each page's component classes, in the order registered.</summary>
+		public static readonly Dictionary<string, List<ClassReference>> RegisteredComponents = new Dictionary<string, List<ClassReference>>();
+
+		/// <summary>The class groups: each class set by GroupDescendentsWith and the group class it joined.</summary>
+		public static readonly Dictionary<ClassReference, ClassReference> ClassGroups = new Dictionary<ClassReference, ClassReference>();
+
+		public static void RegisterComponents(string Page, ClassReference[] Classes)
+		{
+			if (!RegisteredComponents.TryGetValue(Page, out List<ClassReference> L)) RegisteredComponents[Page] = L = new List<ClassReference>();
+			foreach (ClassReference C in Classes)
+				if (!L.Contains(C)) L.Add(C);
+		}
+
+		public static void GroupDescendentsWith(ClassReference AClass, ClassReference AClassGroup) => ClassGroups[AClass] = AClassGroup;
 	}
 
 	public class EClassNotFound : Exception

@@ -122,7 +122,7 @@ namespace Borland.Vcl.Controls
 
 		public TBiDiMode BiDiMode { get; set; }
 
-		public TSizeConstraints Constraints { get; } = new TSizeConstraints();
+		public TSizeConstraints Constraints { get; set; } = new TSizeConstraints();
 
 		public TBasicAction Action
 		{
@@ -201,7 +201,7 @@ namespace Borland.Vcl.Controls
 		{
 			get
 			{
-				if (FCanvas == null) { FCanvas = new TCanvas(); FCanvas.Font = FFont; }
+				if (FCanvas == null) { FCanvas = new TControlCanvas(); FCanvas.Font = FFont; }
 				return FCanvas;
 			}
 		}
@@ -217,6 +217,14 @@ namespace Borland.Vcl.Controls
 		}
 
 		public void Repaint() => Paint();
+
+		/// <summary>Paints what waits to be painted: nothing waits here.</summary>
+		public void Update()
+		{
+		}
+
+		/// <summary>Sends a message to the control; no window handles it, so the result is 0.</summary>
+		public int Perform(uint Msg, int WParam, int LParam) => 0;
 
 		protected internal virtual void Paint()
 		{
@@ -297,6 +305,65 @@ namespace Borland.Vcl.Controls
 		}
 	}
 
+	/// <summary>A control's canvas.</summary>
+	public class TControlCanvas : TCanvas
+	{
+		/// <summary>Text is drawn left to right here: no flag to update.</summary>
+		public void UpdateTextFlags()
+		{
+		}
+	}
+
+	[Flags]
+	public enum TAnchors { akLeft = 1, akTop = 2, akRight = 4, akBottom = 8 }
+
+	[Flags]
+	public enum TBevelEdges { beLeft = 1, beTop = 2, beRight = 4, beBottom = 8 }
+
+	public enum TBevelCut { bvNone, bvLowered, bvRaised, bvSpace }
+
+	public enum TBevelKind { bkNone, bkTile, bkSoft, bkFlat }
+
+	public enum TDragKind { dkDrag, dkDock }
+
+	public enum TDragMode { dmManual, dmAutomatic }
+
+	public enum TImeMode { imDisable, imClose, imOpen, imDontCare, imSAlpha, imAlpha, imHira, imSKata, imKata, imChinese, imSHanguel, imHanguel }
+
+	/// <summary>Marks a string that names an input method editor.</summary>
+	[AttributeUsage(AttributeTargets.All)]
+	public class TImeNameAttribute : Attribute
+	{
+	}
+
+	/// <summary>A tab order, -1..32767.</summary>
+	public struct TTabOrder
+	{
+		public short Value;
+
+		public static implicit operator TTabOrder(int X) => new TTabOrder { Value = (short)X };
+
+		public static implicit operator int(TTabOrder T) => T.Value;
+	}
+
+	public delegate void TContextPopupEvent(object Sender, Borland.Vcl.Types.TPoint MousePos, ref bool Handled);
+
+	public delegate void TDragDropEvent(object Sender, object Source, int X, int Y);
+
+	public delegate void TDragOverEvent(object Sender, object Source, int X, int Y, TDragState State, ref bool Accept);
+
+	public enum TDragState { dsDragEnter, dsDragLeave, dsDragMove }
+
+	public delegate void TEndDragEvent(object Sender, object Target, int X, int Y);
+
+	public delegate void TStartDragEvent(object Sender, ref object DragObject);
+
+	public delegate void TStartDockEvent(object Sender, ref object DragObject);
+
+	public delegate void TKeyEvent(object Sender, ref ushort Key, TShiftState Shift);
+
+	public delegate void TKeyPressEvent(object Sender, ref char Key);
+
 	/// <summary>A list control; the selected item's index is a plain value.</summary>
 	public class TCustomListControl : TWinControl
 	{
@@ -306,4 +373,7 @@ namespace Borland.Vcl.Controls
 
 		public virtual int ItemIndex { get; set; } = -1;
 	}
+
+	/// <summary>A modal result, as the callers name its values.</summary>
+	public enum TModalResult { mrNone, mrOk, mrCancel, mrAbort, mrRetry, mrIgnore, mrYes, mrNo, mrAll, mrNoToAll, mrYesToAll }
 }

@@ -145,4 +145,160 @@ namespace Borland.Vcl.Dialogs
 			return Result;
 		}
 	}
+
+	/// <summary>The file dialogs' options: a set of TOpenOption, bit 1 &lt;&lt; ordinal; the named ones are those the callers use.</summary>
+	[Flags]
+	public enum TOpenOptions
+	{
+		ofOldStyleDialog = 1 << 16
+	}
+
+	/// <summary>
+	/// A common dialog. Execute opens its window (Handle), runs DoShow, then waits on
+	/// Application.HandleMessage until the window gets a result from Windows.EndDialog (the user,
+	/// acting in OnIdle); with no OnIdle handler nobody is there and it ends cancelled. DoClose
+	/// runs and the window closes; the result is true for IDOK (1).
+	/// </summary>
+	public class TCommonDialog : System.ComponentModel.Component, Borland.Vcl.Classes.IComponentHooks
+	{
+		const int IdleLimit = 10000;
+
+		public TCommonDialog(System.ComponentModel.Component AOwner)
+		{
+			Borland.Vcl.Classes.TComponentHelper.Create(this, AOwner);
+		}
+
+		public string Name { get => Borland.Vcl.Classes.TComponentHelper.get_Name(this); set => Borland.Vcl.Classes.TComponentHelper.SetName(this, value); }
+
+		/// <summary>The dialog's window while it is shown, else 0.</summary>
+		public IntPtr Handle { get; private set; }
+
+		public Borland.Vcl.Classes.TNotifyEvent OnShow { get; set; }
+
+		public Borland.Vcl.Classes.TNotifyEvent OnClose { get; set; }
+
+		public System.ComponentModel.Component FindComponent(string AName) => Borland.Vcl.Classes.TComponentHelper.FindComponent(this, AName);
+
+		/// <summary>Opens the dialog's window; the file dialogs open an Explorer window holding it.</summary>
+		protected virtual IntPtr CreateHandle() => Windows.Unit.CreateDialog(IntPtr.Zero);
+
+		protected virtual void DoShow() => OnShow?.Invoke(this);
+
+		protected virtual void DoClose() => OnClose?.Invoke(this);
+
+		public virtual bool Execute()
+		{
+			Handle = CreateHandle();
+			IntPtr Top = Handle;
+			while (Windows.Unit.GetParent(Top) != IntPtr.Zero) Top = Windows.Unit.GetParent(Top);
+			try
+			{
+				DoShow();
+				int? Result = null;
+				for (int Idle = 0; Result == null && Forms.Unit.Application.OnIdle != null && Idle < IdleLimit; Idle++)
+				{
+					Forms.Unit.Application.HandleMessage();
+					Result = Windows.Unit.DialogResult(Handle) ?? Windows.Unit.DialogResult(Top);
+				}
+				DoClose();
+				return Result == 1;
+			}
+			finally
+			{
+				Windows.Unit.DestroyWindow(Top);
+				Handle = IntPtr.Zero;
+			}
+		}
+
+		public void Free() => Borland.Delphi.System.TObjectHelper.Free(this);
+
+		protected virtual void Loaded() => Borland.Vcl.Classes.TComponentHelper.Loaded(this);
+
+		protected virtual void Notification(System.ComponentModel.Component AComponent, Borland.Vcl.Classes.TOperation Operation) =>
+			Borland.Vcl.Classes.TComponentHelper.Notification(this, AComponent, Operation);
+
+		void Borland.Vcl.Classes.IComponentHooks.Loaded() => Loaded();
+		void Borland.Vcl.Classes.IComponentHooks.Notification(System.ComponentModel.Component AComponent, Borland.Vcl.Classes.TOperation Operation) => Notification(AComponent, Operation);
+		void Borland.Vcl.Classes.IComponentHooks.SetName(string NewName) => Borland.Vcl.Classes.TComponentHelper.SetName(this, NewName);
+		System.ComponentModel.Component Borland.Vcl.Classes.IComponentHooks.GetChildOwner() => Borland.Vcl.Classes.TComponentHelper.GetChildOwner(this);
+		System.ComponentModel.Component Borland.Vcl.Classes.IComponentHooks.GetChildParent() => Borland.Vcl.Classes.TComponentHelper.GetChildParent(this);
+		void Borland.Vcl.Classes.IComponentHooks.GetChildren(Borland.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root) => Borland.Vcl.Classes.TComponentHelper.GetChildren(this, Proc, Root);
+		void Borland.Vcl.Classes.IComponentHooks.PaletteCreated() => Borland.Vcl.Classes.TComponentHelper.PaletteCreated(this);
+		void Borland.Vcl.Classes.IComponentHooks.ReadState(Borland.Vcl.Classes.TReader Reader) => Borland.Vcl.Classes.TComponentHelper.ReadState(this, Reader);
+		void Borland.Vcl.Classes.IComponentHooks.SetChildOrder(System.ComponentModel.Component Child, int Order) => Borland.Vcl.Classes.TComponentHelper.SetChildOrder(this, Child, Order);
+		void Borland.Vcl.Classes.IComponentHooks.Updated() => Borland.Vcl.Classes.TComponentHelper.Updated(this);
+		void Borland.Vcl.Classes.IComponentHooks.Updating() => Borland.Vcl.Classes.TComponentHelper.Updating(this);
+		void Borland.Vcl.Classes.IComponentHooks.ValidateContainer(System.ComponentModel.Component AComponent) => Borland.Vcl.Classes.TComponentHelper.ValidateContainer(this, AComponent);
+		void Borland.Vcl.Classes.IComponentHooks.ValidateInsert(System.ComponentModel.Component AComponent) => Borland.Vcl.Classes.TComponentHelper.ValidateInsert(this, AComponent);
+		void Borland.Vcl.Classes.IComponentHooks.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName) => Borland.Vcl.Classes.TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
+		void Borland.Vcl.Classes.IComponentHooks.WriteState(Borland.Vcl.Classes.TWriter Writer) => Borland.Vcl.Classes.TComponentHelper.WriteState(this, Writer);
+	}
+
+	/// <summary>A file dialog: Explorer style (Handle is a child of the Explorer window) unless Options has ofOldStyleDialog.</summary>
+	public class TOpenDialog : TCommonDialog
+	{
+		public TOpenDialog(System.ComponentModel.Component AOwner) : base(AOwner)
+		{
+		}
+
+		public TOpenOptions Options { get; set; }
+
+		public string FileName { get; set; } = "";
+
+		public Borland.Vcl.Classes.TNotifyEvent OnSelectionChange { get; set; }
+
+		protected override IntPtr CreateHandle() =>
+			(Options & TOpenOptions.ofOldStyleDialog) != 0 ? base.CreateHandle() : Windows.Unit.CreateDialog(base.CreateHandle());
+
+		protected virtual void DoSelectionChange() => OnSelectionChange?.Invoke(this);
+	}
+
+	public class TSaveDialog : TOpenDialog
+	{
+		public TSaveDialog(System.ComponentModel.Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TFontDialog : TCommonDialog
+	{
+		public TFontDialog(System.ComponentModel.Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TColorDialog : TCommonDialog
+	{
+		public TColorDialog(System.ComponentModel.Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TPrintDialog : TCommonDialog
+	{
+		public TPrintDialog(System.ComponentModel.Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TPrinterSetupDialog : TCommonDialog
+	{
+		public TPrinterSetupDialog(System.ComponentModel.Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TFindDialog : TCommonDialog
+	{
+		public TFindDialog(System.ComponentModel.Component AOwner) : base(AOwner)
+		{
+		}
+	}
+
+	public class TReplaceDialog : TFindDialog
+	{
+		public TReplaceDialog(System.ComponentModel.Component AOwner) : base(AOwner)
+		{
+		}
+	}
 }

@@ -321,6 +321,9 @@ namespace Borland.Vcl.Forms
 
 		public TCursor Cursor { get; set; }
 
+		/// <summary>The installed screen fonts' names.</summary>
+		public TStrings Fonts { get; } = new TStringList { CommaText = "Arial,\"Courier New\",\"MS Sans Serif\",Tahoma,\"Times New Roman\"" };
+
 		public int FormCount => FForms.Count;
 
 		public TForm get_Forms(int Index)

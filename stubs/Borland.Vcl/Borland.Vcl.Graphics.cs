@@ -1,6 +1,6 @@
 // Stand-in for VCL.NET's Borland.Vcl.Graphics unit, written from this project's callers: colours,
 // charsets, fonts, brushes, a canvas that draws nothing (text extents come from a fixed formula on
-// the font size) and pictures that hold a handle.
+// the font size), pictures that hold a handle and bitmaps that hold nothing.
 using System;
 using System.Runtime.CompilerServices;
 using Borland.Delphi.System;
@@ -14,6 +14,7 @@ namespace Borland.Vcl.Graphics
 		public const TColor clWindowText = unchecked((TColor)(-16777208));
 		public const TColor clWindow = unchecked((TColor)(-16777211));
 		public const TColor clBtnFace = unchecked((TColor)(-16777201));
+		public const TColor clHighlightText = unchecked((TColor)(-16777202));
 	}
 
 	/// <summary>A colour: RGB, or a system colour (high byte 0xFF) as a negative number.</summary>
@@ -64,6 +65,9 @@ namespace Borland.Vcl.Graphics
 		public TColor Color { get => FColor; set { if (FColor != value) { FColor = value; Changed(); } } }
 
 		public TFontStyles Style { get => FStyle; set { if (FStyle != value) { FStyle = value; Changed(); } } }
+
+		/// <summary>A font handle is a plain value, one per font.</summary>
+		public IntPtr Handle => new IntPtr(0x3000 + (RuntimeHelpers.GetHashCode(this) & 0xFFF) * 4);
 
 		/// <summary>Copies another font's values (one change notice); other sources go through TPersistent.</summary>
 		public void Assign(MarshalByRefObject Source)
@@ -150,7 +154,28 @@ namespace Borland.Vcl.Graphics
 		{
 		}
 
+		public void Draw(int X, int Y, TGraphic Graphic)
+		{
+		}
+
+		public void TextOut(int X, int Y, string Text)
+		{
+		}
+
 		public void Free() => TObjectHelper.Free(this);
+	}
+
+	public class TGraphic : MarshalByRefObject
+	{
+		public void Free() => TObjectHelper.Free(this);
+	}
+
+	/// <summary>A bitmap; nothing is drawn, so it holds no pixels and Assign has nothing to copy.</summary>
+	public class TBitmap : TGraphic
+	{
+		public void Assign(MarshalByRefObject Source)
+		{
+		}
 	}
 
 	public class TIcon : MarshalByRefObject
@@ -161,5 +186,48 @@ namespace Borland.Vcl.Graphics
 	public class TPicture : MarshalByRefObject
 	{
 		public TIcon Icon { get; } = new TIcon();
+	}
+}
+
+namespace Borland.Vcl.Graphics
+{
+	/// <summary>Marks a string that names a font.</summary>
+	[AttributeUsage(AttributeTargets.All)]
+	public class TFontNameAttribute : Attribute
+	{
+	}
+
+	public static partial class Unit
+	{
+		/// <summary>The charsets' identifiers and values, in VCL's order.</summary>
+		static readonly string[] CharsetIdents = { "ANSI_CHARSET", "DEFAULT_CHARSET", "SYMBOL_CHARSET", "MAC_CHARSET",
+			"SHIFTJIS_CHARSET", "HANGEUL_CHARSET", "JOHAB_CHARSET", "GB2312_CHARSET", "CHINESEBIG5_CHARSET",
+			"GREEK_CHARSET", "TURKISH_CHARSET", "HEBREW_CHARSET", "ARABIC_CHARSET", "BALTIC_CHARSET",
+			"RUSSIAN_CHARSET", "THAI_CHARSET", "EASTEUROPE_CHARSET", "OEM_CHARSET", "VIETNAMESE_CHARSET" };
+
+		static readonly int[] CharsetValues = { 0, 1, 2, 77, 128, 129, 130, 134, 136, 161, 162, 177, 178, 186, 204, 222, 238, 255, 163 };
+
+		public static void GetCharsetValues(TGetStrProc Proc)
+		{
+			foreach (string S in CharsetIdents) Proc(S);
+		}
+
+		/// <summary>The identifier of a charset; false (Ident unchanged) for a value without one.</summary>
+		public static bool CharsetToIdent(int Charset, ref string Ident)
+		{
+			int I = Array.IndexOf(CharsetValues, Charset);
+			if (I < 0) return false;
+			Ident = CharsetIdents[I];
+			return true;
+		}
+
+		/// <summary>The charset an identifier names (case-insensitive); false (Charset unchanged) for an unknown one.</summary>
+		public static bool IdentToCharset(string Ident, ref int Charset)
+		{
+			int I = Array.FindIndex(CharsetIdents, S => string.Equals(S, Ident, StringComparison.OrdinalIgnoreCase));
+			if (I < 0) return false;
+			Charset = CharsetValues[I];
+			return true;
+		}
 	}
 }

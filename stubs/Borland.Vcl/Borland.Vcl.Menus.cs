@@ -10,6 +10,15 @@ namespace Borland.Vcl.Menus
 	{
 	}
 
+	/// <summary>A pop-up menu as a value holder.</summary>
+	public class TPopupMenu : Component
+	{
+		public TPopupMenu(Component AOwner)
+		{
+			TComponentHelper.Create(this, AOwner);
+		}
+	}
+
 	public class TMenuItem : Component
 	{
 		readonly List<TMenuItem> FItems = new List<TMenuItem>();

@@ -1,7 +1,20 @@
-// Stand-in for VCL.NET's Borland.Vcl.Messages unit, written from this project's callers.
+// Stand-in for VCL.NET's Borland.Vcl.Messages unit, written from this project's callers: a text
+// message to a dialog window; CDM_SETCONTROLTEXT sets the text of one of its items, as the
+// Explorer-style file dialog does.
+using System;
+
 namespace Borland.Vcl.Messages
 {
 	public static partial class Unit
 	{
+		public const uint WM_SETFONT = 0x0030;
+		public const uint CDM_SETCONTROLTEXT = 0x0468;
+
+		/// <summary>Handles the message as its window would: CDM_SETCONTROLTEXT sets the item WParam's text; others do nothing. Returns 0.</summary>
+		public static int SendTextMessage(IntPtr Handle, uint Msg, int WParam, string LParam)
+		{
+			if (Msg == CDM_SETCONTROLTEXT) Windows.Unit.SetDlgItemText(Handle, WParam, LParam);
+			return 0;
+		}
 	}
 }

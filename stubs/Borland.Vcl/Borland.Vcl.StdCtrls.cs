@@ -1,10 +1,13 @@
 // Stand-in for VCL.NET's Borland.Vcl.StdCtrls unit, written from this project's callers: labels,
-// buttons, edits and memos as value holders; a button's Click closes its modal form, setting an
-// edit's Text fires OnChange.
+// buttons, edits, memos and combo boxes as value holders; a button's Click closes its modal form,
+// setting an edit's Text fires OnChange, picking a combo box item runs Click and Select.
+using System;
 using System.ComponentModel;
 using Borland.Vcl.Classes;
 using Borland.Vcl.Controls;
 using Borland.Vcl.Graphics;
+using Borland.Vcl.Menus;
+using Borland.Vcl.Types;
 
 namespace Borland.Vcl.StdCtrls
 {
@@ -148,5 +151,235 @@ namespace Borland.Vcl.StdCtrls
 		public new TColor Color { get => base.Color; set => base.Color = value; }
 
 		public bool WordWrap { get; set; } = true;
+	}
+
+	public enum TEditCharCase { ecNormal, ecUpperCase, ecLowerCase }
+
+	public enum TComboBoxStyle { csDropDown, csSimple, csDropDownList, csOwnerDrawFixed, csOwnerDrawVariable }
+
+	/// <summary>The state of an item being drawn: bit 1 &lt;&lt; ordinal, in VCL's order.</summary>
+	[Flags]
+	public enum TOwnerDrawState { odSelected = 1, odGrayed = 2, odDisabled = 4, odChecked = 8, odFocused = 16 }
+
+	public delegate void TDrawItemEvent(TWinControl Control, int Index, TRect Rect, TOwnerDrawState State);
+
+	public delegate void TMeasureItemEvent(TWinControl Control, int Index, ref int Height);
+
+	/// <summary>
+	/// A combo box: its Items, the selected ItemIndex (setting it fires nothing, as in VCL) and the
+	/// values a descendant republishes. SelectItem is the user picking an item from the list.
+	/// </summary>
+	public class TCustomComboBox : TCustomListControl
+	{
+		readonly TStringList FItems = new TStringList();
+
+		public TCustomComboBox(Component AOwner) : base(AOwner)
+		{
+			base.Color = Graphics.Unit.clWindow;
+		}
+
+		public TStrings Items { get => FItems; set => FItems.Assign(value); }
+
+		public bool Sorted { get => FItems.Sorted; set => FItems.Sorted = value; }
+
+		public TComboBoxStyle Style { get; set; }
+
+		/// <summary>
+		/// The user picks item Index: as on CBN_SELCHANGE, ItemIndex and Text follow the item, then
+		/// Click and Select run (Select runs OnSelect, else Change).
+		/// </summary>
+		public void SelectItem(int Index)
+		{
+			ItemIndex = Index;
+			base.Text = Index >= 0 && Index < FItems.Count ? FItems[Index] : "";
+			Click();
+			Select();
+		}
+
+		protected virtual void Click() => OnClick?.Invoke(this);
+
+		protected virtual void Select()
+		{
+			if (OnSelect != null) OnSelect(this); else Change();
+		}
+
+		protected virtual void Change() => OnChange?.Invoke(this);
+
+		protected internal virtual void DrawItem(int Index, TRect Rect, TOwnerDrawState State) => OnDrawItem?.Invoke(this, Index, Rect, State);
+
+		protected internal virtual void MeasureItem(int Index, ref int Height) => OnMeasureItem?.Invoke(this, Index, ref Height);
+
+		protected bool AutoComplete { get; set; } = true;
+
+		protected bool AutoDropDown { get; set; }
+
+		protected TAnchors Anchors { get; set; } = TAnchors.akLeft | TAnchors.akTop;
+
+		protected bool stored_Anchors() => Anchors != (TAnchors.akLeft | TAnchors.akTop);
+
+		protected TBevelEdges BevelEdges { get; set; } = TBevelEdges.beLeft | TBevelEdges.beTop | TBevelEdges.beRight | TBevelEdges.beBottom;
+
+		protected TBevelCut BevelInner { get; set; } = TBevelCut.bvRaised;
+
+		protected TBevelCut BevelOuter { get; set; } = TBevelCut.bvLowered;
+
+		protected TBevelKind BevelKind { get; set; }
+
+		protected bool ParentBiDiMode { get; set; } = true;
+
+		protected bool stored_BiDiMode() => !ParentBiDiMode;
+
+		protected TEditCharCase CharCase { get; set; }
+
+		protected TDragKind DragKind { get; set; }
+
+		protected TCursor DragCursor { get; set; } = (TCursor)(-12);
+
+		protected TDragMode DragMode { get; set; }
+
+		protected new TColor Color { get => base.Color; set => base.Color = value; }
+
+		protected bool ParentColor { get; set; }
+
+		protected bool stored_Color() => !ParentColor;
+
+		protected bool Ctl3D { get; set; } = true;
+
+		protected bool ParentCtl3D { get; set; } = true;
+
+		protected bool stored_Ctl3D() => !ParentCtl3D;
+
+		protected int DropDownCount { get; set; } = 8;
+
+		protected bool stored_Enabled() => true;
+
+		protected new TFont Font { get => base.Font; set => base.Font = value; }
+
+		protected new bool ParentFont { get => base.ParentFont; set => base.ParentFont = value; }
+
+		protected bool stored_Font() => !ParentFont;
+
+		protected TImeMode ImeMode { get; set; } = TImeMode.imDontCare;
+
+		protected string ImeName { get; set; } = "";
+
+		protected int ItemHeight { get; set; } = 16;
+
+		protected int MaxLength { get; set; }
+
+		protected bool ShowHint { get; set; }
+
+		protected bool ParentShowHint { get; set; } = true;
+
+		protected bool stored_ShowHint() => !ParentShowHint;
+
+		protected TPopupMenu PopupMenu { get; set; }
+
+		protected TTabOrder TabOrder { get; set; } = -1;
+
+		protected bool TabStop { get; set; } = true;
+
+		protected bool stored_Visible() => true;
+
+		protected TNotifyEvent OnChange { get; set; }
+
+		protected TNotifyEvent OnClick { get; set; }
+
+		protected bool stored_OnClick() => true;
+
+		protected TNotifyEvent OnSelect { get; set; }
+
+		protected TNotifyEvent OnCloseUp { get; set; }
+
+		protected TNotifyEvent OnDropDown { get; set; }
+
+		protected TNotifyEvent OnDblClick { get; set; }
+
+		protected TNotifyEvent OnEnter { get; set; }
+
+		protected TNotifyEvent OnExit { get; set; }
+
+		protected TContextPopupEvent OnContextPopup { get; set; }
+
+		protected TDragDropEvent OnDragDrop { get; set; }
+
+		protected TDragOverEvent OnDragOver { get; set; }
+
+		protected TEndDragEvent OnEndDock { get; set; }
+
+		protected TEndDragEvent OnEndDrag { get; set; }
+
+		protected TStartDockEvent OnStartDock { get; set; }
+
+		protected TStartDragEvent OnStartDrag { get; set; }
+
+		protected TDrawItemEvent OnDrawItem { get; set; }
+
+		protected TMeasureItemEvent OnMeasureItem { get; set; }
+
+		protected TKeyEvent OnKeyDown { get; set; }
+
+		protected TKeyPressEvent OnKeyPress { get; set; }
+
+		protected TKeyEvent OnKeyUp { get; set; }
+	}
+
+	/// <summary>
+	/// A combo box as a form places it: the published values. Setting ItemIndex shows that item's
+	/// text (nothing for -1) and fires nothing, as in VCL.
+	/// </summary>
+	public class TComboBox : TCustomComboBox
+	{
+		public TComboBox(Component AOwner) : base(AOwner)
+		{
+		}
+
+		public override int ItemIndex
+		{
+			get => base.ItemIndex;
+			set
+			{
+				base.ItemIndex = value;
+				base.Text = value >= 0 && value < Items.Count ? Items[value] : "";
+			}
+		}
+
+		public new string Text { get => base.Text; set => base.Text = value; }
+
+		public new TNotifyEvent OnChange { get => base.OnChange; set => base.OnChange = value; }
+
+		public new TNotifyEvent OnClick { get => base.OnClick; set => base.OnClick = value; }
+	}
+
+	public enum TListBoxStyle { lbStandard, lbOwnerDrawFixed, lbOwnerDrawVariable, lbVirtual, lbVirtualOwnerDraw }
+
+	/// <summary>A list box: its Items and the selected ItemIndex; SelectItem is the user clicking an item.</summary>
+	public class TListBox : TCustomListControl
+	{
+		readonly TStringList FItems = new TStringList();
+
+		public TListBox(Component AOwner) : base(AOwner)
+		{
+			base.Color = Graphics.Unit.clWindow;
+		}
+
+		public TStrings Items { get => FItems; set => FItems.Assign(value); }
+
+		public TListBoxStyle Style { get; set; }
+
+		public bool MultiSelect { get; set; }
+
+		public TNotifyEvent OnClick { get; set; }
+
+		public TDrawItemEvent OnDrawItem { get; set; }
+
+		public TMeasureItemEvent OnMeasureItem { get; set; }
+
+		/// <summary>The user clicks item Index: it becomes ItemIndex, then OnClick runs.</summary>
+		public void SelectItem(int Index)
+		{
+			ItemIndex = Index;
+			OnClick?.Invoke(this);
+		}
 	}
 }

@@ -89,6 +89,66 @@ namespace Borland.Vcl.Windows
 			}
 		}
 
+		// Dialog windows: a handle from CreateDialog names a window with its parent, the texts and
+		// fonts of its items by id, and the result EndDialog gave it.
+		class TDialogWindow
+		{
+			public IntPtr Parent;
+			public readonly Dictionary<int, string> Texts = new Dictionary<int, string>();
+			public readonly Dictionary<int, int> Fonts = new Dictionary<int, int>();
+			public int? Result;
+		}
+
+		static readonly Dictionary<IntPtr, TDialogWindow> Dialogs = new Dictionary<IntPtr, TDialogWindow>();
+		static int NextWindow = 0x20000;
+
+		/// <summary>Opens a dialog window (a child of hWndParent when that is not 0); returns its handle.</summary>
+		public static IntPtr CreateDialog(IntPtr hWndParent)
+		{
+			IntPtr H = new IntPtr(NextWindow += 0x10);
+			Dialogs[H] = new TDialogWindow { Parent = hWndParent };
+			return H;
+		}
+
+		/// <summary>Closes the window and its children.</summary>
+		public static bool DestroyWindow(IntPtr hWnd)
+		{
+			foreach (KeyValuePair<IntPtr, TDialogWindow> W in new List<KeyValuePair<IntPtr, TDialogWindow>>(Dialogs))
+				if (W.Value.Parent == hWnd) DestroyWindow(W.Key);
+			return Dialogs.Remove(hWnd);
+		}
+
+		public static IntPtr GetParent(IntPtr hWnd) => Dialogs.TryGetValue(hWnd, out TDialogWindow W) ? W.Parent : IntPtr.Zero;
+
+		public static bool SetDlgItemText(IntPtr hDlg, int nIDDlgItem, string lpString)
+		{
+			if (!Dialogs.TryGetValue(hDlg, out TDialogWindow W)) return false;
+			W.Texts[nIDDlgItem] = lpString ?? "";
+			return true;
+		}
+
+		/// <summary>The item's text; "" for an item never set or a window that is not open.</summary>
+		public static string GetDlgItemText(IntPtr hDlg, int nIDDlgItem) =>
+			Dialogs.TryGetValue(hDlg, out TDialogWindow W) && W.Texts.TryGetValue(nIDDlgItem, out string S) ? S : "";
+
+		/// <summary>WM_SETFONT (0x30) records the item's font handle; other messages do nothing. Returns 0.</summary>
+		public static int SendDlgItemMessage(IntPtr hDlg, int nIDDlgItem, uint Msg, int wParam, int lParam)
+		{
+			if (Msg == 0x0030 && Dialogs.TryGetValue(hDlg, out TDialogWindow W)) W.Fonts[nIDDlgItem] = wParam;
+			return 0;
+		}
+
+		/// <summary>Closes a modal dialog with the result: the dialog's wait ends.</summary>
+		public static bool EndDialog(IntPtr hDlg, int nResult)
+		{
+			if (!Dialogs.TryGetValue(hDlg, out TDialogWindow W)) return false;
+			W.Result = nResult;
+			return true;
+		}
+
+		/// <summary>The result EndDialog gave the window, null while it is open.</summary>
+		internal static int? DialogResult(IntPtr hDlg) => Dialogs.TryGetValue(hDlg, out TDialogWindow W) ? W.Result : null;
+
 		/// <summary>Window and device handles are plain values.</summary>
 		public static IntPtr GetDesktopWindow() => new IntPtr(0x10010);
 

@@ -1,0 +1,237 @@
+using System;
+using System.IO;
+using Borland.Vcl.Classes;
+using Borland.Vcl.Forms;
+using raltaLia;
+using siActns;
+using siLangRT;
+using Xunit;
+using WinApi = Borland.Vcl.Windows.Unit;
+
+namespace LanveVel.Tests
+{
+	public class RuntimeAddOnTests
+	{
+		static T NewForm<T>() where T : TForm
+		{
+			T F;
+			Borland.Vcl.Forms.Unit.Application.CreateForm(out F);
+			return F;
+		}
+
+		[Fact]
+		public void ALinkedComponentTakesTheContainersDialogCaptionsAndLocalesInItsOwnDelimiter()
+		{
+			TLangForm Main = NewForm<TLangForm>();
+			Main.siLang1.DlgsCaptions.Text = "Warning\u0001Warning\u0001Warnung\u0001Attention";
+			Main.siLang1.Locales.Text = "CurrencyString\u0001$\u0001€\u0001€";
+			TLinkedForm F = NewForm<TLinkedForm>();
+
+			F.siLangLinked1.CommonContainer = Main.siLang1;
+			Assert.Equal("Warning\u0002Warning\u0002Warnung\u0002Attention", F.siLangLinked1.DlgsCaptions.Text.TrimEnd());
+			Assert.Equal("CurrencyString\u0002$\u0002€\u0002€", F.siLangLinked1.Locales.Text.TrimEnd());
+			Assert.Equal("Warning\u0001Warning\u0001Warnung\u0001Attention", Main.siLang1.DlgsCaptions.Text.TrimEnd());
+
+			Main.Free();
+			Assert.Null(F.siLangLinked1.CommonContainer);
+		}
+
+		[Fact]
+		public void TheLinkedComponentKeepsTheTextOfLinesWhenTheDelimitersAreEqual()
+		{
+			TLangForm Main = NewForm<TLangForm>();
+			Main.siLang1.DlgsCaptions.Text = "Error\u0001Error\u0001Fehler\u0001Erreur";
+			TLinkedForm F = NewForm<TLinkedForm>();
+			F.siLangLinked1.LangDelim = 1;
+			F.siLangLinked1.CommonContainer = Main.siLang1;
+			Assert.Equal("Error\u0001Error\u0001Fehler\u0001Erreur", F.siLangLinked1.DlgsCaptions.Text.TrimEnd());
+		}
+
+		[Fact]
+		public void SwitchingTheLanguageTranslatesTreeNodesAndListItems()
+		{
+			TTLVForm F = NewForm<TTLVForm>();
+			F.siLangTLV1.ListView_TreeView_Items.Text =
+				"TreeView1.Items[0].Text\u0001Root\u0001Wurzel\r\nTreeView1.Items[1].Text\u0001Leaf\u0001\r\nListView1.Items[0].Caption\u0001Item\u0001Eintrag";
+			F.siLangTLV1.ActiveLanguage = 2;
+			Assert.Equal(new[] { "Wurzel", "Leaf", "Eintrag" }, new[] { F.TreeView1.Items[0].Text, F.TreeView1.Items[1].Text, F.ListView1.Items[0].Caption });
+			F.siLangTLV1.ActiveLanguage = 1;
+			Assert.Equal("Root", F.TreeView1.Items[0].Text);
+		}
+
+		[Fact]
+		public void BuildListKeysTreeAndListItemsByIndexAndStoresTheCurrentTextUnderTheActiveLanguage()
+		{
+			TTLVForm F = NewForm<TTLVForm>();
+			F.siLangTLV1.ListView_TreeView_Items.Text = "TreeView1.Items[1].Text\u0001Old\u0001Blatt";
+			F.siLangTLV1.BuildList();
+			TStrings L = F.siLangTLV1.ListView_TreeView_Items;
+			Assert.Equal("TreeView1.Items[1].Text\u0001Leaf\u0001Blatt", L[0]);
+			Assert.Equal("TreeView1.Items[0].Text\u0001Root\u0001\u0001\u0001", L[1]);
+			Assert.Equal("ListView1.Items[0].Caption\u0001Item\u0001\u0001\u0001", L[2]);
+		}
+
+		[Fact]
+		public void TheLanguageComboListsTheLanguagesShowsTheActiveOneAndSwitchesOnChoice()
+		{
+			TComboForm F = NewForm<TComboForm>();
+			Assert.Equal("English\r\nDeutsch\r\nFrançais\r\n", F.DispCombo.Items.Text);
+			Assert.Equal(1, F.DispCombo.ItemIndex);
+
+			F.DispCombo.SelectItem(2);
+			Assert.Equal(3, F.siLangDispatcher1.ActiveLanguage);
+			Assert.Equal("Langues", F.Caption);
+		}
+
+		[Fact]
+		public void LanguageInfosNamesOverrideTheLinkedNamesAndTheComboSwitchesItsComponent()
+		{
+			TComboForm F = NewForm<TComboForm>();
+			Assert.Equal("English\r\nGerman\r\nFrançais\r\n", F.LangCombo.Items.Text);
+			Assert.Equal(3, F.LangCombo.LanguageInfos.Count);
+			Assert.Equal(1, F.LangCombo.ItemIndex);
+
+			F.LangCombo.SelectItem(0);
+			Assert.Equal(1, F.siLang1.ActiveLanguage);
+			Assert.Equal("Languages", F.Caption);
+		}
+
+		[Fact]
+		public void TheChangeLanguageActionSwitchesTheFormsComponentAndShowsItsState()
+		{
+			TActionForm F = NewForm<TActionForm>();
+			F.Show();
+			try
+			{
+				F.ChangeToGerman.Update();
+				Assert.True(F.ChangeToGerman.Enabled);
+				Assert.False(F.ChangeToGerman.Checked);
+
+				Assert.True(F.ChangeToGerman.Execute());
+				Assert.Equal(2, F.siLang1.ActiveLanguage);
+				Assert.Equal("Formular", F.Caption);
+				F.ChangeToGerman.Update();
+				Assert.True(F.ChangeToGerman.Checked);
+			}
+			finally
+			{
+				F.Free();
+			}
+		}
+
+		[Fact]
+		public void TheActionPrefersADispatcherThenItsOwnLinkThenTheFormsComponent()
+		{
+			TActionForm F = NewForm<TActionForm>();
+			TLangForm Other = NewForm<TLangForm>();
+			F.Show();
+			try
+			{
+				TsiLangDispatcher D = new TsiLangDispatcher(F) { NumOfLanguages = 2 };
+				F.ChangeToGerman.Execute();
+				Assert.Equal(2, D.ActiveLanguage);
+				Assert.Equal(1, F.siLang1.ActiveLanguage);
+
+				D.Free();
+				F.ChangeToGerman.siLang = Other.siLang1;
+				F.ChangeToGerman.Execute();
+				Assert.Equal(2, Other.siLang1.ActiveLanguage);
+				Assert.Equal(1, F.siLang1.ActiveLanguage);
+
+				Other.Free();
+				Assert.Null(F.ChangeToGerman.siLang);
+				F.ChangeToGerman.Execute();
+				Assert.Equal(2, F.siLang1.ActiveLanguage);
+			}
+			finally
+			{
+				F.Free();
+			}
+		}
+
+		[Fact]
+		public void OnAFormWithNeitherDispatcherNorComponentTheActionDoesNothingAndIsDisabled()
+		{
+			TForm F = new TForm(null, 0, default(FormCreateOptions));
+			TsiLangChangeLanguage A = new TsiLangChangeLanguage(F);
+			F.Show();
+			try
+			{
+				Assert.True(A.Execute());
+				A.Update();
+				Assert.False(A.Enabled);
+				Assert.False(A.Checked);
+			}
+			finally
+			{
+				F.Free();
+			}
+		}
+
+		[Fact]
+		public void PictureDialogsShowTheActiveLanguagesTextsInTheirControls()
+		{
+			TPictureDlgForm F = NewForm<TPictureDlgForm>();
+			Assert.True(F.siLang1.NeedAllDlgs);
+			F.siLang1.ActiveLanguage = 2;
+			string[] Shown = null;
+			TIdleEvent OldIdle = Borland.Vcl.Forms.Unit.Application.OnIdle;
+			try
+			{
+				// Explorer style: the texts go to the Explorer window, the parent of the dialog's own.
+				Borland.Vcl.Forms.Unit.Application.OnIdle = (object Sender, ref bool Done) =>
+				{
+					IntPtr H = WinApi.GetParent(F.OpenPictureDialog1.Handle);
+					Shown = new[] { WinApi.GetDlgItemText(H, 1090), WinApi.GetDlgItemText(H, 1089), WinApi.GetDlgItemText(H, 1091), WinApi.GetDlgItemText(H, 1), WinApi.GetDlgItemText(H, 2) };
+					WinApi.EndDialog(H, 2);
+				};
+				Assert.False(F.OpenPictureDialog1.Execute());
+				Assert.Equal(new[] { "Dateiname:", "Dateityp:", "Suchen in:", "Öffnen", "Abbrechen" }, Shown);
+				Assert.Equal("Vorschau", ((Borland.Vcl.Buttons.TSpeedButton)F.OpenPictureDialog1.FindComponent("PreviewButton")).Hint);
+
+				// Old style: the dialog's own window holds the controls; "Look in:" is item 65535.
+				Borland.Vcl.Forms.Unit.Application.OnIdle = (object Sender, ref bool Done) =>
+				{
+					IntPtr H = F.SavePictureDialog1.Handle;
+					Shown = new[] { WinApi.GetDlgItemText(H, 1090), WinApi.GetDlgItemText(H, 65535), WinApi.GetDlgItemText(H, 1) };
+					WinApi.EndDialog(H, 1);
+				};
+				Assert.True(F.SavePictureDialog1.Execute());
+				Assert.Equal(new[] { "Dateiname:", "Suchen in:", "Speichern" }, Shown);
+			}
+			finally
+			{
+				Borland.Vcl.Forms.Unit.Application.OnIdle = OldIdle;
+			}
+		}
+
+		[Fact]
+		public void RegisterPutsTheElevenTranslatedDialogsOnTheirPage()
+		{
+			siDialog.Unit.Register();
+			var Page = Borland.Vcl.Classes.Unit.RegisteredComponents["siDialogs"];
+			Assert.Equal(11, Page.Count);
+			Assert.Contains(Page, C => C.InstanceType == typeof(siDialog.TsiBrowseForFolder));
+			Assert.All(Page, C => Assert.NotNull(Activator.CreateInstance(C.InstanceType, new object[] { null })));
+		}
+
+		[Fact]
+		public void AFormWithLoadOnCreateShowsTheTranslationsOfItsStorageFile()
+		{
+			File.WriteAllText("TRTForm.sil",
+				"[OPTIONS]\r\nDELIMITER=~!@#\r\n\r\n[Language names - for internal use only!]\r\nLanguage_1=English\r\nLanguage_2=Deutsch\r\n\r\n" +
+				"[Captions]\r\nTRTForm.Label1=Hello file~!@#Hallo Datei\r\nTRTForm.TRTForm=Stored~!@#Gespeichert\r\n");
+			try
+			{
+				TRTForm F = NewForm<TRTForm>();
+				Assert.Contains("Label1\u0001Hello file\u0001Hallo Datei", F.siLangRT1.Captions.Text);
+				F.siLangRT1.ActiveLanguage = 2;
+				Assert.Equal(new[] { "Hallo Datei", "Gespeichert" }, new[] { F.Label1.Caption, F.Caption });
+			}
+			finally
+			{
+				File.Delete("TRTForm.sil");
+			}
+		}
+	}
+}
