@@ -15,13 +15,14 @@ object DemoForm: TDemoForm
     Caption = 'No'
     ModalResult = 7
   end
-  object siLang1: TsiLang
+  object siLang1: TsiLangRT
     NumOfLanguages = 3
     LangNames.Strings = (
       'English'
       'Deutsch'
       'Fran'#231'ais')
     Language = 'English'
+    StorageFile = 'demo.sil'
     Captions.Strings = (
       'TDemoForm'#1'Demo'#1'Vorf'#252'hrung'#1'D'#233'monstration'
       'lblGreeting'#1'Hello'#1'Hallo'#1'Bonjour'

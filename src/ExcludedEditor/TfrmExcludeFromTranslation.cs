@@ -436,7 +436,7 @@ namespace ExcludedEditor
             Height = ((Borland.Vcl.StdCtrls.TListBox)Control).Canvas.TextHeight("H") + 4;
         }
         
-        public void lbExclPropertiesDrawItem(TWinControl Control, int Index, TRect Rect, Borland.Vcl.Windows.TOwnerDrawState State)
+        public void lbExclPropertiesDrawItem(TWinControl Control, int Index, TRect Rect, Borland.Vcl.StdCtrls.TOwnerDrawState State)
         {
             ((Borland.Vcl.StdCtrls.TListBox)Control).Canvas.FillRect(Rect);
             // Entries from RedArray are drawn in bold, and in red unless selected, so the red does
@@ -444,7 +444,7 @@ namespace ExcludedEditor
             if (AnsiIndexText(((Borland.Vcl.StdCtrls.TListBox)Control).Items.get_Strings(Index), Unit.RedArray) > - 1)
             {
                 ((Borland.Vcl.StdCtrls.TListBox)Control).Canvas.Font.Style = TFontStyles.fsBold;
-                if ((State & Borland.Vcl.Windows.TOwnerDrawState.odSelected) == 0) ((Borland.Vcl.StdCtrls.TListBox)Control).Canvas.Font.Color = Borland.Vcl.Graphics.Unit.clRed;
+                if ((State & Borland.Vcl.StdCtrls.TOwnerDrawState.odSelected) == 0) ((Borland.Vcl.StdCtrls.TListBox)Control).Canvas.Font.Color = Borland.Vcl.Graphics.Unit.clRed;
             }
             else
                 ((Borland.Vcl.StdCtrls.TListBox)Control).Canvas.Font.Style = default(TFontStyles);
@@ -743,11 +743,11 @@ namespace ExcludedEditor
         /// </summary>
         public void FormCloseQuery(object Sender, ref bool CanClose)
         {
-            if ((!WasChanged) && (ModalResult == TModalResult.mrOk))
-                ModalResult = TModalResult.mrCancel;
+            if ((!WasChanged) && (ModalResult == (int)TModalResult.mrOk))
+                ModalResult = (int)TModalResult.mrCancel;
             else if (WasChanged)
             {
-                if (ModalResult != TModalResult.mrOk)
+                if (ModalResult != (int)TModalResult.mrOk)
                     switch (MessageDlg("Properties data was changed! Save changes?", 
                             TMsgDlgType.mtWarning, TMsgDlgButtons.mbYes | TMsgDlgButtons.mbNo | TMsgDlgButtons.mbCancel, 0))
                     {
@@ -758,7 +758,7 @@ namespace ExcludedEditor
                             FSiLang.DoNotTranslate = lbExclComponents.Items;
                             FSiLang.ExcludedProperties = lbExclProperties.Items;
                             FSiLang.SmartExcludeProps = lbExclCompProps.Items;
-                            ModalResult = TModalResult.mrOk;
+                            ModalResult = (int)TModalResult.mrOk;
                             break;
                         default:
                             CanClose = false;
@@ -820,7 +820,7 @@ namespace ExcludedEditor
         {
         }
         
-        public void cbComponentsDrawItem(TWinControl Control, int Index, TRect Rect, Borland.Vcl.Windows.TOwnerDrawState State)
+        public void cbComponentsDrawItem(TWinControl Control, int Index, TRect Rect, Borland.Vcl.StdCtrls.TOwnerDrawState State)
         {
         }
         

@@ -37,7 +37,7 @@ namespace _deffonts
 			RuntimeHelpers.RunClassConstructor(typeof (Borland.Vcl.ComCtrls.Unit).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof (Borland.Vcl.Registry.Unit).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof (siConsts.Unit).TypeHandle);
-			_System.Finalization(new _FinalizeHandler(Finalization));
+			Borland.Delphi.System.Unit.RegisterFinalizer(new Borland.Delphi.System._FinalizeHandler(Finalization));
 
 			_deffonts();
 		}

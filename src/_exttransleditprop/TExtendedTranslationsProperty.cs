@@ -12,7 +12,7 @@ namespace _exttransleditprop {
 	/// <summary>
 	/// Opens the translation editor in extended mode for a single component.
 	/// </summary>
-	public class TExtendedTranslationsProperty : TClassProperty {
+	public partial class TExtendedTranslationsProperty : TClassProperty {
 		
 		static TExtendedTranslationsProperty()
 		{

@@ -52,7 +52,7 @@ namespace _langnames
 			UpdateButtons();
 		}
 		
-		public void lbLanguagesDrawItem(TWinControl Control, int Index, TRect Rect, Borland.Vcl.Windows.TOwnerDrawState State)
+		public void lbLanguagesDrawItem(TWinControl Control, int Index, TRect Rect, TOwnerDrawState State)
 		{
 			string S;
 			TCanvas lCanvas = ((TListBox)Control).Canvas;

@@ -56,6 +56,7 @@ namespace _statistics {
         public Borland.Vcl.StdCtrls.TLabel labEmptyExt;
         public Borland.Vcl.StdCtrls.TEdit edLanguages;
         public Borland.Vcl.StdCtrls.TEdit edProperties;
+        public TTranslationsStats TranslationsStats;
 
         /// <summary>
         /// Each caption is both read and overwritten as its own format string, so this works only

@@ -98,7 +98,7 @@ namespace _statistics
 			if (_stop >= i) {
 				_stop  += 1;
 				do {
-					S = SysUtils.Unit.Copy(Lst[i], Borland.Delphi.System.Unit.Pos(Delim.ToString(), Lst[i]) + 1, 2147483647);
+					S = Borland.Delphi.System.Unit.Copy(Lst[i], Borland.Delphi.System.Unit.Pos(Delim.ToString(), Lst[i]) + 1, 2147483647);
 					if (SysUtils.Unit.AnsiCompareText(raltaLia.Unit.ReplaceStr(S, Delim.ToString(), "", true), "") == 0) {
 						Empty = Empty + 1;
 					} else {
@@ -112,7 +112,7 @@ namespace _statistics
 							do {
 								// Word 1 is the identifier, so language j is word j+1.
 								if (SysUtils.Unit.AnsiCompareText(raltaLia.Unit.ExtractWord(j + 1, S,
-									    CharSet(Delim, '\0')), "") != 0)
+									    Delim + "\0"), "") != 0)
 									Langs = Langs + 1;
 								j = j + 1;
 							} while (!(j == _stop2));
@@ -312,7 +312,7 @@ namespace _statistics
 						if (List != null) {
 							Result.Properties = Result.Properties + 1;
 							Result.PropNames = Result.PropNames +
-							                    SysUtils.Unit.Copy(TypInfo.Unit.GetEnumName(typeof (raltaLia.TStringsType),
+							                    Borland.Delphi.System.Unit.Copy(TypInfo.Unit.GetEnumName(typeof (raltaLia.TStringsType),
 								                    N), 3, 2147483647) + ", ";
 							switch ((raltaLia.TStringsType) N) {
 								// Font and charset lists count toward Properties and PropNames
@@ -370,7 +370,7 @@ namespace _statistics
 
 				// Removes the trailing ", " after the last property name.
 				if (SysUtils.Unit.AnsiCompareText(Result.PropNames, "") != 0)
-					Result.PropNames = SysUtils.Unit.Copy(Result.PropNames, 1, Result.PropNames.Length - 2);
+					Result.PropNames = Borland.Delphi.System.Unit.Copy(Result.PropNames, 1, Result.PropNames.Length - 2);
 				if (NeedProgress)
 					_splash.Unit.NoSplash();
 			}

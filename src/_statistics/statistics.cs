@@ -9,7 +9,7 @@ namespace _statistics {
 	/// Counts for one language: items with and without text and the number of words. The values are
 	/// only stored, never checked.
 	/// </summary>
-	public class TLanguageStats : TCollectionItem {
+	public partial class TLanguageStats : TCollectionItem {
 		internal int FNonEmptyItems;
 		internal int FEmptyItems;
 		internal int FWordsCount;
@@ -81,7 +81,7 @@ namespace _statistics {
 	/// Counts for one translation: words to translate, translated items and words in the
 	/// translation. Nothing ties these numbers to one another.
 	/// </summary>
-	public class TTranslationInfo : TCollectionItem {
+	public partial class TTranslationInfo : TCollectionItem {
 		internal int FWordsToTranslate;
 		internal int FTranslatedCount;
 		internal int FWordsInTranslation;

@@ -10,7 +10,7 @@ namespace siActns {
 	/// <summary>
 	/// Action that sets a fixed language number on a dispatcher or a translation component.
 	/// </summary>
-	public class TsiLangChangeLanguage : TsiLangAction {
+	public partial class TsiLangChangeLanguage : TsiLangAction {
 		internal int FActiveLanguage;
 		
 		static TsiLangChangeLanguage()

@@ -9,3 +9,20 @@ namespace siActns
         internal TsiLangDispatcher FsiLangDispatcher;
     }
 }
+
+namespace siActns
+{
+    public partial class TsiLangChangeLanguage
+    {
+        /// <summary>class of TsiLangChangeLanguage, as sireg registers the action.</summary>
+        public class ChangeLanguageActionFactory : Borland.Vcl.Classes.TBasicAction.BasicActionRef
+        {
+            public static ChangeLanguageActionFactory changeLanguageActionSingleton = new ChangeLanguageActionFactory();
+
+            public ChangeLanguageActionFactory()
+            {
+                FInstanceTypeHandle = typeof(TsiLangChangeLanguage).TypeHandle;
+            }
+        }
+    }
+}

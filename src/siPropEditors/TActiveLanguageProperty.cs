@@ -14,7 +14,7 @@ namespace siPropEditors {
 	/// <summary>
 	/// Drop-down of language names for an active-language property.
 	/// </summary>
-	public class TActiveLanguageProperty : TStringProperty {
+	public partial class TActiveLanguageProperty : TStringProperty {
 		
 		static TActiveLanguageProperty()
 		{

@@ -15,7 +15,7 @@ namespace siPropEditors {
 	/// <summary>
 	/// Opens the language-selector settings dialog from the Object Inspector.
 	/// </summary>
-	public class TComboConfigurationProperty : TClassProperty {
+	public partial class TComboConfigurationProperty : TClassProperty {
 		
 		static TComboConfigurationProperty()
 		{

@@ -16,7 +16,7 @@ namespace siPropEditors {
 	/// Picks which property opens on double-click: LangNames for a dispatcher, LanguageInfos for a
 	/// language selector.
 	/// </summary>
-	public class TDispatcherEditor : TDefaultEditor {
+	public partial class TDispatcherEditor : TDefaultEditor {
 		public TDispatcherEditor(System.ComponentModel.Component AComponent, IDesigner ADesigner) : base(AComponent, ADesigner)
 		{
 		}

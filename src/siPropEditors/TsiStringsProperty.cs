@@ -15,7 +15,7 @@ namespace siPropEditors {
 	/// Dialog editor for the string-list properties of a translation component; it opens the
 	/// translation editor on the list that matches the property name.
 	/// </summary>
-	public class TsiStringsProperty : TClassProperty {
+	public partial class TsiStringsProperty : TClassProperty {
 		
 		static TsiStringsProperty()
 		{

@@ -23,7 +23,7 @@ namespace siPropEditors {
 	/// Context-menu commands for translation components. Verb indices 0-4 must match across
 	/// GetVerb, ExecuteVerb and PrepareItem.
 	/// </summary>
-	public class TTranslationsEditor : TComponentEditor {
+	public partial class TTranslationsEditor : TComponentEditor {
 		public TTranslationsEditor(System.ComponentModel.Component AComponent, IDesigner ADesigner) : base(AComponent, ADesigner)
 		{
 		}

@@ -345,7 +345,7 @@ namespace siTransEditor {
                     // Clearing OnCloseQuery keeps the close-query handler from prompting again.
                     // Setting ModalResult is what closes the modal form.
                     OnCloseQuery = null;
-                    ModalResult = (TModalResult)1; // mrOk
+                    ModalResult = (int)TModalResult.mrOk;
                 }
             }
         }

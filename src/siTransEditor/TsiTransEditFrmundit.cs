@@ -187,7 +187,7 @@ namespace siTransEditor
             {
                 if (raltaLia.Unit.CHARSETSTR[i - 1] == CharSetName)
                 {
-                    ChSet = raltaLia.Unit.CHARSETVALS[i - 1];
+                    ChSet = (byte)raltaLia.Unit.CHARSETVALS[i - 1];
                     break;
                 }
             }
@@ -242,7 +242,7 @@ namespace siTransEditor
                         {
                             if (raltaLia.Unit.CHARSETSTR[i - 1] == CharSetName)
                             {
-                                result = raltaLia.Unit.CHARSETVALS[i - 1];
+                                result = (byte)raltaLia.Unit.CHARSETVALS[i - 1];
                                 break;
                             }
                         }
@@ -267,7 +267,7 @@ namespace siTransEditor
         {
             // Character 27 is Escape. It cancels the memo dialog.
             if (Key == 27)
-                Unit.frmInputMemo.ModalResult = TModalResult.mrCancel;
+                Unit.frmInputMemo.ModalResult = (int)TModalResult.mrCancel;
         }
 
         /// <summary>

@@ -224,7 +224,7 @@ return res;
 
                 b1 = new Borland.Vcl.StdCtrls.TButton(fm);
                 b1.Parent = pnl;
-                b1.ModalResult = Borland.Vcl.Controls.TModalResult.mrOk;
+                b1.ModalResult = (int)Borland.Vcl.Controls.TModalResult.mrOk;
                 b1.Caption = siLangRT1.GetTextOrDefault("STR_38");
                 b1.Default = true;
                 b1.Top = 3;
@@ -236,7 +236,7 @@ return res;
 
                 b2 = new Borland.Vcl.StdCtrls.TButton(fm);
                 b2.Parent = pnl;
-                b2.ModalResult = Borland.Vcl.Controls.TModalResult.mrCancel;
+                b2.ModalResult = (int)Borland.Vcl.Controls.TModalResult.mrCancel;
                 b2.Caption = siLangRT1.GetTextOrDefault("STR_52");
                 b2.Cancel = true;
                 b2.Top = 3;
@@ -260,7 +260,7 @@ return res;
           }
       }
                  fm.ActiveControl = lb;
-                if (fm.ShowModal() == Borland.Vcl.Controls.TModalResult.mrOk)
+                if (fm.ShowModal() == (int)Borland.Vcl.Controls.TModalResult.mrOk)
                  {
                          res = true;
                          SelectedValues.Clear();

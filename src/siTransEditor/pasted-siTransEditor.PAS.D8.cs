@@ -23,7 +23,7 @@ namespace siTransEditor
 	[StructLayout(LayoutKind.Auto)]
 	internal struct DelimiterHolder
 	{
-		public byte[] Delims;
+		public string Delims;
 	}
 	[StructLayout(LayoutKind.Auto)]
 	internal struct PropertySkipList

@@ -119,7 +119,7 @@ namespace siTransEditor
             ((Borland.Vcl.Controls.TControl)o6).Top = 120;
             o6.Default = true;
             o6.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_38");
-            o6.ModalResult = TModalResult.mrOk;
+            o6.ModalResult = (int)TModalResult.mrOk;
             
             btnCancel = new Borland.Vcl.StdCtrls.TButton(this);
             Borland.Vcl.StdCtrls.TButton o8 = btnCancel;
@@ -129,7 +129,7 @@ namespace siTransEditor
             ((Borland.Vcl.Controls.TControl)o8).Top = 120;
             o8.Cancel = true;
             o8.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_52");
-            o8.ModalResult = TModalResult.mrCancel;
+            o8.ModalResult = (int)TModalResult.mrCancel;
             };
             #endregion
 
@@ -208,14 +208,14 @@ namespace siTransEditor
         /// before the text is drawn, so no stale text remains.
         /// </summary>
         internal void lbxBaseDrawItem(Borland.Vcl.Controls.TWinControl Control, int Index, Borland.Vcl.Types.TRect Rect,
-            Borland.Vcl.Windows.TOwnerDrawState State)
+            Borland.Vcl.StdCtrls.TOwnerDrawState State)
         {
           Borland.Vcl.StdCtrls.TListBox ListBox = Control as Borland.Vcl.StdCtrls.TListBox;
           // A plain string match against the dictionary list decides availability; lbxBaseClick
           // uses the same test.
           if(lbxDictionary.Items.IndexOf(ListBox.Items.get_Strings(Index)) >= 0)
           {
-            if((State & Borland.Vcl.Windows.TOwnerDrawState.odSelected) != 0)
+            if((State & Borland.Vcl.StdCtrls.TOwnerDrawState.odSelected) != 0)
             {
               ListBox.Canvas.Brush.Color = Borland.Vcl.Graphics.Unit.clHighlight;
               ListBox.Canvas.Font.Color = Borland.Vcl.Graphics.Unit.clHighlightText;
@@ -228,7 +228,7 @@ namespace siTransEditor
           }
           else
           {
-            if((State & Borland.Vcl.Windows.TOwnerDrawState.odSelected) != 0)
+            if((State & Borland.Vcl.StdCtrls.TOwnerDrawState.odSelected) != 0)
             {
               ListBox.Canvas.Brush.Color = Borland.Vcl.Graphics.Unit.clHighlight;
               ListBox.Canvas.Font.Color = Borland.Vcl.Graphics.Unit.clHighlightText;
@@ -336,7 +336,7 @@ namespace siTransEditor
             o19.Cancel = true;
             o19.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_11");
             o19.TabOrder = (TTabOrder)3;
-            o19.ModalResult = TModalResult.mrCancel;
+            o19.ModalResult = (int)TModalResult.mrCancel;
             o19.Anchors = TAnchors.akTop | TAnchors.akRight;
             
             Borland.Vcl.StdCtrls.TButton o24 = btnOK;
@@ -348,7 +348,7 @@ namespace siTransEditor
             o24.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_38");
             o24.Default = true;
             o24.TabOrder = (TTabOrder)2;
-            o24.ModalResult = TModalResult.mrOk;
+            o24.ModalResult = (int)TModalResult.mrOk;
             o24.Anchors = TAnchors.akTop | TAnchors.akRight;
             
             Borland.Vcl.ExtCtrls.TBevel o29 = bvlDictionary;

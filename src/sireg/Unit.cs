@@ -81,6 +81,8 @@ namespace sireg {
       // Registered for the combo class only, for its LanguageInfos property.
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(TLanguageInfos), (TsiLangCombo.LangComboFactory.langComboSingleton), "LanguageInfos", TComboConfigurationProperty.ComboConfigurationPropertyFactory.comboConfigurationPropertySingleton);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor((Borland.Delphi.System.ClassReference)TsiLangCombo.LangComboFactory.langComboSingleton, (Borland.Vcl.Design.DesignIntf.TBaseComponentEditor.BaseComponentEditorRef)TDispatcherEditor.DispatcherEditorFactory.dispatcherEditorSingleton);
+      // The exclude command is offered on the designer's menu for any selected component.
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterSelectionEditor(typeof(System.ComponentModel.Component), typeof(TExcludeComponentEditor));
     }
 
     /// <summary>

@@ -154,6 +154,18 @@ namespace Borland.Delphi.System
 		}
 	}
 
+	/// <summary>Marks a message method (procedure ...; message Id): the message number it handles.</summary>
+	[AttributeUsage(AttributeTargets.Method)]
+	public class MessageMethodAttribute : Attribute
+	{
+		public MessageMethodAttribute(int AMessage)
+		{
+			Message = AMessage;
+		}
+
+		public int Message { get; }
+	}
+
 	/// <summary>A metaclass (class of T): names the instance type and creates instances of it.</summary>
 	public class ClassReference
 	{
@@ -195,6 +207,9 @@ namespace Borland.Delphi.System
 		public static implicit operator double(TDateTime D) => D.Value;
 
 		public static implicit operator TDateTime(double D) => new TDateTime(D);
+
+		/// <summary>Trunc on a date: the whole days.</summary>
+		public static long op_Trunc(TDateTime D) => (long)Math.Truncate(D.Value);
 
 		public static TDateTime FromDateTime(DateTime D) => new TDateTime(D.ToOADate());
 

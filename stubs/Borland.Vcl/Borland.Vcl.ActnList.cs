@@ -2,8 +2,9 @@
 // with its Enabled and Checked states. Execute and Update run OnExecute/OnUpdate when assigned,
 // else offer the action to the active form (then the main form) as Application.DispatchAction
 // does: to its active control, then to the form, through HandlesTarget and ExecuteTarget or
-// UpdateTarget. (VCL declares Execute, Update and the target methods in TBasicAction; the
-// stand-in's TBasicAction is still empty, so they sit in TCustomAction here.)
+// UpdateTarget. (VCL declares the target methods in TBasicAction too; the stand-in's
+// TBasicAction declares only Execute and Update, so they sit in TCustomAction here.) An action
+// list holds actions as a value holder.
 using System.ComponentModel;
 using Borland.Delphi.System;
 using Borland.Vcl.Classes;
@@ -14,6 +15,15 @@ namespace Borland.Vcl.ActnList
 {
 	public static partial class Unit
 	{
+		/// <summary>The actions registered for the action list editor, by category.</summary>
+		public static readonly global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<ClassReference>> RegisteredActions =
+			new global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<ClassReference>>();
+
+		public static void RegisterActions(string CategoryName, TBasicAction.BasicActionRef[] AClasses, object Resource)
+		{
+			if (!RegisteredActions.TryGetValue(CategoryName, out var L)) RegisteredActions[CategoryName] = L = new global::System.Collections.Generic.List<ClassReference>();
+			L.AddRange(AClasses);
+		}
 	}
 
 	public class TCustomAction : TBasicAction, IComponentHooks
@@ -27,9 +37,13 @@ namespace Borland.Vcl.ActnList
 
 		public string Caption { get; set; } = "";
 
+		public string Hint { get; set; } = "";
+
 		public bool Enabled { get; set; } = true;
 
 		public bool Checked { get; set; }
+
+		public bool Visible { get; set; } = true;
 
 		public TNotifyEvent OnExecute { get; set; }
 
@@ -46,13 +60,13 @@ namespace Borland.Vcl.ActnList
 		}
 
 		/// <summary>Runs OnExecute, else the first target that handles the action; true when someone did.</summary>
-		public virtual bool Execute()
+		public override bool Execute()
 		{
 			if (OnExecute != null) { OnExecute(this); return true; }
 			return DispatchAction(true);
 		}
 
-		public virtual bool Update()
+		public override bool Update()
 		{
 			if (OnUpdate != null) { OnUpdate(this); return true; }
 			return DispatchAction(false);
@@ -102,5 +116,16 @@ namespace Borland.Vcl.ActnList
 		public TAction(Component AOwner) : base(AOwner)
 		{
 		}
+	}
+
+	/// <summary>A list of actions: the actions it holds are components of the form.</summary>
+	public class TActionList : Component
+	{
+		public TActionList(Component AOwner)
+		{
+			TComponentHelper.Create(this, AOwner);
+		}
+
+		public string Name { get => TComponentHelper.get_Name(this); set => TComponentHelper.SetName(this, value); }
 	}
 }

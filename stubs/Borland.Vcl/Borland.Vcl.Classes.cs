@@ -25,6 +25,13 @@ namespace Borland.Vcl.Classes
 		}
 	}
 
+	public class EResNotFound : Exception
+	{
+		public EResNotFound(string Msg) : base(Msg)
+		{
+		}
+	}
+
 	public class EStringListError : EListError
 	{
 		public EStringListError(string Msg) : base(Msg)
@@ -179,13 +186,13 @@ namespace Borland.Vcl.Classes
 			InsertItem(Index, S, null);
 		}
 
-		protected void InsertItem(int Index, string S, object O)
+		protected virtual void InsertItem(int Index, string S, object O)
 		{
 			FStrings.Insert(Index, S ?? "");
 			FObjects.Insert(Index, O);
 		}
 
-		public void Delete(int Index)
+		public virtual void Delete(int Index)
 		{
 			CheckIndex(Index, Count - 1);
 			FStrings.RemoveAt(Index);
@@ -286,6 +293,8 @@ namespace Borland.Vcl.Classes
 				if (CompareStrings(FStrings[I], S) == 0) return I;
 			return -1;
 		}
+
+		public int IndexOfObject(object AObject) => FObjects.IndexOf(AObject);
 
 		public virtual void Assign(MarshalByRefObject Source)
 		{
@@ -726,6 +735,16 @@ namespace Borland.Vcl.Classes
 	/// <summary>An action; the components' ExecuteAction/UpdateAction take one.</summary>
 	public class TBasicAction : Component
 	{
+		/// <summary>class of TBasicAction: the actions that RegisterActions takes.</summary>
+		public class BasicActionRef : ClassReference
+		{
+		}
+
+		/// <summary>Carries the action out; true when someone did (TCustomAction overrides).</summary>
+		public virtual bool Execute() => false;
+
+		/// <summary>Updates the action's state; true when someone did (TCustomAction overrides).</summary>
+		public virtual bool Update() => false;
 	}
 
 	/// <summary>
@@ -1080,7 +1099,8 @@ namespace Borland.Vcl.Classes
 
 		public virtual void Dispose() => Clear();
 
-		public void Free() => Dispose();
+		/// <summary>Reaches the most derived Dispose, which descendants redeclare.</summary>
+		public void Free() => TObjectHelper.Free(this);
 	}
 
 	/// <summary>An item of a TCollection; setting Index moves it.</summary>
@@ -1142,6 +1162,9 @@ namespace Borland.Vcl.Classes
 		public void Dispose() => Destroy();
 
 		public void Free() => Destroy();
+
+		/// <summary>The class method ClassName on an item class.</summary>
+		public static string ClassName(CollectionItemClass Self) => Self.InstanceType.Name;
 
 		/// <summary>class of TCollectionItem: creates an item in a collection.</summary>
 		public class CollectionItemClass : ClassReference
@@ -1339,6 +1362,9 @@ namespace Borland.Vcl.Classes
 		/// <summary>The class groups: each class set by GroupDescendentsWith and the group class it joined.</summary>
 		public static readonly Dictionary<ClassReference, ClassReference> ClassGroups = new Dictionary<ClassReference, ClassReference>();
 
+		public static void RegisterComponents(string Page, Type[] Classes) =>
+			RegisterComponents(Page, global::System.Array.ConvertAll(Classes, ClassReference.Of));
+
 		public static void RegisterComponents(string Page, ClassReference[] Classes)
 		{
 			if (!RegisteredComponents.TryGetValue(Page, out List<ClassReference> L)) RegisteredComponents[Page] = L = new List<ClassReference>();
@@ -1511,7 +1537,9 @@ namespace Borland.Vcl.Classes
 				}
 				else if (Value is Delegate Dl)
 				{
-					if (Dl.Target == FRoot && FRoot != null) Line(Name + " = " + Dl.Method.Name);
+					// Only the root's own handlers are bound by name: the framework's internal
+					// handlers (a control's font watching its changes) are not.
+					if (Dl.Target == FRoot && FRoot != null && Dl.Method.DeclaringType.Assembly != typeof(TWriter).Assembly) Line(Name + " = " + Dl.Method.Name);
 				}
 				else if (Value is Component Ref)
 				{
@@ -1795,7 +1823,9 @@ namespace Borland.Vcl.Classes
 					FieldInfo F = FRoot == Instance ? null : FRoot.GetType().GetField(Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
 					if (F != null && F.FieldType.IsInstanceOfType(Instance)) F.SetValue(FRoot, Instance);
 				}
-				if (Parent != null)
+				if (Parent != null && Instance is IComponentParent CP)
+					CP.SetParentComponent(Parent);
+				else if (Parent != null)
 				{
 					PropertyInfo P = Instance.GetType().GetProperty("Parent", BindingFlags.Public | BindingFlags.Instance);
 					if (P != null && P.CanWrite && P.PropertyType.IsInstanceOfType(Parent)) P.SetValue(Instance, Parent, null);
@@ -1922,6 +1952,7 @@ namespace Borland.Vcl.Classes
 			if (T == typeof(string)) return Value as string ?? throw Error("Invalid property value");
 			if (T == typeof(char)) return Value is string S && S.Length == 1 ? S[0] : throw Error("Invalid property value");
 			if (T == typeof(bool)) return Value is bool B ? B : throw Error("Invalid property value");
+			if (T == typeof(object)) return Value is long LV ? (object)(int)LV : Value is string || Value is bool ? Value : throw Error("Invalid property value");
 			if (T.IsEnum)
 			{
 				if (Value is Set_ Set)

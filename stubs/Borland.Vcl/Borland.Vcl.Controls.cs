@@ -116,9 +116,32 @@ namespace Borland.Vcl.Controls
 
 		public void Show() => Visible = true;
 
+		/// <summary>VCL.NET's Tag: any value (a TObject).</summary>
+		public object Tag { get => TComponentHelper.GetTag(this); set => TComponentHelper.SetTag(this, value); }
+
+		public TAlign Align { get; set; }
+
+		public TAnchors Anchors { get; set; } = TAnchors.akLeft | TAnchors.akTop;
+
+		/// <summary>Client and screen coordinates: each control's client area starts at its Left, Top inside its parent's.</summary>
+		public Borland.Vcl.Types.TPoint ClientToScreen(Borland.Vcl.Types.TPoint Point)
+		{
+			for (TControl C = this; C != null; C = C.Parent) { Point.X += C.Left; Point.Y += C.Top; }
+			return Point;
+		}
+
+		public Borland.Vcl.Types.TPoint ScreenToClient(Borland.Vcl.Types.TPoint Point)
+		{
+			for (TControl C = this; C != null; C = C.Parent) { Point.X -= C.Left; Point.Y -= C.Top; }
+			return Point;
+		}
+
 		public void Hide() => Visible = false;
 
 		public THelpContext HelpContext { get; set; }
+
+		/// <summary>What the control does; controls that hold others (panels, group boxes, pages) have csAcceptsControls.</summary>
+		public TControlStyle ControlStyle { get; set; }
 
 		public TBiDiMode BiDiMode { get; set; }
 
@@ -226,6 +249,8 @@ namespace Borland.Vcl.Controls
 		/// <summary>Sends a message to the control; no window handles it, so the result is 0.</summary>
 		public int Perform(uint Msg, int WParam, int LParam) => 0;
 
+		public int Perform(uint Msg, int WParam, string LParam) => 0;
+
 		protected internal virtual void Paint()
 		{
 		}
@@ -286,6 +311,28 @@ namespace Borland.Vcl.Controls
 		}
 
 		public int ControlCount => FControls.Count;
+
+		/// <summary>A visible, enabled control on visible, enabled parents can take the focus.</summary>
+		public bool CanFocus()
+		{
+			for (TControl C = this; C != null; C = C.Parent)
+				if (!C.Visible && !(C is Forms.TCustomForm) || !C.Enabled) return false;
+			return true;
+		}
+
+		public TTabOrder TabOrder { get; set; } = -1;
+
+		public bool TabStop { get; set; }
+
+		/// <summary>The window handle: a plain value, one per control.</summary>
+		public IntPtr Handle => new IntPtr(0x5000 + (System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this) & 0xFFF) * 4);
+
+		/// <summary>Gives the control the input focus: it becomes its form's ActiveControl.</summary>
+		public void SetFocus()
+		{
+			Forms.TCustomForm Form = Forms.Unit.GetParentForm(this);
+			if (Form != null && Form != this) Form.ActiveControl = this;
+		}
 
 		public TControl get_Controls(int Index)
 		{
@@ -374,6 +421,62 @@ namespace Borland.Vcl.Controls
 		public virtual int ItemIndex { get; set; } = -1;
 	}
 
+	/// <summary>A control's style: a set of TControlStyle members, bit 1 &lt;&lt; ordinal; the named ones are those the callers use.</summary>
+	[Flags]
+	public enum TControlStyle { csAcceptsControls = 1 }
+
+	/// <summary>
+	/// An image list: images of Width x Height, counted but not drawn. AddMasked cuts a bitmap
+	/// into as many images as it holds side by side; GetBitmap gives an image's size to a bitmap.
+	/// </summary>
+	public class TImageList : Component
+	{
+		public TImageList(Component AOwner)
+		{
+			TComponentHelper.Create(this, AOwner);
+		}
+
+		public string Name { get => TComponentHelper.get_Name(this); set => TComponentHelper.SetName(this, value); }
+
+		public int Width { get; set; } = 16;
+
+		public int Height { get; set; } = 16;
+
+		public int Count { get; private set; }
+
+		public ImgList.TDrawingStyle DrawingStyle { get; set; } = ImgList.TDrawingStyle.dsNormal;
+
+		public void Clear() => Count = 0;
+
+		/// <summary>Adds the bitmap's images (MaskColor is transparent); returns the first one's index, -1 when none.</summary>
+		public int AddMasked(TBitmap Image, TColor MaskColor)
+		{
+			int N = Width > 0 ? Image.Width / Width : 0;
+			if (N == 0) return -1;
+			Count += N;
+			return Count - N;
+		}
+
+		public void GetBitmap(int Index, TBitmap Image)
+		{
+			if (Index < 0 || Index >= Count || Image == null) return;
+			Image.Width = Width;
+			Image.Height = Height;
+		}
+
+		public void Draw(TCanvas Canvas, int X, int Y, int Index, bool Enabled)
+		{
+		}
+
+		public void Free() => TObjectHelper.Free(this);
+	}
+
 	/// <summary>A modal result, as the callers name its values.</summary>
 	public enum TModalResult { mrNone, mrOk, mrCancel, mrAbort, mrRetry, mrIgnore, mrYes, mrNo, mrAll, mrNoToAll, mrYesToAll }
+
+	public enum TMouseButton { mbLeft, mbRight, mbMiddle }
+
+	public delegate void TMouseEvent(object Sender, TMouseButton Button, TShiftState Shift, int X, int Y);
+
+	public enum TAlign { alNone, alTop, alBottom, alLeft, alRight, alClient, alCustom }
 }

@@ -360,6 +360,31 @@ namespace Borland.Vcl.Design.DesignEditors
 
 		public override TPropertyAttributes GetAttributes() =>
 			TPropertyAttributes.paMultiSelect | TPropertyAttributes.paSubProperties | TPropertyAttributes.paReadOnly;
+
+		/// <summary>
+		/// A string list is edited in the IDE's string list editor: a modal dialog with the lines in a
+		/// memo named "Memo"; OK puts them back and marks the form modified.
+		/// </summary>
+		public override void Edit()
+		{
+			if (!(GetObjValue() is TStrings Lines)) return;
+			var Dialog = new Borland.Vcl.Forms.TForm(null, 0, default(Borland.Vcl.Forms.FormCreateOptions));
+			try
+			{
+				Dialog.Caption = "String List Editor - " + GetName();
+				var Memo = new Borland.Vcl.StdCtrls.TMemo(Dialog) { Name = "Memo", Parent = Dialog };
+				Memo.Lines.Assign(Lines);
+				new Borland.Vcl.StdCtrls.TButton(Dialog) { Name = "OK", Caption = "OK", ModalResult = Borland.Vcl.Controls.Unit.mrOk, Parent = Dialog };
+				new Borland.Vcl.StdCtrls.TButton(Dialog) { Name = "Cancel", Caption = "Cancel", ModalResult = Borland.Vcl.Controls.Unit.mrCancel, Parent = Dialog };
+				if (Dialog.ShowModal() != Borland.Vcl.Controls.Unit.mrOk) return;
+				Lines.Assign(Memo.Lines);
+				Modified();
+			}
+			finally
+			{
+				Dialog.Free();
+			}
+		}
 	}
 
 	/// <summary>A reference to a component of the form: shown and set by the component's name,

@@ -169,6 +169,18 @@ namespace Borland.Vcl.Design.DesignIntf
 			lock (ComponentEditorList) ComponentEditorList.Add(new TComponentEditorEntry(ComponentClass, EditorClass));
 		}
 
+		static readonly List<TComponentEditorEntry> SelectionEditorList = new List<TComponentEditorEntry>();
+
+		/// <summary>The selection editors, by the component class they serve.</summary>
+		public static IReadOnlyList<TComponentEditorEntry> SelectionEditors => SelectionEditorList.AsReadOnly();
+
+		public static void RegisterSelectionEditor(Type ComponentClass, Type EditorClass)
+		{
+			Check(ComponentClass, typeof(Component), "ComponentClass");
+			Check(EditorClass, typeof(TBaseSelectionEditor), "EditorClass");
+			lock (SelectionEditorList) SelectionEditorList.Add(new TComponentEditorEntry(ComponentClass, EditorClass));
+		}
+
 		public static void RegisterPropertyEditor(Type PropertyType, ClassReference ComponentClass, string PropertyName, ClassReference EditorClass) =>
 			RegisterPropertyEditor(PropertyType, ComponentClass?.InstanceType, PropertyName, EditorClass?.InstanceType);
 

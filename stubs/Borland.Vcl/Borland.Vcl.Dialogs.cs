@@ -245,6 +245,11 @@ namespace Borland.Vcl.Dialogs
 
 		public string FileName { get; set; } = "";
 
+		/// <summary>"Name|*.ext|Name|*.ext"; FilterIndex (from 1) is the pair chosen.</summary>
+		public string Filter { get; set; } = "";
+
+		public int FilterIndex { get; set; } = 1;
+
 		public Borland.Vcl.Classes.TNotifyEvent OnSelectionChange { get; set; }
 
 		protected override IntPtr CreateHandle() =>
@@ -272,6 +277,8 @@ namespace Borland.Vcl.Dialogs
 		public TColorDialog(System.ComponentModel.Component AOwner) : base(AOwner)
 		{
 		}
+
+		public Borland.Vcl.Graphics.TColor Color { get; set; }
 	}
 
 	public class TPrintDialog : TCommonDialog
@@ -293,6 +300,12 @@ namespace Borland.Vcl.Dialogs
 		public TFindDialog(System.ComponentModel.Component AOwner) : base(AOwner)
 		{
 		}
+
+		public string FindText { get; set; } = "";
+
+		public TFindOptions Options { get; set; } = TFindOptions.frDown;
+
+		public Borland.Vcl.Classes.TNotifyEvent OnFind { get; set; }
 	}
 
 	public class TReplaceDialog : TFindDialog
@@ -300,5 +313,14 @@ namespace Borland.Vcl.Dialogs
 		public TReplaceDialog(System.ComponentModel.Component AOwner) : base(AOwner)
 		{
 		}
+	}
+
+	/// <summary>The find dialog's options: bit 1 &lt;&lt; ordinal; the named ones are those the callers use.</summary>
+	[Flags]
+	public enum TFindOptions { frDown = 1, frFindNext = 2, frHideMatchCase = 4, frHideWholeWord = 8, frHideUpDown = 16, frMatchCase = 32, frWholeWord = 64 }
+
+	public static partial class Unit
+	{
+		public const TMsgDlgButtons mbYesNoCancel = TMsgDlgButtons.mbYes | TMsgDlgButtons.mbNo | TMsgDlgButtons.mbCancel;
 	}
 }

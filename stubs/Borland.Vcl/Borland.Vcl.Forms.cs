@@ -74,6 +74,22 @@ namespace Borland.Vcl.Forms
 
 		public TNotifyEvent OnCreate { get; set; }
 
+		public TNotifyEvent OnDestroy { get; set; }
+
+		public TNotifyEvent OnResize { get; set; }
+
+		public TNotifyEvent OnPaint { get; set; }
+
+		public bool Scaled { get; set; } = true;
+
+		public int PixelsPerInch { get; set; } = 96;
+
+		public int BorderWidth { get; set; }
+
+		public Menus.TMainMenu Menu { get; set; }
+
+		public Component FindComponent(string AName) => TComponentHelper.FindComponent(this, AName);
+
 		/// <summary>CreateNew: a form without its view.</summary>
 		public TCustomForm(Component AOwner, int Dummy, FormCreateOptions Options) : base(AOwner)
 		{
@@ -185,6 +201,18 @@ namespace Borland.Vcl.Forms
 			else if (Action == TCloseAction.caFree) FReleaseAfterModal = true;
 		}
 
+		/// <summary>Updates the form's actions (its components that are actions), as VCL does when idle or before a menu pops up.</summary>
+		public void UpdateActions()
+		{
+			for (int I = 0; I < TComponentHelper.get_ComponentCount(this); I++)
+				(TComponentHelper.get_Components(this, I) as TBasicAction)?.Update();
+		}
+
+		/// <summary>WM_GETMINMAXINFO: the window has no limits of its own to add.</summary>
+		protected virtual void WMGetMinMaxInfo(ref Messages.TWMGetMinMaxInfo Message)
+		{
+		}
+
 		public virtual bool CloseQuery()
 		{
 			bool CanClose = true;
@@ -207,8 +235,10 @@ namespace Borland.Vcl.Forms
 		/// <summary>Frees the form; with no message queue there is nothing to wait for.</summary>
 		public void Release() => Free();
 
+		/// <summary>OnDestroy runs first, while the form still holds its components.</summary>
 		public override void Destroy()
 		{
+			OnDestroy?.Invoke(this);
 			base.Destroy();
 			Unit.Screen.RemoveForm(this);
 			if (Unit.Application.MainForm == this) Unit.Application.MainForm = null;
@@ -223,6 +253,21 @@ namespace Borland.Vcl.Forms
 
 		public TForm(Component AOwner, int Dummy, FormCreateOptions Options) : base(AOwner, Dummy, Options)
 		{
+		}
+
+		/// <summary>The class reference of TForm, which form classes' own references derive from: it creates a form of its class.</summary>
+		public class FormFactory : ClassReference
+		{
+			public static readonly FormFactory Instance = new FormFactory();
+
+			public FormFactory()
+			{
+				FInstanceTypeHandle = typeof(TForm).TypeHandle;
+			}
+
+			public virtual object CreateInstance(Component AOwner) => new TForm(AOwner);
+
+			public virtual object CreateInstanceWithDummy(Component AOwner, int Dummy, FormCreateOptions Options) => new TForm(AOwner, Dummy, Options);
 		}
 	}
 

@@ -15,6 +15,28 @@ namespace Borland.Vcl.Graphics
 		public const TColor clWindow = unchecked((TColor)(-16777211));
 		public const TColor clBtnFace = unchecked((TColor)(-16777201));
 		public const TColor clHighlightText = unchecked((TColor)(-16777202));
+		public const TColor clHighlight = unchecked((TColor)(-16777203));
+		public const TColor clBtnShadow = unchecked((TColor)(-16777200));
+		public const TColor clGrayText = unchecked((TColor)(-16777199));
+		public const TColor clBtnHighlight = unchecked((TColor)(-16777196));
+
+		/// <summary>A colour as its name when it has one here ("clWindow"), else as a number.</summary>
+		public static string ColorToString(TColor Color)
+		{
+			foreach (System.Reflection.FieldInfo F in typeof(Unit).GetFields())
+				if (F.FieldType == typeof(TColor) && (TColor)F.GetValue(null) == Color) return F.Name;
+			return ((int)Color).ToString();
+		}
+
+		/// <summary>A colour from its name or number (EConvertError when it is neither).</summary>
+		public static TColor StringToColor(string S)
+		{
+			System.Reflection.FieldInfo F = typeof(Unit).GetField(S ?? "", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.IgnoreCase);
+			if (F != null && F.FieldType == typeof(TColor)) return (TColor)F.GetValue(null);
+			return (TColor)SysUtils.Unit.StrToInt(S);
+		}
+		public const TColor clRed = (TColor)0x0000FF;
+		public const TColor clFuchsia = (TColor)0xFF00FF;
 	}
 
 	/// <summary>A colour: RGB, or a system colour (high byte 0xFF) as a negative number.</summary>
@@ -128,6 +150,16 @@ namespace Borland.Vcl.Graphics
 
 		public TBrush Brush { get; } = new TBrush();
 
+		public TPen Pen { get; } = new TPen();
+
+		public void MoveTo(int X, int Y)
+		{
+		}
+
+		public void LineTo(int X, int Y)
+		{
+		}
+
 		/// <summary>The device context: the one assigned, else one of the canvas's own.</summary>
 		public object Handle
 		{
@@ -154,6 +186,14 @@ namespace Borland.Vcl.Graphics
 		{
 		}
 
+		public void Rectangle(int X1, int Y1, int X2, int Y2)
+		{
+		}
+
+		public void DrawFocusRect(Borland.Vcl.Types.TRect Rect)
+		{
+		}
+
 		public void Draw(int X, int Y, TGraphic Graphic)
 		{
 		}
@@ -170,12 +210,59 @@ namespace Borland.Vcl.Graphics
 		public void Free() => TObjectHelper.Free(this);
 	}
 
-	/// <summary>A bitmap; nothing is drawn, so it holds no pixels and Assign has nothing to copy.</summary>
+	/// <summary>
+	/// A bitmap; nothing is drawn, so it holds no pixels, only its size: Assign copies the size, the
+	/// Load methods read it from a .bmp file's header (EInvalidGraphic when the data is no bitmap).
+	/// </summary>
 	public class TBitmap : TGraphic
 	{
+		public int Width { get; set; }
+
+		public int Height { get; set; }
+
 		public void Assign(MarshalByRefObject Source)
 		{
+			TBitmap B = Source as TBitmap;
+			Width = B?.Width ?? 0;
+			Height = B?.Height ?? 0;
 		}
+
+		public void LoadFromFile(string FileName)
+		{
+			using (global::System.IO.Stream S = global::System.IO.File.OpenRead(FileName)) LoadFrom(S);
+		}
+
+		/// <summary>Reads the bitmap resource ResName of the module Instance (an embedded resource of that name).</summary>
+		public void LoadFromResourceName(IntPtr Instance, string ResName)
+		{
+			global::System.IO.Stream S = WinUtils.Unit.ModuleOf(Instance)?.GetManifestResourceStream(ResName);
+			if (S == null) throw new EResNotFound(string.Format("Resource {0} not found", ResName));
+			using (S) LoadFrom(S);
+		}
+
+		void LoadFrom(global::System.IO.Stream S)
+		{
+			byte[] H = new byte[26];
+			if (S.Read(H, 0, 26) < 26 || H[0] != 'B' || H[1] != 'M') throw new EInvalidGraphic("Bitmap image is not valid");
+			Width = BitConverter.ToInt32(H, 18);
+			Height = Math.Abs(BitConverter.ToInt32(H, 22));
+		}
+	}
+
+	public class EInvalidGraphic : Exception
+	{
+		public EInvalidGraphic(string Msg) : base(Msg)
+		{
+		}
+	}
+
+	public enum TPenStyle { psSolid, psDash, psDot, psDashDot, psDashDotDot, psClear, psInsideFrame }
+
+	public class TPen : MarshalByRefObject
+	{
+		public TColor Color { get; set; } = Unit.clBlack;
+
+		public TPenStyle Style { get; set; }
 	}
 
 	public class TIcon : MarshalByRefObject
@@ -185,7 +272,20 @@ namespace Borland.Vcl.Graphics
 
 	public class TPicture : MarshalByRefObject
 	{
+		TBitmap FBitmap;
+
 		public TIcon Icon { get; } = new TIcon();
+
+		/// <summary>The picture as a bitmap: reading it makes an empty one when there is none; nil clears it.</summary>
+		public TBitmap Bitmap
+		{
+			get => FBitmap ?? (FBitmap = new TBitmap());
+			set
+			{
+				if (value == null) FBitmap = null;
+				else Bitmap.Assign(value);
+			}
+		}
 	}
 }
 
@@ -229,5 +329,11 @@ namespace Borland.Vcl.Graphics
 			Charset = CharsetValues[I];
 			return true;
 		}
+	}
+
+	/// <summary>The canvas's methods as static class-helper calls.</summary>
+	public static class TCanvasHelper
+	{
+		public static int TextWidth(TCanvas Self, string Text) => Self.TextWidth(Text);
 	}
 }

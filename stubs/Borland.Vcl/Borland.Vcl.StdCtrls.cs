@@ -144,6 +144,17 @@ namespace Borland.Vcl.StdCtrls
 
 		public TStrings Lines { get => FLines; set => FLines.Assign(value); }
 
+		/// <summary>The lines as one text, without a line break after the last line.</summary>
+		public new string Text
+		{
+			get { string T = FLines.Text; return T.EndsWith("\r\n") ? T.Substring(0, T.Length - 2) : T; }
+			set { FLines.Text = value; OnChange?.Invoke(this); }
+		}
+
+		public TNotifyEvent OnChange { get; set; }
+
+		public TKeyPressEvent OnKeyPress { get; set; }
+
 		public new TFont Font { get => base.Font; set => base.Font = value; }
 
 		public new bool ParentFont { get => base.ParentFont; set => base.ParentFont = value; }
@@ -349,14 +360,68 @@ namespace Borland.Vcl.StdCtrls
 		public new TNotifyEvent OnChange { get => base.OnChange; set => base.OnChange = value; }
 
 		public new TNotifyEvent OnClick { get => base.OnClick; set => base.OnClick = value; }
+
+		public new TDrawItemEvent OnDrawItem { get => base.OnDrawItem; set => base.OnDrawItem = value; }
+
+		public new TNotifyEvent OnExit { get => base.OnExit; set => base.OnExit = value; }
+
+		public new TKeyEvent OnKeyDown { get => base.OnKeyDown; set => base.OnKeyDown = value; }
+
+		public new Menus.TPopupMenu PopupMenu { get => base.PopupMenu; set => base.PopupMenu = value; }
+
+		public new int ItemHeight { get => base.ItemHeight; set => base.ItemHeight = value; }
+
+		/// <summary>The list is dropped down; nothing draws it.</summary>
+		public bool DroppedDown { get; set; }
+
+		public new TMeasureItemEvent OnMeasureItem { get => base.OnMeasureItem; set => base.OnMeasureItem = value; }
+	}
+
+	/// <summary>A group box: a captioned frame holding controls.</summary>
+	public class TGroupBox : TWinControl
+	{
+		public TGroupBox(Component AOwner) : base(AOwner)
+		{
+			ControlStyle |= TControlStyle.csAcceptsControls;
+		}
+
+		public new string Caption { get => base.Caption; set => base.Caption = value; }
 	}
 
 	public enum TListBoxStyle { lbStandard, lbOwnerDrawFixed, lbOwnerDrawVariable, lbVirtual, lbVirtualOwnerDraw }
 
-	/// <summary>A list box: its Items and the selected ItemIndex; SelectItem is the user clicking an item.</summary>
+	/// <summary>
+	/// A list box: its Items and the selected ItemIndex; SelectItem is the user clicking an item.
+	/// With MultiSelect each item has its own selected state, which goes with the item when items
+	/// are added or deleted before it.
+	/// </summary>
 	public class TListBox : TCustomListControl
 	{
-		readonly TStringList FItems = new TStringList();
+		/// <summary>The items with their selected states.</summary>
+		class TListBoxStrings : TStringList
+		{
+			internal readonly System.Collections.Generic.List<bool> FSelected = new System.Collections.Generic.List<bool>();
+
+			protected override void InsertItem(int Index, string S, object O)
+			{
+				base.InsertItem(Index, S, O);
+				FSelected.Insert(Index, false);
+			}
+
+			public override void Delete(int Index)
+			{
+				base.Delete(Index);
+				FSelected.RemoveAt(Index);
+			}
+
+			public override void Clear()
+			{
+				base.Clear();
+				FSelected.Clear();
+			}
+		}
+
+		readonly TListBoxStrings FItems = new TListBoxStrings();
 
 		public TListBox(Component AOwner) : base(AOwner)
 		{
@@ -367,7 +432,36 @@ namespace Borland.Vcl.StdCtrls
 
 		public TListBoxStyle Style { get; set; }
 
+		public int ItemHeight { get; set; } = 13;
+
+		public new TColor Color { get => base.Color; set => base.Color = value; }
+
 		public bool MultiSelect { get; set; }
+
+		public bool Sorted { get => FItems.Sorted; set => FItems.Sorted = value; }
+
+		/// <summary>Whether item Index is selected: its own state with MultiSelect, else whether it is ItemIndex.</summary>
+		public bool get_Selected(int Index)
+		{
+			if (Index < 0 || Index >= FItems.Count) throw new EListError(string.Format("List index out of bounds ({0})", Index));
+			return MultiSelect ? FItems.FSelected[Index] : Index == ItemIndex;
+		}
+
+		public void set_Selected(int Index, bool Value)
+		{
+			if (Index < 0 || Index >= FItems.Count) throw new EListError(string.Format("List index out of bounds ({0})", Index));
+			if (MultiSelect) FItems.FSelected[Index] = Value;
+			else if (Value) ItemIndex = Index;
+			else if (Index == ItemIndex) ItemIndex = -1;
+		}
+
+		/// <summary>How many items are selected with MultiSelect; -1 without, as Windows answers.</summary>
+		public int SelCount => MultiSelect ? FItems.FSelected.FindAll(B => B).Count : -1;
+
+		public TNotifyEvent OnDblClick { get; set; }
+
+		/// <summary>The user double-clicks the list: OnDblClick runs.</summary>
+		public void DblClick() => OnDblClick?.Invoke(this);
 
 		public TNotifyEvent OnClick { get; set; }
 
@@ -381,5 +475,29 @@ namespace Borland.Vcl.StdCtrls
 			ItemIndex = Index;
 			OnClick?.Invoke(this);
 		}
+	}
+
+	/// <summary>A check box: its caption and whether it is checked.</summary>
+	public class TCheckBox : TWinControl
+	{
+		public TCheckBox(Component AOwner) : base(AOwner)
+		{
+		}
+
+		public new string Caption { get => base.Caption; set => base.Caption = value; }
+
+		public bool Checked { get; set; }
+	}
+
+	/// <summary>A radio button: its caption and whether it is checked.</summary>
+	public class TRadioButton : TWinControl
+	{
+		public TRadioButton(Component AOwner) : base(AOwner)
+		{
+		}
+
+		public new string Caption { get => base.Caption; set => base.Caption = value; }
+
+		public bool Checked { get; set; }
 	}
 }

@@ -300,6 +300,13 @@ namespace Borland.Vcl.SysUtils
 
 		public static string ExtractFileExt(string FileName) => global::System.IO.Path.GetExtension(FileName ?? "");
 
+		/// <summary>Whether Instance implements the interface IID; Intf is then the instance.</summary>
+		public static bool Supports(object Instance, RuntimeTypeHandle IID, out object Intf)
+		{
+			Intf = Instance != null && Type.GetTypeFromHandle(IID).IsInstanceOfType(Instance) ? Instance : null;
+			return Intf != null;
+		}
+
 		public static bool FileExists(string FileName) => !string.IsNullOrEmpty(FileName) && global::System.IO.File.Exists(FileName);
 
 		public static int AnsiPos(string Substr, string S) => Borland.Delphi.System.Unit.Pos(Substr, S);

@@ -1,7 +1,8 @@
 // Stand-in for VCL.NET's Borland.Vcl.TypInfo unit, written from this project's callers: run-time
 // type information over .NET reflection. A property (PPropInfo) is a public instance
 // System.Reflection.PropertyInfo, a type (PTypeInfo) a System.Type; events are delegate-typed
-// properties. The roots that stand for TObject/TPersistent/TComponent publish nothing of their own.
+// properties. The roots that stand for TObject/TPersistent/TComponent publish nothing of their own,
+// nor do the runtime's own classes (System.Type and the like).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -40,7 +41,7 @@ namespace Borland.Vcl.TypInfo
 			{
 				if (Published.TryGetValue(T, out PropertyInfo[] Cached)) return Cached;
 				var Levels = new List<Type>();
-				for (Type L = T; L != null && L != typeof(object) && L != typeof(MarshalByRefObject) && L != typeof(Component); L = L.BaseType)
+				for (Type L = T; L != null && L != typeof(object) && L != typeof(MarshalByRefObject) && L != typeof(Component) && L.Assembly != typeof(object).Assembly; L = L.BaseType)
 					Levels.Insert(0, L);
 				var List = new List<PropertyInfo>();
 				var Index = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
@@ -48,6 +49,8 @@ namespace Borland.Vcl.TypInfo
 					foreach (PropertyInfo P in L.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 					{
 						if (P.GetIndexParameters().Length > 0 || P.GetGetMethod() == null) continue;
+						// The stand-in marks its public, unpublished members (an item's Collection) [Browsable(false)].
+						if (L.Assembly == typeof(Unit).Assembly && Attribute.GetCustomAttribute(P, typeof(BrowsableAttribute)) is BrowsableAttribute Br && !Br.Browsable) continue;
 						if (Index.TryGetValue(P.Name, out int At)) List[At] = P;
 						else { Index[P.Name] = List.Count; List.Add(P); }
 					}
@@ -86,6 +89,17 @@ namespace Borland.Vcl.TypInfo
 			if (SortList) List.Sort((A, B) => StringComparer.OrdinalIgnoreCase.Compare(A.Name, B.Name));
 			return List.ToArray();
 		}
+
+		/// <summary>The method kind: event properties.</summary>
+		public const TTypeKinds tkMethods = TTypeKinds.tkMethod;
+
+		/// <summary>The kinds that are properties (tkAny less methods, tkUnknown, tkArray, tkRecord and tkInterface).</summary>
+		public const TTypeKinds tkProperties = TTypeKinds.tkInteger | TTypeKinds.tkChar | TTypeKinds.tkEnumeration |
+			TTypeKinds.tkFloat | TTypeKinds.tkString | TTypeKinds.tkSet | TTypeKinds.tkClass | TTypeKinds.tkWChar |
+			TTypeKinds.tkLString | TTypeKinds.tkWString | TTypeKinds.tkVariant | TTypeKinds.tkInt64 | TTypeKinds.tkDynArray;
+
+		/// <summary>Whether the class of Instance publishes PropName.</summary>
+		public static bool IsPublishedProp(object Instance, string PropName) => GetPropInfo(Instance, PropName) != null;
 
 		static PropertyInfo Prop(object Instance, string PropName) =>
 			GetPropInfo(Instance, PropName) as PropertyInfo ?? throw new MissingMemberException(TypeOf(Instance)?.Name, PropName);
@@ -193,6 +207,31 @@ namespace Borland.Vcl.TypInfo
 		public static void SetStrProp(object Instance, string PropName, string Value) => SetStrProp(Instance, Prop(Instance, PropName), Value);
 
 		public static void SetWideStrProp(object Instance, MemberInfo PropInfo, string Value) => SetStrProp(Instance, PropInfo, Value);
+
+		public static void SetWideStrProp(object Instance, string PropName, string Value) => SetStrProp(Instance, Prop(Instance, PropName), Value);
+
+		public static string GetWideStrProp(object Instance, MemberInfo PropInfo) => GetStrProp(Instance, PropInfo);
+
+		/// <summary>A set-kind property as the names of its members, comma separated (in brackets when Brackets).</summary>
+		public static string GetSetProp(object Instance, MemberInfo PropInfo, bool Brackets)
+		{
+			object V = GetValue(Instance, PropInfo);
+			string S = V == null ? "" : V.ToString().Replace(" ", "");
+			if (S == "0") S = "";
+			return Brackets ? "[" + S + "]" : S;
+		}
+
+		public static void SetSetProp(object Instance, string PropName, string Value)
+		{
+			PropertyInfo P = Prop(Instance, PropName);
+			string S = (Value ?? "").Trim('[', ']');
+			SetValue(Instance, P, S == "" ? Enum.ToObject(P.PropertyType, 0) : Enum.Parse(P.PropertyType, S));
+		}
+
+		/// <summary>The handler a method-kind (event) property holds.</summary>
+		public static Delegate GetMethodProp(object Instance, MemberInfo PropInfo) => GetValue(Instance, PropInfo) as Delegate;
+
+		public static void SetMethodProp(object Instance, string PropName, Delegate Value) => SetValue(Instance, Prop(Instance, PropName), Value);
 
 		/// <summary>The object held by a class-kind property; null when it is not of MinClass (a Type or
 		/// metaclass; null accepts any).</summary>

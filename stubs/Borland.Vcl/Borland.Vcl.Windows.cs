@@ -20,6 +20,23 @@ namespace Borland.Vcl.Windows
 		public const int DT_SINGLELINE = 0x20;
 		public const int DT_EXPANDTABS = 0x40;
 		public const int DT_CALCRECT = 0x400;
+		public const ushort VK_TAB = 9;
+
+		public static bool InflateRect(ref TRect R, int DX, int DY)
+		{
+			R.Left -= DX;
+			R.Top -= DY;
+			R.Right += DX;
+			R.Bottom += DY;
+			return true;
+		}
+
+		/// <summary>There is no mouse: the cursor stays at the screen's origin.</summary>
+		public static bool GetCursorPos(out TPoint Point)
+		{
+			Point = new TPoint();
+			return true;
+		}
 
 		/// <summary>Number * Numerator / Denominator with a 64-bit product, rounded half away from zero;
 		/// -1 when Denominator is 0 or the result does not fit.</summary>
@@ -152,6 +169,9 @@ namespace Borland.Vcl.Windows
 		/// <summary>Window and device handles are plain values.</summary>
 		public static IntPtr GetDesktopWindow() => new IntPtr(0x10010);
 
+		/// <summary>Nothing is painted, so there is nothing to hold back: always true.</summary>
+		public static bool LockWindowUpdate(object hWndLock) => true;
+
 		public static IntPtr GetDC(object hWnd) => new IntPtr(0x2000);
 
 		/// <summary>The handle of a system icon is the icon's id.</summary>
@@ -206,5 +226,15 @@ namespace Borland.Vcl.Windows
 			}
 			return Height;
 		}
+	}
+
+	/// <summary>A window's size limits, as WM_GETMINMAXINFO asks for them.</summary>
+	public struct tagMINMAXINFO
+	{
+		public TPoint ptReserved;
+		public TPoint ptMaxSize;
+		public TPoint ptMaxPosition;
+		public TPoint ptMinTrackSize;
+		public TPoint ptMaxTrackSize;
 	}
 }

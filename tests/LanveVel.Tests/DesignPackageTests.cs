@@ -1,0 +1,161 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using Borland.Vcl.Classes;
+using Borland.Vcl.Design.DesignEditors;
+using Borland.Vcl.Design.DesignIntf;
+using Borland.Vcl.Design.DesignMenus;
+using Borland.Vcl.Forms;
+using raltaLia;
+using Xunit;
+using Editors = Borland.Vcl.Design.DesignEditors.Unit;
+using Forms = Borland.Vcl.Forms.Unit;
+
+namespace LanveVel.Tests
+{
+	/// <summary>
+	/// The design-time package as the IDE drives it: loaded (Register) around each test and
+	/// unloaded after it, so that its marker atom does not outlive the test.
+	/// </summary>
+	public class DesignPackageTests : IDisposable
+	{
+		static DesignPackageTests()
+		{
+			sireg.Unit.Register();
+			siDialog_reg.Unit.Register();
+		}
+
+		readonly TDesignForm Form;
+		readonly TDesigner Designer;
+
+		public DesignPackageTests()
+		{
+			_empty.Unit._empty();
+			Form = new TDesignForm(null, 0, default(FormCreateOptions));
+			TComponentHelper.SetDesigning(Form, true, true);
+			Borland.Vcl.Classes.Unit.InitInheritedComponent(Form, typeof(TForm));
+			Designer = new TDesigner(Form);
+		}
+
+		public void Dispose()
+		{
+			Forms.Application.OnIdle = null;
+			_empty.Unit.Finalization();
+		}
+
+		Component Comp(string Name) => Designer.GetComponent(Name);
+
+		IProperty Property(string Component, string Name)
+		{
+			IProperty Found = null;
+			var List = new TDesignerSelections();
+			List.Add(Comp(Component));
+			Editors.GetComponentProperties(List, Editors.tkAny, Designer, P => { if (P.GetName() == Name) Found = P; });
+			return Found;
+		}
+
+		/// <summary>Acts as the user on each dialog that comes up.</summary>
+		static void AsUser(Action<TCustomForm> Act)
+		{
+			Forms.Application.OnIdle = (object Sender, ref bool Done) =>
+			{
+				if (Forms.Screen.ActiveForm != null) Act(Forms.Screen.ActiveForm);
+			};
+		}
+
+		[Fact]
+		public void RegisterFillsThePalettePagesAndTheEditorTables()
+		{
+			Assert.Equal("TsiLang TsiLangRT TsiLangLinked TsiLangTLV TsiLangDispatcher TsiLabel TsiFormStorage TsiLangCombo",
+				string.Join(" ", Borland.Vcl.Classes.Unit.RegisteredComponents["LanveVel"].Select(C => C.InstanceType.Name).Distinct()));
+			Assert.Equal(11, Borland.Vcl.Classes.Unit.RegisteredComponents["siDialogs"].Select(C => C.InstanceType).Distinct().Count());
+			Assert.Equal("TTranslationsEditor", Borland.Vcl.Design.DesignIntf.Unit.GetComponentEditorClass(typeof(siLangRT.TsiLangRT)).Name);
+			Assert.Equal("TDispatcherEditor", Borland.Vcl.Design.DesignIntf.Unit.GetComponentEditorClass(typeof(siLangCombo.TsiLangCombo)).Name);
+			Assert.Equal("TsiStringsProperty", Borland.Vcl.Design.DesignIntf.Unit.GetPropertyEditorClass(typeof(TStrings), typeof(TsiLang), "Hints").Name);
+			Assert.Equal("TExcludePropertyEditor", Borland.Vcl.Design.DesignIntf.Unit.GetPropertyEditorClass(typeof(TStrings), typeof(TsiLang), "SmartExcludeProps").Name);
+			Assert.Equal("TCommonContainerProperty", Borland.Vcl.Design.DesignIntf.Unit.GetPropertyEditorClass(typeof(TsiCustomLang), typeof(siLngLnk.TsiLangLinked), "CommonContainer").Name);
+			Assert.Null(Borland.Vcl.Design.DesignIntf.Unit.GetPropertyEditorClass(typeof(TStrings), typeof(TsiLang), "LangNames"));
+			Assert.Contains(Borland.Vcl.Design.DesignIntf.Unit.SelectionEditors, E => E.EditorClass == typeof(siPropEditors.TExcludeComponentEditor));
+			Assert.Equal(typeof(siActns.TsiLangChangeLanguage), Borland.Vcl.ActnList.Unit.RegisteredActions["siLang"][0].InstanceType);
+		}
+
+		[Fact]
+		public void TheTranslationsEditorsVerbsUpdateTheListsAndToggleIgnoreRemovals()
+		{
+			TsiLang L = (TsiLang)Comp("siLang1");
+			IComponentEditor Editor = Editors.GetComponentEditor(L, Designer);
+			Assert.Equal(new[] { "Translation Editor...", "Update Translations", "Ignore Removals", "-", "Translate source" },
+				Enumerable.Range(0, Editor.GetVerbCount()).Select(Editor.GetVerb));
+
+			L.Captions.Clear();
+			Editor.ExecuteVerb(1);
+			Assert.Contains("Button1\u0001OK", L.Captions.Text);
+			Assert.Equal(1, Designer.ModifiedCount);
+
+			var Item = new TDesignerMenuItem();
+			Editor.ExecuteVerb(2);
+			Editor.PrepareItem(2, Item);
+			Assert.True(Item.Checked);
+			Editor.ExecuteVerb(2);
+			Editor.PrepareItem(2, Item);
+			Assert.False(Item.Checked);
+			Editor.PrepareItem(4, Item);
+			Assert.False(Item.Enabled);
+		}
+
+		[Fact]
+		public void TheLanguagePropertyListsTheNamesAndSwitchesTheForm()
+		{
+			IProperty Language = Property("siLang1", "Language");
+			var Values = new System.Collections.Generic.List<string>();
+			Language.GetValues(Values.Add);
+			Assert.Equal(new[] { "English", "Deutsch" }, Values);
+			Language.SetValue("Deutsch");
+			Assert.Equal(2, ((TsiLang)Comp("siLang1")).ActiveLanguage);
+			Assert.Equal("Hallo", ((Borland.Vcl.StdCtrls.TLabel)Comp("Label1")).Caption);
+			Assert.Equal(1, Designer.ModifiedCount);
+		}
+
+		[Fact]
+		public void DoubleClickingADispatcherEditsItsLanguageNames()
+		{
+			string Caption = null;
+			AsUser(Dialog =>
+			{
+				Caption = Dialog.Caption;
+				((Borland.Vcl.StdCtrls.TMemo)TComponentHelper.FindComponent(Dialog, "Memo")).Lines.Add("Français");
+				((Borland.Vcl.StdCtrls.TButton)TComponentHelper.FindComponent(Dialog, "OK")).Click();
+			});
+			Editors.GetComponentEditor(Comp("siLangDispatcher1"), Designer).Edit();
+			Assert.EndsWith("LangNames", Caption);
+			Assert.Equal("English,Deutsch,Français", ((TsiLangDispatcher)Comp("siLangDispatcher1")).LangNames.CommaText);
+			Assert.Equal(1, Designer.ModifiedCount);
+		}
+
+		[Fact]
+		public void TheExcludeCommandAddsTheComponentOrItsWholeClass()
+		{
+			TsiLang L = (TsiLang)Comp("siLang1");
+			var Editor = new siPropEditors.TExcludeComponentEditor(Designer);
+			string Answer = "Yes";
+			AsUser(Dialog => ((Borland.Vcl.StdCtrls.TButton)TComponentHelper.FindComponent(Dialog, Answer)).Click());
+			foreach (var Pick in new[] { Tuple.Create("Label1", "Yes"), Tuple.Create("Button1", "YesToAll") })
+			{
+				Answer = Pick.Item2;
+				var Selection = new TDesignerSelections();
+				Selection.Add(Comp(Pick.Item1));
+				Designer.SetSelections(Selection);
+				Editor.ExecuteVerb(0, Selection);
+			}
+			Assert.Equal("Label1,!TButton", L.DoNotTranslate.CommaText);
+			Assert.Equal(2, Designer.ModifiedCount);
+
+			var Self = new TDesignerSelections();
+			Self.Add(L);
+			Designer.SetSelections(Self);
+			var Item = new TDesignerMenuItem();
+			Editor.PrepareItem(0, Item);
+			Assert.False(Item.Enabled);
+		}
+	}
+}
