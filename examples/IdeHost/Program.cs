@@ -17,7 +17,7 @@ namespace IdeHost
 	/// <summary>
 	/// Does what the IDE does with the design-time package, and no more: loads it (Register),
 	/// opens a form view in design state and runs one editor on it, then prints what changed.
-	/// Usage: IdeHost FORM.dfm [--out FILE.dfm] [--answer BUTTON] COMMAND ARGS
+	/// Usage: IdeHost FORM.dfm [--with OTHER.dfm]... [--out FILE.dfm] [--answer BUTTON] COMMAND ARGS
 	///   registry                          what the package registered
 	///   verbs COMPONENT                   the component editor's verbs
 	///   verb COMPONENT N                  runs verb N of the component editor, shows its menu item
@@ -58,6 +58,16 @@ namespace IdeHost
 			return Result;
 		}
 
+		/// <summary>Reads a form view into a form of its class in design state.</summary>
+		static TForm OpenView(string FileName)
+		{
+			string Text = File.ReadAllText(FileName, Borland.Delphi.System.Unit.Ansi);
+			TForm Root = NewDesignedForm(Text.Substring(0, Text.IndexOf('\n')).Trim().Split(' ').Last());
+			TComponentHelper.SetDesigning(Root, true, true);
+			new TReader(Text).ReadRootComponent(Root);
+			return Root;
+		}
+
 		/// <summary>The IDE designs a form of the view's own class: a class of that name, made here.</summary>
 		static TForm NewDesignedForm(string ClassName)
 		{
@@ -90,9 +100,11 @@ namespace IdeHost
 			int At;
 			if ((At = Rest.IndexOf("--out")) >= 0) { Out = Rest[At + 1]; Rest.RemoveRange(At, 2); }
 			if ((At = Rest.IndexOf("--answer")) >= 0) { Answer = Rest[At + 1]; Rest.RemoveRange(At, 2); }
+			var Others = new List<string>();
+			while ((At = Rest.IndexOf("--with")) >= 0) { Others.Add(Rest[At + 1]); Rest.RemoveRange(At, 2); }
 			if (Rest.Count < 2)
 			{
-				Console.WriteLine("Usage: IdeHost FORM.dfm [--out FILE.dfm] [--answer BUTTON] COMMAND ARGS");
+				Console.WriteLine("Usage: IdeHost FORM.dfm [--with OTHER.dfm]... [--out FILE.dfm] [--answer BUTTON] COMMAND ARGS");
 				return 2;
 			}
 
@@ -100,13 +112,10 @@ namespace IdeHost
 			sireg.Unit.Register();
 			siDialog_reg.Unit.Register();
 
-			// The form view, read into a form in design state.
-			string Text = File.ReadAllText(Rest[0], Borland.Delphi.System.Unit.Ansi);
-			string ClassName = Text.Substring(0, Text.IndexOf('\n')).Trim().Split(' ').Last();
-			TForm Root = NewDesignedForm(ClassName);
-			TComponentHelper.SetDesigning(Root, true, true);
-			new TReader(Text).ReadRootComponent(Root);
+			// The form view, read into a form in design state; the other forms of the project beside it.
+			TForm Root = OpenView(Rest[0]);
 			var Designer = new TDesigner(Root);
+			foreach (string Other in Others) Designer.OtherRoots.Add(OpenView(Other));
 			List<string> Before = ViewLines(Root);
 
 			Forms.Application.OnIdle = (object Sender, ref bool Done) =>

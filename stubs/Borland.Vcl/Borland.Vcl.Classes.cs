@@ -1544,7 +1544,10 @@ namespace Borland.Vcl.Classes
 				else if (Value is Component Ref)
 				{
 					string RefName = TComponentHelper.get_Name(Ref);
-					if (RefName != "" && (TComponentHelper.get_Owner(Ref) == FRoot || Ref == FRoot)) Line(Name + " = " + RefName);
+					Component RefOwner = TComponentHelper.get_Owner(Ref);
+					if (RefName != "" && (RefOwner == FRoot || Ref == FRoot)) Line(Name + " = " + RefName);
+					// A component of another form is named through that form.
+					else if (RefName != "" && RefOwner != null && TComponentHelper.get_Name(RefOwner) != "") Line(Name + " = " + TComponentHelper.get_Name(RefOwner) + "." + RefName);
 				}
 				else if (TPublished.IsPersistent(P.PropertyType) || TPublished.IsPersistent(Value.GetType()))
 				{

@@ -398,7 +398,13 @@ namespace Borland.Vcl.Design.DesignEditors
 		public override TPropertyAttributes GetAttributes() =>
 			TPropertyAttributes.paMultiSelect | TPropertyAttributes.paValueList | TPropertyAttributes.paSortList | TPropertyAttributes.paRevertable;
 
-		public override string GetValue() => GetObjValue() is Component C ? TComponentHelper.get_Name(C) : "";
+		/// <summary>The component's name; one on another form is named "Form.Component".</summary>
+		public override string GetValue()
+		{
+			if (!(GetObjValue() is Component C)) return "";
+			Component Owner = TComponentHelper.get_Owner(C);
+			return Owner == null || Owner == Designer?.GetRoot() ? TComponentHelper.get_Name(C) : TComponentHelper.get_Name(Owner) + "." + TComponentHelper.get_Name(C);
+		}
 
 		public override void GetValues(TGetStrProc Proc) => Designer?.GetComponentNames(GetPropType(), Proc);
 

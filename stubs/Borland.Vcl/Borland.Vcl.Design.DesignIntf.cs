@@ -268,9 +268,18 @@ namespace Borland.Vcl.Design.DesignIntf
 
 		public Component GetRoot() => Root;
 
+		/// <summary>The project's other open forms, whose components a reference may name as "Form.Component".</summary>
+		public List<Component> OtherRoots { get; } = new List<Component>();
+
 		public Component GetComponent(string Name)
 		{
 			if (Root == null || string.IsNullOrEmpty(Name)) return null;
+			int Dot = Name.IndexOf('.');
+			if (Dot > 0)
+			{
+				Component Other = OtherRoots.Find(R => string.Equals(TComponentHelper.get_Name(R), Name.Substring(0, Dot), StringComparison.OrdinalIgnoreCase));
+				return Other == null ? null : TComponentHelper.FindComponent(Other, Name.Substring(Dot + 1));
+			}
 			if (string.Equals(TComponentHelper.get_Name(Root), Name, StringComparison.OrdinalIgnoreCase)) return Root;
 			return TComponentHelper.FindComponent(Root, Name);
 		}
@@ -282,6 +291,13 @@ namespace Borland.Vcl.Design.DesignIntf
 			for (int I = 0; I < TComponentHelper.get_ComponentCount(Root); I++) All.Add(TComponentHelper.get_Components(Root, I));
 			foreach (Component C in All)
 				if ((AClass == null || AClass.IsInstanceOfType(C)) && TComponentHelper.get_Name(C) != "") Proc(TComponentHelper.get_Name(C));
+			foreach (Component Other in OtherRoots)
+				for (int I = 0; I < TComponentHelper.get_ComponentCount(Other); I++)
+				{
+					Component C = TComponentHelper.get_Components(Other, I);
+					if ((AClass == null || AClass.IsInstanceOfType(C)) && TComponentHelper.get_Name(C) != "")
+						Proc(TComponentHelper.get_Name(Other) + "." + TComponentHelper.get_Name(C));
+				}
 		}
 
 		public void ShowMethod(string Name) => ShownMethods.Add(Name);

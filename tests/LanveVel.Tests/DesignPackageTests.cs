@@ -133,6 +133,29 @@ namespace LanveVel.Tests
 		}
 
 		[Fact]
+		public void TheCommonContainerPropertyOffersTheTranslationComponentsOfTheOpenForms()
+		{
+			var Other = new TForm(null, 0, default(FormCreateOptions));
+			TComponentHelper.ChangeName(Other, "LinkedForm");
+			TComponentHelper.SetDesigning(Other, true, true);
+			var Linked = new siLngLnk.TsiLangLinked(Other);
+			TComponentHelper.SetName(Linked, "siLangLinked1");
+			var OtherDesigner = new TDesigner(Other);
+			OtherDesigner.OtherRoots.Add(Form);
+			var List = new TDesignerSelections();
+			List.Add(Linked);
+			IProperty Container = null;
+			Editors.GetComponentProperties(List, Editors.tkAny, OtherDesigner, P => { if (P.GetName() == "CommonContainer") Container = P; });
+
+			var Values = new System.Collections.Generic.List<string>();
+			Container.GetValues(Values.Add);
+			Assert.Equal(new[] { "siLangLinked1", "DesignForm.siLang1" }, Values);
+			Container.SetValue("DesignForm.siLang1");
+			Assert.Same(Comp("siLang1"), Linked.CommonContainer);
+			Assert.Equal("DesignForm.siLang1", Container.GetValue());
+		}
+
+		[Fact]
 		public void TheExcludeCommandAddsTheComponentOrItsWholeClass()
 		{
 			TsiLang L = (TsiLang)Comp("siLang1");
