@@ -17,7 +17,7 @@ namespace IdeHost
 	/// <summary>
 	/// Does what the IDE does with the design-time package, and no more: loads it (Register),
 	/// opens a form view in design state and runs one editor on it, then prints what changed.
-	/// Usage: IdeHost FORM.dfm [--with OTHER.dfm]... [--out FILE.dfm] [--answer BUTTON] COMMAND ARGS
+	/// Usage: IdeHost FORM.dfm [--with OTHER.dfm]... [--out FILE.dfm] [--answer BUTTON] [--cell ROW COL TEXT] COMMAND ARGS
 	///   registry                          what the package registered
 	///   verbs COMPONENT                   the component editor's verbs
 	///   verb COMPONENT N                  runs verb N of the component editor, shows its menu item
@@ -28,7 +28,8 @@ namespace IdeHost
 	///   editprop COMPONENT PROPERTY       the property editor's Edit (the "..." button)
 	///   select COMPONENT                  the selection editors' first verb on COMPONENT
 	/// A dialog that comes up is printed; --answer clicks its button of that name (OK, Yes,
-	/// Yes_to_All, Cancel …), otherwise it is closed.
+	/// YesToAll, Cancel …), otherwise it is closed. In the translation editor, --cell types TEXT into
+	/// the grid's cell (ROW, COL) and chooses Save and Close.
 	/// </summary>
 	public static class Program
 	{
@@ -100,6 +101,8 @@ namespace IdeHost
 			int At;
 			if ((At = Rest.IndexOf("--out")) >= 0) { Out = Rest[At + 1]; Rest.RemoveRange(At, 2); }
 			if ((At = Rest.IndexOf("--answer")) >= 0) { Answer = Rest[At + 1]; Rest.RemoveRange(At, 2); }
+			string[] Cell = null;
+			if ((At = Rest.IndexOf("--cell")) >= 0) { Cell = Rest.GetRange(At + 1, 3).ToArray(); Rest.RemoveRange(At, 4); }
 			var Others = new List<string>();
 			while ((At = Rest.IndexOf("--with")) >= 0) { Others.Add(Rest[At + 1]); Rest.RemoveRange(At, 2); }
 			if (Rest.Count < 2)
@@ -122,6 +125,18 @@ namespace IdeHost
 			{
 				TCustomForm Dialog = Forms.Screen.ActiveForm;
 				if (Dialog == null) return;
+				if (Dialog is siTransEditor.TsiTransEditFrm Editor && Cell != null)
+				{
+					// The user types into the cell, then Save and Close.
+					Console.WriteLine("({0}: cell {1},{2} was '{3}')", Dialog.Caption, Cell[0], Cell[1], Editor.Grid1.get_Cells(int.Parse(Cell[1]), int.Parse(Cell[0])));
+					Editor.Grid1.Row = int.Parse(Cell[0]);
+					Editor.Grid1.Col = int.Parse(Cell[1]);
+					Editor.Grid1.EditorMode = true;
+					((Borland.Vcl.Grids.TInplaceEdit)Editor.ActiveControl).Text = Cell[2];
+					Cell = null;
+					Editor.CloseSaved1.Click();
+					return;
+				}
 				var Message = TComponentHelper.FindComponent(Dialog, "Message") as Borland.Vcl.StdCtrls.TLabel;
 				Console.WriteLine("(dialog: {0}{1})", Dialog.Caption, Message != null ? ": " + Message.Caption.Replace("\r\n", " ") : "");
 				var Button = Answer == null ? null : TComponentHelper.FindComponent(Dialog, Answer) as Borland.Vcl.StdCtrls.TButton;
