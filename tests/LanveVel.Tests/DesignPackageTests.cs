@@ -13,24 +13,15 @@ using Forms = Borland.Vcl.Forms.Unit;
 
 namespace LanveVel.Tests
 {
-	/// <summary>
-	/// The design-time package as the IDE drives it: loaded (Register) around each test and
-	/// unloaded after it, so that its marker atom does not outlive the test.
-	/// </summary>
+	/// <summary>The design-time package as the IDE drives it, loaded around each test.</summary>
 	public class DesignPackageTests : IDisposable
 	{
-		static DesignPackageTests()
-		{
-			sireg.Unit.Register();
-			siDialog_reg.Unit.Register();
-		}
-
 		readonly TDesignForm Form;
 		readonly TDesigner Designer;
 
 		public DesignPackageTests()
 		{
-			_empty.Unit._empty();
+			DesignPackage.Load();
 			Form = new TDesignForm(null, 0, default(FormCreateOptions));
 			TComponentHelper.SetDesigning(Form, true, true);
 			Borland.Vcl.Classes.Unit.InitInheritedComponent(Form, typeof(TForm));
@@ -40,7 +31,7 @@ namespace LanveVel.Tests
 		public void Dispose()
 		{
 			Forms.Application.OnIdle = null;
-			_empty.Unit.Finalization();
+			DesignPackage.Unload();
 		}
 
 		Component Comp(string Name) => Designer.GetComponent(Name);
@@ -61,6 +52,23 @@ namespace LanveVel.Tests
 			{
 				if (Forms.Screen.ActiveForm != null) Act(Forms.Screen.ActiveForm);
 			};
+		}
+
+		[Fact]
+		public void TheSharewareNoticeShowsAtRunTimeOnceThePackageIsUnloaded()
+		{
+			string Seen = "";
+			AsUser(Dialog =>
+			{
+				Seen += ((Borland.Vcl.StdCtrls.TLabel)TComponentHelper.FindComponent(Dialog, "Message")).Caption.Split('\r')[0] + ";";
+				Dialog.ModalResult = Borland.Vcl.Controls.Unit.mrNo;
+			});
+			new TLangForm(null).siLang1.ActiveLanguage = 2;
+			Assert.Equal("", Seen);
+			DesignPackage.Unload();
+			new TLangForm(null).siLang1.ActiveLanguage = 2;
+			Assert.StartsWith("Shareware", Seen);
+			Assert.Equal(2, Seen.Split(';').Length - 1);
 		}
 
 		[Fact]

@@ -18,7 +18,7 @@ using Forms = Borland.Vcl.Forms.Unit;
 namespace LanveVel.Tests
 {
 	/// <summary>The exclusions dialog, the language combo editor and the do-not-translate form, as the design package opens them.</summary>
-	public class ExclusionEditorTests
+	public class ExclusionEditorTests : IDisposable
 	{
 		/// <summary>
 		/// Runs Run with a user at the screen: User acts on the active form of type T; message
@@ -78,11 +78,10 @@ namespace LanveVel.Tests
 
 		// ---- Exclusions dialog --------------------------------------------------------------
 
-		/// <summary>The design package as the IDE loads it, once.</summary>
-		static void Register()
-		{
-			if (!Borland.Vcl.Classes.Unit.RegisteredComponents.ContainsKey("LanveVel")) sireg.Unit.Register();
-		}
+		/// <summary>The design package as the IDE loads it; Dispose unloads it.</summary>
+		static void Register() => DesignPackage.Load();
+
+		public void Dispose() => DesignPackage.Unload();
 
 		/// <summary>The property editor the package registered for the component's property Name.</summary>
 		static IProperty Property(TDesigner Designer, System.ComponentModel.Component Component, string Name)

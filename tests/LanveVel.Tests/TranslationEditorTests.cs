@@ -98,8 +98,7 @@ namespace LanveVel.Tests
 		/// <summary>Runs Test with the design package loaded, on a form in design state and its designer.</summary>
 		static void InDesigner(Action<TDesignForm, TDesigner> Test)
 		{
-			sireg.Unit.Register();
-			_empty.Unit._empty();
+			DesignPackage.Load();
 			try
 			{
 				TDesignForm Form = new TDesignForm(null, 0, default(FormCreateOptions));
@@ -109,7 +108,7 @@ namespace LanveVel.Tests
 			}
 			finally
 			{
-				_empty.Unit.Finalization();
+				DesignPackage.Unload();
 			}
 		}
 
