@@ -73,7 +73,9 @@ namespace _WidthsTooltip
 				}
 			}
 			F.UpdatePercentage();
-			F.Show();
+			// A tooltip: shown without taking the activation from the editor being typed in.
+			Borland.Vcl.Windows.Unit.ShowWindow(F.Handle, Borland.Vcl.Windows.Unit.SW_SHOWNOACTIVATE);
+			F.Visible = true;
 		}
 	}
 }

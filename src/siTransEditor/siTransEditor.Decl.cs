@@ -237,11 +237,15 @@ namespace siTransEditor
 			FLastGetStr = Value;
 		}
 
-		/// <summary>A cell's text typed in the grid: a text that differs from the one at the start is a change.</summary>
+		/// <summary>
+		/// A cell's text typed in the grid: a text that differs from the one at the start is a change.
+		/// The widths tooltip follows the typing, as it does in the multi-line editor.
+		/// </summary>
 		public void Grid1SetEditText(object Sender, int ACol, int ARow, string Value)
 		{
 			FLastSetStr = Value;
 			if (Value != FLastGetStr) WasChanged = true;
+			_WidthsTooltip.Unit.UpdateLanguageWidthTooltip(ACol - 1, Value);
 		}
 
 		/// <summary>

@@ -306,6 +306,9 @@ namespace Borland.Vcl.Dialogs
 		public TFindOptions Options { get; set; } = TFindOptions.frDown;
 
 		public Borland.Vcl.Classes.TNotifyEvent OnFind { get; set; }
+
+		/// <summary>The user presses Find Next in the shown dialog: OnFind runs. (VCL's is protected.)</summary>
+		public void Find() => OnFind?.Invoke(this);
 	}
 
 	public class TReplaceDialog : TFindDialog

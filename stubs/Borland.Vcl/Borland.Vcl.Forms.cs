@@ -60,6 +60,7 @@ namespace Borland.Vcl.Forms
 		const int IdleLimit = 10000;
 
 		bool FModal, FReleaseAfterModal;
+		internal bool FNoActivate;
 
 		/// <summary>
 		/// Creates the form from its view (the embedded "ClassName.dfm"): its components, their
@@ -139,7 +140,8 @@ namespace Borland.Vcl.Forms
 			if (Visible)
 			{
 				OnShow?.Invoke(this);
-				Unit.Screen.Activate(this);
+				if (FNoActivate) FNoActivate = false;
+				else Unit.Screen.Activate(this);
 			}
 			else
 			{

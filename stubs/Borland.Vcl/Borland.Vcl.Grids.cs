@@ -51,11 +51,13 @@ namespace Borland.Vcl.Grids
 	/// <summary>
 	/// The grid's in-place editor, a child of the grid while a cell is edited: what the user types
 	/// goes to its Text, and each change is handed to the grid's SetEditText for the current cell.
+	/// As an edit control it keeps the text before the last change for WM_UNDO.
 	/// </summary>
 	public class TInplaceEdit : TWinControl
 	{
 		internal TCustomDrawGrid FGrid;
 		bool FLoading;
+		string FLastText = "", FUndoText;
 
 		public TInplaceEdit(Component AOwner) : base(AOwner)
 		{
@@ -67,11 +69,24 @@ namespace Borland.Vcl.Grids
 		{
 			FLoading = true;
 			try { Text = Value; } finally { FLoading = false; }
+			FLastText = Text;
+			FUndoText = null;
 		}
 
 		protected override void TextChanged()
 		{
-			if (!FLoading && FGrid != null) FGrid.SetEditText(FGrid.Col, FGrid.Row, Text);
+			if (FLoading) return;
+			FUndoText = FLastText;
+			FLastText = Text;
+			if (FGrid != null) FGrid.SetEditText(FGrid.Col, FGrid.Row, Text);
+		}
+
+		/// <summary>EM_CANUNDO (0xC6) answers 1 after a change; WM_UNDO (0x304) puts the text before it back (a second undo redoes).</summary>
+		public new int Perform(uint Msg, int WParam, int LParam)
+		{
+			if (Msg == 0xC6) return FUndoText != null ? 1 : 0;
+			if (Msg == 0x304 && FUndoText != null) { Text = FUndoText; return 1; }
+			return 0;
 		}
 	}
 

@@ -170,6 +170,7 @@ namespace Borland.Vcl.TypInfo
 			}
 			MethodInfo Op = Operator(Value.GetType(), T, P => P.IsInstanceOfType(Value) || Ordinal && IsIntegral(P));
 			if (Op != null) return Op.Invoke(null, new[] { Convert(Value, Op.GetParameters()[0].ParameterType) });
+			if (Value is string S && T.IsEnum) return Enum.Parse(T, S, true);
 			return System.Convert.ChangeType(Value, T);
 		}
 
@@ -317,6 +318,8 @@ namespace Borland.Vcl.TypInfo
 			if (T == typeof(string)) return TTypeKind.tkLString;
 			if (T == typeof(char)) return TTypeKind.tkWChar;
 			if (T == typeof(bool)) return TTypeKind.tkEnumeration;
+			// A colour is an integer type in Delphi; the stand-in holds it as an enum.
+			if (T == typeof(Graphics.TColor)) return TTypeKind.tkInteger;
 			if (T.IsEnum) return T.IsDefined(typeof(FlagsAttribute), false) ? TTypeKind.tkSet : TTypeKind.tkEnumeration;
 			switch (Type.GetTypeCode(T))
 			{

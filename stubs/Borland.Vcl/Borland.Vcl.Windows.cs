@@ -13,6 +13,7 @@ namespace Borland.Vcl.Windows
 		public const int DEFAULT_CHARSET = 1;
 		public const uint HKEY_CURRENT_USER = 0x80000001;
 		public const int SW_SHOWNORMAL = 1;
+		public const int SW_SHOWNOACTIVATE = 4;
 		public const int SM_CXICON = 11;
 		public const int SM_CYICON = 12;
 		public const int DT_LEFT = 0x0;
@@ -31,10 +32,27 @@ namespace Borland.Vcl.Windows
 			return true;
 		}
 
-		/// <summary>There is no mouse: the cursor stays at the screen's origin.</summary>
+		/// <summary>Shows a form's window; with SW_SHOWNOACTIVATE the form setting Visible next does not become the active one.</summary>
+		public static bool ShowWindow(IntPtr hWnd, int nCmdShow)
+		{
+			for (int I = 0; I < Forms.Unit.Screen.FormCount; I++)
+				if (Forms.Unit.Screen.get_Forms(I) is Forms.TCustomForm F && F.Handle == hWnd) F.FNoActivate = nCmdShow == SW_SHOWNOACTIVATE;
+			return true;
+		}
+
+		static TPoint FCursorPos;
+
+		/// <summary>There is no mouse: the cursor stays where SetCursorPos put it (the screen's origin at first).</summary>
 		public static bool GetCursorPos(out TPoint Point)
 		{
-			Point = new TPoint();
+			Point = FCursorPos;
+			return true;
+		}
+
+		public static bool SetCursorPos(int X, int Y)
+		{
+			FCursorPos.X = X;
+			FCursorPos.Y = Y;
 			return true;
 		}
 

@@ -23,7 +23,7 @@ namespace LanveVel.Tests
 		/// Runs Run with a user at the screen: User acts on whatever form is active (the editor,
 		/// its message boxes and prompts) each idle turn; the shareware nag is answered No.
 		/// </summary>
-		static R AsUser<R>(Action<TForm> User, Func<R> Run)
+		internal static R AsUser<R>(Action<TForm> User, Func<R> Run)
 		{
 			TIdleEvent Old = Forms.Application.OnIdle;
 			Forms.Application.OnIdle = (object Sender, ref bool Done) =>
@@ -42,9 +42,9 @@ namespace LanveVel.Tests
 			}
 		}
 
-		static string Message(TForm F) => F == null ? null : (TComponentHelper.FindComponent(F, "Message") as TLabel)?.Caption;
+		internal static string Message(TForm F) => F == null ? null : (TComponentHelper.FindComponent(F, "Message") as TLabel)?.Caption;
 
-		static void Press(TForm F, string Button) => (TComponentHelper.FindComponent(F, Button) as TButton).Click();
+		internal static void Press(TForm F, string Button) => (TComponentHelper.FindComponent(F, Button) as TButton).Click();
 
 		/// <summary>The user answers a prompt (InputQuery) with Text.</summary>
 		static bool Answer(TForm F, string Text)
@@ -96,7 +96,7 @@ namespace LanveVel.Tests
 		// ---- From the IDE ---------------------------------------------------------------------
 
 		/// <summary>Runs Test with the design package loaded, on a form in design state and its designer.</summary>
-		static void InDesigner(Action<TDesignForm, TDesigner> Test)
+		internal static void InDesigner(Action<TDesignForm, TDesigner> Test)
 		{
 			DesignPackage.Load();
 			try
