@@ -349,19 +349,16 @@ namespace Borland.Vcl.Classes
 			}
 		}
 
-		/// <summary>Files hold ANSI text: one byte a char, as Latin-1 maps them.</summary>
-		protected static readonly Encoding Ansi = Encoding.GetEncoding(28591);
-
 		public virtual void LoadFromStream(TStream Stream)
 		{
 			byte[] Buffer = new byte[Stream.Size - Stream.Position];
 			Stream.ReadBuffer(Buffer, Buffer.Length);
-			Text = Ansi.GetString(Buffer);
+			Text = Borland.Delphi.System.Unit.StringOf(Buffer);
 		}
 
 		public virtual void SaveToStream(TStream Stream)
 		{
-			byte[] Buffer = Ansi.GetBytes(Text);
+			byte[] Buffer = Borland.Delphi.System.Unit.BytesOf(Text);
 			Stream.WriteBuffer(Buffer, Buffer.Length);
 		}
 
@@ -843,7 +840,7 @@ namespace Borland.Vcl.Classes
 
 		public static void InsertComponent(Component Self, Component AComponent)
 		{
-			ValidateRename(AComponent, null, get_Name(AComponent), Self);
+			CheckUniqueName(AComponent, get_Name(AComponent), Self);
 			Data D = Of(AComponent);
 			if (D.Owner != null) RemoveComponent(D.Owner, AComponent);
 			Of(Self).Components.Add(AComponent);
@@ -922,7 +919,8 @@ namespace Borland.Vcl.Classes
 			return true;
 		}
 
-		static void ValidateRename(Component Self, Component AComponent, string NewName, Component Owner)
+		/// <summary>A new name must be unique among the owner's components.</summary>
+		static void CheckUniqueName(Component Self, string NewName, Component Owner)
 		{
 			if (string.IsNullOrEmpty(NewName) || Owner == null) return;
 			Component Found = FindComponent(Owner, NewName);
@@ -934,7 +932,7 @@ namespace Borland.Vcl.Classes
 		public static void ValidateRename(Component Self, Component AComponent, string CurName, string NewName)
 		{
 			if (AComponent != null && !string.Equals(CurName, NewName, StringComparison.OrdinalIgnoreCase))
-				ValidateRename(AComponent, null, NewName, Self);
+				CheckUniqueName(AComponent, NewName, Self);
 		}
 
 		public static void ValidateInsert(Component Self, Component AComponent)

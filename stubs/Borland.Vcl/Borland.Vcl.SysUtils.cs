@@ -263,7 +263,15 @@ namespace Borland.Vcl.SysUtils
 			return Convert.ToDouble(Value, CultureInfo.InvariantCulture);
 		}
 
-		public static string Trim(string S) => (S ?? "").Trim('\0', ' ', '\t', '\r', '\n', '\x01', '\x02', '\x03', '\x04', '\x05', '\x06', '\x07', '\x08', '\x0B', '\x0C', '\x0E', '\x0F', '\x10', '\x11', '\x12', '\x13', '\x14', '\x15', '\x16', '\x17', '\x18', '\x19', '\x1A', '\x1B', '\x1C', '\x1D', '\x1E', '\x1F');
+		/// <summary>Delphi's Trim: drops the spaces and control characters at both ends.</summary>
+		public static string Trim(string S)
+		{
+			S = S ?? "";
+			int L = 0, R = S.Length;
+			while (L < R && S[L] <= ' ') L++;
+			while (R > L && S[R - 1] <= ' ') R--;
+			return S.Substring(L, R - L);
+		}
 
 		/// <summary>UpperCase and LowerCase change only the ASCII letters; the Ansi forms change all.</summary>
 		public static string UpperCase(string S)

@@ -22,9 +22,7 @@ namespace LanveVel.Tests
 		public DesignPackageTests()
 		{
 			DesignPackage.Load();
-			Form = new TDesignForm(null, 0, default(FormCreateOptions));
-			TComponentHelper.SetDesigning(Form, true, true);
-			Borland.Vcl.Classes.Unit.InitInheritedComponent(Form, typeof(TForm));
+			Form = DesignPackage.OpenForm();
 			Designer = new TDesigner(Form);
 		}
 
@@ -36,14 +34,7 @@ namespace LanveVel.Tests
 
 		Component Comp(string Name) => Designer.GetComponent(Name);
 
-		IProperty Property(string Component, string Name)
-		{
-			IProperty Found = null;
-			var List = new TDesignerSelections();
-			List.Add(Comp(Component));
-			Editors.GetComponentProperties(List, Editors.tkAny, Designer, P => { if (P.GetName() == Name) Found = P; });
-			return Found;
-		}
+		IProperty Property(string Component, string Name) => DesignPackage.Property(Designer, Comp(Component), Name);
 
 		/// <summary>Acts as the user on each dialog that comes up.</summary>
 		static void AsUser(Action<TCustomForm> Act)
@@ -150,10 +141,7 @@ namespace LanveVel.Tests
 			TComponentHelper.SetName(Linked, "siLangLinked1");
 			var OtherDesigner = new TDesigner(Other);
 			OtherDesigner.OtherRoots.Add(Form);
-			var List = new TDesignerSelections();
-			List.Add(Linked);
-			IProperty Container = null;
-			Editors.GetComponentProperties(List, Editors.tkAny, OtherDesigner, P => { if (P.GetName() == "CommonContainer") Container = P; });
+			IProperty Container = DesignPackage.Property(OtherDesigner, Linked, "CommonContainer");
 
 			var Values = new System.Collections.Generic.List<string>();
 			Container.GetValues(Values.Add);

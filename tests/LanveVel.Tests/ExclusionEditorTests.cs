@@ -84,14 +84,8 @@ namespace LanveVel.Tests
 		public void Dispose() => DesignPackage.Unload();
 
 		/// <summary>The property editor the package registered for the component's property Name.</summary>
-		static IProperty Property(TDesigner Designer, System.ComponentModel.Component Component, string Name)
-		{
-			IProperty Found = null;
-			var List = new TDesignerSelections();
-			List.Add(Component);
-			Editors.GetComponentProperties(List, Editors.tkAny, Designer, P => { if (P.GetName() == Name) Found = P; });
-			return Found;
-		}
+		static IProperty Property(TDesigner Designer, System.ComponentModel.Component Component, string Name) =>
+			DesignPackage.Property(Designer, Component, Name);
 
 		[Fact]
 		public void TheThreeListEditorsOpenTheDialogOnTheirPageAndOkMarksTheFormModified()

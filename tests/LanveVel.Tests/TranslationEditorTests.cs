@@ -101,9 +101,7 @@ namespace LanveVel.Tests
 			DesignPackage.Load();
 			try
 			{
-				TDesignForm Form = new TDesignForm(null, 0, default(FormCreateOptions));
-				TComponentHelper.SetDesigning(Form, true, true);
-				Borland.Vcl.Classes.Unit.InitInheritedComponent(Form, typeof(TForm));
+				TDesignForm Form = DesignPackage.OpenForm();
 				Test(Form, new TDesigner(Form));
 			}
 			finally
@@ -197,14 +195,8 @@ namespace LanveVel.Tests
 			});
 		}
 
-		static Borland.Vcl.Design.DesignIntf.IProperty Property(TDesigner Designer, System.ComponentModel.Component C, string Name)
-		{
-			Borland.Vcl.Design.DesignIntf.IProperty Found = null;
-			var List = new TDesignerSelections();
-			List.Add(C);
-			Editors.GetComponentProperties(List, Editors.tkAny, Designer, P => { if (P.GetName() == Name) Found = P; });
-			return Found;
-		}
+		static Borland.Vcl.Design.DesignIntf.IProperty Property(TDesigner Designer, System.ComponentModel.Component C, string Name) =>
+			DesignPackage.Property(Designer, C, Name);
 
 		// ---- At run time --------------------------------------------------------------------
 
