@@ -74,12 +74,12 @@ namespace raltaLia {
 
                 // FPropForChange selects one list: 0 captions, 1 hints, 2 display labels, 3 or 10
                 // fonts, 4 multilines, 7 others, 8 locales, 9 collections. -1 means all of them.
-                if (FPropForChange == -1 || FPropForChange == 0) dp(ref frame, this, FCaptions, TStringsType.stCaptions);
-                if (FPropForChange == -1 || FPropForChange == 1) dp(ref frame, this, FHints, TStringsType.stHints);
-                if (FPropForChange == -1 || FPropForChange == 2) dp(ref frame, this, FDisplayLabels, TStringsType.stDisplayLabels);
+                if (FPropForChange == -1 || FPropForChange == 0) ChangeStringsProps(ref frame, this, FCaptions, TStringsType.stCaptions);
+                if (FPropForChange == -1 || FPropForChange == 1) ChangeStringsProps(ref frame, this, FHints, TStringsType.stHints);
+                if (FPropForChange == -1 || FPropForChange == 2) ChangeStringsProps(ref frame, this, FDisplayLabels, TStringsType.stDisplayLabels);
                 // Font lists are skipped when the owner has no TFont Font property; the
                 // constructor sets FDontHandleFonts for that case.
-                if (FPropForChange == -1 || FPropForChange == 3 || FPropForChange == 10) if (!FDontHandleFonts) dp(ref frame, this, FFonts, TStringsType.stFonts);
+                if (FPropForChange == -1 || FPropForChange == 3 || FPropForChange == 10) if (!FDontHandleFonts) ChangeStringsProps(ref frame, this, FFonts, TStringsType.stFonts);
                 // The owner's font row is handled here, after the control fonts and regardless of
                 // FPropForChange. It uses entry 0 of FFonts only when that entry's name matches
                 // the owner class.
@@ -112,11 +112,11 @@ namespace raltaLia {
                         }
                     }
                 }
-                if (FPropForChange == -1 || FPropForChange == 4) dp(ref frame, this, FMultiLines, TStringsType.stMultiLines);
-                if (FPropForChange == -1 || FPropForChange == 7) dp(ref frame, this, FOthers, TStringsType.stOtherStrings);
+                if (FPropForChange == -1 || FPropForChange == 4) ChangeStringsProps(ref frame, this, FMultiLines, TStringsType.stMultiLines);
+                if (FPropForChange == -1 || FPropForChange == 7) ChangeStringsProps(ref frame, this, FOthers, TStringsType.stOtherStrings);
                 // Locale settings are applied only when FSysChange is set, even on a full pass.
-                if (FPropForChange == -1 || FPropForChange == 8) if (FSysChange) dp(ref frame, this, FSystem, TStringsType.stLocales);
-                if (FPropForChange == -1 || FPropForChange == 9) dp(ref frame, this, FCollections, TStringsType.stCollections);
+                if (FPropForChange == -1 || FPropForChange == 8) if (FSysChange) ChangeStringsProps(ref frame, this, FSystem, TStringsType.stLocales);
+                if (FPropForChange == -1 || FPropForChange == 9) ChangeStringsProps(ref frame, this, FCollections, TStringsType.stCollections);
                 if (!FTranslateExtendedFirst && FPropForChange == -1) ChangeLangForExtended();
                 // The event fires once, after every selected list and the extended items have been
                 // applied.

@@ -18,7 +18,7 @@ namespace raltaLia
     public partial class TsiCustomLang : Component
     {
         #region - HelperMethods -
-        private static void dp(ref TestModeState Frame, TsiCustomLang Self, TStrings AStrings, TStringsType Propty)
+        private static void ChangeStringsProps(ref TestModeState Frame, TsiCustomLang Self, TStrings AStrings, TStringsType Propty)
         {
             string S = String.Empty;
             int i, j, n;
