@@ -782,7 +782,6 @@ namespace Borland.Vcl.Classes
 		public static void HandleDisposed(Component Self, object Sender, EventArgs Args)
 		{
 			Data D = Of(Self);
-			if (D.Owner == null && D.Components.Count == 0 && D.FreeNotifies.Count == 0 && (D.State & TComponentState.csDestroying) != 0) return;
 			Destroying(Self);
 			foreach (Component C in D.FreeNotifies.ToArray())
 			{
@@ -1661,51 +1660,51 @@ namespace Borland.Vcl.Classes
 				&& (FPos + Word.Length >= FText.Length || !char.IsLetterOrDigit(FText[FPos + Word.Length]));
 		}
 
-		/// <summary>'text' and #nn pieces, joined by + across lines.</summary>
+		/// <summary>'text' and #nn pieces: touching ('a'#13'b') or joined by + across lines.</summary>
 		string StringValue()
 		{
 			StringBuilder B = new StringBuilder();
-			bool First = true;
+			Peek();
+			do
+				while (FPos < FText.Length && (FText[FPos] == '\'' || FText[FPos] == '#')) ReadPiece(B);
+			while (JoinedByPlus());
+			return B.ToString();
+		}
+
+		void ReadPiece(StringBuilder B)
+		{
+			if (FText[FPos++] == '#')
+			{
+				int Start = FPos;
+				while (FPos < FText.Length && char.IsDigit(FText[FPos])) FPos++;
+				B.Append((char)int.Parse(FText.Substring(Start, FPos - Start), CultureInfo.InvariantCulture));
+				return;
+			}
 			while (true)
 			{
-				// Pieces join only when they touch ('a'#13'b') or stand around a +.
-				char C = First ? Peek() : FPos < FText.Length ? FText[FPos] : '\0';
-				if (!First && char.IsWhiteSpace(C)) C = Peek() == '+' ? '+' : '\0';
-				First = false;
-				if (C == '\'')
+				if (FPos >= FText.Length) throw Error("Unterminated string");
+				if (FText[FPos] == '\'')
 				{
+					if (FPos + 1 < FText.Length && FText[FPos + 1] == '\'') { B.Append('\''); FPos += 2; continue; }
 					FPos++;
-					while (true)
-					{
-						if (FPos >= FText.Length) throw Error("Unterminated string");
-						if (FText[FPos] == '\'')
-						{
-							if (FPos + 1 < FText.Length && FText[FPos + 1] == '\'') { B.Append('\''); FPos += 2; continue; }
-							FPos++;
-							break;
-						}
-						B.Append(FText[FPos++]);
-					}
+					return;
 				}
-				else if (C == '#')
-				{
-					FPos++;
-					int Start = FPos;
-					while (FPos < FText.Length && char.IsDigit(FText[FPos])) FPos++;
-					B.Append((char)int.Parse(FText.Substring(Start, FPos - Start), CultureInfo.InvariantCulture));
-				}
-				else if (C == '+')
-				{
-					int Save = FPos;
-					Peek();
-					FPos++;
-					char N = Peek();
-					if (N != '\'' && N != '#') { FPos = Save; break; }
-					First = true;
-				}
-				else break;
+				B.Append(FText[FPos++]);
 			}
-			return B.ToString();
+		}
+
+		/// <summary>Moves past a + when a string piece follows it.</summary>
+		bool JoinedByPlus()
+		{
+			int Save = FPos;
+			if (Peek() == '+')
+			{
+				FPos++;
+				char N = Peek();
+				if (N == '\'' || N == '#') return true;
+			}
+			FPos = Save;
+			return false;
 		}
 
 		/// <summary>A parsed value: string, long, double, bool, identifier, set, list, collection or bytes.</summary>
