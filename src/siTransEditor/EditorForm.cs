@@ -300,9 +300,9 @@ public partial class TsiTransEditFrm : TForm
                     // tabs than columns leaves the later cells empty.
                     vStringGrid.set_Cells(iCol, iRow, vStr.Substring(0, Math.Max(Borland.Vcl.SysUtils.Unit.AnsiPos("\t", vStr) - 1, 0)));
                     vStr = vStr.Remove(0, Borland.Vcl.SysUtils.Unit.AnsiPos("\t", vStr));
-                    // Turns the line-break marker written by GetSelectedText back into CRLF, so
-                    // multi-line cells survive a copy and paste.
-                    vStringGrid.set_Cells(iCol, iRow, raltaLia.Unit.ReplaceStr(vStringGrid.get_Cells(iCol, iRow), "\x1E", "\r\n", true));
+                    // Turns the line-break and tab markers written by GetSelectedText back into
+                    // CRLF and tab, so multi-line cells and tabs survive a copy and paste.
+                    vStringGrid.set_Cells(iCol, iRow, raltaLia.Unit.ReplaceStr(raltaLia.Unit.ReplaceStr(vStringGrid.get_Cells(iCol, iRow), "\x1E", "\r\n", true), "\x1D", "\t", true));
                 }
                 Self.AdjustRowHeight(iRow);
                 iRow++;

@@ -182,6 +182,7 @@ namespace siTransEditor {
         }
 
         public void Statistics1Click(object Sender) {
+            UpdateProperty(FCurrentProperty, tvExtended.Visible);
             _statistics.Unit.DisplayStatistics(FComp, CompOwnerName);
         }
 

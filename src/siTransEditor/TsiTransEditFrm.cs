@@ -521,7 +521,7 @@ namespace siTransEditor {
             pmiPaste.Enabled = (pmiCut.Enabled 
                         && Borland.Vcl.Clipbrd.Unit.Clipboard().HasFormat(((System.UInt16)(1))));
             pmiDelete.Enabled = pmiCut.Enabled;
-            miUndo.Enabled = (Grid1.EditorMode 
+            pmiUndo.Enabled = (Grid1.EditorMode 
                         && ((Grid1 as THackGrid).InplaceEditor.Perform(198, 0, 0) != 0));
             if (pmiCut.Enabled) {
                 Grid1.Row = Row;

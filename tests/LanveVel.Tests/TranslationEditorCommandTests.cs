@@ -144,7 +144,7 @@ namespace LanveVel.Tests
 		public void CutCopyPasteAndDeleteMoveCellBlocksThroughTheClipboardAndUndoTakesBackTyping()
 		{
 			TLangForm Form = NewForm();
-			string Copied = null, Cut = null, Pasted = null, Deleted = null, Typed = null, Undone = null;
+			string Copied = null, Cut = null, Pasted = null, Deleted = null, Typed = null, Undone = null, TabPasted = null;
 			bool UndoOffered = false;
 			bool Result = Open(Form.siLang1, TStringsType.stCaptions, TShowFlags.sfFull, E =>
 			{
@@ -161,12 +161,23 @@ namespace LanveVel.Tests
 				E.Grid1.Row = 3;
 				E.Grid1.KeyPress(46, 0);
 				Deleted = Rows(E.Grid1);
+				// A right-click outside a cell editor leaves Edit > Undo to the editor that follows.
+				RightClick(E, 1, 2);
 				Type(E, 1, 2, "Hi");
 				Typed = E.Grid1.get_Cells(1, 2);
-				RightClick(E, 1, 2);
 				UndoOffered = E.miUndo.Enabled;
-				E.pmiUndo.Click();
+				RightClick(E, 1, 2);
+				UndoOffered &= E.pmiUndo.Enabled;
+				E.miUndo.Click();
 				Undone = E.Grid1.get_Cells(1, 2);
+				// A tab inside a cell comes back as a tab.
+				Type(E, 3, 1, "x\ty");
+				E.Grid1.EditorMode = false;
+				E.Grid1.Selection = Block(2, 1, 3, 1);
+				E.miCopy.Click();
+				E.Grid1.Selection = Block(2, 2, 3, 2);
+				E.Grid1.KeyPress(45, TShiftState.ssShift);
+				TabPasted = E.Grid1.get_Cells(3, 2);
 				E.CloseSaved1.Click();
 			});
 			Assert.Equal("Form\tFormular\r\nHello\tHallo\r\n", Copied);
@@ -176,6 +187,7 @@ namespace LanveVel.Tests
 			Assert.Equal("Hi", Typed);
 			Assert.True(UndoOffered);
 			Assert.Equal("Hello", Undone);
+			Assert.Equal("x\ty", TabPasted);
 			Assert.True(Result);
 			Assert.Equal("Button1\u0001Click\u0001\u0001\u0001", Form.siLang1.Captions[2]);
 		}
@@ -531,6 +543,8 @@ namespace LanveVel.Tests
 					E.miLanguages.Click();
 					Header = E.Grid1.get_Cells(2, 0);
 					E.miFont.Click();
+					// The statistics count what was just typed into the open list.
+					Type(E, 2, 1, "");
 					E.Statistics1.Click();
 					E.Grid1.Row = 2;
 					E.acStringsFindInSource.Update();
@@ -543,7 +557,7 @@ namespace LanveVel.Tests
 				{
 					if (F is _langnames.TfrmLangNames N) { N.lbLanguages.SelectItem(1); N.edName.Text = "German"; N.btnModify.Click(); N.btnOK.Click(); }
 					else if (F is _deffonts.TfrmDefFonts D) { Fonts = D.Caption; D.btnCancel.Click(); }
-					else if (F is _statistics.TfrmStatistics S) { Stats = S.labLanguages.Caption + ", " + S.labEmpty.Caption; S.ModalResult = 1; }
+					else if (F is _statistics.TfrmStatistics S) { Stats = S.labLanguages.Caption + ", " + S.labEmpty.Caption + ", " + S.labPartialStd.Caption; S.ModalResult = 1; }
 					else if (Message(F) == "The string ID was not found in the source.") { NotFound = Message(F); Press(F, "OK"); }
 					else if (Message(F) != null) { Question = Message(F); Press(F, "Yes"); }
 				});
@@ -556,7 +570,7 @@ namespace LanveVel.Tests
 			Assert.NotNull(AboutSender);
 			Assert.Equal("German", Header);
 			Assert.Equal("Default Fonts", Fonts);
-			Assert.Equal("Languages: 3, Empty: 0 (0.00%)", Stats);
+			Assert.Equal("Languages: 3, Empty: 0 (0.00%), Partially translated: 2 (9.52%)", Stats);
 			Assert.True(Enabled);
 			Assert.Equal("The string ID was not found in the source.", NotFound);
 			Assert.True(StillOpen);
