@@ -115,10 +115,12 @@ namespace IdeHost
 			sireg.Unit.Register();
 			siDialog_reg.Unit.Register();
 
-			// The form view, read into a form in design state; the other forms of the project beside it.
+			// The other forms of the project, open in the IDE first; then the form view, read into a
+			// form in design state beside them.
+			List<TForm> OtherRoots = Others.Select(OpenView).ToList();
 			TForm Root = OpenView(Rest[0]);
 			var Designer = new TDesigner(Root);
-			foreach (string Other in Others) Designer.OtherRoots.Add(OpenView(Other));
+			Designer.OtherRoots.AddRange(OtherRoots);
 			List<string> Before = ViewLines(Root);
 
 			Forms.Application.OnIdle = (object Sender, ref bool Done) =>

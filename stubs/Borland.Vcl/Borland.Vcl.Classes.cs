@@ -1620,6 +1620,10 @@ namespace Borland.Vcl.Classes
 		readonly List<Component> FLoaded = new List<Component>();
 		readonly List<Action> FFixups = new List<Action>();
 
+		/// <summary>References to a component of another form ("Form.Component") whose form is not
+		/// there yet: tried again after each form is read, dropped once set.</summary>
+		static readonly List<Func<bool>> GlobalFixups = new List<Func<bool>>();
+
 		public TReader(string Text)
 		{
 			FText = Text ?? "";
@@ -1799,7 +1803,18 @@ namespace Borland.Vcl.Classes
 			foreach (Action F in FFixups) F();
 			foreach (Component C in FLoaded)
 				if (C is IComponentHooks H) H.Loaded(); else TComponentHelper.Loaded(C);
+			GlobalFixups.RemoveAll(F => F());
 			return Result;
+		}
+
+		/// <summary>"Form.Component": the component of that name on the first existing form of that name.</summary>
+		static Component FindGlobalComponent(string Name)
+		{
+			int Dot = Name.IndexOf('.');
+			for (int I = 0; Dot > 0 && I < Forms.Unit.Screen.FormCount; I++)
+				if (Forms.Unit.Screen.get_Forms(I) is Component Form && string.Equals(TComponentHelper.get_Name(Form), Name.Substring(0, Dot), StringComparison.OrdinalIgnoreCase))
+					return TComponentHelper.FindComponent(Form, Name.Substring(Dot + 1));
+			return null;
 		}
 
 		Component ReadComponent(Component Instance, Component Parent)
@@ -1931,6 +1946,17 @@ namespace Borland.Vcl.Classes
 				FFixups.Add(() =>
 				{
 					Component Ref = string.Equals(TComponentHelper.get_Name(FRoot), RefName, StringComparison.OrdinalIgnoreCase) ? FRoot : TComponentHelper.FindComponent(FRoot, RefName);
+					// A component of another form is set when that form is there, else once it is read.
+					if (Ref == null && (Ref = FindGlobalComponent(RefName)) == null && RefName.IndexOf('.') > 0)
+					{
+						GlobalFixups.Add(() =>
+						{
+							Component Other = FindGlobalComponent(RefName);
+							if (Other != null) P.SetValue(Target, Other, null);
+							return Other != null;
+						});
+						return;
+					}
 					if (Ref == null) throw Error(string.Format("Invalid property value: component {0} not found", RefName));
 					P.SetValue(Target, Ref, null);
 				});

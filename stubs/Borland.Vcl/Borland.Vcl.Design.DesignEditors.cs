@@ -363,7 +363,8 @@ namespace Borland.Vcl.Design.DesignEditors
 
 		/// <summary>
 		/// A string list is edited in the IDE's string list editor: a modal dialog with the lines in a
-		/// memo named "Memo"; OK puts them back and marks the form modified.
+		/// memo named "Memo"; OK sets them as the property's value, through the property's setter,
+		/// and marks the form modified.
 		/// </summary>
 		public override void Edit()
 		{
@@ -377,8 +378,7 @@ namespace Borland.Vcl.Design.DesignEditors
 				new Borland.Vcl.StdCtrls.TButton(Dialog) { Name = "OK", Caption = "OK", ModalResult = Borland.Vcl.Controls.Unit.mrOk, Parent = Dialog };
 				new Borland.Vcl.StdCtrls.TButton(Dialog) { Name = "Cancel", Caption = "Cancel", ModalResult = Borland.Vcl.Controls.Unit.mrCancel, Parent = Dialog };
 				if (Dialog.ShowModal() != Borland.Vcl.Controls.Unit.mrOk) return;
-				Lines.Assign(Memo.Lines);
-				Modified();
+				SetObjValue(Memo.Lines);
 			}
 			finally
 			{

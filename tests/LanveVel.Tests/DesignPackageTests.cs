@@ -116,7 +116,7 @@ namespace LanveVel.Tests
 		}
 
 		[Fact]
-		public void DoubleClickingADispatcherEditsItsLanguageNames()
+		public void DoubleClickingADispatcherEditsItsLanguageNamesThroughItsSetter()
 		{
 			string Caption = null;
 			AsUser(Dialog =>
@@ -127,7 +127,11 @@ namespace LanveVel.Tests
 			});
 			Editors.GetComponentEditor(Comp("siLangDispatcher1"), Designer).Edit();
 			Assert.EndsWith("LangNames", Caption);
-			Assert.Equal("English,Deutsch,Français", ((TsiLangDispatcher)Comp("siLangDispatcher1")).LangNames.CommaText);
+			TsiLangDispatcher Disp = (TsiLangDispatcher)Comp("siLangDispatcher1");
+			Assert.Equal("English,Deutsch,Français", Disp.LangNames.CommaText);
+			var Values = new System.Collections.Generic.List<string>();
+			Property("siLangDispatcher1", "Language").GetValues(Values.Add);
+			Assert.Equal(new[] { 3, 3, 3 }, new[] { Disp.NumOfLanguages, Values.Count, ((TsiLang)Comp("siLang1")).NumOfLanguages });
 			Assert.Equal(1, Designer.ModifiedCount);
 		}
 

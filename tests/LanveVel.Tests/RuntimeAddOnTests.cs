@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Borland.Vcl.Classes;
+using Borland.Vcl.Dialogs;
 using Borland.Vcl.Forms;
 using raltaLia;
 using siActns;
@@ -34,6 +35,40 @@ namespace LanveVel.Tests
 
 			Main.Free();
 			Assert.Null(F.siLangLinked1.CommonContainer);
+		}
+
+		[Fact]
+		public void AViewsContainerOnAnotherFormIsSetWhenThatFormIsThereOrOnceItIsCreated()
+		{
+			TDetailForm Early = NewForm<TDetailForm>();
+			Assert.Null(Early.siLangLinked1.CommonContainer);
+			TOrderForm Orders = NewForm<TOrderForm>();
+			TDetailForm Late = NewForm<TDetailForm>();
+			Assert.Same(Orders.siLang1, Early.siLangLinked1.CommonContainer);
+			Assert.Same(Orders.siLang1, Late.siLangLinked1.CommonContainer);
+			Assert.Contains("Warning\u0001Warning\u0001Warnung", Early.siLangLinked1.DlgsCaptions.Text);
+
+			string Seen = null;
+			Borland.Vcl.Forms.Unit.Application.OnIdle = (object Sender, ref bool Done) =>
+			{
+				TForm F = Borland.Vcl.Forms.Unit.Screen.ActiveForm;
+				if (F == null) return;
+				if (!((Borland.Vcl.StdCtrls.TLabel)TComponentHelper.FindComponent(F, "Message")).Caption.StartsWith("Shareware")) Seen = F.Caption;
+				F.ModalResult = Borland.Vcl.Controls.Unit.mrNo;
+			};
+			try
+			{
+				Late.siLangLinked1.ActiveLanguage = 2;
+				Late.siLangLinked1.MessageDlg("?", TMsgDlgType.mtWarning, TMsgDlgButtons.mbOK, 0, TMsgDlgBtn.mbOK, TMsgDlgBtn.mbOK);
+			}
+			finally
+			{
+				Borland.Vcl.Forms.Unit.Application.OnIdle = null;
+			}
+			Assert.Equal("Warnung", Seen);
+			Orders.Free();
+			Early.Free();
+			Late.Free();
 		}
 
 		[Fact]

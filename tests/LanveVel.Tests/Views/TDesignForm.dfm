@@ -6,6 +6,7 @@ object DesignForm: TDesignForm
     Caption = 'OK'
   end
   object siLang1: TsiLang
+    LangDispatcher = siLangDispatcher1
     NumOfLanguages = 2
     LangNames.Strings = (
       'English'
