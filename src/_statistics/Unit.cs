@@ -111,7 +111,7 @@ namespace _statistics
 							_stop2  += 1;
 							do {
 								// Word 1 is the identifier, so language j is word j+1.
-								if (SysUtils.Unit.AnsiCompareText(raltaLia.Unit.ExtractWord(j + 1, S,
+								if (SysUtils.Unit.AnsiCompareText(raltaLia.Unit.ExtractField(j + 1, S,
 									    Delim + "\0"), "") != 0)
 									Langs = Langs + 1;
 								j = j + 1;

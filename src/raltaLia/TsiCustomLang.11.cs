@@ -479,7 +479,16 @@ namespace raltaLia {
             // Properties are looked up by name on the object's class. An unknown name does
             // nothing.
             System.Reflection.MemberInfo propInfo = Borland.Vcl.TypInfo.Unit.GetPropInfo(Borland.Delphi.System.TObjectHelper.ClassInfo(Borland.Delphi.System.Unit.as_TObject(Obj)), PropName);
-            if ((object)propInfo != null) this.siSetStrProp(Obj, propInfo, PropValue);
+            // The dialogs' texts come decoded (GetTextFrom decodes a text stored as UTF-8, the
+            // message is the caller's), so the UTF-8 flag is cleared while one is set, as
+            // InputQuery clears it to read the edit's text back.
+            bool storeAsUTF8 = this.FStoreAsUTF8;
+            this.FStoreAsUTF8 = false;
+            try {
+                if ((object)propInfo != null) this.siSetStrProp(Obj, propInfo, PropValue);
+            } finally {
+                this.FStoreAsUTF8 = storeAsUTF8;
+            }
         }
         internal void SetDefaultLanguage([System.Runtime.InteropServices.In] int Value) {
             // Values outside [1..FNumLang] are ignored without an error.

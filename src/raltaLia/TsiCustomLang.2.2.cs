@@ -213,7 +213,7 @@ namespace raltaLia
                         if (FStoreAsUTF8)
                         {
                             Borland.Delphi.System.AnsiString AnsiS1;
-                            AnsiS1.Data = System.Text.Encoding.Default.GetBytes(S1);
+                            AnsiS1.Data = Borland.Delphi.System.Unit.BytesOf(S1);
                             S1 = Unit.siAnsiToUTF8(AnsiS1, (byte)CurrentCharset);
                         };
                         FDlgsCaptions.Add(S + (char)FLangDelim + S1 + (char)FLangDelim);
@@ -697,7 +697,7 @@ namespace raltaLia
                 else
                 {
                     string Delim = ((char)FLangDelim).ToString();
-                    string Values = Unit.ExtractWord(FActLang, FExtendedTranslations[i].Values, Delim);
+                    string Values = Unit.ExtractField(FActLang, FExtendedTranslations[i].Values, Delim);
                     string CurValue = GetPropValueByPath(FExtendedTranslations[i].Identifier);
                     // A null value and an empty value count as equal, so a missing property does
                     // not cause a rewrite.
@@ -716,7 +716,7 @@ namespace raltaLia
                             }
                             else
                             {
-                                Values += Unit.ExtractWord(Lang, Item.FValues, Delim) + Delim;
+                                Values += Unit.ExtractField(Lang, Item.FValues, Delim) + Delim;
                             };
                         }
                         Item.FValues = Values;

@@ -67,6 +67,10 @@ namespace raltaLia
                     delimCount = 0;
                     newLine = "";
                     line = AStrings[index];
+                    // A row with fewer than ALang delimiters (a language added after it was
+                    // stored) gets empty fields up to column ALang first.
+                    while ((line ?? "").Split((char) FLangDelim).Length <= ALang)
+                        line += LangDelimText();
                     lineLength = line == null ? 0 : line.Length;
                     // Walks the line counting delimiters. State 0 copies characters before the
                     // target column; state 1 drops the old text of column ALang; state 2 copies
@@ -97,8 +101,7 @@ namespace raltaLia
                     }
 
                     // State 1 means the target column was the last one on the line, so the loop
-                    // never appended the value and it is added here. If the line has fewer than
-                    // ALang delimiters, the state stays 0 and the line is written back as it was.
+                    // never appended the value and it is added here.
                     if (state == 1)
                     {
                         if (!FStoreAsUTF8)
@@ -484,13 +487,13 @@ namespace raltaLia
 
 
         /// <summary>
-        /// Converts with the system default ANSI code page; characters outside that page cannot
-        /// come back unchanged.
+        /// Converts with the system ANSI code page, as string and AnsiString convert; characters
+        /// outside that page cannot come back unchanged.
         /// </summary>
         private static Borland.Delphi.System.AnsiString ToAnsiString(string S)
         {
             Borland.Delphi.System.AnsiString result = new Borland.Delphi.System.AnsiString();
-            result.Data = System.Text.Encoding.Default.GetBytes(S == null ? "" : S);
+            result.Data = Borland.Delphi.System.Unit.BytesOf(S == null ? "" : S);
             return result;
         }
 
@@ -499,7 +502,7 @@ namespace raltaLia
         {
             if (Data == null)
                 return "";
-            return System.Text.Encoding.Default.GetString(Data);
+            return Borland.Delphi.System.Unit.StringOf(Data);
         }
     }
 }

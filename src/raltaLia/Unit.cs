@@ -103,7 +103,11 @@ namespace raltaLia
 			return 0;
 		}
 
-		/// <summary>The N-th word (1-based) of S, words being separated by any character of WordDelims; "" when absent.</summary>
+		/// <summary>
+		/// The N-th word (1-based) of S, words being separated by any character of WordDelims; a
+		/// run of delimiters parts two words, as in a path ("Grid1.Columns[0].Title" by ".[]");
+		/// "" when absent.
+		/// </summary>
 		public static string ExtractWord(int N, string S, string WordDelims)
 		{
 			int I = WordPosition(N, S, WordDelims);
@@ -111,6 +115,17 @@ namespace raltaLia
 			int J = I - 1;
 			while (J < S.Length && WordDelims.IndexOf(S[J]) < 0) J++;
 			return S.Substring(I - 1, J - I + 1);
+		}
+
+		/// <summary>
+		/// The N-th field (1-based) of S, fields being separated by any character of Delims, empty
+		/// ones counted: language N of a translation's values ("Type here||Tapez ici" has an empty
+		/// field 2); "" when absent.
+		/// </summary>
+		public static string ExtractField(int N, string S, string Delims)
+		{
+			string[] Fields = (S ?? "").Split(Delims.ToCharArray());
+			return N >= 1 && N <= Fields.Length ? Fields[N - 1] : "";
 		}
 
 		/// <summary>Number of characters of S whose code is in the 256-bit set CharSet (32 bytes).</summary>
@@ -302,7 +317,8 @@ namespace raltaLia
 
 		/// <summary>
 		/// The code page of a font charset, as Windows pairs them; DEFAULT_CHARSET and the
-		/// charsets without a code page of their own use the system ANSI code page.
+		/// charsets without a code page of their own use the system ANSI code page, the one the
+		/// string/AnsiString conversions use (Borland.Delphi.System's Ansi).
 		/// </summary>
 		static System.Text.Encoding CharsetEncoding(int CharSet)
 		{
@@ -326,7 +342,7 @@ namespace raltaLia
 				case 222: CodePage = 874; break;
 				case 238: CodePage = 1250; break;
 				case 255: CodePage = 437; break;
-				default: return System.Text.Encoding.Default;
+				default: return Borland.Delphi.System.Unit.Ansi;
 			}
 			try
 			{
@@ -334,7 +350,7 @@ namespace raltaLia
 			}
 			catch (NotSupportedException)
 			{
-				return System.Text.Encoding.Default;
+				return Borland.Delphi.System.Unit.Ansi;
 			}
 		}
 

@@ -256,10 +256,13 @@ namespace raltaLia
 						if ( lIndex == -1 ) {
 							FNumLang ++;
 							FLangNames.Add ( LangName );
-							// A new language gets field FNumLang + 1 after the increment, counting
-							// the identifier as field 1; an existing language maps from its
-							// zero-based index to the same one-based field numbering.
-							lIndex = FNumLang + 1;
+							// The Strings list's caches take a field for it, as NumOfLanguages
+							// gives them at run time.
+							UpdateStrCollections ( );
+							// A new language is the last one, FNumLang after the increment; an
+							// existing language maps from its zero-based index to its one-based
+							// number.
+							lIndex = FNumLang;
 	
 						} else  lIndex ++;
 						
@@ -377,7 +380,7 @@ namespace raltaLia
 						if ( langIndex == -1 ) {
 							FNumLang ++;
 							FLangNames.Add ( LangName );
-							langIndex  = FNumLang + 1;
+							langIndex  = FNumLang;
 						} else   langIndex ++;
 						memIni.ReadSection ( sct, SL );
 						memIni.ReadSectionValues ( sct, TmpValues );
@@ -419,7 +422,7 @@ namespace raltaLia
 										{
 											if ( j == langIndex )
 											    exItem.Values = exItem.Values + AStr + ((char)FLangDelim).ToString() ;
-											else exItem.Values = exItem.Values + Unit.ExtractWord ( j, Str, ((char)FLangDelim).ToString() ) + ((char)FLangDelim).ToString() ;
+											else exItem.Values = exItem.Values + Unit.ExtractField ( j, Str, ((char)FLangDelim).ToString() ) + ((char)FLangDelim).ToString() ;
 										}
 									}
 								}
@@ -534,13 +537,13 @@ namespace raltaLia
 			Borland.Delphi.System.AnsiString ansiStr;
 			// The text is encoded with the system ANSI code page and then decoded using the
 			// charset of the current language.
-			ansiStr.Data = System.Text.Encoding.Default.GetBytes ( GetText ( TextID ) ?? "" );
+			ansiStr.Data = Borland.Delphi.System.Unit.BytesOf ( GetText ( TextID ) ?? "" );
 			return Unit.AnsiStringToWideStringCP ( ansiStr, CurrentCharset );
 		}
 		public string GetTextOrDefaultW ( [System.Runtime.InteropServices.In] string TextID )
 		{
 			Borland.Delphi.System.AnsiString ansiStr;
-			ansiStr.Data = System.Text.Encoding.Default.GetBytes ( GetTextOrDefault ( TextID ) ?? "" );
+			ansiStr.Data = Borland.Delphi.System.Unit.BytesOf ( GetTextOrDefault ( TextID ) ?? "" );
 			return Unit.AnsiStringToWideStringCP ( ansiStr, CurrentCharset );
 		}
 		public string GetTextOrDefined ( [System.Runtime.InteropServices.In] string TextID, [System.Runtime.InteropServices.In] int ADefined )
@@ -605,7 +608,7 @@ namespace raltaLia
 					if ( FStoreAsUTF8 )
 					{
 						Borland.Delphi.System.AnsiString ansiStr;
-						ansiStr.Data = System.Text.Encoding.Default.GetBytes ( AStrings[ i ] ?? "" );
+						ansiStr.Data = Borland.Delphi.System.Unit.BytesOf ( AStrings[ i ] ?? "" );
 						sw = sw + Unit.siAnsiToUTF8 ( ansiStr, (byte) GetCharsetForLanguage ( i + 1 ) ) + ((char)FLangDelim).ToString();
 					}
 					else

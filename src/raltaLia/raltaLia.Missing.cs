@@ -59,6 +59,9 @@ namespace raltaLia
             }
             for (int I = 0; I < FExtendedTranslations.Count; I++)
                 FExtendedTranslations[I].Values = UTF8EncodeDecodeEntry(FExtendedTranslations[I].Values, 0, Encode);
+            // At run time GetText reads the Strings list's caches, so they take the converted texts.
+            if (!InDesignMode())
+                UpdateStrCollections();
         }
 
         /// <summary>One entry's translations converted; fields before FirstLang are left alone.</summary>
@@ -225,13 +228,13 @@ namespace raltaLia
             for (int I = 0; I < FExtendedTranslations.Count; I++)
             {
                 TsiExtendedItem Item = FExtendedTranslations[I];
-                // Values holds no identifier: language n is its n-th word.
+                // Values holds no identifier: language n is its n-th field, empty ones counted.
                 string Delim = ((char)FLangDelim).ToString();
-                string S = Unit.ExtractWord(FActLang, Item.Values, Delim);
+                string S = Unit.ExtractField(FActLang, Item.Values, Delim);
                 if (string.IsNullOrEmpty(S) && FUseDefaultLanguage)
-                    S = Unit.ExtractWord(FDefaultLanguage, Item.Values, Delim);
+                    S = Unit.ExtractField(FDefaultLanguage, Item.Values, Delim);
                 if (string.IsNullOrEmpty(S) && FTranslateType == TTranslateType.ttGetDefault)
-                    S = Unit.ExtractWord(1, Item.Values, Delim);
+                    S = Unit.ExtractField(1, Item.Values, Delim);
                 if (string.IsNullOrEmpty(S))
                     continue;
                 System.Reflection.MemberInfo PInfo = GetPropInfoByPath(Item.Identifier, out object Obj);

@@ -361,7 +361,7 @@ class TInputMemo : TMemo
       if (IsUnicodeCliboard)
       {
         CharsetID = (Unit.frmInputMemo.Tag as TsiTransEditFrm).GetAppropriateCharset(vStringGrid.Col, vStringGrid.Row);
-        vStr = System.Text.Encoding.Default.GetString(raltaLia.Unit.WideStringToAnsiStringCP(Unit.GetClipboardWideText(), CharsetID).Data);
+        vStr = Borland.Delphi.System.Unit.StringOf(raltaLia.Unit.WideStringToAnsiStringCP(Unit.GetClipboardWideText(), CharsetID).Data);
       }
       else
         vStr = Borland.Vcl.Clipbrd.Unit.Clipboard().AsText;

@@ -28,7 +28,7 @@ namespace siTransEditor
         {
             _deffonts.TLangName Result = new _deffonts.TLangName();
             byte[] Data = new byte[256];
-            byte[] Bytes = System.Text.Encoding.Default.GetBytes(S == null ? "" : S);
+            byte[] Bytes = Borland.Delphi.System.Unit.BytesOf(S == null ? "" : S);
             int Len = Math.Min(Bytes.Length, 255);
             Data[0] = (byte)Len;
             Array.Copy(Bytes, 0, Data, 1, Len);

@@ -307,15 +307,16 @@ namespace Borland.Vcl.TypInfo
 	/// <summary>PTypeInfo's fields: a type is a System.Type.</summary>
 	public static class TTypeInfoHelper
 	{
-		/// <summary>The kind of a .NET type: string is a long string, char a wide char, bool and
-		/// enums enumerations, [Flags] enums sets, delegates methods, object a variant, arrays dynamic
-		/// arrays, structs that convert to an integer (colours, cursors, …) integers, other structs
-		/// records, other classes classes.</summary>
+		/// <summary>The kind of a .NET type: string is a wide string (VCL.NET's string), AnsiString
+		/// a long string, char a wide char, bool and enums enumerations, [Flags] enums sets,
+		/// delegates methods, object a variant, arrays dynamic arrays, structs that convert to an
+		/// integer (colours, cursors, …) integers, other structs records, other classes
+		/// classes.</summary>
 		public static TTypeKind Kind(Type T)
 		{
 			if (T == null) return TTypeKind.tkUnknown;
 			if (T.IsByRef) T = T.GetElementType();
-			if (T == typeof(string)) return TTypeKind.tkLString;
+			if (T == typeof(string)) return TTypeKind.tkWString;
 			if (T == typeof(char)) return TTypeKind.tkWChar;
 			if (T == typeof(bool)) return TTypeKind.tkEnumeration;
 			// A colour is an integer type in Delphi; the stand-in holds it as an enum.

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Borland.Vcl.Classes;
 using raltaLia;
 using Xunit;
@@ -56,6 +57,58 @@ namespace LanveVel.Tests
 			F.siLang1.ActiveLanguage = 1;
 			F.siLang1.ActiveLanguage = 3;
 			Assert.Equal("Klicken", F.Button1.Caption);
+		}
+
+		[Fact]
+		public void TextsShowRightStoredAsUTF8OrNotWithEmptyCellsAndALanguageLoadedByName()
+		{
+			const string D = "\u0001";
+			TLangForm F = NewForm();
+			TsiLang L = F.siLang1;
+			L.AddString("IDS_2", "Green", "Grün", "Vert");
+			foreach (bool UTF8 in new[] { true, false })
+			{
+				L.StoreAsUTF8 = UTF8;
+				Assert.Equal(UTF8, L.Captions.Text.Contains("Fen\u00c3\u00aatre"));
+				L.ActiveLanguage = 2;
+				Assert.Equal(new[] { "Formular", "Gruß", "Grün" }, new[] { F.Caption, F.Label1.Hint, L.GetText("IDS_2") });
+				L.ActiveLanguage = 3;
+				Assert.Equal("Fenêtre", F.Caption);
+			}
+
+			// An empty middle cell is German's, not French's.
+			L.TranslateType = TTranslateType.ttGetDefault;
+			TsiExtendedItem X = L.ExtendedTranslations.Add();
+			X.Identifier = "Edit1.Text";
+			X.Values = "Type here" + D + D + "Tapez ici" + D;
+			L.ActiveLanguage = 2;
+			Assert.Equal("Type here", F.Edit1.Text);
+			L.ActiveLanguage = 3;
+			Assert.Equal("Tapez ici", F.Edit1.Text);
+
+			// Languages loaded by name, the last one new to the form.
+			string FN = Path.Combine(Path.GetTempPath(), "LanveVel." + Guid.NewGuid().ToString("N") + ".sil");
+			File.WriteAllText(FN, "[OPTIONS]\r\nDELIMITER=~!@#\r\n[Language names - for internal use only!]\r\n"
+				+ "Language_1=English\r\nLanguage_2=Deutsch\r\nLanguage_3=Français\r\nLanguage_4=Italiano\r\n"
+				+ "[Captions]\r\nTLangForm.Label1=Hello~!@#Hallo~!@#Bonjour~!@#Ciao\r\n[Strings]\r\nTLangForm.IDS_0=Yes~!@#Ja~!@#Oui~!@#Si\r\n"
+				+ "[Extended]\r\nTLangForm.Edit1.Text=Edit~!@#Eingabe~!@#Saisie~!@#Testo\r\n", System.Text.Encoding.GetEncoding(28591));
+			try
+			{
+				TLangForm G = NewForm();
+				G.siLang1.LoadLanguage(FN, "Deutsch");
+				G.siLang1.LoadLanguage(FN, "Français");
+				G.siLang1.ActiveLanguage = 3;
+				Assert.Equal("Saisie", G.Edit1.Text);
+				G.siLang1.ActiveLanguage = 2;
+				Assert.Equal("Eingabe", G.Edit1.Text);
+				G.siLang1.LoadLanguage(FN, "Italiano");
+				G.siLang1.ActiveLanguage = 4;
+				Assert.Equal(new[] { "Ciao", "Testo", "Si" }, new[] { G.Label1.Caption, G.Edit1.Text, G.siLang1.GetText("IDS_0") });
+			}
+			finally
+			{
+				File.Delete(FN);
+			}
 		}
 
 		[Fact]
