@@ -30,7 +30,7 @@ using siLangRT;
 using ExcludedEditor;
 namespace siDialog
 {
-	public class Unit
+	public partial class Unit
 	{
 		/// <summary>
 		/// Each entry is a dialog control ID that gets localized text; 65535 appears among them and
@@ -48,16 +48,17 @@ namespace siDialog
 		/// </summary>
 		internal static ushort[] CSIDLArray = {48, 29, 26, 10, 47, 35, 25, 46, 6, 23, 22, 24, 21, 3, 33, 0, 16, 17, 6, 20, 34, 1, 32, 28, 50, 39, 19, 18, 5, 4, 27, 40, 38, 43, 2, 8, 9, 22, 7, 37, 21, 36};
 		/// <summary>
-		/// This is the browse callback. lpData carries the TsiBrowseForFolder instance, and a zero
-		/// lpData makes it a no-op that returns 0.
+		/// This is the browse callback. lpData carries the TsiBrowseForFolder instance (a GCHandle),
+		/// and a zero lpData makes it a no-op that returns 0. Handles and pointers are IntPtr, so
+		/// they hold a 64-bit process's values.
 		/// </summary>
-		internal static int BrowseCallbackProc(uint hDlg, uint uMsg, int lParam, int lpData)
+		internal static int BrowseCallbackProc(IntPtr hDlg, uint uMsg, IntPtr lParam, IntPtr lpData)
 		{
 			int result;
 			result = 0;
-			if (lpData != 0)
+			if (lpData != IntPtr.Zero)
 			{
-				TsiBrowseForFolder Me = ((object) lpData) as TsiBrowseForFolder;
+				TsiBrowseForFolder Me = GCHandle.FromIntPtr(lpData).Target as TsiBrowseForFolder;
 				switch (uMsg)
 				{
 					// Message 1 comes first, when the dialog is created. The handle must be stored
@@ -67,12 +68,12 @@ namespace siDialog
 						Me.DoShow();
 						break;
 					case 2:
-						Me.DoSelectionChanged((IntPtr) lParam);
+						Me.DoSelectionChanged(lParam);
 						break;
 					// Returning 1 keeps the dialog open after a failed validation, and every other
 					// message returns 0.
 					case 3:
-						Me.DoValidateFailed(Marshal.PtrToStringAuto((IntPtr) lParam));
+						Me.DoValidateFailed(Marshal.PtrToStringAuto(lParam));
 						result = 1;
 						break;
 				}

@@ -1,6 +1,8 @@
 // Stand-in for VCL.NET's Borland.Vcl.Dialogs unit, written from this project's callers: the
 // message and input dialogs build a real form (label, edit, one button per choice, each with its
-// modal result) and go through TCustomForm.ShowModal.
+// modal result) and go through TCustomForm.ShowModal. A common dialog's window holds the items of
+// Windows' dialog template for it (ids of dlgs.h and colordlg.h) with their English texts; of two
+// static texts with id -1 (65535) in one template the window holds the first.
 using System;
 using Borland.Vcl.Controls;
 using Borland.Vcl.ExtCtrls;
@@ -234,7 +236,10 @@ namespace Borland.Vcl.Dialogs
 		void Borland.Vcl.Classes.IComponentHooks.WriteState(Borland.Vcl.Classes.TWriter Writer) => Borland.Vcl.Classes.TComponentHelper.WriteState(this, Writer);
 	}
 
-	/// <summary>A file dialog: Explorer style (Handle is a child of the Explorer window) unless Options has ofOldStyleDialog.</summary>
+	/// <summary>
+	/// A file dialog: Explorer style (Handle is a child of the Explorer window, which holds the
+	/// items) unless Options has ofOldStyleDialog; the save dialogs have the save texts.
+	/// </summary>
 	public class TOpenDialog : TCommonDialog
 	{
 		public TOpenDialog(System.ComponentModel.Component AOwner) : base(AOwner)
@@ -252,8 +257,17 @@ namespace Borland.Vcl.Dialogs
 
 		public Borland.Vcl.Classes.TNotifyEvent OnSelectionChange { get; set; }
 
-		protected override IntPtr CreateHandle() =>
-			(Options & TOpenOptions.ofOldStyleDialog) != 0 ? base.CreateHandle() : Windows.Unit.CreateDialog(base.CreateHandle());
+		internal virtual bool Saves => false;
+
+		protected override IntPtr CreateHandle()
+		{
+			string Caption = Saves ? "Save As" : "Open";
+			if ((Options & TOpenOptions.ofOldStyleDialog) != 0)
+				return Windows.Unit.CreateDialog(IntPtr.Zero, Caption, 1090, "File &name:", 65535, "&Folders:", 1089, Saves ? "Save file as &type:" : "List files of &type:",
+					1091, "Dri&ves:", 1040, "&Read only", 1037, "Net&work...", 1, "OK", 2, "Cancel", 1038, "&Help");
+			return Windows.Unit.CreateDialog(Windows.Unit.CreateDialog(IntPtr.Zero, Caption, 1091, Saves ? "Save &in:" : "Look &in:", 1090, "File &name:",
+				1089, Saves ? "Save as &type:" : "Files of &type:", 1040, "Open as &read-only", 1, Saves ? "&Save" : "&Open", 2, "Cancel", 1038, "&Help"));
+		}
 
 		protected virtual void DoSelectionChange() => OnSelectionChange?.Invoke(this);
 	}
@@ -263,6 +277,8 @@ namespace Borland.Vcl.Dialogs
 		public TSaveDialog(System.ComponentModel.Component AOwner) : base(AOwner)
 		{
 		}
+
+		internal override bool Saves => true;
 	}
 
 	public class TFontDialog : TCommonDialog
@@ -270,6 +286,10 @@ namespace Borland.Vcl.Dialogs
 		public TFontDialog(System.ComponentModel.Component AOwner) : base(AOwner)
 		{
 		}
+
+		protected override IntPtr CreateHandle() =>
+			Windows.Unit.CreateDialog(IntPtr.Zero, "Font", 1088, "&Font:", 1089, "Font st&yle:", 1090, "&Size:", 1, "OK", 2, "Cancel", 1026, "&Apply", 1038, "&Help",
+				1072, "Effects", 1040, "Stri&keout", 1041, "&Underline", 1091, "&Color:", 1073, "Sample", 1094, "Sc&ript:");
 	}
 
 	public class TColorDialog : TCommonDialog
@@ -277,6 +297,10 @@ namespace Borland.Vcl.Dialogs
 		public TColorDialog(System.ComponentModel.Component AOwner) : base(AOwner)
 		{
 		}
+
+		protected override IntPtr CreateHandle() =>
+			Windows.Unit.CreateDialog(IntPtr.Zero, "Color", 65535, "&Basic colors:", 719, "&Define Custom Colors >>", 1, "OK", 2, "Cancel", 1038, "&Help",
+				723, "Hu&e:", 724, "&Sat:", 725, "&Lum:", 726, "&Red:", 727, "&Green:", 728, "Bl&ue:", 712, "&Add to Custom Colors");
 
 		public Borland.Vcl.Graphics.TColor Color { get; set; }
 	}
@@ -286,6 +310,11 @@ namespace Borland.Vcl.Dialogs
 		public TPrintDialog(System.ComponentModel.Component AOwner) : base(AOwner)
 		{
 		}
+
+		protected override IntPtr CreateHandle() =>
+			Windows.Unit.CreateDialog(IntPtr.Zero, "Print", 1075, "Printer", 1093, "&Name:", 1025, "&Properties", 1095, "Status:", 1094, "Type:", 1097, "Where:",
+				1096, "Comment:", 1040, "Print to fi&le", 1072, "Print range", 1056, "&All", 1058, "Pa&ges", 1057, "&Selection", 1089, "&from:", 1090, "&to:",
+				1073, "Copies", 1092, "Number of &copies:", 1041, "C&ollate", 1, "OK", 2, "Cancel", 1038, "&Help");
 	}
 
 	public class TPrinterSetupDialog : TCommonDialog
@@ -293,6 +322,11 @@ namespace Borland.Vcl.Dialogs
 		public TPrinterSetupDialog(System.ComponentModel.Component AOwner) : base(AOwner)
 		{
 		}
+
+		protected override IntPtr CreateHandle() =>
+			Windows.Unit.CreateDialog(IntPtr.Zero, "Print Setup", 1075, "Printer", 1093, "&Name:", 1025, "&Properties", 1095, "Status:", 1094, "Type:",
+				1097, "Where:", 1096, "Comment:", 1073, "Paper", 1089, "Si&ze:", 1090, "&Source:", 1072, "Orientation", 1056, "P&ortrait", 1057, "L&andscape",
+				1, "OK", 2, "Cancel", 1038, "&Help");
 	}
 
 	public class TFindDialog : TCommonDialog
@@ -307,6 +341,10 @@ namespace Borland.Vcl.Dialogs
 
 		public Borland.Vcl.Classes.TNotifyEvent OnFind { get; set; }
 
+		protected override IntPtr CreateHandle() =>
+			Windows.Unit.CreateDialog(IntPtr.Zero, "Find", 65535, "Fi&nd what:", 1040, "Match &whole word only", 1041, "Match &case", 1072, "Direction",
+				1056, "&Up", 1057, "&Down", 1, "&Find Next", 2, "Cancel", 1038, "&Help");
+
 		/// <summary>The user presses Find Next in the shown dialog: OnFind runs. (VCL's is protected.)</summary>
 		public void Find() => OnFind?.Invoke(this);
 	}
@@ -316,6 +354,10 @@ namespace Borland.Vcl.Dialogs
 		public TReplaceDialog(System.ComponentModel.Component AOwner) : base(AOwner)
 		{
 		}
+
+		protected override IntPtr CreateHandle() =>
+			Windows.Unit.CreateDialog(IntPtr.Zero, "Replace", 65535, "Fi&nd what:", 1040, "Match &whole word only", 1041, "Match &case", 1, "&Find Next",
+				1024, "&Replace", 1025, "Replace &All", 2, "Cancel", 1038, "&Help");
 	}
 
 	/// <summary>The find dialog's options: bit 1 &lt;&lt; ordinal; the named ones are those the callers use.</summary>

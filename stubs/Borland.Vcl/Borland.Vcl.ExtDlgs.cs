@@ -27,5 +27,7 @@ namespace Borland.Vcl.ExtDlgs
 		public TSavePictureDialog(Component AOwner) : base(AOwner)
 		{
 		}
+
+		internal override bool Saves => true;
 	}
 }

@@ -124,11 +124,12 @@ namespace Borland.Vcl.Windows
 			}
 		}
 
-		// Dialog windows: a handle from CreateDialog names a window with its parent, the texts and
-		// fonts of its items by id, and the result EndDialog gave it.
+		// Dialog windows: a handle from CreateDialog names a window with its parent, its caption, the
+		// texts and fonts of its items by id, and the result EndDialog gave it.
 		class TDialogWindow
 		{
 			public IntPtr Parent;
+			public string Caption = "";
 			public readonly Dictionary<int, string> Texts = new Dictionary<int, string>();
 			public readonly Dictionary<int, int> Fonts = new Dictionary<int, int>();
 			public int? Result;
@@ -145,6 +146,15 @@ namespace Borland.Vcl.Windows
 			return H;
 		}
 
+		/// <summary>Opens a dialog window as a Windows dialog template gives it: its caption, then each item's id and text.</summary>
+		internal static IntPtr CreateDialog(IntPtr hWndParent, string Caption, params object[] Items)
+		{
+			IntPtr H = CreateDialog(hWndParent);
+			Dialogs[H].Caption = Caption;
+			for (int I = 0; I < Items.Length; I += 2) SetDlgItemText(H, (int)Items[I], (string)Items[I + 1]);
+			return H;
+		}
+
 		/// <summary>Closes the window and its children.</summary>
 		public static bool DestroyWindow(IntPtr hWnd)
 		{
@@ -154,6 +164,16 @@ namespace Borland.Vcl.Windows
 		}
 
 		public static IntPtr GetParent(IntPtr hWnd) => Dialogs.TryGetValue(hWnd, out TDialogWindow W) ? W.Parent : IntPtr.Zero;
+
+		public static bool SetWindowText(IntPtr hWnd, string lpString)
+		{
+			if (!Dialogs.TryGetValue(hWnd, out TDialogWindow W)) return false;
+			W.Caption = lpString ?? "";
+			return true;
+		}
+
+		/// <summary>The window's caption; "" for a window that is not open.</summary>
+		public static string GetWindowText(IntPtr hWnd) => Dialogs.TryGetValue(hWnd, out TDialogWindow W) ? W.Caption : "";
 
 		public static bool SetDlgItemText(IntPtr hDlg, int nIDDlgItem, string lpString)
 		{
@@ -183,6 +203,12 @@ namespace Borland.Vcl.Windows
 
 		/// <summary>The result EndDialog gave the window, null while it is open.</summary>
 		internal static int? DialogResult(IntPtr hDlg) => Dialogs.TryGetValue(hDlg, out TDialogWindow W) ? W.Result : null;
+
+		/// <summary>The dialog refused to end (its owner kept it open): it waits again.</summary>
+		internal static void ResumeDialog(IntPtr hDlg)
+		{
+			if (Dialogs.TryGetValue(hDlg, out TDialogWindow W)) W.Result = null;
+		}
 
 		/// <summary>Window and device handles are plain values.</summary>
 		public static IntPtr GetDesktopWindow() => new IntPtr(0x10010);

@@ -241,6 +241,73 @@ namespace LanveVel.Tests
 		}
 
 		[Fact]
+		public void TheCommonDialogsAndTheFolderBrowserShowTheActiveLanguagesTextsAndReturnTheUsersChoice()
+		{
+			TPictureDlgForm F = NewForm<TPictureDlgForm>();
+			F.siLang1.ActiveLanguage = 2;
+			string[] Shown = null;
+			var Chosen = new System.Collections.Generic.List<string>();
+			TIdleEvent OldIdle = Borland.Vcl.Forms.Unit.Application.OnIdle;
+			try
+			{
+				// A common dialog: title and items in German; "Effects" has no translation and keeps the system text.
+				Borland.Vcl.Forms.Unit.Application.OnIdle = (object Sender, ref bool Done) =>
+				{
+					IntPtr H = F.FontDialog1.Handle;
+					Shown = new[] { WinApi.GetWindowText(H), WinApi.GetDlgItemText(H, 1088), WinApi.GetDlgItemText(H, 1072), WinApi.GetDlgItemText(H, 2) };
+					WinApi.EndDialog(H, 1);
+				};
+				Assert.True(F.FontDialog1.Execute());
+				Assert.Equal(new[] { "Schriftart", "&Schriftart:", "Effects", "Abbrechen" }, Shown);
+
+				// Find and Replace: the user looks for a text (OnFind), then closes the dialog.
+				F.FindDialog1.OnFind = F.ReplaceDialog1.OnFind = Sender => Chosen.Add(((Borland.Vcl.Dialogs.TFindDialog)Sender).FindText);
+				Borland.Vcl.Forms.Unit.Application.OnIdle = (object Sender, ref bool Done) =>
+				{
+					Borland.Vcl.Dialogs.TFindDialog D = F.FindDialog1.Handle != IntPtr.Zero ? F.FindDialog1 : F.ReplaceDialog1;
+					Shown = new[] { WinApi.GetWindowText(D.Handle), WinApi.GetDlgItemText(D.Handle, 65535), WinApi.GetDlgItemText(D.Handle, 1), WinApi.GetDlgItemText(D.Handle, 1025) };
+					D.FindText = "Hallo";
+					D.Find();
+					WinApi.EndDialog(D.Handle, 2);
+				};
+				Assert.False(F.FindDialog1.Execute());
+				Assert.Equal(new[] { "Suchen", "Suche&n nach:", "&Weitersuchen", "" }, Shown);
+				Assert.False(F.ReplaceDialog1.Execute());
+				Assert.Equal(new[] { "Ersetzen", "Suche&n nach:", "&Weitersuchen", "&Alle ersetzen" }, Shown);
+				Assert.Equal(new[] { "Hallo", "Hallo" }, Chosen);
+
+				// The folder browser, from the user's folder: the user picks a folder and presses OK;
+				// then types a folder that does not exist (OnValidateFailed keeps it open) and cancels.
+				string Home = Environment.GetFolderPath(Environment.SpecialFolder.Personal), Temp = Path.GetFullPath(Path.GetTempPath()).TrimEnd('/');
+				F.BrowseForFolder1.OnSelectionChanged = (Sender, P, PIDL) => Chosen.Add(P);
+				F.BrowseForFolder1.OnValidateFailed = (Sender, P) => Chosen.Add("failed: " + P);
+				int Step = 0;
+				Borland.Vcl.Forms.Unit.Application.OnIdle = (object Sender, ref bool Done) =>
+				{
+					IntPtr H = F.BrowseForFolder1.Handle;
+					Shown = new[] { WinApi.GetDlgItemText(H, 1), WinApi.GetDlgItemText(H, 2) };
+					switch (Step++)
+					{
+						case 0: Borland.Vcl.Messages.Unit.SendTextMessage(H, Borland.Vcl.ShlObj.Unit.BFFM_SETSELECTION, 1, Temp); WinApi.EndDialog(H, 1); break;
+						case 1: WinApi.SetDlgItemText(H, Borland.Vcl.ShlObj.Unit.IDD_EDIT, Temp + "/Kein Ordner"); WinApi.EndDialog(H, 1); break;
+						default: WinApi.EndDialog(H, 2); break;
+					}
+				};
+				Chosen.Clear();
+				Assert.True(F.BrowseForFolder1.Execute());
+				Assert.Equal(new[] { "OK", "Abbrechen" }, Shown);
+				Assert.Equal(Temp, F.BrowseForFolder1.Folder);
+				Assert.False(F.BrowseForFolder1.Execute());
+				Assert.Equal(new[] { Home, Temp, Home, "failed: " + Temp + "/Kein Ordner" }, Chosen);
+				Assert.Equal(3, Step);
+			}
+			finally
+			{
+				Borland.Vcl.Forms.Unit.Application.OnIdle = OldIdle;
+			}
+		}
+
+		[Fact]
 		public void RegisterPutsTheElevenTranslatedDialogsOnTheirPage()
 		{
 			siDialog.Unit.Register();
