@@ -163,8 +163,6 @@ namespace Borland.Vcl.Dialogs
 	/// </summary>
 	public class TCommonDialog : System.ComponentModel.Component, Borland.Vcl.Classes.IComponentHooks
 	{
-		const int IdleLimit = 10000;
-
 		public TCommonDialog(System.ComponentModel.Component AOwner)
 		{
 			Borland.Vcl.Classes.TComponentHelper.Create(this, AOwner);
@@ -196,12 +194,7 @@ namespace Borland.Vcl.Dialogs
 			try
 			{
 				DoShow();
-				int? Result = null;
-				for (int Idle = 0; Result == null && Forms.Unit.Application.OnIdle != null && Idle < IdleLimit; Idle++)
-				{
-					Forms.Unit.Application.HandleMessage();
-					Result = Windows.Unit.DialogResult(Handle) ?? Windows.Unit.DialogResult(Top);
-				}
+				int? Result = Windows.Unit.WaitDialog(Handle, Top);
 				DoClose();
 				return Result == 1;
 			}

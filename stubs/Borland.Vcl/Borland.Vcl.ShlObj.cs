@@ -31,7 +31,6 @@ namespace Borland.Vcl.ShlObj
 		public const uint BFFM_SETSELECTION = 0x0467;
 		/// <summary>The browser's items: the edit box (BIF_EDITBOX) besides IDOK and IDCANCEL.</summary>
 		public const int IDD_EDIT = 0x3744;
-		const int IdleLimit = 10000;
 
 		class TBrowser
 		{
@@ -75,12 +74,8 @@ namespace Borland.Vcl.ShlObj
 				B.Info.lpfn?.Invoke(H, BFFM_INITIALIZED, IntPtr.Zero, B.Info.lParam);
 				SHGetPathFromIDList(B.Info.pidlRoot, out string Root);
 				Select(H, B, Root);
-				for (int Idle = 0; Forms.Unit.Application.OnIdle != null && Idle < IdleLimit; Idle++)
+				while (Windows.Unit.WaitDialog(H, H) == 1)
 				{
-					Forms.Unit.Application.HandleMessage();
-					int? Result = Windows.Unit.DialogResult(H);
-					if (Result == null) continue;
-					if (Result != 1) break;
 					string Chosen = B.Selection, Typed = Windows.Unit.GetDlgItemText(H, IDD_EDIT);
 					if ((B.Info.ulFlags & BIF_EDITBOX) != 0 && Typed != "")
 					{

@@ -204,6 +204,24 @@ namespace Borland.Vcl.Windows
 		/// <summary>The result EndDialog gave the window, null while it is open.</summary>
 		internal static int? DialogResult(IntPtr hDlg) => Dialogs.TryGetValue(hDlg, out TDialogWindow W) ? W.Result : null;
 
+		const int IdleLimit = 10000;
+
+		/// <summary>
+		/// A shown dialog waits on Application.HandleMessage until EndDialog gives it (or its top
+		/// window) a result: the user, acting in OnIdle. With no OnIdle handler nobody is there and
+		/// the result is null, as when the window is closed.
+		/// </summary>
+		internal static int? WaitDialog(IntPtr hDlg, IntPtr Top)
+		{
+			int? Result = null;
+			for (int Idle = 0; Result == null && Forms.Unit.Application.OnIdle != null && Idle < IdleLimit; Idle++)
+			{
+				Forms.Unit.Application.HandleMessage();
+				Result = DialogResult(hDlg) ?? DialogResult(Top);
+			}
+			return Result;
+		}
+
 		/// <summary>The dialog refused to end (its owner kept it open): it waits again.</summary>
 		internal static void ResumeDialog(IntPtr hDlg)
 		{
