@@ -77,11 +77,13 @@ namespace raltaLia {
                         if ((object)list != null) {
                             for (int index = 0; index < list.Count; index++) {
                                 // Each stored line holds one text per language, separated by the
-                                // language delimiter. Cutting just before the word at position
-                                // Value + 2 keeps the first Value + 1 fields: the leading field
-                                // plus one text per remaining language. For example, with 3
-                                // languages reduced to 2, "Name|A|B|C" becomes "Name|A|B".
-                                list.set_Strings(index, Borland.Delphi.System.Unit.Copy(list.get_Strings(index), 1, raltaLia.Unit.WordPosition(Value + 2, list.get_Strings(index), Borland.Delphi.System.Unit.Chr((char)this.FLangDelim)) - 1));
+                                // language delimiter. Cutting just before the field at position
+                                // Value + 2, empty fields counted, keeps the first Value + 1 fields:
+                                // the leading field plus one text per remaining language. For
+                                // example, with 3 languages reduced to 2, "Name|A||C" becomes
+                                // "Name|A||"; a line with no field past them stays as it is.
+                                int position = raltaLia.Unit.FieldPosition(Value + 2, list.get_Strings(index), Borland.Delphi.System.Unit.Chr((char)this.FLangDelim));
+                                if (position > 0) list.set_Strings(index, Borland.Delphi.System.Unit.Copy(list.get_Strings(index), 1, position - 1));
                             }
                         }
                     }

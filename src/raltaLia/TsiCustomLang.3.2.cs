@@ -49,9 +49,10 @@ namespace raltaLia {
                             // visible. Language 1 is left alone.
                             if (frame.TestMode && Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(text, FLangDelim);
                             // With ttGetDefault an empty translation falls back to the default
-                            // text of the same entry. With ttNoChange the current caption is kept,
-                            // because an empty result is never assigned.
-                            if (Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = GetTextFromByIndex(FCaptions, 0, true);
+                            // text of the same entry, as stored (SetObjectStrProperty decodes it).
+                            // With ttNoChange the current caption is kept, because an empty result
+                            // is never assigned.
+                            if (Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = MemIni.Unit.ExtractTranslation(text, FLangDelim, 1);
                             if (Borland.Delphi.System.Unit.CompareStr(translation, "") != 0) SetObjectStrProperty(owner, "Caption", translation);
                         }
                     }
@@ -62,7 +63,7 @@ namespace raltaLia {
                         {
                             translation = IntExtractTranslation(text, FLangDelim, FActLang);
                             if (frame.TestMode && Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(text, FLangDelim);
-                            if (Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = GetTextFromByIndex(FHints, 0, true);
+                            if (Borland.Delphi.System.Unit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault) translation = MemIni.Unit.ExtractTranslation(text, FLangDelim, 1);
                             if (Borland.Delphi.System.Unit.CompareStr(translation, "") != 0) SetObjectStrProperty(owner, "Hint", translation);
                         }
                     }

@@ -95,11 +95,11 @@ namespace raltaLia
                     {
                         stemp1 = Self.CreateStrForTestMode(Name, Self.FLangDelim);
                     }
-                    // Under ttGetDefault, an empty translation falls back to the text taken from
-                    // the list itself, so the property is still written.
+                    // Under ttGetDefault, an empty translation falls back to the first language's
+                    // text, as stored like a translation, so the property is still written.
                     if (string.IsNullOrEmpty(stemp1) && Self.FTranslateType == TTranslateType.ttGetDefault)
                     {
-                        stemp1 = Self.GetTextFromByIndex(AStrings, i, true);
+                        stemp1 = MemIni.Unit.ExtractTranslation(Name, Self.FLangDelim, 1);
                     }
                     ControlObj = TComponentHelper.FindComponent(TComponentHelper.get_Owner(Self), SubPropName);
                     ControlPI = TypInfoUnit.GetPropInfo(TObjectHelper.ClassInfo(TObjectHelper.ClassType(ControlObj)), LName);
@@ -415,9 +415,12 @@ namespace raltaLia
                         {
                             stemp1 = Self.CreateStrForTestMode(Name, Self.FLangDelim);
                         }
+                        // The first language's text stays as stored, as a translation does, since
+                        // setting a string property decodes it; fonts, locales and charsets take it
+                        // as GetTextFromByIndex gives it.
                         if (string.IsNullOrEmpty(stemp1) && Self.FTranslateType == TTranslateType.ttGetDefault)
                         {
-                            stemp1 = Self.GetTextFromByIndex(AStrings, i - 1, true);
+                            stemp1 = Propty == TStringsType.stFonts || Propty == TStringsType.stLocales || Propty == TStringsType.stCharSets ? Self.GetTextFromByIndex(AStrings, i - 1, true) : MemIni.Unit.ExtractTranslation(Name, Self.FLangDelim, 1);
                         }
                         if (Propty == TStringsType.stLocales)
                         {

@@ -128,6 +128,18 @@ namespace raltaLia
 			return N >= 1 && N <= Fields.Length ? Fields[N - 1] : "";
 		}
 
+		/// <summary>
+		/// 1-based position of the N-th field of S, fields being separated by any character of
+		/// Delims, empty ones counted; 0 when S has fewer fields.
+		/// </summary>
+		public static int FieldPosition(int N, string S, string Delims)
+		{
+			int I = 0;
+			for (int Count = 1; Count < N; Count++)
+				if ((I = (S ?? "").IndexOfAny(Delims.ToCharArray(), I) + 1) == 0) return 0;
+			return I + 1;
+		}
+
 		/// <summary>Number of characters of S whose code is in the 256-bit set CharSet (32 bytes).</summary>
 		public static int CharCount(string S, byte[] CharSet)
 		{

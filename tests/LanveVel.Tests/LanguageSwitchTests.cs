@@ -86,6 +86,13 @@ namespace LanveVel.Tests
 			L.ActiveLanguage = 3;
 			Assert.Equal("Tapez ici", F.Edit1.Text);
 
+			// Under ttGetDefault a first-language text stored as UTF-8 is decoded once.
+			L.Captions[0] = "TLangForm" + D + "Fenêtre" + D + D;
+			L.Captions[2] = "Button1" + D + "Drück" + D + D;
+			L.StoreAsUTF8 = true;
+			L.ActiveLanguage = 2;
+			Assert.Equal(new[] { "Fenêtre", "Drück" }, new[] { F.Caption, F.Button1.Caption });
+
 			// Languages loaded by name, the last one new to the form.
 			string FN = Path.Combine(Path.GetTempPath(), "LanveVel." + Guid.NewGuid().ToString("N") + ".sil");
 			File.WriteAllText(FN, "[OPTIONS]\r\nDELIMITER=~!@#\r\n[Language names - for internal use only!]\r\n"
@@ -109,6 +116,13 @@ namespace LanveVel.Tests
 			{
 				File.Delete(FN);
 			}
+
+			// Fewer languages keep each row's first fields, empty ones counted.
+			TsiLang H = NewForm().siLang1;
+			H.Captions[1] = "Label1" + D + D + "Hallo" + D + "Bonjour";
+			H.NumOfLanguages = 2;
+			Assert.Equal(new[] { "Label1" + D + D + "Hallo" + D, "Button1" + D + "Click" + D + "Klicken" + D, "IDS_1" + D + "Only English" + D + D },
+				new[] { H.Captions[1], H.Captions[2], H.Strings[1] });
 		}
 
 		[Fact]
