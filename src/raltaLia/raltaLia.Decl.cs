@@ -107,16 +107,16 @@ namespace raltaLia
         internal bool IsInheritedOwner;
         protected internal bool Disposed_;
 
-        public int ActiveLanguage
-        {
-            get { return FActLang; }
-            set { SetActLang(value); }
-        }
-
         public int NumOfLanguages
         {
             get { return FNumLang; }
             set { SetNumLang(value); }
+        }
+
+        public int ActiveLanguage
+        {
+            get { return FActLang; }
+            set { SetActLang(value); }
         }
 
         public TStrings LangNames

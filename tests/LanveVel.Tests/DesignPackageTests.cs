@@ -102,8 +102,19 @@ namespace LanveVel.Tests
 			Assert.False(Item.Enabled);
 		}
 
+		/// <summary>The form saved as the IDE saves it and opened again in the designer.</summary>
+		static TForm Reopen(TForm Saved)
+		{
+			var Text = new TWriter();
+			Text.WriteRootComponent(Saved);
+			TForm Reopened = new TDesignForm(null, 0, default(FormCreateOptions));
+			TComponentHelper.SetDesigning(Reopened, true, true);
+			new TReader(Text.Text).ReadRootComponent(Reopened);
+			return Reopened;
+		}
+
 		[Fact]
-		public void TheLanguagePropertyListsTheNamesAndSwitchesTheForm()
+		public void TheLanguagePropertyListsTheNamesAndSwitchesTheFormWhichReopensInThatLanguage()
 		{
 			IProperty Language = Property("siLang1", "Language");
 			var Values = new System.Collections.Generic.List<string>();
@@ -113,6 +124,26 @@ namespace LanveVel.Tests
 			Assert.Equal(2, ((TsiLang)Comp("siLang1")).ActiveLanguage);
 			Assert.Equal("Hallo", ((Borland.Vcl.StdCtrls.TLabel)Comp("Label1")).Caption);
 			Assert.Equal(1, Designer.ModifiedCount);
+
+			((TsiLang)Comp("siLang1")).LangDispatcher = null;
+			TForm Reopened = Reopen(Form);
+			TsiLang Lang = (TsiLang)TComponentHelper.FindComponent(Reopened, "siLang1");
+			Assert.Equal(2, Lang.ActiveLanguage);
+			Assert.Equal("Deutsch", Lang.Language);
+			Assert.Equal("Hallo", ((Borland.Vcl.StdCtrls.TLabel)TComponentHelper.FindComponent(Reopened, "Label1")).Caption);
+			Lang.Language = "English";
+			Assert.Equal("Hello", ((Borland.Vcl.StdCtrls.TLabel)TComponentHelper.FindComponent(Reopened, "Label1")).Caption);
+			Assert.Equal("Label1\u0001Hello\u0001Hallo", Lang.Captions[0]);
+			foreach (Type Other in new[] { typeof(siLangRT.TsiLangRT), typeof(siLngLnk.TsiLangLinked) })
+			{
+				TForm Own = new TDesignForm(null, 0, default(FormCreateOptions));
+				TComponentHelper.SetDesigning(Own, true, true);
+				TsiCustomLang L = (TsiCustomLang)Activator.CreateInstance(Other, (Component)Own);
+				TComponentHelper.SetName(L, "Other1");
+				L.NumOfLanguages = 2;
+				L.ActiveLanguage = 2;
+				Assert.Equal(2, ((TsiCustomLang)TComponentHelper.FindComponent(Reopen(Own), "Other1")).ActiveLanguage);
+			}
 		}
 
 		[Fact]
