@@ -1233,9 +1233,9 @@ namespace ExcludedEditor
                             {
                                 PropObj = raltaLia.Unit.siGetObjectProp(AObject, PropList[i]);
                                 // Component-valued properties are followed only when the component
-                                // is its own owner, which stops the walk from going into
-                                // references to other components.
-                                if (PropObj != null && (!(PropObj is Component) || TComponentHelper.get_Owner(PropObj as Component) == PropObj))
+                                // is owned by the object being walked, which stops the walk from
+                                // going into references to other components.
+                                if (PropObj != null && (!(PropObj is Component) || TComponentHelper.get_Owner(PropObj as Component) == AObject))
                                 {
                                     FNode = Self.tvProperties.Items.AddChild(Node, PropList[i].Name);
                                     FNode.ImageIndex = 6;
