@@ -112,10 +112,10 @@ namespace raltaLia
                                 J = -1;
                                 for (K = 0; K <= Self.FMultiLines.Count - 1; K++)
                                 {
-                                    // AnsiPos returning 1 means the row begins with Path. A longer
-                                    // path that shares this prefix also matches, and the first
-                                    // such row wins.
-                                    if (SysUtils.AnsiPos(Path, Self.FMultiLines[K]) == 1)
+                                    // AnsiPos returning 1 means the row begins with Path and the
+                                    // delimiter, so a longer path that shares this prefix does not
+                                    // match.
+                                    if (SysUtils.AnsiPos(Path + (char)Self.FLangDelim, Self.FMultiLines[K]) == 1)
                                     {
                                         J = K;
                                         // An existing row is overwritten only at design time, and
