@@ -422,8 +422,9 @@ namespace raltaLia {
                 int expandPercent = 0;
                 if ((object)this.FLangDispatcher != null) expandPercent = this.FLangDispatcher.FTestModeInfo.FExpandWidthPercent;
                 Borland.Vcl.Graphics.TCanvas canvas = new Borland.Vcl.Graphics.TCanvas();
+                var screenDC = Borland.Vcl.Windows.Unit.GetDC(0u);
                 try {
-                    canvas.Handle = Borland.Vcl.Windows.Unit.GetDC(0u);
+                    canvas.Handle = screenDC;
                     canvas.Font.Name = "Tahoma";
                     canvas.Font.Size = 8;
                     int insertPosition = result?.Length ?? 0;
@@ -440,6 +441,7 @@ namespace raltaLia {
                     }
                 } finally {
                     canvas.Free();
+                    Borland.Vcl.Windows.Unit.ReleaseDC(0u, screenDC);
                 }
                 break;
             case raltaLia.TTestModeKind.tmkExpandChars:

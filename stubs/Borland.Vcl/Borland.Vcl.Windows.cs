@@ -236,6 +236,8 @@ namespace Borland.Vcl.Windows
 
 		public static IntPtr GetDC(object hWnd) => new IntPtr(0x2000);
 
+		public static int ReleaseDC(object hWnd, IntPtr hDC) => 1;
+
 		/// <summary>The handle of a system icon is the icon's id.</summary>
 		public static IntPtr LoadIcon(int hInstance, int lpIconName) => new IntPtr(lpIconName);
 
