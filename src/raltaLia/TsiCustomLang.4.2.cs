@@ -182,7 +182,11 @@ namespace raltaLia
                 {
                     lang = FLangDispatcher.FSIComponents[index] as TsiCustomLang;
                     if (lang.FDlgsCaptions.Count > 0)
+                    {
+                        if (object.Equals(lang.FDlgsCaptions, AStrings))
+                            break;
                         return GetTextFrom(lang.FDlgsCaptions, TextID, GetDefault);
+                    }
                 }
             }
 
@@ -195,7 +199,11 @@ namespace raltaLia
                 {
                     lang = FLangDispatcher.FSIComponents[index] as TsiCustomLang;
                     if (lang.FSystem.Count > 0)
+                    {
+                        if (object.Equals(lang.FSystem, AStrings))
+                            break;
                         return GetTextFrom(lang.FSystem, TextID, GetDefault);
+                    }
                 }
             }
 
@@ -208,7 +216,11 @@ namespace raltaLia
                 {
                     lang = FLangDispatcher.FSIComponents[index] as TsiCustomLang;
                     if (lang.FStrings.Count > 0)
+                    {
+                        if (object.Equals(lang.FStrings, AStrings))
+                            break;
                         return GetTextFrom(lang.FStrings, TextID, GetDefault);
+                    }
                 }
             }
 
