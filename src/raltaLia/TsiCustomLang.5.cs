@@ -101,6 +101,10 @@ namespace raltaLia
                     {
                         // The current stream contents are read first, so sections that other calls
                         // wrote earlier survive the rewrite.
+                        if (!(DoNotEmptyStream))
+                        {
+                            AStream.Position = 0;
+                        }
                         List.LoadFromStream(AStream);
                         TmpFile.SetStrings(List);
                         List.Clear();
@@ -424,9 +428,9 @@ namespace raltaLia
                         return result;
                     }
                     TempStrings.Assign(this.GetPropListByType(PropType));
+                    bool oldValue = false;
                     try
                     {
-                        bool oldValue = false;
                         // Suppresses the refresh inside LoadFromStream. The refresh is done once
                         // below, after the old entries are merged back.
                         oldValue = FDontChange;
@@ -446,6 +450,7 @@ namespace raltaLia
                     catch (System.Exception)
                     {
                         this.GetPropListByType(PropType).Assign(TempStrings);
+                        FDontChange = oldValue;
                         return result;
                     }
                     // Inside MergeAllFromStreamDNC, FDontChange is true, so this refresh is
@@ -501,6 +506,7 @@ namespace raltaLia
                 if ((!(this.MergeFromStream(i, AStream))))
                 {
                     result = false;
+                    FDontChange = false;
                     return result;
                 }
                 Lst = (Borland.Vcl.Classes.TStrings)(this.GetPropListByType(i));
@@ -742,6 +748,7 @@ namespace raltaLia
                 if ((!(this.MergeFromFile(i, AFileName))))
                 {
                     result = false;
+                    FDontChange = false;
                     return result;
                 }
                 Lst = (Borland.Vcl.Classes.TStrings)(this.GetPropListByType(i));
@@ -897,7 +904,7 @@ namespace raltaLia
                                 {
                                     FNumLang++;
                                     FLangNames.Add(LangName);
-                                    j = (FNumLang + 1);
+                                    j = FNumLang;
                                 }
                                 else
                                 {
@@ -982,6 +989,10 @@ namespace raltaLia
                             }
                             catch (System.Exception)
                             {
+                                if ((FRaiseExc))
+                                {
+                                    throw;
+                                }
                             }
                         }
                         finally
