@@ -72,14 +72,14 @@ namespace raltaLia
           }
           
           // ind is the 1-based position of the language in FLangNames. A new language gets
-          // FNumLang + 1, counted after the increment, so it is one more than the count of
+          // FNumLang, counted after the increment, so it is the last position in the list of
           // languages. An existing one gets its list index + 1.
           int ind = FLangNames.IndexOf(LangName);
           if (ind == -1)
           {
             FNumLang++;
             FLangNames.Add(LangName);
-            ind=FNumLang+1;
+            ind=FNumLang;
           }
           else ind++;
           ini.ReadSection( ExChapter, ss );
@@ -143,6 +143,7 @@ namespace raltaLia
         }
         catch (Exception)
         {
+          if (FRaiseExc) throw;
         }
         finally
         {
@@ -158,6 +159,7 @@ namespace raltaLia
       // This suppresses ChangeLanguage inside LoadLanguageByExt until every string list has been
       // loaded.
       FDontChange = true;
+      try {
 
       // Each property list is loaded from the file, and then names left over from earlier loads
       // are removed.
@@ -175,7 +177,9 @@ namespace raltaLia
       // new language.
       UpdateStrCollections(  );
       ChangeLanguage(  );
+      } finally {
       FDontChange = false;
+      }
     }
 
     public void LoadExtendedFromFile([In] string FileName, [In] bool CanRewrite)
