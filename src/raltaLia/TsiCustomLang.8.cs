@@ -72,14 +72,13 @@ namespace raltaLia
                                             string commaText = str.CommaText;
                                             string fullName = componentName + "." + p.Name + "." + lst[j].Name;
                                             int foundAt = -1;
-                                            // Entries are matched by prefix on the full name, so
-                                            // the first line starting with it counts as found. A
-                                            // name that is a prefix of another component's name
-                                            // can match that other entry.
+                                            // Entries are matched on the full name followed by
+                                            // the delimiter, so the first line starting with it
+                                            // counts as found.
                                             for (int k = 0; k <= FMultiLines.Count - 1; k++)
                                             {
                                                 string line = FMultiLines.get_Strings(k);
-                                                if (line != null && line.StartsWith(fullName, StringComparison.Ordinal))
+                                                if (line != null && line.StartsWith(fullName + delim, StringComparison.Ordinal))
                                                 {
                                                     foundAt = k;
                                                     string existing = GetTextFromByIndex(FMultiLines, foundAt, false);
