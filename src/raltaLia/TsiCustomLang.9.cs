@@ -630,9 +630,17 @@ namespace raltaLia
                                         continue;
                                     }
                                     PI = TypInfoUnit.GetPropInfo(TObjectHelper.ClassInfo(TObjectHelper.ClassType(PropObj)), S);
-                                    // The owning object is read again here. PI may be null if S
-                                    // names no property of it.
+                                    if (PI == null)
+                                    {
+                                        continue;
+                                    }
+                                    // The owning object is read again here. Entries where S
+                                    // names no property of it were skipped above.
                                     s2 = Unit.siGetObjectProp(Unit.siGetObjectProp(ControlObj, ControlPI), PI) as TStrings;
+                                    if (s2 == null)
+                                    {
+                                        continue;
+                                    }
                                     if (!string.IsNullOrEmpty(stemp1) && stemp1 != s2.CommaText)
                                     {
                                         s1 = new TStringList();
