@@ -272,9 +272,10 @@ namespace raltaLia
             if (!object.Equals(FLangNames, Value))
             {
                 FLangNames.Assign(Value);
-                // This reads the name at the current active index, so the new list must hold at
+                // This reads the name at the current active index when the new list holds at
                 // least FActLang entries. The language count then follows the list length.
-                FLanguage = FLangNames.get_Strings(FActLang - 1);
+                if (FLangNames.Count >= FActLang)
+                    FLanguage = FLangNames.get_Strings(FActLang - 1);
                 FNumLang = FLangNames.Count;
             }
         }
@@ -605,6 +606,7 @@ namespace raltaLia
                     }
                     finally
                     {
+                        Borland.Vcl.Windows.Unit.ReleaseDC(0, Cnv.Handle);
                         Cnv.Free();
                     }
                     break;
