@@ -72,7 +72,11 @@ public partial class TsiLangDispatcher
       FLangNames.Assign(Value);
       if (FLangNames.Count > 0)
       {
-        // Assumes FActiveLanguage is still within the new list.
+        // An active index beyond the new list moves to its last entry.
+        if (FActiveLanguage > FLangNames.Count)
+        {
+          FActiveLanguage = FLangNames.Count;
+        }
         FLanguage = FLangNames[FActiveLanguage - 1];
       }
       I = 0;
