@@ -65,6 +65,12 @@ namespace raltaLia
             return Borland.Vcl.SysUtils.Unit.AnsiCompareStr(AS_1, AS_2);
         }
 
+        private string SortValue(int Index)
+        {
+            TsiStringsCollectionItem Item = this[Index];
+            return (Item.Values.Count >= this.SortID) ? Item.Values[this.SortID - 1] : null;
+        }
+
         public TsiStringsCollection([TAliasType(typeof(TsiStringsCollectionClass))] TsiStringsCollectionItem.StringsCollectionItemFactory ItemClass, Component AOwner) : base(ItemClass)
         {
             this.FOwner = AOwner;
@@ -163,7 +169,7 @@ namespace raltaLia
                 do
                 {
                     Mid = (High + Low) / 2;
-                    int Cmp = Borland.Vcl.SysUtils.Unit.AnsiCompareStr(this[Mid].Values[this.SortID - 1], LangValue);
+                    int Cmp = Borland.Vcl.SysUtils.Unit.AnsiCompareStr(this.SortValue(Mid), LangValue);
                     if (Cmp == -1)
                     {
                         if (Low != Mid)
@@ -171,7 +177,7 @@ namespace raltaLia
                             Low = Mid;
                             continue;
                         }
-                        if (((Mid + 1) < base.Count) && (Borland.Vcl.SysUtils.Unit.AnsiCompareStr(this[Mid + 1].Values[this.SortID - 1], LangValue) == 0))
+                        if (((Mid + 1) < base.Count) && (Borland.Vcl.SysUtils.Unit.AnsiCompareStr(this.SortValue(Mid + 1), LangValue) == 0))
                         {
                             Result = this[Mid + 1].Values[Context.RetLang - 1];
                             Result = CheckTestMode(ref Context, this, Result, Mid + 1);
@@ -209,7 +215,7 @@ namespace raltaLia
                 do
                 {
                     Mid = (High + Low) / 2;
-                    int Cmp = Borland.Vcl.SysUtils.Unit.AnsiCompareStr(this[Mid].Values[this.SortID - 1], LangValue);
+                    int Cmp = Borland.Vcl.SysUtils.Unit.AnsiCompareStr(this.SortValue(Mid), LangValue);
                     if (Cmp == -1)
                     {
                         if (Low != Mid)
@@ -217,7 +223,7 @@ namespace raltaLia
                             Low = Mid;
                             continue;
                         }
-                        if (((Mid + 1) < base.Count) && (Borland.Vcl.SysUtils.Unit.AnsiCompareStr(this[Mid + 1].Values[this.SortID - 1], LangValue) == 0))
+                        if (((Mid + 1) < base.Count) && (Borland.Vcl.SysUtils.Unit.AnsiCompareStr(this.SortValue(Mid + 1), LangValue) == 0))
                         {
                             Result = this[Mid + 1].Values[RetLang - 1];
                         }
