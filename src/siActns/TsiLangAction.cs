@@ -98,7 +98,7 @@ namespace siActns {
 				// If the owner is not a form, AForm is null.
 				AForm = (TComponentHelper.get_Owner(Target as System.ComponentModel.Component) as TCustomForm);
 			}
-			int stop_0 = TComponentHelper.get_ComponentCount(AForm) - 1;
+			int stop_0 = AForm == null ? -1 : TComponentHelper.get_ComponentCount(AForm) - 1;
 			for (I = 0; I <= stop_0; I++)
 			{
 				if (TComponentHelper.get_Components(AForm, I) is TsiLangDispatcher)
@@ -127,7 +127,7 @@ namespace siActns {
 			{
 				AForm = (TComponentHelper.get_Owner(Target as System.ComponentModel.Component) as TCustomForm);
 			}
-			int stop_0 = TComponentHelper.get_ComponentCount(AForm) - 1;
+			int stop_0 = AForm == null ? -1 : TComponentHelper.get_ComponentCount(AForm) - 1;
 			for (I = 0; I <= stop_0; I++)
 			{
 				if (TComponentHelper.get_Components(AForm, I) is TsiCustomLang)
