@@ -46,7 +46,7 @@ namespace siDialog
 		/// This array is indexed by TCSIDL ordinal, so the order must match TCSIDL exactly. Some
 		/// values repeat, so two enum members can map to the same shell folder.
 		/// </summary>
-		internal static ushort[] CSIDLArray = {48, 29, 26, 10, 47, 35, 25, 46, 6, 23, 22, 24, 21, 3, 33, 0, 16, 17, 6, 20, 34, 1, 32, 28, 50, 39, 19, 18, 5, 4, 27, 40, 38, 43, 2, 8, 9, 22, 7, 37, 21, 36};
+		internal static ushort[] CSIDLArray = {48, 29, 26, 10, 47, 35, 25, 46, 6, 23, 22, 24, 21, 3, 33, 0, 16, 17, 6, 20, 34, 1, 32, 28, 50, 39, 19, 18, 5, 4, 27, 40, 38, 43, 2, 8, 9, 11, 7, 37, 21, 36};
 		/// <summary>
 		/// This is the browse callback. lpData carries the TsiBrowseForFolder instance (a GCHandle),
 		/// and a zero lpData makes it a no-op that returns 0. Handles and pointers are IntPtr, so
