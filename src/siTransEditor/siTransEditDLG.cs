@@ -30,7 +30,7 @@ namespace siTransEditor
         /// ItemIndex must not be -1 here, or there is no button to focus.
         /// </summary>
         [MessageMethod(24)]
-        public virtual void WMShowWindow(ref Borland.Vcl.Messages.TWMShowWindow Message){(((Borland.Vcl.Controls.TWinControl)(Object)(rgpAction)).get_Controls(rgpAction.ItemIndex) as Borland.Vcl.StdCtrls.TRadioButton).SetFocus();}
+        public virtual void WMShowWindow(ref Borland.Vcl.Messages.TWMShowWindow Message){if(Message.Show) (((Borland.Vcl.Controls.TWinControl)(Object)(rgpAction)).get_Controls(rgpAction.ItemIndex) as Borland.Vcl.StdCtrls.TRadioButton).SetFocus();}
         #endregion
 
         #region General Methods
