@@ -468,8 +468,8 @@ namespace raltaLia {
                 // Calls from MergeAllFromStreamDNC run with FDontChange already set. In that case
                 // the cleanup below is skipped here and done by the caller.
                 Added.Assign(GetPropListByType(PropType));
+                bool OldDC = FDontChange;
                 try {
-                    bool OldDC = FDontChange;
                     FDontChange = true;
                     LoadFromStream(PropType, AStream, true);
                     FDontChange = OldDC;
@@ -481,6 +481,7 @@ namespace raltaLia {
                 }
                 catch (System.Exception) {
                     GetPropListByType(PropType).Assign(Added);
+                    FDontChange = OldDC;
                     return Result;
                 }
                 if (!(FDontChange)) {
@@ -508,7 +509,7 @@ namespace raltaLia {
         
         /// <summary>
         /// Stops at the first type that cannot merge and returns false. In that case FDontChange
-        /// stays set and UpdateStrCollections does not run.
+        /// is cleared and UpdateStrCollections does not run.
         /// </summary>
         public virtual bool MergeAllFromStreamDNC(Borland.Vcl.Classes.TStream AStream) {
             TStringsType _enum;
@@ -519,6 +520,7 @@ namespace raltaLia {
             do {
                 if ((MergeFromStream(_enum, AStream) == false)) {
                     Result = false;
+                    FDontChange = false;
                     return Result;
                 }
                 F = GetPropListByType(_enum);

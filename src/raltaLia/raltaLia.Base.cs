@@ -34,8 +34,8 @@ namespace raltaLia
 					// the load throws and to re-add identifiers the file did not contain.
 					saveProp.Assign ( pList );
 					
+					DC = FDontChange ;
 					try {
-						DC = FDontChange ;
 						// Suppresses refreshes while the file is loaded and reordered; the
 						// previous value is restored before the snapshot entries are re-added.
 						FDontChange = true;
@@ -83,6 +83,7 @@ namespace raltaLia
 						// On any failure the list is returned to its state before the merge and
 						// false is reported, although the file existed.
 						pList.Assign(saveProp) ;
+						FDontChange = DC;
 						return Result;
 					}
 					
@@ -147,8 +148,8 @@ namespace raltaLia
 			FPropType = TStringsType.stCaptions;
 			do {
 				// Stops at the first property type that fails to merge and returns false with
-				// FDontChange still set to true.
-				if ( !MergeFromFile ( FPropType, AFileName ) ) {  Result = false ;  return Result; } 
+				// FDontChange cleared.
+				if ( !MergeFromFile ( FPropType, AFileName ) ) {  Result = false ;  FDontChange = false ;  return Result; } 
 				pList = GetPropListByType ( FPropType );
 				if ( pList != null ) DelOldNames ( pList, FPropType );
 				FPropType = ( TStringsType ) ( ( byte ) FPropType + 1 ) ; 
@@ -328,7 +329,7 @@ namespace raltaLia
 								UpdateStrCollections ( );
 							ChangeLanguage ( );
 						}
-						} catch ( Exception ) { }
+						} catch ( Exception ) { if ( FRaiseExc ) throw; }
 					}
 					finally { memIni.Free () ; 
 						
@@ -428,7 +429,7 @@ namespace raltaLia
 								}
 							}
 						if ( FDontChange == false ) ChangeLanguage ( );
-					}  catch ( Exception ) { }
+					}  catch ( Exception ) { if ( FRaiseExc ) throw; }
 				}
 				finally { memIni.Free (); 
 						
@@ -443,6 +444,7 @@ namespace raltaLia
 			FDontChange = true ;
 			TStringsType FPropType = TStringsType.stCaptions;
 			TStrings pList;
+			try {
 			do {
 				LoadLanguageByProp ( FPropType, AFileName, LangName );
 				pList = GetPropListByType ( FPropType );
@@ -453,7 +455,9 @@ namespace raltaLia
 			UpdateStrCollections ( );
 			
 			ChangeLanguage ( );
+			} finally {
 			FDontChange = false ;
+			}
 		}
 		public void LoadExtendedFromFile ( [System.Runtime.InteropServices.In] string FileName, [System.Runtime.InteropServices.In] bool CanRewrite )
 		{
