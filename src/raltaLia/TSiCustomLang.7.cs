@@ -115,9 +115,9 @@ public partial class TsiCustomLang : Component {
                           F = false;
                           Base = CompName + "." + L[G].Name + SysUtils.Format("[%d].", new object[]{A}) + K[C].Name;
                           for (I = 0; I < AStrings.Count; I++) {
-                            // AnsiPos == 1 means the key is a prefix of the row. The first
-                            // matching row wins.
-                            if (SysUtils.AnsiPos(Base, AStrings.get_Strings(I)) == 1) {
+                            // AnsiPos == 1 means the row begins with the key and the
+                            // delimiter. The first matching row wins.
+                            if (SysUtils.AnsiPos(Base + Delim, AStrings.get_Strings(I)) == 1) {
                               F = true;
                               // An existing row is left as it is unless that owner state bit is
                               // set. Even then it is left alone when it already holds the current
@@ -160,7 +160,7 @@ public partial class TsiCustomLang : Component {
                             Base = CompName + "." + L[G].Name + SysUtils.Format("[%d].", new object[]{A}) + K[C].Name;
                             F = false;
                             for (I = 0; I < AStrings.Count; I++) {
-                              if (SysUtils.AnsiPos(Base, AStrings.get_Strings(I)) == 1) {
+                              if (SysUtils.AnsiPos(Base + Delim, AStrings.get_Strings(I)) == 1) {
                                 F = true;
                                 if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
                                   break;
@@ -194,7 +194,7 @@ public partial class TsiCustomLang : Component {
                                   Base = CompName + "." + L[G].Name + SysUtils.Format("[%d].", new object[]{A}) + K[C].Name + "." + K1[H].Name;
                                   F = false;
                                   for (I = 0; I < AStrings.Count; I++) {
-                                    if (SysUtils.AnsiPos(Base, AStrings.get_Strings(I)) == 1) {
+                                    if (SysUtils.AnsiPos(Base + Delim, AStrings.get_Strings(I)) == 1) {
                                       F = true;
                                       if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
                                         break;
@@ -251,7 +251,7 @@ public partial class TsiCustomLang : Component {
                                 F = false;
                                 Base = CompName + "." + "Properties." + K1[G].Name + SysUtils.Format("[%d].", new object[]{A}) + K[C].Name;
                                 for (I = 0; I < AStrings.Count; I++) {
-                                  if (SysUtils.AnsiPos(Base, AStrings.get_Strings(I)) == 1) {
+                                  if (SysUtils.AnsiPos(Base + Delim, AStrings.get_Strings(I)) == 1) {
                                     F = true;
                                     if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
                                       break;
