@@ -61,6 +61,12 @@ public partial class TsiStringsCollection
     return Result;
   }
 
+  /// <summary>The SortID column of item Index, compared as SortByLang does when the item has fewer values.</summary>
+  private String SortValue(int Index)
+  {
+    return this[Index].Values.Count >= SortID ? this[Index].Values[SortID - 1] : default;
+  }
+
   public TsiStringsCollection([TAliasType(typeof(TsiStringsCollectionClass))] TsiStringsCollectionItem.StringsCollectionItemFactory ItemClass, System.ComponentModel.Component AOwner)
     : base(ItemClass)
   {
@@ -142,9 +148,9 @@ public partial class TsiStringsCollection
         Mid = (Last + Max) / 2;
         int X;
         if ((FOwner as TsiCustomLang).UsedInCPP)
-          X = Unit.siCompareStr(Unit.StrEscapedToString(this[Mid].Values[SortID - 1]), LangValue);
+          X = Unit.siCompareStr(Unit.StrEscapedToString(SortValue(Mid)), LangValue);
         else
-          X = Unit.siCompareStr(this[Mid].Values[SortID - 1], LangValue);
+          X = Unit.siCompareStr(SortValue(Mid), LangValue);
         if (X == 0)
         {
           RetStr = this[Mid].Values[RetLang - 1];
@@ -166,9 +172,9 @@ public partial class TsiStringsCollection
             break;
           }
           if ((FOwner as TsiCustomLang).UsedInCPP)
-            X = Unit.siCompareStr(Unit.StrEscapedToString(this[Mid + 1].Values[SortID - 1]), LangValue);
+            X = Unit.siCompareStr(Unit.StrEscapedToString(SortValue(Mid + 1)), LangValue);
           else
-            X = Unit.siCompareStr(this[Mid + 1].Values[SortID - 1], LangValue);
+            X = Unit.siCompareStr(SortValue(Mid + 1), LangValue);
           if (X != 0)
             break;
           RetStr = this[Mid + 1].Values[RetLang - 1];
@@ -207,9 +213,9 @@ public partial class TsiStringsCollection
         Mid = (Last + Max) / 2;
         int Cmp;
         if ((FOwner as TsiCustomLang).UsedInCPP)
-          Cmp = Unit.siCompareStr(Unit.StrEscapedToString(this[Mid].Values[SortID - 1]), LangValue);
+          Cmp = Unit.siCompareStr(Unit.StrEscapedToString(SortValue(Mid)), LangValue);
         else
-          Cmp = Unit.siCompareStr(this[Mid].Values[SortID - 1], LangValue);
+          Cmp = Unit.siCompareStr(SortValue(Mid), LangValue);
         if (Cmp == 0)
         {
           RetStr = this[Mid].Values[RetLang - 1];
@@ -228,9 +234,9 @@ public partial class TsiStringsCollection
             break;
           }
           if ((FOwner as TsiCustomLang).UsedInCPP)
-            Cmp = Unit.siCompareStr(Unit.StrEscapedToString(this[Mid + 1].Values[SortID - 1]), LangValue);
+            Cmp = Unit.siCompareStr(Unit.StrEscapedToString(SortValue(Mid + 1)), LangValue);
           else
-            Cmp = Unit.siCompareStr(this[Mid + 1].Values[SortID - 1], LangValue);
+            Cmp = Unit.siCompareStr(SortValue(Mid + 1), LangValue);
           if (Cmp != 0)
             break;
           RetStr = this[Mid + 1].Values[RetLang - 1];
