@@ -196,6 +196,11 @@ namespace LanveVel.Tests
 				A.Update();
 				Assert.False(A.Enabled);
 				Assert.False(A.Checked);
+				// A target that no form owns finds nothing either.
+				Borland.Vcl.StdCtrls.TLabel Loose = new Borland.Vcl.StdCtrls.TLabel(A);
+				A.ExecuteTarget(Loose);
+				A.UpdateTarget(Loose);
+				Assert.False(A.Enabled);
 			}
 			finally
 			{

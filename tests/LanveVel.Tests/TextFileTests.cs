@@ -98,9 +98,20 @@ namespace LanveVel.Tests
 			Assert.Equal("Italiano", F.siLang1.LangNames[3]);
 			Assert.Equal("Deutsch", F.siLang1.Language);
 			Assert.Equal(new[] { "Haupt", "Formular" }, new[] { M.Caption, F.Caption });
+			// With shared common strings the dispatcher's first component answers from its own
+			// dialog captions, and the other form from that component's.
+			M.siLang1.DlgsCaptions.Add("Gift" + D + "Gift" + D + "Geschenk" + D);
+			M.siLang1.Options = TsiLangOptions.loUseExtCommonStrings;
+			F.siLang1.Options = TsiLangOptions.loUseExtCommonStrings;
+			Assert.Equal(new[] { "Geschenk", "Geschenk" }, new[] { M.siLang1.GetTextFrom(M.siLang1.DlgsCaptions, "Gift", true), F.siLang1.GetTextFrom(F.siLang1.DlgsCaptions, "Gift", true) });
 
 			Disp.ActiveLanguage = 3;
 			Assert.Equal(new[] { "Principal", "Fenêtre", "Bonjour" }, new[] { M.Caption, F.Caption, F.Label1.Caption });
+			// Fewer names than the active language's number move it to the last one.
+			TStringList Two = new TStringList();
+			Two.Text = "English\r\nDeutsch";
+			Disp.LangNames = Two;
+			Assert.Equal(new[] { "Haupt", "Formular", "Deutsch" }, new[] { M.Caption, F.Caption, F.siLang1.Language });
 			Disp.Language = "English";
 			Assert.Equal(new[] { "Main", "Form", "English" }, new[] { M.Caption, F.Caption, F.siLang1.Language });
 
@@ -185,6 +196,14 @@ namespace LanveVel.Tests
 			TsiLang B = NewForm<TLangForm>().siLang1;
 			B.LoadAllFromStream(S, true, false);
 			Assert.Equal("Hallo du", B.GetStringValue(B.Hints, "Label1", 2));
+			// A merge stops at the first list the component lacks; a later load still shows.
+			TLangForm M = NewForm<TLangForm>();
+			TMemoryStream Own = new TMemoryStream();
+			M.siLang1.SaveAllToStream(Own, "~!@#");
+			Assert.False(M.siLang1.MergeAllFromStreamDNC(Own));
+			M.siLang1.ActiveLanguage = 2;
+			M.siLang1.LoadFromStream(TStringsType.stHints, S, true);
+			Assert.Equal("Hallo du", M.Label1.Hint);
 
 			string FN = FileIn("hints.sil");
 			Assert.Equal(1, L.SaveToFile(TStringsType.stHints, FN, "~!@#"));
@@ -219,15 +238,23 @@ namespace LanveVel.Tests
 		}
 
 		[Fact]
-		public void ALanguageNameNotInTheFileLeavesTheComponentAsItWas()
+		public void ALanguageNameNotInTheFileLeavesTheComponentAsItWasOrRaisesWhenAsked()
 		{
 			string FN = SavedForm("names.sil");
-			TsiLang L = NewForm<TLangForm>().siLang1;
+			TLangForm F = NewForm<TLangForm>();
+			TsiLang L = F.siLang1;
 			string Before = L.Captions.Text;
 			L.LoadLanguage(FN, "Italiano");
 			L.LoadLanguage(FN, "deutsch");
 			Assert.Equal(3, L.NumOfLanguages);
 			Assert.Equal(Before, L.Captions.Text);
+
+			L.DoRaiseExceptions = true;
+			Assert.Contains("Italiano", Assert.ThrowsAny<Exception>(() => L.LoadLanguage(FN, "Italiano")).Message);
+			// A later load still shows on the form.
+			L.ActiveLanguage = 2;
+			L.LoadFromFile(TStringsType.stCaptions, FN, true);
+			Assert.Equal("Servus", F.Label1.Caption);
 		}
 
 		[Fact]
