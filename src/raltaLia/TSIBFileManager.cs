@@ -764,7 +764,7 @@ namespace raltaLia
     TObjectHelper.Dispatch(this, ref Message);
   }
   #endregion
-  // Carried over from TSiLangSourceCode.delphi.txt.cs: the two-argument constructor, the
+  // Carried over from TSIBFileManager.Older.cs: the two-argument constructor, the
   // TPersistent hooks, ClassType and the class reference.
 		/// <summary>
 		/// The file is read only if it exists. Otherwise the manager starts empty. NowriteMode is

@@ -1,108 +1,118 @@
 using System;
+using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Borland.Delphi;
+using Borland.Delphi.System;
 using Borland.Vcl;
 using Borland.Vcl.Classes;
-using Borland.Delphi.System;
-namespace raltaLia {
-public partial class TsiExtendedItems
-  : TCollection
+
+namespace raltaLia
 {
-  /// <summary>
-  /// Typed view of the base collection; an item of another class comes back as null rather than
-  /// throwing.
-  /// </summary>
-  internal TsiExtendedItem GetItems(int Index)
-  {
-    return base[Index] as TsiExtendedItem;
-  }
+	public partial class TsiExtendedItems : TCollection
+	{
+		internal TsiExtendedItem GetItems(int Index)
+		{
+			TsiExtendedItem Result;
+			Result = base.get_Items(Index) as TsiExtendedItem;
+			return Result;
+		}
 
-  internal void SetItems(int Index, TsiExtendedItem Value)
-  {
-    base[Index] = Value;
-  }
+		internal void SetItems(int Index, [In] TsiExtendedItem Value)
+		{
+			base.set_Items(Index, Value);
+		}
 
-  /// <summary>
-  /// The owner is the component passed to the constructor, so name paths and streaming resolve
-  /// through it.
-  /// </summary>
-  protected internal override MarshalByRefObject GetOwner()
-  {
-    return FOwner;
-  }
+		/// <summary>
+		/// Returns the component given at construction, which lets persistence treat the collection
+		/// as part of that component.
+		/// </summary>
+		protected internal override MarshalByRefObject GetOwner()
+		{
+			return FOwner;
+		}
 
-  public TsiExtendedItems(TsiExtendedItem.ai ItemClass, System.ComponentModel.Component AOwner)
-    : base(ItemClass)
-  {
-    FOwner = AOwner;
-  }
+		public TsiExtendedItems([TAliasType(typeof(TsiExtendedItemClass))] TsiExtendedItem.ExtendedItemFactory ItemClass, Component AOwner) : 
+				base((TCollectionItem.CollectionItemClass)ItemClass)
+		{
+			FOwner = AOwner;
+		}
 
-  public TsiExtendedItem Add()
-  {
-    return base.Add( ) as TsiExtendedItem;
-  }
+		public TsiExtendedItem Add()
+		{
+			TsiExtendedItem Result;
+			Result = base.Add() as TsiExtendedItem;
+			return Result;
+		}
 
-  /// <summary>
-  /// Linear scan with case-insensitive comparison, since this collection is never sorted; returns
-  /// the first match or null when the collection is empty or nothing matches.
-  /// </summary>
-  public TsiExtendedItem Find(string Identifier)
-  {
-    TsiExtendedItem Result = null;
-    int First = 0;
-    int Last = Count - 1;
-    int I = First;
-    if (Last >= I)
-    {
-      // Last becomes one past the end so the do-while stops after checking the final item; with
-      // Count 3 it visits indexes 0, 1 and 2.
-      Last++;
-      do {
-        if (Unit.siCompareText(Identifier, this[I].Identifier) == 0)
-        {
-          Result = this[I];
-          break;
-        }
-        I++;
-      } while (!( I == Last));
-    }
-    return Result;
-  }
+		/// <summary>
+		/// Returns the first item whose Identifier matches, ignoring case, or null if there is
+		/// none.
+		/// </summary>
+		public TsiExtendedItem Find([In] string Identifier)
+		{
+			TsiExtendedItem Result = null;
+			int i;
+			int stop_ = base.Count - 1;
+			for (i = 0; i <= stop_; i++)
+			{
+				if (Borland.Vcl.SysUtils.Unit.AnsiCompareText(Identifier, this[i].Identifier) == 0)
+				{
+					Result = this[i];
+					break;
+				}
+			}
 
-  [IndexerName("Items")]
-  [System.ComponentModel.Browsable(false)]
-  public new TsiExtendedItem this[int Index]
-  {
-    get
-    {
-      return GetItems(Index);
-    }
-    set
-    {
-      SetItems(Index, value);
-    }
-  }
-  [CLSCompliant(false)]
-  [System.Runtime.InteropServices.ComVisible(false)]
-  public class MetaTsiExtendedItems
-    : TCollection.__n9b6f30f05d18bef4c68d63d9
-  {
-    public static MetaTsiExtendedItems Instance;
-    public MetaTsiExtendedItems() { FInstanceTypeHandle = typeof(TsiExtendedItems).TypeHandle; FClassParent = TCollection.__n9b6f30f05d18bef4c68d63d9.__nb235c1e93c71e7796b98d39c;  }
-    static MetaTsiExtendedItems()
-    {
-      // The singleton is created before the instance class constructor runs, so that constructor
-      // can already see it.
-      Instance = new TsiExtendedItems.MetaTsiExtendedItems();
-      System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TsiExtendedItems).TypeHandle);
-    }
-    public override Object __n44d8890f883820620ec58307(TsiExtendedItem.ai ItemClass, System.ComponentModel.Component AOwner)
-    {
-      return new TsiExtendedItems(ItemClass, AOwner);
-    }
-  }
-  static TsiExtendedItems()
-  {
-    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
-  }
-}
+			return Result;
+		}
+
+		[IndexerName("Items")]
+		[Browsable(false)]
+		public TsiExtendedItem this[int Index]
+		{
+			get
+			{
+				return GetItems(Index);
+			}
+			[param: In]
+			set
+			{
+				SetItems(Index, value);
+			}
+		}
+
+		[CLSCompliant(false)]
+		[ComVisible(false)]
+		public partial class TsiExtendedItemsClass : TCollection.CollectionClass
+		{
+			public TsiExtendedItemsClass()
+			{
+				FInstanceTypeHandle = typeof(TsiExtendedItems).TypeHandle;
+				FClassParent = TCollection.CollectionClass.Instance;
+			}
+
+			static TsiExtendedItemsClass()
+			{
+				Instance = new TsiExtendedItemsClass();
+				RuntimeHelpers.RunClassConstructor(typeof(TsiExtendedItems).TypeHandle);
+			}
+
+			/// <summary>
+			/// Factory used to create the collection from its class reference. The item class is
+			/// passed through unchanged; the base signature carries no owner, so it is nil.
+			/// </summary>
+			public override object CreateInstance([TAliasType(typeof(TsiExtendedItemClass))] TCollectionItem.CollectionItemClass ItemClass)
+			{
+				return new TsiExtendedItems((TsiExtendedItem.ExtendedItemFactory)ItemClass, null);
+			}
+
+		}
+
+		static TsiExtendedItems()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
+		}
+
+	}
+
 }
