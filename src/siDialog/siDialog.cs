@@ -11,7 +11,7 @@ using Borland.Vcl.StdCtrls;
 using raltaLia;
 using WinApi = Borland.Vcl.Windows.Unit;
 using MsgApi = Borland.Vcl.Messages.Unit;
-using ShlApi = Borland.Vcl.ShlObj;
+using ShlObj = Borland.Vcl.ShlObj;
 
 namespace siDialog
 {
@@ -602,8 +602,8 @@ namespace siDialog
 		/// </summary>
 		public bool Execute()
 		{
-			ShlApi.TBrowseInfo info = new ShlApi.TBrowseInfo();
-			ShlApi.Unit.SHGetSpecialFolderLocation(IntPtr.Zero, Unit.CSIDLArray[(int)RootFolder], out info.pidlRoot);
+			ShlObj.TBrowseInfo info = new ShlObj.TBrowseInfo();
+			ShlObj.Unit.SHGetSpecialFolderLocation(IntPtr.Zero, Unit.CSIDLArray[(int)RootFolder], out info.pidlRoot);
 			for (TBIFlag flag = TBIFlag.BrowseForComputer; flag <= TBIFlag.Validate; flag++)
 				if (((int)Options & (1 << (int)flag)) != 0)
 					info.ulFlags |= Unit.BIFlagsArray[(int)flag];
@@ -612,11 +612,11 @@ namespace siDialog
 			info.lParam = GCHandle.ToIntPtr(me);
 			try
 			{
-				IntPtr pidl = ShlApi.Unit.SHBrowseForFolder(ref info);
+				IntPtr pidl = ShlObj.Unit.SHBrowseForFolder(ref info);
 				if (pidl == IntPtr.Zero)
 					return false;
 				string path;
-				ShlApi.Unit.SHGetPathFromIDList(pidl, out path);
+				ShlObj.Unit.SHGetPathFromIDList(pidl, out path);
 				Borland.Vcl.ActiveX.Unit.CoTaskMemFree(pidl);
 				Folder = path;
 				return true;
@@ -640,7 +640,7 @@ namespace siDialog
 		protected internal virtual void DoSelectionChanged(IntPtr PIDL)
 		{
 			string Path;
-			ShlApi.Unit.SHGetPathFromIDList(PIDL, out Path);
+			ShlObj.Unit.SHGetPathFromIDList(PIDL, out Path);
 			if (OnSelectionChanged != null) OnSelectionChanged(this, Path, PIDL);
 		}
 
