@@ -67,10 +67,10 @@ namespace raltaLia
             int K;
             Component Comp;
             TsiPropInfoList PList;
-            TsiPropInfoList __PList;
-            MemberInfo __PInfo;
-            MarshalByRefObject __I;
-            object __OList;
+            TsiPropInfoList PropertiesList;
+            MemberInfo PropertiesInfo;
+            MarshalByRefObject PropertiesObj;
+            object SubList;
             string str;
             string SName;
             string Path;
@@ -83,32 +83,32 @@ namespace raltaLia
                     PList = new TsiPropInfoList(Comp, (TTypeKinds)(1 << (int)TTypeKind.tkClass));
                     try
                     {
-                        __PInfo = PList.Find("Properties");
-                        if (__PInfo == null || Self.FExProps.IndexOf("Properties") > -1)
+                        PropertiesInfo = PList.Find("Properties");
+                        if (PropertiesInfo == null || Self.FExProps.IndexOf("Properties") > -1)
                             continue;
-                        __I = Unit.siGetObjectProp(Comp, __PInfo) as MarshalByRefObject;
-                        if (__I == null)
+                        PropertiesObj = Unit.siGetObjectProp(Comp, PropertiesInfo) as MarshalByRefObject;
+                        if (PropertiesObj == null)
                             continue;
-                        __PList = new TsiPropInfoList(__I, (TTypeKinds)(1 << (int)TTypeKind.tkClass));
+                        PropertiesList = new TsiPropInfoList(PropertiesObj, (TTypeKinds)(1 << (int)TTypeKind.tkClass));
                         try
                         {
-                            for (I_2 = 0, i = __PList.Count - 1; I_2 <= i; I_2++)
+                            for (I_2 = 0, i = PropertiesList.Count - 1; I_2 <= i; I_2++)
                             {
-                                __OList = Unit.siGetObjectProp(__I, __PList[I_2]);
-                                if (!(__OList is TStrings))
+                                SubList = Unit.siGetObjectProp(PropertiesObj, PropertiesList[I_2]);
+                                if (!(SubList is TStrings))
                                     continue;
 
-                                if (Self.FExProps.IndexOf("Properties." + __PList[I_2].Name) > -1)
+                                if (Self.FExProps.IndexOf("Properties." + PropertiesList[I_2].Name) > -1)
                                 {
-                                    Self.RemoveSmartExcl(Self.FMultiLines, TComponentHelper.get_Name(Comp), "Properties." + __PList[I_2].Name, TStringsType.stMultiLines);
+                                    Self.RemoveSmartExcl(Self.FMultiLines, TComponentHelper.get_Name(Comp), "Properties." + PropertiesList[I_2].Name, TStringsType.stMultiLines);
                                     continue;
                                 }
 
-                                if (Self.FSmartProps.IndexOf(TComponentHelper.get_Name(Comp) + ".Properties." + __PList[I_2].Name) > -1)
+                                if (Self.FSmartProps.IndexOf(TComponentHelper.get_Name(Comp) + ".Properties." + PropertiesList[I_2].Name) > -1)
                                     continue;
 
-                                str = (__OList as TStrings).CommaText;
-                                Path = TComponentHelper.get_Name(Comp) + "." + __PInfo.Name + "." + __PList[I_2].Name;
+                                str = (SubList as TStrings).CommaText;
+                                Path = TComponentHelper.get_Name(Comp) + "." + PropertiesInfo.Name + "." + PropertiesList[I_2].Name;
                                 J = -1;
                                 for (K = 0; K <= Self.FMultiLines.Count - 1; K++)
                                 {
@@ -159,7 +159,7 @@ namespace raltaLia
                         }
                         finally
                         {
-                            __PList.Free();
+                            PropertiesList.Free();
                         }
                     }
                     finally
