@@ -124,7 +124,7 @@ public partial class TsiCustomLang : Component {
                               // value, or when its text is empty and the active language is not 1.
                               // Otherwise only the active language's field is rewritten, and the
                               // other languages keep their text.
-                              if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
+                              if ((TComponentHelper.get_ComponentState(O) & TComponentState.csDesigning) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
                                 break;
                               }
                               Self.ReplaceStringValue(AStrings, Temp, Base, Self.FActLang);
@@ -162,7 +162,7 @@ public partial class TsiCustomLang : Component {
                             for (I = 0; I < AStrings.Count; I++) {
                               if (SysUtils.AnsiPos(Base + Delim, AStrings.get_Strings(I)) == 1) {
                                 F = true;
-                                if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
+                                if ((TComponentHelper.get_ComponentState(O) & TComponentState.csDesigning) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
                                   break;
                                 }
                                 Self.ReplaceStringValue(AStrings, Temp, Base, Self.FActLang);
@@ -196,7 +196,7 @@ public partial class TsiCustomLang : Component {
                                   for (I = 0; I < AStrings.Count; I++) {
                                     if (SysUtils.AnsiPos(Base + Delim, AStrings.get_Strings(I)) == 1) {
                                       F = true;
-                                      if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
+                                      if ((TComponentHelper.get_ComponentState(O) & TComponentState.csDesigning) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
                                         break;
                                       }
                                       Self.ReplaceStringValue(AStrings, Temp, Base, Self.FActLang);
@@ -253,7 +253,7 @@ public partial class TsiCustomLang : Component {
                                 for (I = 0; I < AStrings.Count; I++) {
                                   if (SysUtils.AnsiPos(Base + Delim, AStrings.get_Strings(I)) == 1) {
                                     F = true;
-                                    if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
+                                    if ((TComponentHelper.get_ComponentState(O) & TComponentState.csDesigning) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
                                       break;
                                     }
                                     Self.ReplaceStringValue(AStrings, Temp, Base, Self.FActLang);
@@ -359,7 +359,7 @@ public partial class TsiCustomLang : Component {
                         if (SysUtils.AnsiPos(CompName + Delim, AStrings.get_Strings(I)) != 1) continue;
                       } else if (SysUtils.AnsiPos(CompName + "." + L[G].Name, AStrings.get_Strings(I)) != 1) continue;
                       Index = I;
-                      if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, Index, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, Index, false), "") && Self.FActLang != 1) {
+                      if ((TComponentHelper.get_ComponentState(O) & TComponentState.csDesigning) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, Index, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, Index, false), "") && Self.FActLang != 1) {
                         break;
                       }
                       if (Propty != TStringsType.stMultiLines) W = CompName; else W = CompName + "." + L[G].Name;
@@ -459,7 +459,7 @@ public partial class TsiCustomLang : Component {
                       // longer property name that starts with the same text.
                       if (SysUtils.AnsiPos(Base + "." + L[G].Name + Delim, AStrings.get_Strings(I)) == 1) {
                         F = true;
-                        if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
+                        if ((TComponentHelper.get_ComponentState(O) & TComponentState.csDesigning) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
                           break;
                         }
                         W = Base + "." + L[G].Name;
@@ -495,7 +495,7 @@ public partial class TsiCustomLang : Component {
                         for (I = 0; I < AStrings.Count; I++) {
                           if (SysUtils.AnsiPos(Base + "." + L[G].Name + "." + K1[H].Name + Delim, AStrings.get_Strings(I)) == 1) {
                             F = true;
-                            if (((int)TComponentHelper.get_ComponentState(O) & 16) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
+                            if ((TComponentHelper.get_ComponentState(O) & TComponentState.csDesigning) == 0 || SameStr(Self.GetTextFromByIndex(AStrings, I, false), Temp) || SameStr(Self.GetTextFromByIndex(AStrings, I, false), "") && Self.FActLang != 1) {
                               break;
                             }
                             W = Base + "." + L[G].Name + "." + K1[H].Name;

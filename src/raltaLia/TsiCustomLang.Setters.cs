@@ -13,7 +13,7 @@ namespace raltaLia {
             // While loading (csLoading), this only copies language settings from the dispatcher.
             // Registration with AddReference happens only outside loading, only when there is an
             // owner, and never during FSIBLoading.
-            if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) != 0) {
+            if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) != 0) {
                 if ((object)this.FLangDispatcher != null) {
                     this.FNumLang = this.FLangDispatcher.NumOfLanguages;
                     this.FDefaultLanguage = this.FLangDispatcher.DefaultLanguage;
@@ -26,22 +26,22 @@ namespace raltaLia {
             // ActiveLanguage is 1-based and must lie in [1..FNumLang]. The same value, or any
             // value while the component is loading, is ignored without an error.
             if (Value != this.FActLang) if (Value > 0 && Value <= this.FNumLang) {
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 16) == 0 && Borland.Vcl.Windows.Unit.GlobalFindAtom("@SICHECK") == 0 && Borland.Vcl.Dialogs.Unit.MessageDlg("Shareware version of TsiLang Components Suite displays\rnag screen while running.\rDo you want to order the full version now?", (Borland.Vcl.Dialogs.TMsgDlgType)0, (Borland.Vcl.Dialogs.TMsgDlgButtons)3, 0) == 6) Borland.Vcl.ShellAPI.Unit.ShellExecute(Borland.Vcl.Windows.Unit.GetDesktopWindow(), "open", "http://www.shop.example/order.html", "", "", 1);
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) == 0 && Borland.Vcl.Windows.Unit.GlobalFindAtom("@SICHECK") == 0 && Borland.Vcl.Dialogs.Unit.MessageDlg("Shareware version of TsiLang Components Suite displays\rnag screen while running.\rDo you want to order the full version now?", (Borland.Vcl.Dialogs.TMsgDlgType)0, (Borland.Vcl.Dialogs.TMsgDlgButtons)3, 0) == 6) Borland.Vcl.ShellAPI.Unit.ShellExecute(Borland.Vcl.Windows.Unit.GetDesktopWindow(), "open", "http://www.shop.example/order.html", "", "", 1);
                 // -1 marks "no single property list changed", so ChangeLanguage treats this as a
                 // full language switch rather than the update of one list.
                 this.FPropForChange = -1;
                 // The busy cursor is only set when the screen shows the default cursor, and never
                 // at design time. savedCursor stays -1 otherwise, so the finally block restores
                 // only a cursor that was actually replaced.
-                if ((int)this.FChangingCursor != -1 && Borland.Vcl.Forms.Unit.Screen.Cursor == (Borland.Vcl.Controls.TCursor)0 && ((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 16) == 0) {
+                if ((int)this.FChangingCursor != -1 && Borland.Vcl.Forms.Unit.Screen.Cursor == (Borland.Vcl.Controls.TCursor)0 && (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) == 0) {
                     savedCursor = Borland.Vcl.Forms.Unit.Screen.Cursor;
                     Borland.Vcl.Forms.Unit.Screen.Cursor = this.FChangingCursor;
                 }
                 try {
                     // At design time the property list is rebuilt before switching, so texts for
                     // newly added controls are included.
-                    if ((object)this.FLangDispatcher != null || ((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 16) != 0) this.BuildList();
-                    if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) {
+                    if ((object)this.FLangDispatcher != null || (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) != 0) this.BuildList();
+                    if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) {
                         bool allowChange = true;
                         if (!this.FDontFireChanging && (object)this.FOnLanguageChanging != null) {
                             // The handler can veto the switch. Returning here leaves FActLang
@@ -55,12 +55,12 @@ namespace raltaLia {
                     this.FActLang = Value;
                     // The guard keeps the 1-based index from reading past LangNames when the names
                     // list is shorter than the language count.
-                    if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0 && this.FLangNames.Count >= this.FActLang) this.FLanguage = this.FLangNames.get_Strings(this.FActLang - 1);
-                    if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) this.ChangeLanguage();
+                    if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0 && this.FLangNames.Count >= this.FActLang) this.FLanguage = this.FLangNames.get_Strings(this.FActLang - 1);
+                    if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.ChangeLanguage();
                 } finally {
-                    if ((int)this.FChangingCursor != -1 && (int)savedCursor != -1 && ((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 16) == 0) Borland.Vcl.Forms.Unit.Screen.Cursor = savedCursor;
+                    if ((int)this.FChangingCursor != -1 && (int)savedCursor != -1 && (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) == 0) Borland.Vcl.Forms.Unit.Screen.Cursor = savedCursor;
                 }
-            } else if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) {
+            } else if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) {
                 // The error includes the owner's class name when there is an owner, to show which
                 // form holds the bad value.
                 if ((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this) != null) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%s: %d - is not a valid property value!\rValue must be within [1..%d]!", new object[3] {Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this))), (object)Value, (object)this.NumOfLanguages});
@@ -92,14 +92,14 @@ namespace raltaLia {
                 // At design time (csDesigning) NormalizeStrings runs right after the new count is
                 // stored, so lists are re-padded to the new width before the language names are
                 // adjusted.
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 16) != 0 && ((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) this.NormalizeStrings();
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) != 0 && (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.NormalizeStrings();
                 // LangNames must always hold exactly FNumLang entries. Missing names get generated
                 // placeholders numbered from the current count plus one.
                 if (this.FNumLang > this.FLangNames.Count) while (this.FNumLang > this.FLangNames.Count) this.FLangNames.Add(string.Concat("Language N", Borland.Vcl.SysUtils.Unit.IntToStr(this.FLangNames.Count + 1)));
                 if (this.FNumLang < this.FLangNames.Count) while (this.FNumLang < this.FLangNames.Count) this.FLangNames.Delete(this.FLangNames.Count - 1);
                 // At run time, normalization and the collection update happen only after LangNames
                 // has been resized. This way both see the final language count.
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 16) == 0 && ((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) {
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) == 0 && (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) {
                     this.NormalizeStrings();
                     this.UpdateStrCollections();
                 }
@@ -187,14 +187,14 @@ namespace raltaLia {
                 // Existing stored texts are rewritten from the old delimiter to the new one before
                 // the field is updated, because ChangeLangDelim needs both values. While loading,
                 // the data already uses the loaded delimiter.
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) this.ChangeLangDelim(this.FLangDelim, Value);
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.ChangeLangDelim(this.FLangDelim, Value);
                 this.FLangDelim = Value;
             }
         }
         internal void SetDoNotList(Borland.Vcl.Classes.TStrings Value) {
             if (!object.Equals((object)Value, (object)this.FDoNotList)) {
                 this.FDoNotList.Assign((System.MarshalByRefObject)Value);
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) this.ReBuildDoNotList();
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.ReBuildDoNotList();
             }
         }
         internal void SetVersion([System.Runtime.InteropServices.In] string Value) {
@@ -217,13 +217,13 @@ namespace raltaLia {
                 // At run time a language name must already exist in LangNames. While loading, an
                 // unknown name is appended instead, so streaming order does not matter.
                 if (this.FLangNames.IndexOf(Value) < 0) {
-                    if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) throw new raltaLia.ELanguageError("Language name shall be included in LangNames property!");
+                    if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) throw new raltaLia.ELanguageError("Language name shall be included in LangNames property!");
                     this.FLangNames.Add(Value);
                 }
                 this.FLanguage = Value;
                 // Setting a name switches ActiveLanguage to its 1-based position, except during
                 // loading or FSIBLoading.
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0 && !this.FSIBLoading && this.FLangNames.IndexOf(this.FLanguage) > -1) this.ActiveLanguage = this.FLangNames.IndexOf(this.FLanguage) + 1;
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0 && !this.FSIBLoading && this.FLangNames.IndexOf(this.FLanguage) > -1) this.ActiveLanguage = this.FLangNames.IndexOf(this.FLanguage) + 1;
             }
         }
         internal void SetOptions([System.Runtime.InteropServices.In] raltaLia.TsiLangOptions Value) {
@@ -231,7 +231,7 @@ namespace raltaLia {
                 this.FOptions = Value;
                 // With external common strings at design time, the local dialog and system lists
                 // are emptied so they are not stored twice.
-                if ((this.FOptions & raltaLia.TsiLangOptions.loUseExtCommonStrings) != 0 && ((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 16) != 0) {
+                if ((this.FOptions & raltaLia.TsiLangOptions.loUseExtCommonStrings) != 0 && (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) != 0) {
                     this.FDlgsCaptions.Clear();
                     this.FSystem.Clear();
                 }
@@ -240,13 +240,13 @@ namespace raltaLia {
         internal void SetNeedAllDlgs([System.Runtime.InteropServices.In] bool Value) {
             if (Value != this.FNeedAllDlgs) {
                 this.FNeedAllDlgs = Value;
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) this.FillNewDialogs();
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.FillNewDialogs();
             }
         }
         internal void SetExProps(Borland.Vcl.Classes.TStrings Value) {
             if (!object.Equals((object)Value, (object)this.FExProps)) {
                 this.FExProps.Assign((System.MarshalByRefObject)Value);
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) {
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) {
                     this.ExcludeProperties();
                     this.BuildList();
                 }
@@ -258,13 +258,13 @@ namespace raltaLia {
         internal void SetStringsTypes(Borland.Vcl.Classes.TStrings Value) {
             if (!object.Equals((object)Value, (object)this.FStringsTypes)) {
                 this.FStringsTypes.Assign((System.MarshalByRefObject)Value);
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) this.BuildList();
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.BuildList();
             }
         }
         internal void SetSmartProps(Borland.Vcl.Classes.TStrings Value) {
             if (!object.Equals((object)Value, (object)this.FSmartProps)) {
                 this.FSmartProps.Assign((System.MarshalByRefObject)Value);
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) this.BuildList();
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.BuildList();
             }
         }
         internal void SetFixedLanguages(Borland.Vcl.Classes.TStrings Value) {
@@ -277,11 +277,11 @@ namespace raltaLia {
             if (this.FResourceLanguageIndex != Value) {
                 // The range is checked only at run time. While loading, any value is accepted
                 // because FNumLang may not be known yet.
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) if ((int)Value < 1 || (int)Value > this.FNumLang) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {(object)Value, (object)this.NumOfLanguages});
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) if ((int)Value < 1 || (int)Value > this.FNumLang) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {(object)Value, (object)this.NumOfLanguages});
                 this.FResourceLanguageIndex = Value;
                 // At run time the string collection is re-sorted by the new resource language
                 // index.
-                if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 16) == 0 && ((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) == 0) {
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) == 0 && (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) {
                     this.FLangStringsColl.SortID = Value;
                     this.FLangStringsColl.Sort();
                 }
@@ -505,13 +505,13 @@ namespace raltaLia {
             if (this.FAutoSkipEmpties != Value) {
                 this.FAutoSkipEmpties = Value;
                 // The list is rebuilt only when the option is turned on outside loading.
-                if (!(((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) != 0) & Value) this.BuildList();
+                if (!((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) != 0) & Value) this.BuildList();
             }
         }
         internal void SetStoreAsUTF8([System.Runtime.InteropServices.In] bool Value) {
             // While loading, only the flag is set, because the streamed texts are already in that
             // form. At run time the stored texts are converted first, then the flag changes.
-            if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 1) != 0) this.FStoreAsUTF8 = Value; else if (Value != this.FStoreAsUTF8) {
+            if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) != 0) this.FStoreAsUTF8 = Value; else if (Value != this.FStoreAsUTF8) {
                 this.UTF8EncodeDecode(Value);
                 this.FStoreAsUTF8 = Value;
             }
