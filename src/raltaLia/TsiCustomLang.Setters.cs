@@ -5,7 +5,7 @@ namespace raltaLia {
         internal void SetLangDispatcher([System.Runtime.InteropServices.In] TsiLangDispatcher Value) {
             // The reference is dropped from the old dispatcher only when the value really changes,
             // so assigning the same dispatcher again keeps its registration.
-            if (!object.Equals((object)this.FLangDispatcher, (object)Value) && (object)this.FLangDispatcher != null) this.FLangDispatcher.RemovePossibleReference(this);
+            if (!object.Equals(this.FLangDispatcher, Value) && this.FLangDispatcher != null) this.FLangDispatcher.RemovePossibleReference(this);
             this.FLangDispatcher = Value;
             // FreeNotification makes the dispatcher notify this component when it is destroyed, so
             // FLangDispatcher does not outlive it.
@@ -14,12 +14,12 @@ namespace raltaLia {
             // Registration with AddReference happens only outside loading, only when there is an
             // owner, and never during FSIBLoading.
             if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) != 0) {
-                if ((object)this.FLangDispatcher != null) {
+                if (this.FLangDispatcher != null) {
                     this.FNumLang = this.FLangDispatcher.NumOfLanguages;
                     this.FDefaultLanguage = this.FLangDispatcher.DefaultLanguage;
                     this.FUseDefaultLanguage = this.FLangDispatcher.UseDefaultLanguage;
                 }
-            } else if ((object)this.FLangDispatcher != null && (object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this) != null && !this.FSIBLoading) this.FLangDispatcher.AddReference(this);
+            } else if (this.FLangDispatcher != null && Borland.Vcl.Classes.TComponentHelper.get_Owner(this) != null && !this.FSIBLoading) this.FLangDispatcher.AddReference(this);
         }
         internal void SetActLang(int Value) {
             Borland.Vcl.Controls.TCursor savedCursor = unchecked((Borland.Vcl.Controls.TCursor)(-1));
@@ -40,10 +40,10 @@ namespace raltaLia {
                 try {
                     // At design time the property list is rebuilt before switching, so texts for
                     // newly added controls are included.
-                    if ((object)this.FLangDispatcher != null || (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) != 0) this.BuildList();
+                    if (this.FLangDispatcher != null || (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) != 0) this.BuildList();
                     if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) {
                         bool allowChange = true;
-                        if (!this.FDontFireChanging && (object)this.FOnLanguageChanging != null) {
+                        if (!this.FDontFireChanging && this.FOnLanguageChanging != null) {
                             // The handler can veto the switch. Returning here leaves FActLang
                             // unchanged, and the finally block still restores the cursor.
                             this.FOnLanguageChanging(this, Value, ref allowChange);
@@ -63,8 +63,8 @@ namespace raltaLia {
             } else if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) {
                 // The error includes the owner's class name when there is an owner, to show which
                 // form holds the bad value.
-                if ((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this) != null) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%s: %d - is not a valid property value!\rValue must be within [1..%d]!", new object[3] {Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this))), (object)Value, (object)this.NumOfLanguages});
-                throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {(object)Value, (object)this.NumOfLanguages});
+                if (Borland.Vcl.Classes.TComponentHelper.get_Owner(this) != null) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%s: %d - is not a valid property value!\rValue must be within [1..%d]!", new object[3] {Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject(Borland.Vcl.Classes.TComponentHelper.get_Owner(this))), Value, this.NumOfLanguages});
+                throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {Value, this.NumOfLanguages});
             }
         }
         internal void SetNumLang(int Value) {
@@ -74,7 +74,7 @@ namespace raltaLia {
                     // afterwards by NormalizeStrings rather than here.
                     for (int typeIndex = 0; typeIndex < StringsTypeCount; typeIndex++) {
                         Borland.Vcl.Classes.TStrings list = this.GetPropListByType((raltaLia.TStringsType)typeIndex);
-                        if ((object)list != null) {
+                        if (list != null) {
                             for (int index = 0; index < list.Count; index++) {
                                 // Each stored line holds one text per language, separated by the
                                 // language delimiter. Cutting just before the field at position
@@ -106,8 +106,8 @@ namespace raltaLia {
             } else throw new raltaLia.ELanguageError(string.Concat(Borland.Vcl.SysUtils.Unit.IntToStr(Value), " - is not a valid property value !\r", "Value must be more than ZERO !"));
         }
         internal void SetCaptions(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FCaptions)) {
-                this.FCaptions.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FCaptions)) {
+                this.FCaptions.Assign(Value);
                 // The index passed through FPropForChange tells ChangeLanguage which list was
                 // replaced: 0 captions, 1 hints, 2 labels, 3 fonts, 4 multi-lines, 6 strings, 7
                 // others, 8 system, 9 collections, 10 charsets.
@@ -116,68 +116,68 @@ namespace raltaLia {
             }
         }
         internal void SetHints(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FHints)) {
-                this.FHints.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FHints)) {
+                this.FHints.Assign(Value);
                 this.FPropForChange = 1;
                 this.ChangeLanguage();
             }
         }
         internal void SetLabels(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FDisplayLabels)) {
-                this.FDisplayLabels.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FDisplayLabels)) {
+                this.FDisplayLabels.Assign(Value);
                 this.FPropForChange = 2;
                 this.ChangeLanguage();
             }
         }
         internal void SetStrings(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FStrings)) {
-                this.FStrings.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FStrings)) {
+                this.FStrings.Assign(Value);
                 this.FPropForChange = 6;
                 this.ChangeLanguage();
             }
         }
         internal void SetFonts(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FFonts)) {
-                this.FFonts.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FFonts)) {
+                this.FFonts.Assign(Value);
                 this.FPropForChange = 3;
                 this.ChangeLanguage();
             }
         }
         internal void SetMultiLines(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FMultiLines)) {
-                this.FMultiLines.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FMultiLines)) {
+                this.FMultiLines.Assign(Value);
                 this.FPropForChange = 4;
                 this.ChangeLanguage();
             }
         }
         internal void SetDlgsCaptions(Borland.Vcl.Classes.TStrings Value) {
             // Dialog captions are only stored. No language change is triggered here.
-            if (!object.Equals((object)Value, (object)this.FDlgsCaptions)) this.FDlgsCaptions.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FDlgsCaptions)) this.FDlgsCaptions.Assign(Value);
         }
         internal void SetOthers(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FOthers)) {
-                this.FOthers.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FOthers)) {
+                this.FOthers.Assign(Value);
                 this.FPropForChange = 7;
                 this.ChangeLanguage();
             }
         }
         internal void SetSystem(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FSystem)) {
-                this.FSystem.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FSystem)) {
+                this.FSystem.Assign(Value);
                 this.FPropForChange = 8;
                 this.ChangeLanguage();
             }
         }
         internal void SetCharSets(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FCharSets)) {
-                this.FCharSets.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FCharSets)) {
+                this.FCharSets.Assign(Value);
                 this.FPropForChange = 10;
                 this.ChangeLanguage();
             }
         }
         internal void SetCollections(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FCollections)) {
-                this.FCollections.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FCollections)) {
+                this.FCollections.Assign(Value);
                 this.FPropForChange = 9;
                 this.ChangeLanguage();
             }
@@ -192,8 +192,8 @@ namespace raltaLia {
             }
         }
         internal void SetDoNotList(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FDoNotList)) {
-                this.FDoNotList.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FDoNotList)) {
+                this.FDoNotList.Assign(Value);
                 if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.ReBuildDoNotList();
             }
         }
@@ -203,8 +203,8 @@ namespace raltaLia {
             this.FVersion = "6.4";
         }
         internal void SetLangNames([System.Runtime.InteropServices.In] Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)this.FLangNames, (object)Value)) {
-                this.FLangNames.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(this.FLangNames, Value)) {
+                this.FLangNames.Assign(Value);
                 // The active language name is refreshed only if the 1-based FActLang still fits in
                 // the new list. FNumLang then follows the list's length, so names and count stay
                 // equal.
@@ -244,8 +244,8 @@ namespace raltaLia {
             }
         }
         internal void SetExProps(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FExProps)) {
-                this.FExProps.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FExProps)) {
+                this.FExProps.Assign(Value);
                 if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) {
                     this.ExcludeProperties();
                     this.BuildList();
@@ -253,22 +253,22 @@ namespace raltaLia {
             }
         }
         internal bool GetTranslateOwner() {
-            return this.FDoNotList.IndexOf(Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject((object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this)))) < 0;
+            return this.FDoNotList.IndexOf(Borland.Delphi.System.TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject(Borland.Vcl.Classes.TComponentHelper.get_Owner(this)))) < 0;
         }
         internal void SetStringsTypes(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FStringsTypes)) {
-                this.FStringsTypes.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FStringsTypes)) {
+                this.FStringsTypes.Assign(Value);
                 if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.BuildList();
             }
         }
         internal void SetSmartProps(Borland.Vcl.Classes.TStrings Value) {
-            if (!object.Equals((object)Value, (object)this.FSmartProps)) {
-                this.FSmartProps.Assign((System.MarshalByRefObject)Value);
+            if (!object.Equals(Value, this.FSmartProps)) {
+                this.FSmartProps.Assign(Value);
                 if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) this.BuildList();
             }
         }
         internal void SetFixedLanguages(Borland.Vcl.Classes.TStrings Value) {
-            this.FFixedLanguages.Assign((System.MarshalByRefObject)Value);
+            this.FFixedLanguages.Assign(Value);
         }
         internal void SetHandleResourceStrings([System.Runtime.InteropServices.In] bool Value) {
             this.FHandleResourceStrings = Value;
@@ -277,7 +277,7 @@ namespace raltaLia {
             if (this.FResourceLanguageIndex != Value) {
                 // The range is checked only at run time. While loading, any value is accepted
                 // because FNumLang may not be known yet.
-                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) if ((int)Value < 1 || (int)Value > this.FNumLang) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {(object)Value, (object)this.NumOfLanguages});
+                if ((Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csLoading) == 0) if ((int)Value < 1 || (int)Value > this.FNumLang) throw raltaLia.ELanguageError.CreateFmt(raltaLia.ELanguageError.LanguageErrorFactory.languageErrorSingleton, "%d - is not a valid property value!\rValue must be within [1..%d]!", new object[2] {Value, this.NumOfLanguages});
                 this.FResourceLanguageIndex = Value;
                 // At run time the string collection is re-sorted by the new resource language
                 // index.
@@ -311,7 +311,7 @@ namespace raltaLia {
                     System.Reflection.MemberInfo propInfo = propList.Find(PropName);
                     // The early return still runs the finally block, so the property list is
                     // always freed.
-                    if ((object)propInfo == null) return result;
+                    if (propInfo == null) return result;
                     Borland.Vcl.TypInfo.TTypeKind kind = Borland.Vcl.TypInfo.TTypeInfoHelper.Kind(Borland.Vcl.TypInfo.TPropInfoHelper.PropType(propInfo));
                     int matches;
                     // A property matches only if its type kind is in the PropTypes set. When
@@ -331,7 +331,7 @@ namespace raltaLia {
                 raltaLia.TsiPropInfoList propList = new raltaLia.TsiPropInfoList(AObject, PropertyTypeKinds);
                 try {
                     System.Reflection.MemberInfo propInfo = propList.Find(PropName);
-                    if ((object)propInfo == null) return result;
+                    if (propInfo == null) return result;
                     result = this.siGetStrprop(AObject, propInfo);
                 } finally {
                     propList.Free();
@@ -345,11 +345,11 @@ namespace raltaLia {
                 raltaLia.TsiPropInfoList propList = new raltaLia.TsiPropInfoList(AObject, PropertyTypeKinds);
                 try {
                     System.Reflection.MemberInfo propInfo = propList.Find("Font");
-                    if ((object)propInfo == null) return result;
+                    if (propInfo == null) return result;
                     // Missing Font properties, and Font values that are not a TFont, both give an
                     // empty name.
                     Borland.Vcl.Graphics.TFont font = raltaLia.Unit.siGetObjectProp(AObject, propInfo) as Borland.Vcl.Graphics.TFont;
-                    if ((object)font != null) result = font.Name;
+                    if (font != null) result = font.Name;
                 } finally {
                     propList.Free();
                 }
@@ -362,10 +362,10 @@ namespace raltaLia {
                 raltaLia.TsiPropInfoList propList = new raltaLia.TsiPropInfoList(AObject, PropertyTypeKinds);
                 try {
                     System.Reflection.MemberInfo propInfo = propList.Find("Font");
-                    if ((object)propInfo == null) return result;
+                    if (propInfo == null) return result;
                     Borland.Vcl.Graphics.TFont font = raltaLia.Unit.siGetObjectProp(AObject, propInfo) as Borland.Vcl.Graphics.TFont;
                     // Missing fonts give charset 0.
-                    if ((object)font != null) result = (byte)font.Charset;
+                    if (font != null) result = (byte)font.Charset;
                 } finally {
                     propList.Free();
                 }
@@ -377,7 +377,7 @@ namespace raltaLia {
                 raltaLia.TsiPropInfoList propList = new raltaLia.TsiPropInfoList(AObject, PropertyTypeKinds);
                 try {
                     System.Reflection.MemberInfo propInfo = propList.Find(PropName);
-                    if ((object)propInfo == null) return;
+                    if (propInfo == null) return;
                     this.siSetStrProp(AObject, propInfo, PropValue);
                 } finally {
                     propList.Free();
@@ -420,7 +420,7 @@ namespace raltaLia {
             case raltaLia.TTestModeKind.tmkExpandWidth:
                 result = Borland.Vcl.SysUtils.Unit.AnsiUpperCase(S);
                 int expandPercent = 0;
-                if ((object)this.FLangDispatcher != null) expandPercent = this.FLangDispatcher.FTestModeInfo.FExpandWidthPercent;
+                if (this.FLangDispatcher != null) expandPercent = this.FLangDispatcher.FTestModeInfo.FExpandWidthPercent;
                 Borland.Vcl.Graphics.TCanvas canvas = new Borland.Vcl.Graphics.TCanvas();
                 var screenDC = Borland.Vcl.Windows.Unit.GetDC(0u);
                 try {
@@ -454,7 +454,7 @@ namespace raltaLia {
             if (AObject != null) {
                 string value = PropValue;
                 // The intercept hook may rewrite the value before it is assigned.
-                if ((object)raltaLia.Unit.siInterceptStringChange != null) raltaLia.Unit.siInterceptStringChange(AObject, PInfo, ref value);
+                if (raltaLia.Unit.siInterceptStringChange != null) raltaLia.Unit.siInterceptStringChange(AObject, PInfo, ref value);
                 Borland.Vcl.TypInfo.TTypeKind kind = Borland.Vcl.TypInfo.TTypeInfoHelper.Kind(Borland.Vcl.TypInfo.TPropInfoHelper.PropType(PInfo));
                 // Wide-string properties are decoded from UTF-8 when texts are stored as UTF-8.
                 // Otherwise they are decoded with the current language's charset. Other string
@@ -489,7 +489,7 @@ namespace raltaLia {
             bool storeAsUTF8 = this.FStoreAsUTF8;
             this.FStoreAsUTF8 = false;
             try {
-                if ((object)propInfo != null) this.siSetStrProp(Obj, propInfo, PropValue);
+                if (propInfo != null) this.siSetStrProp(Obj, propInfo, PropValue);
             } finally {
                 this.FStoreAsUTF8 = storeAsUTF8;
             }

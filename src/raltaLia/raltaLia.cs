@@ -122,7 +122,7 @@ namespace raltaLia
 				// Two properties match only when they have the same property type and the same
 				// name, with the name compared case-insensitively. A property of the same name but
 				// a different type does not count as shared.
-				if (object.Equals((object)TPropInfoHelper.PropType(PTemp), (object)TPropInfoHelper.PropType(P)) && Borland.Vcl.SysUtils.Unit.CompareText(PTemp.Name, P.Name) == 0) return true;
+				if (object.Equals(TPropInfoHelper.PropType(PTemp), TPropInfoHelper.PropType(P)) && Borland.Vcl.SysUtils.Unit.CompareText(PTemp.Name, P.Name) == 0) return true;
 			}
 			return false;
 		}

@@ -30,7 +30,7 @@ namespace siLngLnk
         /// </summary>
         internal void SetCommonContainer(TsiCustomLang Value)
         {
-            if (!object.Equals(FCommonContainer, (object)Value) && !object.Equals((object)Value, (object)this))
+            if (!object.Equals(FCommonContainer, Value) && !object.Equals(Value, this))
             {
                 FCommonContainer = Value;
                 if (Value != null) Value.FreeNotification(this);
@@ -72,7 +72,7 @@ namespace siLngLnk
         protected internal override void Notification(Component AComponent, TOperation Operation)
         {
             base.Notification(AComponent, Operation);
-            if (object.Equals(AComponent, (object)FCommonContainer) && Operation == TOperation.opRemove) FCommonContainer = null;
+            if (object.Equals(AComponent, FCommonContainer) && Operation == TOperation.opRemove) FCommonContainer = null;
         }
 
         public TsiLangLinked(Component AOwner) : base(AOwner)

@@ -23,7 +23,7 @@ namespace siLngTLV
     
     internal void SetLVTVItems([In] Borland.Vcl.Classes.TStrings Value)
     {
-      if (!object.Equals((object) Value, (object) this.FLVTVItems))
+      if (!object.Equals(Value, this.FLVTVItems))
       {
         // Assign copies the contents of Value into the list this component owns, so the caller
         // keeps its own list. Equal references are skipped, because assigning a list to itself
@@ -40,7 +40,7 @@ namespace siLngTLV
       base.Notification(AComponent, Operation);
       // The component's own removal is excluded, and the list is only scanned when at least one
       // line begins with the removed component's name followed by a dot.
-      if ((Operation == Borland.Vcl.Classes.TOperation.opRemove) && (!object.Equals((object) AComponent, (object) this) && this.IsCompIncluded(global::Borland.Vcl.Classes.TComponentHelper.get_Name(AComponent))))
+      if ((Operation == Borland.Vcl.Classes.TOperation.opRemove) && (!object.Equals(AComponent, this) && this.IsCompIncluded(global::Borland.Vcl.Classes.TComponentHelper.get_Name(AComponent))))
       {
         // The loop runs from the end toward the start because Delete shifts every later line down
         // by one. A forward loop would skip the line that comes right after each deleted one.
