@@ -125,11 +125,11 @@ namespace raltaLia
 				LoadFromFile ( FPropType, AFileName, CanRewrite );
 				pList = GetPropListByType ( FPropType );
 				if ( pList != null ) DelOldNames ( pList, FPropType );
-				// Steps through the property types from stCaptions until the value 12, relying on
-				// the enum order; adding a type after position 11 would leave it unloaded.
+				// Steps through the property types from stCaptions until StringsTypeCount, relying
+				// on the enum order; adding a type after position 11 would leave it unloaded.
 				FPropType = ( TStringsType ) ( ( byte ) FPropType + 1 ) ; 
 				
-			} while ( FPropType != ( TStringsType )12 );
+			} while ( FPropType != ( TStringsType )StringsTypeCount );
 			
 			LoadExtendedFromFile ( AFileName, CanRewrite );
 			UpdateStrCollections ( );
@@ -154,7 +154,7 @@ namespace raltaLia
 				if ( pList != null ) DelOldNames ( pList, FPropType );
 				FPropType = ( TStringsType ) ( ( byte ) FPropType + 1 ) ; 
 				
-			} while ( FPropType != ( TStringsType )12 );
+			} while ( FPropType != ( TStringsType )StringsTypeCount );
 			UpdateStrCollections ( );
 			
 			FDontChange = false ;
@@ -450,7 +450,7 @@ namespace raltaLia
 				pList = GetPropListByType ( FPropType );
 				if ( pList != null ) DelOldNames ( pList, FPropType );
 				FPropType = ( TStringsType ) ( ( byte ) FPropType + 1 ) ; 
-			} while ( FPropType != ( TStringsType )12 );
+			} while ( FPropType != ( TStringsType )StringsTypeCount );
 			LoadLanguageByExt ( AFileName, LangName ) ;
 			UpdateStrCollections ( );
 			
