@@ -18,20 +18,20 @@ namespace MemIni
 		/// </summary>
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class ad : __na21253d601aa31a4612b438b
+		public class IniValueFactory : ClassReference
 		{
-			public ad() : base()
+			public IniValueFactory() : base()
 			{
 				FInstanceTypeHandle = typeof(TMemIniValue).TypeHandle;
 			}
-			static ad()
+			static IniValueFactory()
 			{
-				// Stores the single shared class reference in es, then runs TMemIniValue's static
+				// Stores the single shared class reference in Instance, then runs TMemIniValue's static
 				// setup.
-				es = new TMemIniValue.ad();
+				Instance = new TMemIniValue.IniValueFactory();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TMemIniValue).TypeHandle);
 			}
-			public virtual object __n44d8890f883820620ec58307()
+			public virtual object CreateInstance()
 			{
 				return new TMemIniValue();
 			}

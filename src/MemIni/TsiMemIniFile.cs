@@ -19,27 +19,27 @@ namespace MemIni
 		/// </summary>
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class ab : TsiCustomIniFile.ae
+		public class MemIniFileRef : TsiCustomIniFile.CustomIniFileRef
 		{
-			public ab() : base()
+			public MemIniFileRef() : base()
 			{
 				FInstanceTypeHandle = typeof(TsiMemIniFile).TypeHandle;
-				// Links this class reference to its parent's class reference; et must be set
+				// Links this class reference to its parent's class reference; CustomIniFileRef.Instance must be set
 				// before this constructor runs.
-				FClassParent = TsiCustomIniFile.ae.et;
+				FClassParent = TsiCustomIniFile.CustomIniFileRef.Instance;
 			}
-			static ab()
+			static MemIniFileRef()
 			{
 				// Creates the single shared class reference, then forces TsiMemIniFile's static
 				// setup to run.
-				eq = new TsiMemIniFile.ab();
+				Instance = new TsiMemIniFile.MemIniFileRef();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TsiMemIniFile).TypeHandle);
 			}
 			/// <summary>
 			/// Builds a new settings file for FileName when the runtime creates one from the class
 			/// reference.
 			/// </summary>
-			public override object __n44d8890f883820620ec58307([System.Runtime.InteropServices.In] string FileName)
+			public override object CreateInstance([System.Runtime.InteropServices.In] string FileName)
 			{
 				return new TsiMemIniFile(FileName);
 			}

@@ -4,7 +4,7 @@ using Borland.Vcl.Classes;
 using Borland.Delphi.System;
 namespace raltaLia {
 public partial class TTestModeInfo
-  : MarshalByRefObject, __n25f2fd84ce619450d147d096
+  : MarshalByRefObject, ILanguageNotifier
 {
   /// <summary>
   /// Test mode starts off, widening by 100 percent with '*' as padding; these values must match the
@@ -111,7 +111,7 @@ public partial class TTestModeInfo
   /// Explicit interface members forward to the virtual versions so overrides in subclasses also
   /// take effect through the interface.
   /// </summary>
-  void __n25f2fd84ce619450d147d096.AssignTo(MarshalByRefObject Dest)
+  void ILanguageNotifier.AssignTo(MarshalByRefObject Dest)
   {
     AssignTo(Dest);
   }
@@ -121,7 +121,7 @@ public partial class TTestModeInfo
     TPersistentHelper.DefineProperties(this, Filer);
   }
 
-  void __n25f2fd84ce619450d147d096.DefineProperties(TFiler Filer)
+  void ILanguageNotifier.DefineProperties(TFiler Filer)
   {
     DefineProperties(Filer);
   }
@@ -131,7 +131,7 @@ public partial class TTestModeInfo
     return TPersistentHelper.GetOwner(this);
   }
 
-  MarshalByRefObject __n25f2fd84ce619450d147d096.GetOwner()
+  MarshalByRefObject ILanguageNotifier.GetOwner()
   {
     return GetOwner();
   }
@@ -156,7 +156,7 @@ public partial class TTestModeInfo
     TObjectHelper.Free(this);
   }
 
-  public __na21253d601aa31a4612b438b ClassType()
+  public ClassReference ClassType()
   {
     return TObjectHelper.ClassType(this);
   }
@@ -171,7 +171,7 @@ public partial class TTestModeInfo
     return TObjectHelper.ClassNameIs(Self, Name);
   }
 
-  public static __na21253d601aa31a4612b438b ClassParent(MetaTTestModeInfo Self)
+  public static ClassReference ClassParent(MetaTTestModeInfo Self)
   {
     return TObjectHelper.ClassParent(Self);
   }
@@ -181,7 +181,7 @@ public partial class TTestModeInfo
     return TObjectHelper.ClassInfo(Self);
   }
 
-  public static bool InheritsFrom(MetaTTestModeInfo Self, __na21253d601aa31a4612b438b AClass)
+  public static bool InheritsFrom(MetaTTestModeInfo Self, ClassReference AClass)
   {
     return TObjectHelper.InheritsFrom(Self, AClass);
   }
@@ -208,7 +208,7 @@ public partial class TTestModeInfo
   [CLSCompliant(false)]
   [System.Runtime.InteropServices.ComVisible(false)]
   public class MetaTTestModeInfo
-    : __na21253d601aa31a4612b438b
+    : ClassReference
   {
     public static MetaTTestModeInfo Instance;
     public MetaTTestModeInfo() { FInstanceTypeHandle = typeof(TTestModeInfo).TypeHandle;  }
@@ -217,7 +217,7 @@ public partial class TTestModeInfo
       Instance = new TTestModeInfo.MetaTTestModeInfo();
       System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TTestModeInfo).TypeHandle);
     }
-    public virtual Object __n44d8890f883820620ec58307()
+    public virtual Object CreateInstance()
     {
       return new TTestModeInfo();
     }

@@ -48,36 +48,36 @@ namespace raltaLia
                     // The owner's own caption is stored as entry 0, keyed by the owner's class
                     // name; it is applied only when TranslateOwner is set, the property is not
                     // listed in FSmartProps, and the owner publishes a string Caption.
-                    if (FCaptions.Count > 0 && TranslateOwner && FSmartProps.IndexOf(TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(TComponentHelper.get_Owner(this))) + ".Caption") < 0 && ObjectHasProperty(TComponentHelper.get_Owner(this), "Caption", "", (TTypeKinds)(int)(uint)DelphiUnit.__n6ffda8d2dab056e496fa4ef9((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0)))
+                    if (FCaptions.Count > 0 && TranslateOwner && FSmartProps.IndexOf(TObjectHelper.ClassName(DelphiUnit.as_TObject(TComponentHelper.get_Owner(this))) + ".Caption") < 0 && ObjectHasProperty(TComponentHelper.get_Owner(this), "Caption", "", (TTypeKinds)(int)(uint)DelphiUnit.SetExpand((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0)))
                     {
                         entry = FCaptions.get_Strings(0);
-                        if (CompareText(DelphiUnit.__n96faef23f3f411bd0cf79c45(entry, 1, AnsiPos(DelphiUnit.__n52585a4b315c98648166f32b((char)FLangDelim), entry) - 1), TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(TComponentHelper.get_Owner(this)))) == 0)
+                        if (CompareText(DelphiUnit.Copy(entry, 1, AnsiPos(DelphiUnit.Chr((char)FLangDelim), entry) - 1), TObjectHelper.ClassName(DelphiUnit.as_TObject(TComponentHelper.get_Owner(this)))) == 0)
                         {
                             translation = IntExtractTranslation(entry, FLangDelim, FActLang);
                             // In test mode a missing translation for any language above the first
                             // is replaced by a marker string, so untranslated text stays visible
                             // on screen.
-                            if (testState.TestMode && DelphiUnit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(entry, FLangDelim);
+                            if (testState.TestMode && DelphiUnit.CompareStr(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(entry, FLangDelim);
                             // With ttGetDefault an empty translation falls back to the text held
                             // at index 0 of the same list instead of leaving the property
                             // unchanged.
-                            if (DelphiUnit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault)
+                            if (DelphiUnit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault)
                                 translation = GetTextFromByIndex(FCaptions, 0, true );
-                            if (DelphiUnit.__n5c13c701d68c16d38d30a747(translation, "") != 0)
+                            if (DelphiUnit.CompareStr(translation, "") != 0)
                                 if (FOverrideActionsValues || !ObjectHasProperty(TComponentHelper.get_Owner(this), "Action", "", (TTypeKinds)(1 << (int)TTypeKind.tkClass)) || ((TControl)(object)TComponentHelper.get_Owner(this)).Action == null)
                                     SetObjectStrProperty(TComponentHelper.get_Owner(this), "Caption", translation);
                         }
                     }
-                    if (FHints.Count > 0 && TranslateOwner && FSmartProps.IndexOf(TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(TComponentHelper.get_Owner(this))) + ".Hint") < 0 && ObjectHasProperty(TComponentHelper.get_Owner(this), "Hint", "", (TTypeKinds)(int)(uint)DelphiUnit.__n6ffda8d2dab056e496fa4ef9((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0)))
+                    if (FHints.Count > 0 && TranslateOwner && FSmartProps.IndexOf(TObjectHelper.ClassName(DelphiUnit.as_TObject(TComponentHelper.get_Owner(this))) + ".Hint") < 0 && ObjectHasProperty(TComponentHelper.get_Owner(this), "Hint", "", (TTypeKinds)(int)(uint)DelphiUnit.SetExpand((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0)))
                     {
                         entry = FHints.get_Strings(0);
-                        if (AnsiCompareText(DelphiUnit.__n96faef23f3f411bd0cf79c45(entry, 1, AnsiPos(DelphiUnit.__n52585a4b315c98648166f32b((char)FLangDelim), entry) - 1), TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(TComponentHelper.get_Owner(this)))) == 0)
+                        if (AnsiCompareText(DelphiUnit.Copy(entry, 1, AnsiPos(DelphiUnit.Chr((char)FLangDelim), entry) - 1), TObjectHelper.ClassName(DelphiUnit.as_TObject(TComponentHelper.get_Owner(this)))) == 0)
                         {
                             translation = IntExtractTranslation(entry, FLangDelim, FActLang);
-                            if (testState.TestMode && DelphiUnit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(entry, FLangDelim);
-                            if (DelphiUnit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault)
+                            if (testState.TestMode && DelphiUnit.CompareStr(translation, "") == 0 && FActLang > 1) translation = CreateStrForTestMode(entry, FLangDelim);
+                            if (DelphiUnit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault)
                                 translation = GetTextFromByIndex(FHints, 0, true);
-                            if (DelphiUnit.__n5c13c701d68c16d38d30a747(translation, "") != 0)
+                            if (DelphiUnit.CompareStr(translation, "") != 0)
                                 if (FOverrideActionsValues || !ObjectHasProperty(TComponentHelper.get_Owner(this), "Action", "", (TTypeKinds)(1 << (int)TTypeKind.tkClass)) || ((TControl)(object)TComponentHelper.get_Owner(this)).Action == null)
                                     SetObjectStrProperty(TComponentHelper.get_Owner(this), "Hint", translation);
                         }
@@ -85,8 +85,8 @@ namespace raltaLia
                 }
                 catch (Exception ex)
                 {
-                    DelphiUnit.__n27183e02080b4dd4d85181a9 = ex;
-                    DelphiUnit.__n27183e02080b4dd4d85181a9 = null;
+                    DelphiUnit.E = ex;
+                    DelphiUnit.E = null;
                 }
                 // FPropForChange limits the pass to one list kind; -1 means all. Value 10 also
                 // selects fonts.
@@ -102,15 +102,15 @@ namespace raltaLia
                 // The owner's font is handled here separately because entry 0 of FFonts is keyed
                 // by the owner's class, not a component name; it is skipped when the owner has no
                 // TFont property.
-                if (FFonts.Count > 0 && TranslateOwner && FSmartProps.IndexOf(TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(TComponentHelper.get_Owner(this))) + ".Font") < 0 && ObjectHasProperty(TComponentHelper.get_Owner(this), "Font", "TFont", (TTypeKinds)(1 << (int)TTypeKind.tkClass)))
+                if (FFonts.Count > 0 && TranslateOwner && FSmartProps.IndexOf(TObjectHelper.ClassName(DelphiUnit.as_TObject(TComponentHelper.get_Owner(this))) + ".Font") < 0 && ObjectHasProperty(TComponentHelper.get_Owner(this), "Font", "TFont", (TTypeKinds)(1 << (int)TTypeKind.tkClass)))
                 {
                     entry = FFonts.get_Strings(0);
-                    if (AnsiCompareText(DelphiUnit.__n96faef23f3f411bd0cf79c45(entry, 1, AnsiPos(DelphiUnit.__n52585a4b315c98648166f32b((char)this.FLangDelim), entry) - 1), TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(TComponentHelper.get_Owner(this)))) == 0)
+                    if (AnsiCompareText(DelphiUnit.Copy(entry, 1, AnsiPos(DelphiUnit.Chr((char)this.FLangDelim), entry) - 1), TObjectHelper.ClassName(DelphiUnit.as_TObject(TComponentHelper.get_Owner(this)))) == 0)
                     {
                         translation = MemIni.Unit.ExtractTranslation(entry, FLangDelim, FActLang);
-                        if (DelphiUnit.__n5c13c701d68c16d38d30a747(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault)
+                        if (DelphiUnit.CompareStr(translation, "") == 0 && FTranslateType == TTranslateType.ttGetDefault)
                             translation = GetTextFromByIndex(FFonts, 0, true);
-                        if (DelphiUnit.__n5c13c701d68c16d38d30a747(translation, "") != 0)
+                        if (DelphiUnit.CompareStr(translation, "") != 0)
                         {
                             ownerFont = Unit.siGetObjectProp(TComponentHelper.get_Owner(this), TypInfo.Unit.GetPropInfo(TComponentHelper.get_Owner(this), "Font", new TTypeKinds())) as TFont;
                             ownerFont.Name = translation;
@@ -118,10 +118,10 @@ namespace raltaLia
                         // The charset name stored for the owner and active language is matched
                         // against CHARSETSTR; the value at the same position in CHARSETVALS is
                         // applied, and with no match the charset is left as it is.
-                        entry = GetStringValue(FCharSets, TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(TComponentHelper.get_Owner(this))), FActLang);
+                        entry = GetStringValue(FCharSets, TObjectHelper.ClassName(DelphiUnit.as_TObject(TComponentHelper.get_Owner(this))), FActLang);
                         charsetIndex = 1;
                         do {
-                            if (DelphiUnit.__n5c13c701d68c16d38d30a747(Unit.CHARSETSTR[charsetIndex-1], entry) == 0) {
+                            if (DelphiUnit.CompareStr(Unit.CHARSETSTR[charsetIndex-1], entry) == 0) {
                                 ownerFont = Unit.siGetObjectProp(TComponentHelper.get_Owner(this), TypInfo.Unit.GetPropInfo(TComponentHelper.get_Owner(this), "Font", new TTypeKinds())) as TFont;
                                 ownerFont.Charset = (TFontCharset)(int)Unit.CHARSETVALS[(charsetIndex-1)];
                                 break;
@@ -206,16 +206,16 @@ namespace raltaLia
             for (int i = 1; i <= 12; i++) MyLocales[11] = MyLocales[11] + ShortMonthNames[i - 1] + ",";
             // Removes the trailing comma left by the loop above, so twelve names give eleven
             // commas.
-            DelphiUnit.__n69a0037439630d3c9fbaef53(ref MyLocales[11], MyLocales[11].Length, 1);
+            DelphiUnit.Delete(ref MyLocales[11], MyLocales[11].Length, 1);
             MyLocales[12] = "";
             for (int i = 1; i <= 12; i++) MyLocales[12] = MyLocales[12] + LongMonthNames[i - 1] + ",";
-            DelphiUnit.__n69a0037439630d3c9fbaef53(ref MyLocales[12], MyLocales[12].Length, 1);
+            DelphiUnit.Delete(ref MyLocales[12], MyLocales[12].Length, 1);
             MyLocales[13] = "";
             for (int i = 1; i <= 7; i++) MyLocales[13] = MyLocales[13] + ShortDayNames[i - 1] + ",";
-            DelphiUnit.__n69a0037439630d3c9fbaef53(ref MyLocales[13], MyLocales[13].Length, 1);
+            DelphiUnit.Delete(ref MyLocales[13], MyLocales[13].Length, 1);
             MyLocales[14] = "";
             for (int i = 1; i <= 7; i++)  MyLocales[14] = MyLocales[14] + LongDayNames[i - 1] + ",";
-            DelphiUnit.__n69a0037439630d3c9fbaef53(ref MyLocales[14], MyLocales[14].Length, 1);
+            DelphiUnit.Delete(ref MyLocales[14], MyLocales[14].Length, 1);
             fOptions = 0;
             FNeedAllDlgs = false;
             FChangingCursor = Borland.Vcl.Controls.Unit.crNone;
@@ -225,7 +225,7 @@ namespace raltaLia
             FStringsTypes = new TStringList();
             // The first two AdditionalNames are registered as extra list kinds.
             for (int i = 1; i <= 2; i++)
-                FStringsTypes.Add(DelphiUnit.__n433a4fb8f6cf7cb9320e9275(Unit.AdditionalNames[i-1].Data));
+                FStringsTypes.Add(DelphiUnit.StringOf(Unit.AdditionalNames[i-1].Data));
             FSmartProps = new TStringList();
             FOnInher = false;
             FFixedLanguages = new TStringList();
@@ -300,8 +300,8 @@ namespace raltaLia
             if (Propty == TStringsType.stCollections) {
               for (i=0; i <= AStrings.Count-1; ++i)
                 {
-                  s = DelphiUnit.__n96faef23f3f411bd0cf79c45(AStrings.get_Strings(i),1, AnsiPos(DelphiUnit.__n52585a4b315c98648166f32b((char)FLangDelim),AStrings.get_Strings(i))-1);
-                  s = DelphiUnit.__n96faef23f3f411bd0cf79c45(s,1, AnsiPos(".",s)-1); if (TComponentHelper.FindComponent(TComponentHelper.get_Owner(this),s) == null)
+                  s = DelphiUnit.Copy(AStrings.get_Strings(i),1, AnsiPos(DelphiUnit.Chr((char)FLangDelim),AStrings.get_Strings(i))-1);
+                  s = DelphiUnit.Copy(s,1, AnsiPos(".",s)-1); if (TComponentHelper.FindComponent(TComponentHelper.get_Owner(this),s) == null)
                     {
                       FTmpStrings.Add(AStrings.get_Strings(i));
                       // Deleting shifts later entries down, so the index is stepped back to
@@ -309,23 +309,23 @@ namespace raltaLia
                       // rather than being lost.
                       AStrings.Delete(i); --i;
                     } else {
-                      s = DelphiUnit.__n96faef23f3f411bd0cf79c45(AStrings.get_Strings(i),1, AnsiPos(DelphiUnit.__n52585a4b315c98648166f32b((char)FLangDelim),AStrings.get_Strings(i))-1);
-                      string p = DelphiUnit.__n96faef23f3f411bd0cf79c45(s,1, AnsiPos(".",s)-1);
-                      s = DelphiUnit.__n96faef23f3f411bd0cf79c45(s,AnsiPos(".",s)+1, int.MaxValue);
+                      s = DelphiUnit.Copy(AStrings.get_Strings(i),1, AnsiPos(DelphiUnit.Chr((char)FLangDelim),AStrings.get_Strings(i))-1);
+                      string p = DelphiUnit.Copy(s,1, AnsiPos(".",s)-1);
+                      s = DelphiUnit.Copy(s,AnsiPos(".",s)+1, int.MaxValue);
                       v = false;
                       // A key of the form "Comp.Properties.Coll[n]..." addresses a collection on
                       // the component's Properties object, so the "Properties." prefix is stripped
                       // and v records that the lookup must go one object deeper.
-                      if (AnsiPos("Properties.",s) != 1) s = DelphiUnit.__n96faef23f3f411bd0cf79c45(s,1, AnsiPos(".",s)-1);
+                      if (AnsiPos("Properties.",s) != 1) s = DelphiUnit.Copy(s,1, AnsiPos(".",s)-1);
                       else {
                           v = true;
-                          DelphiUnit.__n69a0037439630d3c9fbaef53(ref s,1,DelphiUnit.Pos(".",s));
-                          s = DelphiUnit.__n96faef23f3f411bd0cf79c45(s,1, DelphiUnit.Pos(".",s)-1);
+                          DelphiUnit.Delete(ref s,1,DelphiUnit.Pos(".",s));
+                          s = DelphiUnit.Copy(s,1, DelphiUnit.Pos(".",s)-1);
                       }
                       // The number between the brackets is the item index, e.g. "Columns[3]" gives
                       // k = 3 and s becomes "Columns".
-                      k = StrToInt(DelphiUnit.__n96faef23f3f411bd0cf79c45(s,AnsiPos("[",s)+1, (s?.Length ?? 0)-AnsiPos("[",s)-1));
-                      s = DelphiUnit.__n96faef23f3f411bd0cf79c45(s,1, AnsiPos("[",s)-1);
+                      k = StrToInt(DelphiUnit.Copy(s,AnsiPos("[",s)+1, (s?.Length ?? 0)-AnsiPos("[",s)-1));
+                      s = DelphiUnit.Copy(s,1, AnsiPos("[",s)-1);
                       object o;
                       if (!v) {
                         o = TComponentHelper.FindComponent(TComponentHelper.get_Owner(this),p); props = new TsiPropInfoList(o, (TTypeKinds)261886);
@@ -337,7 +337,7 @@ namespace raltaLia
                       }
                       try {
                         for (j=0; j <= props.Count-1; ++j)
-                            if (DelphiUnit.__n5c13c701d68c16d38d30a747(props[j].Name,s) == 0 && (Unit.siGetObjectProp(o,props[j]) is TCollection) )
+                            if (DelphiUnit.CompareStr(props[j].Name,s) == 0 && (Unit.siGetObjectProp(o,props[j]) is TCollection) )
                             {
                               // Entries whose index is at or past the collection's current Count
                               // refer to items that no longer exist and are moved out; an index
@@ -361,10 +361,10 @@ namespace raltaLia
               if ((byte)(Propty)<2 || Propty == TStringsType.stFonts || Propty == TStringsType.stCharSets) j = 1; else j = 0;
               if (j == 1) switch (Propty) {
                 case TStringsType.stCaptions:
-                  if (!ObjectHasProperty(TComponentHelper.get_Owner(this) ,"Caption","", (TTypeKinds)(int)(uint)DelphiUnit.__n6ffda8d2dab056e496fa4ef9((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0))) --j;
+                  if (!ObjectHasProperty(TComponentHelper.get_Owner(this) ,"Caption","", (TTypeKinds)(int)(uint)DelphiUnit.SetExpand((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0))) --j;
                   break;
                 case TStringsType.stHints:
-                  if (!ObjectHasProperty(TComponentHelper.get_Owner(this) ,"Hint","", (TTypeKinds)(int)(uint)DelphiUnit.__n6ffda8d2dab056e496fa4ef9((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0))) --j;
+                  if (!ObjectHasProperty(TComponentHelper.get_Owner(this) ,"Hint","", (TTypeKinds)(int)(uint)DelphiUnit.SetExpand((ulong)(uint)Unit.tkStrings, 4, 0, 4, 0))) --j;
                   break;
                 case TStringsType.stFonts:
                 case TStringsType.stCharSets:
@@ -380,28 +380,28 @@ namespace raltaLia
                   case TStringsType.stOtherStrings:
                   case TStringsType.stCollections:
                   case TStringsType.stListView_TreeView_Items:
-                      s = DelphiUnit.__n96faef23f3f411bd0cf79c45(AStrings.get_Strings(j),1, AnsiPos(DelphiUnit.__n52585a4b315c98648166f32b((char)FLangDelim),AStrings.get_Strings(j))-1);
-                      s = DelphiUnit.__n96faef23f3f411bd0cf79c45(s,1, AnsiPos(".",s)-1);
+                      s = DelphiUnit.Copy(AStrings.get_Strings(j),1, AnsiPos(DelphiUnit.Chr((char)FLangDelim),AStrings.get_Strings(j))-1);
+                      s = DelphiUnit.Copy(s,1, AnsiPos(".",s)-1);
                       // For these kinds the key is "Component.Sub..."; an entry is kept when its
                       // first part is either the owner's class name or a component the owner still
                       // holds.
-                      if (DelphiUnit.__n5c13c701d68c16d38d30a747(TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(AOwner)),s) == 0 || TComponentHelper.FindComponent(AOwner,s) != null) break;
+                      if (DelphiUnit.CompareStr(TObjectHelper.ClassName(DelphiUnit.as_TObject(AOwner)),s) == 0 || TComponentHelper.FindComponent(AOwner,s) != null) break;
                       FTmpStrings.Add(AStrings.get_Strings(j));
                       AStrings.Delete(j);
                       continue;
-                  default: if (TComponentHelper.FindComponent(AOwner,DelphiUnit.__n96faef23f3f411bd0cf79c45(AStrings.get_Strings(j),1, AnsiPos(DelphiUnit.__n52585a4b315c98648166f32b((char)FLangDelim),AStrings.get_Strings(j))-1)) == null){
+                  default: if (TComponentHelper.FindComponent(AOwner,DelphiUnit.Copy(AStrings.get_Strings(j),1, AnsiPos(DelphiUnit.Chr((char)FLangDelim),AStrings.get_Strings(j))-1)) == null){
                             FTmpStrings.Add(AStrings.get_Strings(j));
                             AStrings.Delete(j);
                             continue;
                           }
                       break;
                 } //case
-                TComponent oo = (TComponentHelper.FindComponent(AOwner,DelphiUnit.__n96faef23f3f411bd0cf79c45(AStrings.get_Strings(j),1, AnsiPos(DelphiUnit.__n52585a4b315c98648166f32b((char)FLangDelim),AStrings.get_Strings(j))-1)));
+                TComponent oo = (TComponentHelper.FindComponent(AOwner,DelphiUnit.Copy(AStrings.get_Strings(j),1, AnsiPos(DelphiUnit.Chr((char)FLangDelim),AStrings.get_Strings(j))-1)));
                 // Unless FOverrideActionsValues is set, captions and hints of controls linked to
                 // an action are dropped, since the action supplies those values and a stored
                 // translation would contradict it.
                 if ((byte)Propty < 2 /*is a caption or Hint*/ && !FOverrideActionsValues)
-                  if (oo is TControl && (object)((oo as TControl)).Action != null || TypInfo.Unit.GetPropInfo(TObjectHelper.ClassInfo(DelphiUnit.__nef0726f7190bd53527b35cfc(oo)),"Action") != null && Unit.siGetObjectProp(oo,TypInfo.Unit.GetPropInfo(TObjectHelper.ClassInfo(DelphiUnit.__nef0726f7190bd53527b35cfc(oo)),"Action")) is TComponent) {
+                  if (oo is TControl && (object)((oo as TControl)).Action != null || TypInfo.Unit.GetPropInfo(TObjectHelper.ClassInfo(DelphiUnit.as_TObject(oo)),"Action") != null && Unit.siGetObjectProp(oo,TypInfo.Unit.GetPropInfo(TObjectHelper.ClassInfo(DelphiUnit.as_TObject(oo)),"Action")) is TComponent) {
                     AStrings.Delete(j);
                     continue;
                   }
@@ -416,7 +416,7 @@ namespace raltaLia
             // The enum name without its two-letter "st" prefix is the name of the published list
             // property, e.g. stCaptions gives "Captions"; null is returned when no such property
             // exists.
-            string oo = DelphiUnit.__n96faef23f3f411bd0cf79c45(TypInfo.Unit.GetEnumName(typeof(TStringsType),(sbyte)(byte)(PropType)), 3, int.MaxValue);
+            string oo = DelphiUnit.Copy(TypInfo.Unit.GetEnumName(typeof(TStringsType),(sbyte)(byte)(PropType)), 3, int.MaxValue);
             props = new TsiPropInfoList(this, (TTypeKinds)261886);
             try {
               s = null;
@@ -438,7 +438,7 @@ namespace raltaLia
 
             for (stringsType = TStringsType.stCaptions ; stringsType != TStringsType.stCount ; ++stringsType)
             {
-                string typeName = DelphiUnit.__n96faef23f3f411bd0cf79c45(TypInfo.Unit.GetEnumName(typeof(TStringsType), (sbyte)(byte)stringsType), 3, int.MaxValue);
+                string typeName = DelphiUnit.Copy(TypInfo.Unit.GetEnumName(typeof(TStringsType), (sbyte)(byte)stringsType), 3, int.MaxValue);
                 if (CompareText(typeName, AName) == 0)
                 {
                     result = GetPropListByType(stringsType);

@@ -18,7 +18,7 @@ namespace raltaLia
 		/// per language. Any exception ends the pass silently, so rows added before the failure
 		/// stay and later components are not processed.
 		/// </summary>
-		private static void dm([In]TsiCustomLang Self, Borland.Vcl.Classes.TStrings AStrings, TStringsType Propty)
+		private static void ProcessStrings([In]TsiCustomLang Self, Borland.Vcl.Classes.TStrings AStrings, TStringsType Propty)
 		{
 			string OldVal = "";
 			try
@@ -121,13 +121,13 @@ namespace raltaLia
 												}
 												if (!Handled)
 												{
-													c = dl(Self, OldVal);
+													c = RetComp(Self, OldVal);
 													if (!String.IsNullOrEmpty(c))
 													{
-														// The value that dl returns is used only from its
+														// The value that RetComp returns is used only from its
 														// first delimiter onward. The ident of the current
 														// property is put in front, so the row gets this
-														// property's ident and the language columns that dl
+														// property's ident and the language columns that RetComp
 														// supplied.
 														c = IdentTag + (char) Self.FLangDelim + c.Substring(Borland.Delphi.System.Unit.Pos(((char) Self.FLangDelim).ToString(), c));
 														AStrings.Add(c);
@@ -182,7 +182,7 @@ namespace raltaLia
 													}
 													if (!Handled)
 													{
-														c = dl(Self, OldVal);
+														c = RetComp(Self, OldVal);
 														if (!String.IsNullOrEmpty(c))
 														{
 															c = IdentTag + (char) Self.FLangDelim + c.Substring(Borland.Delphi.System.Unit.Pos(((char) Self.FLangDelim).ToString(), c));
@@ -234,7 +234,7 @@ namespace raltaLia
 															}
 															if (!Handled)
 															{
-																c = dl(Self, OldVal);
+																c = RetComp(Self, OldVal);
 																if (!String.IsNullOrEmpty(c))
 																{
 																	c = IdentTag + (char) Self.FLangDelim + c.Substring(Borland.Delphi.System.Unit.Pos(((char) Self.FLangDelim).ToString(), c));
@@ -320,7 +320,7 @@ namespace raltaLia
 													}
 													if (!Handled)
 													{
-														c = dl(Self, OldVal);
+														c = RetComp(Self, OldVal);
 														if (!String.IsNullOrEmpty(c))
 														{
 															c = IdentTag + (char) Self.FLangDelim + c.Substring(Borland.Delphi.System.Unit.Pos(((char) Self.FLangDelim).ToString(), c));
@@ -480,7 +480,7 @@ namespace raltaLia
 									}
 									if (Found == -1)
 									{
-										IdentTag = dl(Self, OldVal);
+										IdentTag = RetComp(Self, OldVal);
 										if (!String.IsNullOrEmpty(IdentTag))
 										{
 											if (Propty == TStringsType.stMultiLines)
@@ -489,7 +489,7 @@ namespace raltaLia
 											{
 												if ((Propty == TStringsType.stFonts) && !Self.NotHandledProperty(TComponentHelper.get_Name(Comp), "Charset"))
 												{
-													// When dl supplies a font row, matching charset rows
+													// When RetComp supplies a font row, matching charset rows
 													// are built one language at a time. GetTextFrom
 													// reads the active language, so FActLang is stepped
 													// through each language and then put back.
@@ -498,7 +498,7 @@ namespace raltaLia
 													for (l = 1; l <= Self.FNumLang; l++)
 													{
 														Self.FActLang = l;
-														// The charsets are looked up by the ident that dl
+														// The charsets are looked up by the ident that RetComp
 														// returned, the part before its first delimiter.
 														// They are copied under this component's name.
 														OldVal = OldVal + Self.GetTextFrom(Self.FCharSets, IdentTag.Substring(0, Math.Max(Borland.Delphi.System.Unit.Pos(((char) Self.FLangDelim).ToString(), IdentTag) - 1, 0)), false) + (char) Self.FLangDelim;
@@ -631,7 +631,7 @@ namespace raltaLia
 										}
 										if (!Handled)
 										{
-											IdentTag = dl(Self, OldVal);
+											IdentTag = RetComp(Self, OldVal);
 											if (!String.IsNullOrEmpty(IdentTag))
 											{
 												IdentTag = CompName + "." + plist[j].Name + (char) Self.FLangDelim + IdentTag.Substring(Borland.Delphi.System.Unit.Pos(((char) Self.FLangDelim).ToString(), IdentTag));
@@ -694,7 +694,7 @@ namespace raltaLia
 												}
 												if (!Handled)
 												{
-													IdentTag = dl(Self, OldVal);
+													IdentTag = RetComp(Self, OldVal);
 													if (!String.IsNullOrEmpty(IdentTag))
 													{
 														IdentTag = CompName + "." + plist[j].Name + "." + plist2[l].Name + (char) Self.FLangDelim + IdentTag.Substring(Borland.Delphi.System.Unit.Pos(((char) Self.FLangDelim).ToString(), IdentTag));

@@ -183,7 +183,7 @@ namespace raltaLia
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0 && Equals(AStrings, FStrings))
             {
                 if (FRaiseExc && FStringsColl.GetIDIndex(TextID) == -1)
-                    throw ELanguageError.CreateFmt(ELanguageError.LanguageErrorFactory.languageErrorSingleton, DelphiUnit.__n1ed976cf218efd4876055e6d(typeof(Unit), "raltaLia:SStringNotFound"), new object[] { TextID });
+                    throw ELanguageError.CreateFmt(ELanguageError.LanguageErrorFactory.languageErrorSingleton, DelphiUnit.LoadResString(typeof(Unit), "raltaLia:SStringNotFound"), new object[] { TextID });
                 Result = FStringsColl.GetTranslationByID(TextID, FActLang);
                 // In test mode a missing translation for a non-default language is filled in from
                 // the default language text, so untranslated items show up on screen. This runs
@@ -223,7 +223,7 @@ namespace raltaLia
                 }
                 else if (FRaiseExc)
                 {
-                    throw ELanguageError.CreateFmt(ELanguageError.LanguageErrorFactory.languageErrorSingleton, DelphiUnit.__n1ed976cf218efd4876055e6d(typeof(Unit), "raltaLia:SStringNotFound"), new object[] { TextID });
+                    throw ELanguageError.CreateFmt(ELanguageError.LanguageErrorFactory.languageErrorSingleton, DelphiUnit.LoadResString(typeof(Unit), "raltaLia:SStringNotFound"), new object[] { TextID });
                 }
             }
             return Result;
@@ -313,7 +313,7 @@ namespace raltaLia
                     MakeNotification(FCharSets, C, TOperation.opRemove, TStringsType.stFonts);
                     MakeNotification(FCollections, C, TOperation.opRemove, TStringsType.stCollections);
                 }
-                else if (FDoNotList[i] == TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(owner)))
+                else if (FDoNotList[i] == TObjectHelper.ClassName(DelphiUnit.as_TObject(owner)))
                 {
                     MakeNotification(FCaptions, owner, TOperation.opRemove, TStringsType.stCaptions);
                     MakeNotification(FHints, owner, TOperation.opRemove, TStringsType.stHints);
@@ -435,7 +435,7 @@ namespace raltaLia
                         }
                         System.ComponentModel.Component owner = TComponentHelper.get_Owner(this);
                         string ownerName = TComponentHelper.get_Name(owner);
-                        string ownerClassName = TObjectHelper.ClassName(DelphiUnit.__nef0726f7190bd53527b35cfc(owner));
+                        string ownerClassName = TObjectHelper.ClassName(DelphiUnit.as_TObject(owner));
                         // Only keys prefixed by the owner's name or class name followed by "."
                         // belong to this form. That prefix and the dot are then stripped. The test
                         // ignores case, but ifd checks the name prefix with case kept, so a name

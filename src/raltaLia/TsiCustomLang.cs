@@ -64,7 +64,7 @@ namespace raltaLia
 					int index = 12;
 					do
 					{
-						this.FSystem.Add(Unit.LocalesNames[index - 1] + Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b((char)this.FLangDelim) + MyLocales[index - 1] + Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b((char)this.FLangDelim));
+						this.FSystem.Add(Unit.LocalesNames[index - 1] + Borland.Delphi.System.Unit.Chr((char)this.FLangDelim) + MyLocales[index - 1] + Borland.Delphi.System.Unit.Chr((char)this.FLangDelim));
 						index++;
 					}
 					while (index != 16);
@@ -99,13 +99,13 @@ namespace raltaLia
 							// equals the owner's class name the owner itself is linked, otherwise
 							// a component of that name is looked up on the owner and, if none is
 							// found, the entry is freed.
-							if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(this.FExtendedTranslations[index].Identifier, 1, Borland.Delphi.System.Unit.Pos(".", this.FExtendedTranslations[index].Identifier) - 1), TObjectHelper.ClassName(Borland.Delphi.System.Unit.__nef0726f7190bd53527b35cfc((object)TComponentHelper.get_Owner(this)))) == 0)
+							if (Borland.Delphi.System.Unit.CompareStr(Borland.Delphi.System.Unit.Copy(this.FExtendedTranslations[index].Identifier, 1, Borland.Delphi.System.Unit.Pos(".", this.FExtendedTranslations[index].Identifier) - 1), TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject((object)TComponentHelper.get_Owner(this)))) == 0)
 							{
 								this.FExtendedTranslations[index].RelComponent = TComponentHelper.get_Owner(this);
 							}
 							else
 							{
-								Component component = TComponentHelper.FindComponent(TComponentHelper.get_Owner(this), Borland.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(this.FExtendedTranslations[index].Identifier, 1, Borland.Delphi.System.Unit.Pos(".", this.FExtendedTranslations[index].Identifier) - 1));
+								Component component = TComponentHelper.FindComponent(TComponentHelper.get_Owner(this), Borland.Delphi.System.Unit.Copy(this.FExtendedTranslations[index].Identifier, 1, Borland.Delphi.System.Unit.Pos(".", this.FExtendedTranslations[index].Identifier) - 1));
 								if (component == null)
 								{
 									this.FExtendedTranslations[index].Free();
@@ -143,13 +143,13 @@ namespace raltaLia
 					}
 					else
 					{
-						string translation = Unit.ExtractWord(this.FActLang, this.FExtendedTranslations[index].Values, Borland.Delphi.System.Unit.__ndd0bc984e99de013e47bfd4b(Borland.Delphi.System.Unit.__n60146a5443088038c964edc9((int)this.FLangDelim, 32), 32, 0, 32, 0));
+						string translation = Unit.ExtractWord(this.FActLang, this.FExtendedTranslations[index].Values, Borland.Delphi.System.Unit.SetExpand(Borland.Delphi.System.Unit.SetElem((int)this.FLangDelim, 32), 32, 0, 32, 0));
 						string currentValue = this.GetPropValueByPath(this.FExtendedTranslations[index].Identifier);
 						// Only when the live property value differs from the stored translation
 						// for the active language is the record rebuilt: the active slot takes the
 						// live value and every other language keeps its own text, each followed by
 						// the delimiter.
-						if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(currentValue, translation) != 0)
+						if (Borland.Delphi.System.Unit.CompareStr(currentValue, translation) != 0)
 						{
 							translation = "";
 							int i = 1;
@@ -162,11 +162,11 @@ namespace raltaLia
 								{
 									if (lang == this.FActLang)
 									{
-										translation = translation + currentValue + Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b((char)this.FLangDelim);
+										translation = translation + currentValue + Borland.Delphi.System.Unit.Chr((char)this.FLangDelim);
 									}
 									else
 									{
-										translation = translation + Unit.ExtractWord(lang, this.FExtendedTranslations[index].FValues, Borland.Delphi.System.Unit.__ndd0bc984e99de013e47bfd4b(Borland.Delphi.System.Unit.__n60146a5443088038c964edc9((int)this.FLangDelim, 32), 32, 0, 32, 0)) + Borland.Delphi.System.Unit.__n52585a4b315c98648166f32b((char)this.FLangDelim);
+										translation = translation + Unit.ExtractWord(lang, this.FExtendedTranslations[index].FValues, Borland.Delphi.System.Unit.SetExpand(Borland.Delphi.System.Unit.SetElem((int)this.FLangDelim, 32), 32, 0, 32, 0)) + Borland.Delphi.System.Unit.Chr((char)this.FLangDelim);
 									}
 									lang++;
 								}
@@ -186,11 +186,11 @@ namespace raltaLia
 			// Stays DEFAULT_CHARSET when the stored name matches none of the 19 known charset
 			// names.
 			this.CurrentCharset = TFontCharset.DEFAULT_CHARSET;
-			string charsetName = this.GetStringValue(this.FCharSets, TObjectHelper.ClassName(Borland.Delphi.System.Unit.__nef0726f7190bd53527b35cfc((object)TComponentHelper.get_Owner(this))), this.FActLang);
+			string charsetName = this.GetStringValue(this.FCharSets, TObjectHelper.ClassName(Borland.Delphi.System.Unit.as_TObject((object)TComponentHelper.get_Owner(this))), this.FActLang);
 			int index = 1;
 			do
 			{
-				if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(Unit.CHARSETSTR[index - 1], charsetName) == 0)
+				if (Borland.Delphi.System.Unit.CompareStr(Unit.CHARSETSTR[index - 1], charsetName) == 0)
 				{
 					this.CurrentCharset = (TFontCharset)Unit.CHARSETVALS[index - 1];
 					break;
@@ -205,7 +205,7 @@ namespace raltaLia
 			string translation = MemIni.Unit.ExtractTranslation(AStrRec, ADelim, ALangID);
 			// With the default-language option on, an empty translation is replaced by the default
 			// language's text, unless the requested language already is the default.
-			if (this.FUseDefaultLanguage && Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(translation, Borland.Vcl.SysUtils.Unit.EmptyStr) == 0 && ALangID != this.FDefaultLanguage)
+			if (this.FUseDefaultLanguage && Borland.Delphi.System.Unit.CompareStr(translation, Borland.Vcl.SysUtils.Unit.EmptyStr) == 0 && ALangID != this.FDefaultLanguage)
 			{
 				translation = MemIni.Unit.ExtractTranslation(AStrRec, ADelim, this.FDefaultLanguage);
 			}

@@ -30,7 +30,7 @@ public partial class TsiExtendedItems
     return FOwner;
   }
 
-  public TsiExtendedItems(TsiExtendedItem.ai ItemClass, System.ComponentModel.Component AOwner)
+  public TsiExtendedItems(TsiExtendedItem.ExtendedItemFactory ItemClass, System.ComponentModel.Component AOwner)
     : base(ItemClass)
   {
     FOwner = AOwner;
@@ -84,10 +84,10 @@ public partial class TsiExtendedItems
   [CLSCompliant(false)]
   [System.Runtime.InteropServices.ComVisible(false)]
   public class MetaTsiExtendedItems
-    : TCollection.__n9b6f30f05d18bef4c68d63d9
+    : TCollection.CollectionClass
   {
     public static MetaTsiExtendedItems Instance;
-    public MetaTsiExtendedItems() { FInstanceTypeHandle = typeof(TsiExtendedItems).TypeHandle; FClassParent = TCollection.__n9b6f30f05d18bef4c68d63d9.__nb235c1e93c71e7796b98d39c;  }
+    public MetaTsiExtendedItems() { FInstanceTypeHandle = typeof(TsiExtendedItems).TypeHandle; FClassParent = TCollection.CollectionClass.Instance;  }
     static MetaTsiExtendedItems()
     {
       // The singleton is created before the instance class constructor runs, so that constructor
@@ -95,7 +95,7 @@ public partial class TsiExtendedItems
       Instance = new TsiExtendedItems.MetaTsiExtendedItems();
       System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TsiExtendedItems).TypeHandle);
     }
-    public override Object __n44d8890f883820620ec58307(TsiExtendedItem.ai ItemClass, System.ComponentModel.Component AOwner)
+    public override Object CreateInstance(TsiExtendedItem.ExtendedItemFactory ItemClass, System.ComponentModel.Component AOwner)
     {
       return new TsiExtendedItems(ItemClass, AOwner);
     }

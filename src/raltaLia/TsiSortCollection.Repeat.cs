@@ -54,23 +54,23 @@ public class TsiSortCollection
     }
   }
 
-  public TsiSortCollection(TCollectionItem.__n60825413b35711fca7359582 ItemClass)
+  public TsiSortCollection(TCollectionItem.CollectionItemClass ItemClass)
     : base(ItemClass)
   {
   }
   [CLSCompliant(false)]
   [System.Runtime.InteropServices.ComVisible(false)]
   public class MetaTsiSortCollection
-    : TCollection.__n9b6f30f05d18bef4c68d63d9
+    : TCollection.CollectionClass
   {
     public static MetaTsiSortCollection Instance;
-    public MetaTsiSortCollection() { FInstanceTypeHandle = typeof(TsiSortCollection).TypeHandle; FClassParent = TCollection.__n9b6f30f05d18bef4c68d63d9.__nb235c1e93c71e7796b98d39c;  }
+    public MetaTsiSortCollection() { FInstanceTypeHandle = typeof(TsiSortCollection).TypeHandle; FClassParent = TCollection.CollectionClass.Instance;  }
     static MetaTsiSortCollection()
     {
       Instance = new TsiSortCollection.MetaTsiSortCollection();
       System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TsiSortCollection).TypeHandle);
     }
-    public override Object __n44d8890f883820620ec58307(TCollectionItem.__n60825413b35711fca7359582 ItemClass)
+    public override Object CreateInstance(TCollectionItem.CollectionItemClass ItemClass)
     {
       return new TsiSortCollection(ItemClass);
     }

@@ -91,10 +91,10 @@ namespace raltaLia
         {
             TsiCustomLang Lang;
             string Text = S;
-            if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(S, "") == 0)
+            if (Borland.Delphi.System.Unit.CompareStr(S, "") == 0)
             {
                 Lang = Self.FOwner as TsiCustomLang;
-                if ((Lang != null) && (Lang.FLangDispatcher != null) && (Lang.FLangDispatcher.TestModeInfo.Active && (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(Text, "") == 0)) && (Context.RetLang > 1))
+                if ((Lang != null) && (Lang.FLangDispatcher != null) && (Lang.FLangDispatcher.TestModeInfo.Active && (Borland.Delphi.System.Unit.CompareStr(Text, "") == 0)) && (Context.RetLang > 1))
                 {
                     Text = Lang.CreateTestFromString(Self[AIndex].Values[0]);
                 }
@@ -308,12 +308,12 @@ namespace raltaLia
             public StringsCollectionClass()
             {
                 base.FInstanceTypeHandle = typeof(TsiStringsCollection).TypeHandle;
-                base.FClassParent = TsiSortCollection.SortCollectionClass.eu;
+                base.FClassParent = TsiSortCollection.SortCollectionClass.Instance;
             }
 
             static StringsCollectionClass()
             {
-                et = new StringsCollectionClass();
+                Instance = new StringsCollectionClass();
                 global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TsiStringsCollection).TypeHandle);
             }
 
