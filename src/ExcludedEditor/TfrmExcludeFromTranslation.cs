@@ -413,7 +413,7 @@ namespace ExcludedEditor
                 if (pcExcluded.ActivePage == TabSheet2 && N > - 1)
                 {
                     // MessageDlg returns 6 for Yes; any other answer cancels the add.
-                    if (MessageDlg( Format("Adding this property will clear \"%s\" property! Continue?", new [] {Unit.RedArrayNames[N]}), TMsgDlgType.mtWarning, TMsgDlgButtons.mbYes | TMsgDlgButtons.mbNo, 0) != 6)
+                    if (MessageDlg( Format("Adding this property will clear \"%s\" property! Continue?", new [] {Unit.RedArrayNames[N]}), TMsgDlgType.mtWarning, TMsgDlgButtons.mbYes | TMsgDlgButtons.mbNo, 0) != Borland.Vcl.Controls.Unit.mrYes)
                     {
                         return;
                     }

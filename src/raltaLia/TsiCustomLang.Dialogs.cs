@@ -422,8 +422,8 @@ namespace raltaLia
 					Borland.Vcl.TypInfo.Unit.SetOrdProp(CancelButton, prfn, 1);
 				CancelButton.SetBounds(Form.ClientWidth / 2 + 4, ButtonTop, ButtonWidth, ButtonHeight);
 				Form.ClientHeight = CancelButton.Top + CancelButton.Height + 13;
-				// Only OK (mrOk = 1) copies the edited text back into Value.
-				if (Form.ShowModal() == 1)
+				// Only OK copies the edited text back into Value.
+				if (Form.ShowModal() == Borland.Vcl.Controls.Unit.mrOk)
 				{
 					prfn = Borland.Vcl.TypInfo.Unit.GetPropInfo(Edit.GetType(), "Text");
 					if (prfn != null)

@@ -33,7 +33,7 @@ namespace raltaLia {
                 // The busy cursor is only set when the screen shows the default cursor, and never
                 // at design time. savedCursor stays -1 otherwise, so the finally block restores
                 // only a cursor that was actually replaced.
-                if ((int)this.FChangingCursor != -1 && Borland.Vcl.Forms.Unit.Screen.Cursor == (Borland.Vcl.Controls.TCursor)0 && (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) == 0) {
+                if ((int)this.FChangingCursor != -1 && Borland.Vcl.Forms.Unit.Screen.Cursor == Borland.Vcl.Controls.TCursor.crDefault && (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) == 0) {
                     savedCursor = Borland.Vcl.Forms.Unit.Screen.Cursor;
                     Borland.Vcl.Forms.Unit.Screen.Cursor = this.FChangingCursor;
                 }

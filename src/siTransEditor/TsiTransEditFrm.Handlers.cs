@@ -41,7 +41,7 @@ namespace siTransEditor {
         }
 
         public void miFontClick(object Sender) {
-            if (_deffonts.Unit.DefFontsDlg(_deffonts.Unit.DefFontsList) == (TModalResult)1) Grid1.Repaint(); // mrOk
+            if (_deffonts.Unit.DefFontsDlg(_deffonts.Unit.DefFontsList) == TModalResult.mrOk) Grid1.Repaint();
         }
 
         public void miLanguagesClick(object Sender) {
@@ -117,7 +117,7 @@ namespace siTransEditor {
                 if (FCurrentProperty == TStringsType.stFonts) PropName = "Font Name";
                 else PropName = "Charset";
                 if (Dialogs.Unit.MessageDlg(SysUtils.Unit.Format(siLangRT1.GetTextOrDefault("STR_57"), new object[] { PropName }),
-                        TMsgDlgType.mtWarning, (TMsgDlgButtons)3 /* mbYes, mbNo */, 0) == 6 /* mrYes */) {
+                        TMsgDlgType.mtWarning, TMsgDlgButtons.mbYes | TMsgDlgButtons.mbNo, 0) == Borland.Vcl.Controls.Unit.mrYes) {
                     // Copies the row 1 value of the current column into rows 2 to RowCount - 1.
                     // The popup enables this command only when row 1 is selected.
                     for (Int32 I = 2, LastIdx = Grid1.RowCount - 1; I <= LastIdx; I++) {
@@ -150,7 +150,7 @@ namespace siTransEditor {
                         if (!Matched) {
                             String Msg = siLangRT1.GetTextOrDefault("STR_68") + "\r\n\r\n" + "\"%s\"" + "\r\n\r\n" + siLangRT1.GetTextOrDefault("STR_70");
                             if (siLangRT1.MessageDlg(SysUtils.Unit.Format(Msg, new object[] { Grid1.get_Cells(0, Row), BaseText }),
-                                    TMsgDlgType.mtWarning, (TMsgDlgButtons)80 /* mbAbort, mbIgnore */, 0, TMsgDlgBtn.mbOK, TMsgDlgBtn.mbCancel) != 5 /* mrIgnore */) {
+                                    TMsgDlgType.mtWarning, TMsgDlgButtons.mbAbort | TMsgDlgButtons.mbIgnore, 0, TMsgDlgBtn.mbOK, TMsgDlgBtn.mbCancel) != Borland.Vcl.Controls.Unit.mrIgnore) {
                                 Grid1.Row = Row;
                                 Grid1.TopRow = Row;
                                 return;
@@ -162,11 +162,11 @@ namespace siTransEditor {
                         }
                     }
                     if (HasMismatches)
-                        siLangRT1.MessageDlg(siLangRT1.GetTextOrDefault("STR_71"), TMsgDlgType.mtWarning, (TMsgDlgButtons)4 /* mbOK */, 0, TMsgDlgBtn.mbOK, TMsgDlgBtn.mbCancel);
+                        siLangRT1.MessageDlg(siLangRT1.GetTextOrDefault("STR_71"), TMsgDlgType.mtWarning, TMsgDlgButtons.mbOK, 0, TMsgDlgBtn.mbOK, TMsgDlgBtn.mbCancel);
                     else
-                        siLangRT1.MessageDlg(siLangRT1.GetTextOrDefault("STR_72"), TMsgDlgType.mtInformation, (TMsgDlgButtons)4 /* mbOK */, 0, TMsgDlgBtn.mbOK, TMsgDlgBtn.mbCancel);
+                        siLangRT1.MessageDlg(siLangRT1.GetTextOrDefault("STR_72"), TMsgDlgType.mtInformation, TMsgDlgButtons.mbOK, 0, TMsgDlgBtn.mbOK, TMsgDlgBtn.mbCancel);
                 } finally {
-                    Forms.Unit.Screen.Cursor = (TCursor)0; // crDefault
+                    Forms.Unit.Screen.Cursor = TCursor.crDefault;
                 }
             }
         }
@@ -200,7 +200,7 @@ namespace siTransEditor {
             Sender.Canvas.Font.Style = (TFontStyles)0; // []
             // Only root nodes are drawn bold. The style is reset first because the canvas keeps
             // the font from the previous item.
-            if (Node != null && Node.Parent == null) Sender.Canvas.Font.Style = (TFontStyles)1; // [fsBold]
+            if (Node != null && Node.Parent == null) Sender.Canvas.Font.Style = TFontStyles.fsBold;
         }
 
         public void ShowSource1Click(object Sender) {
@@ -210,7 +210,7 @@ namespace siTransEditor {
                     // The form closes only when navigation succeeds; otherwise an error is shown
                     // and the form stays open.
                     if (!Unit.NavigateToSource.Invoke(StringIdToShow, false))
-                        siLangRT1.MessageDlg(siLangRT1.GetTextOrDefault("IDS_45"), TMsgDlgType.mtError, (TMsgDlgButtons)4 /* mbOK */, 0, TMsgDlgBtn.mbOK, TMsgDlgBtn.mbCancel);
+                        siLangRT1.MessageDlg(siLangRT1.GetTextOrDefault("IDS_45"), TMsgDlgType.mtError, TMsgDlgButtons.mbOK, 0, TMsgDlgBtn.mbOK, TMsgDlgBtn.mbCancel);
                     else
                         Close();
                 }
