@@ -76,36 +76,36 @@ namespace _WidthsTooltip {
             // If no width is positive there is no base to divide by, so every row gets the IDS_0
             // text and the height column is left as it was.
             if (MinWidth == int.MaxValue) {
-                int stop__2;
-                int i_1 = 1;
-                stop__2 = sgInfo.RowCount - 1;
-                if (stop__2 >= i_1) {
-                    stop__2 = stop__2 + 1;
+                int Stop;
+                int Row = 1;
+                Stop = sgInfo.RowCount - 1;
+                if (Stop >= Row) {
+                    Stop = Stop + 1;
                     do {
-                        sgInfo.set_Cells(1, i_1, siLangLinked1.GetTextOrDefault("IDS_0"));
-                        i_1 = i_1 + 1;
-                    } while (!(i_1 == stop__2));
+                        sgInfo.set_Cells(1, Row, siLangLinked1.GetTextOrDefault("IDS_0"));
+                        Row = Row + 1;
+                    } while (!(Row == Stop));
                 }
             } else {
-                int stop__3;
-                int i_2 = 1;
-                stop__3 = sgInfo.RowCount - 1;
-                if (stop__3 >= i_2) {
-                    stop__3 = stop__3 + 1;
+                int Stop;
+                int Row = 1;
+                Stop = sgInfo.RowCount - 1;
+                if (Stop >= Row) {
+                    Stop = Stop + 1;
                     do {
                         // The smallest width uses its own format string, while zero widths get
                         // IDS_0 so no 0.00 ratio is shown.
-                        if ((FWidths)[i_2 - 1] == 0) sgInfo.set_Cells(1, i_2, siLangLinked1.GetTextOrDefault("IDS_0")); else if ((FWidths)[i_2 - 1] == MinWidth) sgInfo.set_Cells(1, i_2, Borland.Vcl.SysUtils.Unit.Format(siLangLinked1.GetTextOrDefault("IDS_7"), new object[] {
-                                                (FWidths)[i_2 - 1]})); else sgInfo.set_Cells(1, i_2, Borland.Vcl.SysUtils.Unit.Format("%d (x %.2f)", new object[] {
-                                                (FWidths)[i_2 - 1],
-                                                ((double)((FWidths)[i_2 - 1])) / MinWidth}));
+                        if ((FWidths)[Row - 1] == 0) sgInfo.set_Cells(1, Row, siLangLinked1.GetTextOrDefault("IDS_0")); else if ((FWidths)[Row - 1] == MinWidth) sgInfo.set_Cells(1, Row, Borland.Vcl.SysUtils.Unit.Format(siLangLinked1.GetTextOrDefault("IDS_7"), new object[] {
+                                                (FWidths)[Row - 1]})); else sgInfo.set_Cells(1, Row, Borland.Vcl.SysUtils.Unit.Format("%d (x %.2f)", new object[] {
+                                                (FWidths)[Row - 1],
+                                                ((double)((FWidths)[Row - 1])) / MinWidth}));
                         // Heights are divided without a zero check. If every height is zero,
                         // MinHeight stays at int.MaxValue and each ratio prints as 0.00.
-                        sgInfo.set_Cells(2, i_2, Borland.Vcl.SysUtils.Unit.Format("%d (x %.2f)", new object[] {
-                                        (FHeights)[i_2 - 1],
-                                        ((double)((FHeights)[i_2 - 1])) / MinHeight}));
-                        i_2 = i_2 + 1;
-                    } while (!(i_2 == stop__3));
+                        sgInfo.set_Cells(2, Row, Borland.Vcl.SysUtils.Unit.Format("%d (x %.2f)", new object[] {
+                                        (FHeights)[Row - 1],
+                                        ((double)((FHeights)[Row - 1])) / MinHeight}));
+                        Row = Row + 1;
+                    } while (!(Row == Stop));
                 }
             }
         }

@@ -60,9 +60,9 @@ namespace raltaLia
         private static void UpdateComponentLanguages(TsiCustomLang Self)
         {
             int i;
-            int I_2;
+            int PropIndex;
             int I;
-            int I_1;
+            int LastComp;
             int J;
             int K;
             Component Comp;
@@ -75,7 +75,7 @@ namespace raltaLia
             string SName;
             string Path;
 
-            for (I = 0, I_1 = TComponentHelper.get_ComponentCount(TComponentHelper.get_Owner(Self)) - 1; I <= I_1; I++)
+            for (I = 0, LastComp = TComponentHelper.get_ComponentCount(TComponentHelper.get_Owner(Self)) - 1; I <= LastComp; I++)
             {
                 Comp = TComponentHelper.get_Components(TComponentHelper.get_Owner(Self), I);
                 if (!(Comp is TsiCustomLang) && !(Comp is TsiLangDispatcher) && Self.FDoNotList.IndexOf(TComponentHelper.get_Name(Comp)) < 0)
@@ -92,23 +92,23 @@ namespace raltaLia
                         PropertiesList = new TsiPropInfoList(PropertiesObj, (TTypeKinds)(1 << (int)TTypeKind.tkClass));
                         try
                         {
-                            for (I_2 = 0, i = PropertiesList.Count - 1; I_2 <= i; I_2++)
+                            for (PropIndex = 0, i = PropertiesList.Count - 1; PropIndex <= i; PropIndex++)
                             {
-                                SubList = Unit.siGetObjectProp(PropertiesObj, PropertiesList[I_2]);
+                                SubList = Unit.siGetObjectProp(PropertiesObj, PropertiesList[PropIndex]);
                                 if (!(SubList is TStrings))
                                     continue;
 
-                                if (Self.FExProps.IndexOf("Properties." + PropertiesList[I_2].Name) > -1)
+                                if (Self.FExProps.IndexOf("Properties." + PropertiesList[PropIndex].Name) > -1)
                                 {
-                                    Self.RemoveSmartExcl(Self.FMultiLines, TComponentHelper.get_Name(Comp), "Properties." + PropertiesList[I_2].Name, TStringsType.stMultiLines);
+                                    Self.RemoveSmartExcl(Self.FMultiLines, TComponentHelper.get_Name(Comp), "Properties." + PropertiesList[PropIndex].Name, TStringsType.stMultiLines);
                                     continue;
                                 }
 
-                                if (Self.FSmartProps.IndexOf(TComponentHelper.get_Name(Comp) + ".Properties." + PropertiesList[I_2].Name) > -1)
+                                if (Self.FSmartProps.IndexOf(TComponentHelper.get_Name(Comp) + ".Properties." + PropertiesList[PropIndex].Name) > -1)
                                     continue;
 
                                 str = (SubList as TStrings).CommaText;
-                                Path = TComponentHelper.get_Name(Comp) + "." + PropertiesInfo.Name + "." + PropertiesList[I_2].Name;
+                                Path = TComponentHelper.get_Name(Comp) + "." + PropertiesInfo.Name + "." + PropertiesList[PropIndex].Name;
                                 J = -1;
                                 for (K = 0; K <= Self.FMultiLines.Count - 1; K++)
                                 {
@@ -185,14 +185,14 @@ namespace raltaLia
         static private bool ContainsKey(TsiCustomLang Self, string ID, TStrings AStrings)
         {
             int Index;
-            int Index_1;
+            int I;
             bool Result;
 
             Result = false;
-            for (Index_1 = 0, Index = AStrings.Count - 1; Index_1 <= Index; Index_1++)
+            for (I = 0, Index = AStrings.Count - 1; I <= Index; I++)
             {
                 // The comparison ignores case, so keys differing only in case count as the same.
-                if (SysUtils.AnsiCompareText(ID, ExtractKey(Self, AStrings[Index_1])) == 0)
+                if (SysUtils.AnsiCompareText(ID, ExtractKey(Self, AStrings[I])) == 0)
                 {
                     Result = true;
                     break;
@@ -207,53 +207,53 @@ namespace raltaLia
         /// </summary>
         static private void PadLanguageColumns(TsiCustomLang Self, TStrings AList)
         {
-            int I_1;
+            int Row;
             int i;
             int I;
             int Count;
             string S;
 
-            for (I_1 = 0, i = AList.Count - 1; I_1 <= i; I_1++)
+            for (Row = 0, i = AList.Count - 1; Row <= i; Row++)
             {
-                S = AList[I_1];
+                S = AList[Row];
                 Count = Unit.CharCount(S, CharToSet((int)Self.FLangDelim));
                 for (I = Count; I <= Self.FNumLang; I++)
                 {
                     S += (char)Self.FLangDelim;
                 }
-                AList[I_1] = S;
+                AList[Row] = S;
             }
         }
 
         /// <summary>
         /// Path is either "Prop[n]..." or "Prop....". The name before "[" is tried first, then the
-        /// name before ".". The member found is handed back through V_1.
+        /// name before ".". The member found is handed back through Found.
         /// </summary>
-        static private object ResolvePropertyPath(ref MemberHolder V_1, string Path, object Obj)
+        static private object ResolvePropertyPath(ref MemberHolder Found, string Path, object Obj)
         {
             object Result;
-            int S_1;
+            int OpenPos;
 
             Result = null;
             var PList = new TsiPropInfoList(Obj, (TTypeKinds)((1 << (int)TTypeKind.tkInteger) | (1 << (int)TTypeKind.tkChar) | (1 << (int)TTypeKind.tkEnumeration) | (1 << (int)TTypeKind.tkFloat) | (1 << (int)TTypeKind.tkString) | (1 << (int)TTypeKind.tkSet) | (1 << (int)TTypeKind.tkClass) | (1 << (int)TTypeKind.tkWChar) | (1 << (int)TTypeKind.tkLString) | (1 << (int)TTypeKind.tkWString) | (1 << (int)TTypeKind.tkVariant) | (1 << (int)TTypeKind.tkArray) | (1 << (int)TTypeKind.tkRecord) | (1 << (int)TTypeKind.tkInterface) | (1 << (int)TTypeKind.tkInt64) | (1 << (int)TTypeKind.tkDynArray)));
             try
             {
-                V_1.Member = PList.Find(CopyText(Path, 1, SysUtils.AnsiPos("[", Path) - 1));
-                if (V_1.Member == null)
-                    V_1.Member = PList.Find(CopyText(Path, 1, SysUtils.AnsiPos(".", Path) - 1));
+                Found.Member = PList.Find(CopyText(Path, 1, SysUtils.AnsiPos("[", Path) - 1));
+                if (Found.Member == null)
+                    Found.Member = PList.Find(CopyText(Path, 1, SysUtils.AnsiPos(".", Path) - 1));
 
-                if (V_1.Member != null)
+                if (Found.Member != null)
                 {
-                    Result = Unit.siGetObjectProp(Obj, V_1.Member);
+                    Result = Unit.siGetObjectProp(Obj, Found.Member);
                     if (Result is TCollection)
                     {
-                        S_1 = SysUtils.AnsiPos("[", Path);
-                        int S_5 = SysUtils.AnsiPos("]", Path);
+                        OpenPos = SysUtils.AnsiPos("[", Path);
+                        int ClosePos = SysUtils.AnsiPos("]", Path);
                         // StrToInt raises if the text between the brackets is not an integer.
-                        int S_4 = SysUtils.StrToInt(CopyText(Path, S_1 + 1, S_5 - S_1 - 1));
+                        int ItemIndex = SysUtils.StrToInt(CopyText(Path, OpenPos + 1, ClosePos - OpenPos - 1));
                         // For a collection property, the item at the bracketed index is returned
                         // instead of the collection.
-                        Result = (Result as TCollection).get_Items(S_4);
+                        Result = (Result as TCollection).get_Items(ItemIndex);
                     }
                 }
             }
@@ -268,12 +268,12 @@ namespace raltaLia
         /// With no ancestor there is nothing to compare against, so the data always counts as
         /// changed.
         /// </summary>
-        private static bool HasChangesFromAncestor(TsiCustomLang Self, ref FilerContext V_1)
+        private static bool HasChangesFromAncestor(TsiCustomLang Self, ref FilerContext Context)
         {
-            TStringsType S_2;
-            TStrings S_1;
+            TStringsType PropType;
+            TStrings AncestorList;
             TStrings S;
-            if (V_1.Filer.Ancestor == null)
+            if (Context.Filer.Ancestor == null)
                 return true;
 
             bool Result = false;
@@ -283,12 +283,12 @@ namespace raltaLia
 
             // Walks each list type from stCaptions through stMenus inclusive and stops at the
             // first list whose text differs. Types where either side has no list are skipped.
-            for (S_2 = TStringsType.stCaptions; ; S_2++)
+            for (PropType = TStringsType.stCaptions; ; PropType++)
             {
                 {
-                    S = Self.GetPropListByType(S_2);
-                    S_1 = (V_1.Filer.Ancestor as TsiCustomLang).GetPropListByType(S_2);
-                    if (S != null && S_1 != null && SysUtils.AnsiCompareStr(S.Text, S_1.Text) != 0)
+                    S = Self.GetPropListByType(PropType);
+                    AncestorList = (Context.Filer.Ancestor as TsiCustomLang).GetPropListByType(PropType);
+                    if (S != null && AncestorList != null && SysUtils.AnsiCompareStr(S.Text, AncestorList.Text) != 0)
                     {
                         Result = true;
                         break;
@@ -297,7 +297,7 @@ namespace raltaLia
                 {
                     // The exit test comes after the body so that stMenus itself is compared before
                     // the loop ends.
-                    if (S_2 == TStringsType.stMenus) break;
+                    if (PropType == TStringsType.stMenus) break;
                 }
             }
             return Result;
@@ -314,11 +314,11 @@ namespace raltaLia
         static private bool ContainsKeyText(TsiCustomLang Self, string ID, TStrings AStrings)
         {
             int Index;
-            int Index_1;
+            int I;
             bool Result = false;
-            for (Index_1 = 0, Index = AStrings.Count - 1; Index_1 <= Index; Index_1++)
+            for (I = 0, Index = AStrings.Count - 1; I <= Index; I++)
             {
-                if (SysUtils.AnsiCompareText(ID, ExtractKeyText(Self, AStrings[Index_1])) == 0)
+                if (SysUtils.AnsiCompareText(ID, ExtractKeyText(Self, AStrings[I])) == 0)
                 {
                     Result = true;
                     break;

@@ -98,8 +98,8 @@ namespace siActns {
 				// If the owner is not a form, AForm is null.
 				AForm = (TComponentHelper.get_Owner(Target as System.ComponentModel.Component) as TCustomForm);
 			}
-			int stop_0 = AForm == null ? -1 : TComponentHelper.get_ComponentCount(AForm) - 1;
-			for (I = 0; I <= stop_0; I++)
+			int LastIndex = AForm == null ? -1 : TComponentHelper.get_ComponentCount(AForm) - 1;
+			for (I = 0; I <= LastIndex; I++)
 			{
 				if (TComponentHelper.get_Components(AForm, I) is TsiLangDispatcher)
 				{
@@ -127,8 +127,8 @@ namespace siActns {
 			{
 				AForm = (TComponentHelper.get_Owner(Target as System.ComponentModel.Component) as TCustomForm);
 			}
-			int stop_0 = AForm == null ? -1 : TComponentHelper.get_ComponentCount(AForm) - 1;
-			for (I = 0; I <= stop_0; I++)
+			int LastIndex = AForm == null ? -1 : TComponentHelper.get_ComponentCount(AForm) - 1;
+			for (I = 0; I <= LastIndex; I++)
 			{
 				if (TComponentHelper.get_Components(AForm, I) is TsiCustomLang)
 				{

@@ -48,16 +48,14 @@ namespace siPropEditors {
 			}
 			if (LLang != null)
 			{
-				int stop_0 = LLang.NumOfLanguages;
-				for (I = 1; I <= stop_0; I++)
+				for (I = 1; I <= LLang.NumOfLanguages; I++)
 				{
 					Proc(LLang.LangNames.get_Strings(I - 1));
 				}
 			}
 			else
 			{
-				int stop_1 = LDisp.NumOfLanguages;
-				for (I = 1; I <= stop_1; I++)
+				for (I = 1; I <= LDisp.NumOfLanguages; I++)
 				{
 					Proc(LDisp.LangNames.get_Strings(I - 1));
 				}
