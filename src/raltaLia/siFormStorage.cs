@@ -56,7 +56,7 @@ namespace raltaLia
         internal TForm GetForm()
         {
           // The cast throws if the owner is not a TForm.
-          return (Borland.Vcl.Forms.TForm)(object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this);
+          return (Borland.Vcl.Forms.TForm)Borland.Vcl.Classes.TComponentHelper.get_Owner(this);
         }
 
         protected internal TForm Form { get { return GetForm(); } }

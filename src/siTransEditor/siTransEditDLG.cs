@@ -30,7 +30,7 @@ namespace siTransEditor
         /// ItemIndex must not be -1 here, or there is no button to focus.
         /// </summary>
         [MessageMethod(24)]
-        public virtual void WMShowWindow(ref Borland.Vcl.Messages.TWMShowWindow Message){if(Message.Show) (((Borland.Vcl.Controls.TWinControl)(Object)(rgpAction)).get_Controls(rgpAction.ItemIndex) as Borland.Vcl.StdCtrls.TRadioButton).SetFocus();}
+        public virtual void WMShowWindow(ref Borland.Vcl.Messages.TWMShowWindow Message){if(Message.Show) (rgpAction.get_Controls(rgpAction.ItemIndex) as Borland.Vcl.StdCtrls.TRadioButton).SetFocus();}
         #endregion
 
         #region General Methods
@@ -45,7 +45,7 @@ namespace siTransEditor
         {
           // Takes the owner form's caption, so the owner must be a TForm; any other owner makes
           // this cast fail.
-          this.Caption = ((TForm)(Object)Borland.Vcl.Classes.TComponentHelper.get_Owner(this)).Caption;
+          this.Caption = ((TForm)Borland.Vcl.Classes.TComponentHelper.get_Owner(this)).Caption;
           int CW;
           
           // The three items are rebuilt on each call, so earlier component and property names do
@@ -53,14 +53,14 @@ namespace siTransEditor
           rgpAction.Items.Clear();
           
           String S;
-          if(!((TsiTransEditFrm)(Object)FDialog).tvExtended.Visible) S = Borland.Vcl.SysUtils.Unit.Format(((TsiTransEditFrm)(Object)FDialog).siLangRT1.GetTextOrDefault(@"STR_53"), new Object[] {PropName, CompName}); else S = ((TsiTransEditFrm)(Object)FDialog).siLangRT1.GetTextOrDefault(@"IDS_39");
+          if(!FDialog.tvExtended.Visible) S = Borland.Vcl.SysUtils.Unit.Format(FDialog.siLangRT1.GetTextOrDefault(@"STR_53"), new Object[] {PropName, CompName}); else S = FDialog.siLangRT1.GetTextOrDefault(@"IDS_39");
           rgpAction.Items.Add(S);
           // CW tracks the widest caption in canvas pixels, which sizes the form below.
           CW = Borland.Vcl.Graphics.TCanvasHelper.TextWidth(((Borland.Vcl.Controls.TControl)this).Canvas, S);
-          if(!((TsiTransEditFrm)(Object)FDialog).tvExtended.Visible) S = Borland.Vcl.SysUtils.Unit.Format(((TsiTransEditFrm)(Object)FDialog).siLangRT1.GetTextOrDefault(@"STR_54"), new Object[] {CompName}); else S = Borland.Vcl.SysUtils.Unit.Format(((TsiTransEditFrm)(Object)FDialog).siLangRT1.GetTextOrDefault(@"IDS_40"), new Object[] {CompName});
+          if(!FDialog.tvExtended.Visible) S = Borland.Vcl.SysUtils.Unit.Format(FDialog.siLangRT1.GetTextOrDefault(@"STR_54"), new Object[] {CompName}); else S = Borland.Vcl.SysUtils.Unit.Format(FDialog.siLangRT1.GetTextOrDefault(@"IDS_40"), new Object[] {CompName});
           rgpAction.Items.Add(S);
           if(CW < Borland.Vcl.Graphics.TCanvasHelper.TextWidth(((Borland.Vcl.Controls.TControl)this).Canvas, S)) CW = Borland.Vcl.Graphics.TCanvasHelper.TextWidth(((Borland.Vcl.Controls.TControl)this).Canvas, S);
-          if(!((TsiTransEditFrm)(Object)FDialog).tvExtended.Visible) S = Borland.Vcl.SysUtils.Unit.Format(((TsiTransEditFrm)(Object)FDialog).siLangRT1.GetTextOrDefault(@"STR_55"), new Object[] {PropName}); else S = Borland.Vcl.SysUtils.Unit.Format(((TsiTransEditFrm)(Object)FDialog).siLangRT1.GetTextOrDefault(@"IDS_41"), new Object[] {PropName});
+          if(!FDialog.tvExtended.Visible) S = Borland.Vcl.SysUtils.Unit.Format(FDialog.siLangRT1.GetTextOrDefault(@"STR_55"), new Object[] {PropName}); else S = Borland.Vcl.SysUtils.Unit.Format(FDialog.siLangRT1.GetTextOrDefault(@"IDS_41"), new Object[] {PropName});
           rgpAction.Items.Add(S);
           if(CW < Borland.Vcl.Graphics.TCanvasHelper.TextWidth(((Borland.Vcl.Controls.TControl)this).Canvas, S)) CW = Borland.Vcl.Graphics.TCanvasHelper.TextWidth(((Borland.Vcl.Controls.TControl)this).Canvas, S);
           
@@ -68,10 +68,10 @@ namespace siTransEditor
           // measured from the group's left edge. For example, with the group at 8, a widest
           // caption of 300 and a "W" of 11, the width is 8 + 300 + 88 = 396. The group, OK and
           // Cancel are then laid out from this width.
-          this.Width = ((Borland.Vcl.Controls.TControl)(Object)(rgpAction)).Left + CW+(8*Borland.Vcl.Graphics.TCanvasHelper.TextWidth(((Borland.Vcl.Controls.TControl)this).Canvas, @"W"));
-          ((Borland.Vcl.Controls.TControl)(Object)(rgpAction)).Width = this.Width-24;
-          ((Borland.Vcl.Controls.TControl)(Object)(btnOK)).Left = (this.Width/2)-4-((Borland.Vcl.Controls.TControl)(Object)(btnOK)).Width;
-          ((Borland.Vcl.Controls.TControl)(Object)(btnCancel)).Left = (this.Width/2)+4;
+          this.Width = rgpAction.Left + CW+(8*Borland.Vcl.Graphics.TCanvasHelper.TextWidth(((Borland.Vcl.Controls.TControl)this).Canvas, @"W"));
+          rgpAction.Width = this.Width-24;
+          btnOK.Left = (this.Width/2)-4-btnOK.Width;
+          btnCancel.Left = (this.Width/2)+4;
 
           // Set before ShowModal so the group has focus when the form opens.
           this.ActiveControl = rgpAction;
@@ -102,34 +102,31 @@ namespace siTransEditor
             this.Font.Name = "Tahoma";
             this.Scaled = true;
             {
-            Borland.Vcl.ExtCtrls.TRadioGroup o3 = rgpAction;
-            ((Borland.Vcl.Controls.TControl)o3).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o3).Left = 8;
-            ((Borland.Vcl.Controls.TControl)o3).Top = 8;
-            ((Borland.Vcl.Controls.TControl)o3).Width = 272;
-            ((Borland.Vcl.Controls.TControl)o3).Height = 98;
-            o3.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_50");
-            o3.ItemIndex = 0;
+            rgpAction.Parent = this;
+            rgpAction.Left = 8;
+            rgpAction.Top = 8;
+            rgpAction.Width = 272;
+            rgpAction.Height = 98;
+            rgpAction.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_50");
+            rgpAction.ItemIndex = 0;
             
             btnOK = new Borland.Vcl.StdCtrls.TButton(this);
-            Borland.Vcl.StdCtrls.TButton o6 = btnOK;
-            ((Borland.Vcl.Controls.TControl)o6).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o6).Height = 23;
-            ((Borland.Vcl.Controls.TControl)o6).Left = 64;
-            ((Borland.Vcl.Controls.TControl)o6).Top = 120;
-            o6.Default = true;
-            o6.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_38");
-            o6.ModalResult = (int)TModalResult.mrOk;
+            btnOK.Parent = this;
+            btnOK.Height = 23;
+            btnOK.Left = 64;
+            btnOK.Top = 120;
+            btnOK.Default = true;
+            btnOK.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_38");
+            btnOK.ModalResult = (int)TModalResult.mrOk;
             
             btnCancel = new Borland.Vcl.StdCtrls.TButton(this);
-            Borland.Vcl.StdCtrls.TButton o8 = btnCancel;
-            ((Borland.Vcl.Controls.TControl)o8).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o8).Left = 150;
-            ((Borland.Vcl.Controls.TControl)o8).Height = 23;
-            ((Borland.Vcl.Controls.TControl)o8).Top = 120;
-            o8.Cancel = true;
-            o8.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_52");
-            o8.ModalResult = (int)TModalResult.mrCancel;
+            btnCancel.Parent = this;
+            btnCancel.Left = 150;
+            btnCancel.Height = 23;
+            btnCancel.Top = 120;
+            btnCancel.Cancel = true;
+            btnCancel.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_52");
+            btnCancel.ModalResult = (int)TModalResult.mrCancel;
             };
             #endregion
 
@@ -284,103 +281,94 @@ namespace siTransEditor
             btnDictionary = new Borland.Vcl.Buttons.TSpeedButton(this);
             chkDontAsk = new Borland.Vcl.StdCtrls.TCheckBox(this);
             {
-            Borland.Vcl.StdCtrls.TLabel o3 = lblBase;
-            ((Borland.Vcl.Controls.TControl)o3).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o3).Left = 8;
-            ((Borland.Vcl.Controls.TControl)o3).Top = 8;
-            ((Borland.Vcl.Controls.TControl)o3).Width = 74;
-            ((Borland.Vcl.Controls.TControl)o3).Height = 13;
-            o3.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_35");
+            lblBase.Parent = this;
+            lblBase.Left = 8;
+            lblBase.Top = 8;
+            lblBase.Width = 74;
+            lblBase.Height = 13;
+            lblBase.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_35");
             
-            Borland.Vcl.StdCtrls.TLabel o6 = lblDictionary;
-            ((Borland.Vcl.Controls.TControl)o6).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o6).Left = 168;
-            ((Borland.Vcl.Controls.TControl)o6).Top = 8;
-            ((Borland.Vcl.Controls.TControl)o6).Width = 151;
-            ((Borland.Vcl.Controls.TControl)o6).Height = 13;
-            o6.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_36");
+            lblDictionary.Parent = this;
+            lblDictionary.Left = 168;
+            lblDictionary.Top = 8;
+            lblDictionary.Width = 151;
+            lblDictionary.Height = 13;
+            lblDictionary.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_36");
             
-            Borland.Vcl.StdCtrls.TListBox o9 = lbxBase;
-            ((Borland.Vcl.Controls.TControl)o9).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o9).Left = 8;
-            ((Borland.Vcl.Controls.TControl)o9).Top = 25;
-            ((Borland.Vcl.Controls.TControl)o9).Width = 156;
-            ((Borland.Vcl.Controls.TControl)o9).Height = 130;
+            lbxBase.Parent = this;
+            lbxBase.Left = 8;
+            lbxBase.Top = 25;
+            lbxBase.Width = 156;
+            lbxBase.Height = 130;
             // Fixed owner-draw makes lbxBaseDrawItem paint every row at the 16-pixel item height.
-            o9.Style = TListBoxStyle.lbOwnerDrawFixed;
-            o9.ItemHeight = 16;
-            o9.TabOrder = (TTabOrder)0;
-            o9.OnClick = lbxBaseClick;
-            o9.OnDrawItem = lbxBaseDrawItem;
+            lbxBase.Style = TListBoxStyle.lbOwnerDrawFixed;
+            lbxBase.ItemHeight = 16;
+            lbxBase.TabOrder = (TTabOrder)0;
+            lbxBase.OnClick = lbxBaseClick;
+            lbxBase.OnDrawItem = lbxBaseDrawItem;
             
-            Borland.Vcl.StdCtrls.TListBox o14 = lbxDictionary;
-            ((Borland.Vcl.Controls.TControl)o14).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o14).Left = 168;
-            ((Borland.Vcl.Controls.TControl)o14).Top = 25;
-            ((Borland.Vcl.Controls.TControl)o14).Width = 170;
-            ((Borland.Vcl.Controls.TControl)o14).Height = 130;
-            o14.TabStop = false;
-            o14.Color = Borland.Vcl.Graphics.Unit.clBtnFace;
+            lbxDictionary.Parent = this;
+            lbxDictionary.Left = 168;
+            lbxDictionary.Top = 25;
+            lbxDictionary.Width = 170;
+            lbxDictionary.Height = 130;
+            lbxDictionary.TabStop = false;
+            lbxDictionary.Color = Borland.Vcl.Graphics.Unit.clBtnFace;
             // Because the list is sorted, its item order may differ from insertion order. Only
             // membership is used, through IndexOf.
-            o14.Sorted = true;
-            o14.TabOrder = (TTabOrder)3;
-            o14.Anchors = TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight;
+            lbxDictionary.Sorted = true;
+            lbxDictionary.TabOrder = (TTabOrder)3;
+            lbxDictionary.Anchors = TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight;
             
-            Borland.Vcl.StdCtrls.TButton o19 = btnCancel;
-            ((Borland.Vcl.Controls.TControl)o19).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o19).Left = 262;
-            ((Borland.Vcl.Controls.TControl)o19).Top = 190;
-            ((Borland.Vcl.Controls.TControl)o19).Width = 75;
-            ((Borland.Vcl.Controls.TControl)o19).Height = 23;
-            o19.Cancel = true;
-            o19.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_11");
-            o19.TabOrder = (TTabOrder)3;
-            o19.ModalResult = (int)TModalResult.mrCancel;
-            o19.Anchors = TAnchors.akTop | TAnchors.akRight;
+            btnCancel.Parent = this;
+            btnCancel.Left = 262;
+            btnCancel.Top = 190;
+            btnCancel.Width = 75;
+            btnCancel.Height = 23;
+            btnCancel.Cancel = true;
+            btnCancel.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_11");
+            btnCancel.TabOrder = (TTabOrder)3;
+            btnCancel.ModalResult = (int)TModalResult.mrCancel;
+            btnCancel.Anchors = TAnchors.akTop | TAnchors.akRight;
             
-            Borland.Vcl.StdCtrls.TButton o24 = btnOK;
-            ((Borland.Vcl.Controls.TControl)o24).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o24).Left = 180;
-            ((Borland.Vcl.Controls.TControl)o24).Top = 190;
-            ((Borland.Vcl.Controls.TControl)o24).Width = 75;
-            ((Borland.Vcl.Controls.TControl)o24).Height = 23;
-            o24.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_38");
-            o24.Default = true;
-            o24.TabOrder = (TTabOrder)2;
-            o24.ModalResult = (int)TModalResult.mrOk;
-            o24.Anchors = TAnchors.akTop | TAnchors.akRight;
+            btnOK.Parent = this;
+            btnOK.Left = 180;
+            btnOK.Top = 190;
+            btnOK.Width = 75;
+            btnOK.Height = 23;
+            btnOK.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_38");
+            btnOK.Default = true;
+            btnOK.TabOrder = (TTabOrder)2;
+            btnOK.ModalResult = (int)TModalResult.mrOk;
+            btnOK.Anchors = TAnchors.akTop | TAnchors.akRight;
             
-            Borland.Vcl.ExtCtrls.TBevel o29 = bvlDictionary;
-            ((Borland.Vcl.Controls.TControl)o29).Name = "bvlDictionary";
-            ((Borland.Vcl.Controls.TControl)o29).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o29).Left = 8;
-            ((Borland.Vcl.Controls.TControl)o29).Top = 160;
-            ((Borland.Vcl.Controls.TControl)o29).Width = 330;
-            ((Borland.Vcl.Controls.TControl)o29).Height = 22;
-            o29.Anchors = TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight;
+            bvlDictionary.Name = "bvlDictionary";
+            bvlDictionary.Parent = this;
+            bvlDictionary.Left = 8;
+            bvlDictionary.Top = 160;
+            bvlDictionary.Width = 330;
+            bvlDictionary.Height = 22;
+            bvlDictionary.Anchors = TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight;
             
-            Borland.Vcl.Buttons.TSpeedButton o32 = btnDictionary;
-            ((Borland.Vcl.Controls.TControl)o32).Name = "btnDictionary";
-            ((Borland.Vcl.Controls.TControl)o32).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o32).Left = 316;
-            ((Borland.Vcl.Controls.TControl)o32).Top = 161;
-            ((Borland.Vcl.Controls.TControl)o32).Width = 21;
-            ((Borland.Vcl.Controls.TControl)o32).Height = 20;
-            o32.Caption = @"...";
-            o32.Anchors = TAnchors.akTop | TAnchors.akRight;
-            o32.OnClick = btnDictionaryClick;
+            btnDictionary.Name = "btnDictionary";
+            btnDictionary.Parent = this;
+            btnDictionary.Left = 316;
+            btnDictionary.Top = 161;
+            btnDictionary.Width = 21;
+            btnDictionary.Height = 20;
+            btnDictionary.Caption = @"...";
+            btnDictionary.Anchors = TAnchors.akTop | TAnchors.akRight;
+            btnDictionary.OnClick = btnDictionaryClick;
             
-            Borland.Vcl.StdCtrls.TCheckBox o37 = chkDontAsk;
-            ((Borland.Vcl.Controls.TControl)o37).Name = "chkDontAsk";
-            ((Borland.Vcl.Controls.TControl)o37).Parent = (Borland.Vcl.Controls.TWinControl)this;
-            ((Borland.Vcl.Controls.TControl)o37).Left = 8;
-            ((Borland.Vcl.Controls.TControl)o37).Top = 192;
-            ((Borland.Vcl.Controls.TControl)o37).Width = 168;
-            ((Borland.Vcl.Controls.TControl)o37).Height = 23;
-            o37.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_39");
-            o37.TabOrder = (TTabOrder)1;
-            o37.Anchors = TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight;
+            chkDontAsk.Name = "chkDontAsk";
+            chkDontAsk.Parent = this;
+            chkDontAsk.Left = 8;
+            chkDontAsk.Top = 192;
+            chkDontAsk.Width = 168;
+            chkDontAsk.Height = 23;
+            chkDontAsk.Caption = FDialog.siLangRT1.GetTextOrDefault("STR_39");
+            chkDontAsk.TabOrder = (TTabOrder)1;
+            chkDontAsk.Anchors = TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight;
             // The client width is recomputed from the dictionary label's right edge plus a
             // 12-pixel margin. With Left 168 and Width 151, that gives 331, which overrides the
             // 344 set earlier.
