@@ -97,8 +97,8 @@ namespace raltaLia
               // to go back to.
               if (State == TWindowState.wsNormal)
               {
-                Reg.WriteInteger("Top", ((Borland.Vcl.Controls.TControl)FForm).Top);
-                Reg.WriteInteger("Left", ((Borland.Vcl.Controls.TControl)FForm).Left);
+                Reg.WriteInteger("Top", FForm.Top);
+                Reg.WriteInteger("Left", FForm.Left);
                 Reg.WriteInteger("Height", FForm.Height);
                 Reg.WriteInteger("Width", FForm.Width);
 
@@ -175,8 +175,8 @@ namespace raltaLia
         int StoreWidth;
         // Snapshot of the current bounds and state, taken before the registry is touched. The
         // catch below needs it to undo a partial read.
-        StoreLeft = ((Borland.Vcl.Controls.TControl)FForm).Left;
-        StoreTop = ((Borland.Vcl.Controls.TControl)FForm).Top;
+        StoreLeft = FForm.Left;
+        StoreTop = FForm.Top;
         StoreHeight = FForm.Height;
         StoreWidth = FForm.Width;
         StoreWS = FForm.WindowState;
@@ -196,8 +196,8 @@ namespace raltaLia
             // snapshot.
             if (!string.IsNullOrEmpty(Reg.ReadString("State")))
             {
-              ((Borland.Vcl.Controls.TControl)FForm).Top = Reg.ReadInteger("Top");
-              ((Borland.Vcl.Controls.TControl)FForm).Left = Reg.ReadInteger("Left");
+              FForm.Top = Reg.ReadInteger("Top");
+              FForm.Left = Reg.ReadInteger("Left");
               FForm.Height = Reg.ReadInteger("Height");
               FForm.Width = Reg.ReadInteger("Width");
               // The third character tells the stored names apart: "Normal" gives 'r', "Minimized"
@@ -220,8 +220,8 @@ namespace raltaLia
           }
           catch (Exception)
           {
-           ((Borland.Vcl.Controls.TControl)FForm).Top = StoreTop;
-           ((Borland.Vcl.Controls.TControl)FForm).Left = StoreLeft;
+           FForm.Top = StoreTop;
+           FForm.Left = StoreLeft;
            FForm.Height = StoreHeight;
            FForm.Width = StoreWidth;
            FForm.WindowState = StoreWS;
