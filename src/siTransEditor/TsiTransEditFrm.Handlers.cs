@@ -519,17 +519,17 @@ namespace siTransEditor {
 						}
 					} finally { SR.Free(); }
 					// store history
-					String CompOnwer = Borland.Delphi.System.TObjectHelper.ClassName(FCompOwner);
-					RegIniFile.WriteInteger(CompOnwer, "LastProperty", (int)FCurrentProperty);
-					RegIniFile.WriteInteger(CompOnwer, "LastCol", Grid1.Col);
-					RegIniFile.WriteInteger(CompOnwer, "LastRow", Grid1.Row);
-					RegIniFile.WriteInteger(CompOnwer, "LastFilter", FFilter);
-					RegIniFile.WriteInteger(CompOnwer, "LeftCol", Grid1.LeftCol);
-					RegIniFile.WriteInteger(CompOnwer, "TopRow", Grid1.TopRow);
+					String CompOwner = Borland.Delphi.System.TObjectHelper.ClassName(FCompOwner);
+					RegIniFile.WriteInteger(CompOwner, "LastProperty", (int)FCurrentProperty);
+					RegIniFile.WriteInteger(CompOwner, "LastCol", Grid1.Col);
+					RegIniFile.WriteInteger(CompOwner, "LastRow", Grid1.Row);
+					RegIniFile.WriteInteger(CompOwner, "LastFilter", FFilter);
+					RegIniFile.WriteInteger(CompOwner, "LeftCol", Grid1.LeftCol);
+					RegIniFile.WriteInteger(CompOwner, "TopRow", Grid1.TopRow);
 					// Widths are stored from column 1 up. Column 0, the ID column, is saved
 					// separately as LastIDsWidth.
 					for (int I = 1, LastIdx = Grid1.ColCount - 1; I <= LastIdx; I++) {
-						RegIniFile.WriteInteger(CompOnwer, "ColumnWidth" + SysUtils.Unit.IntToStr(I), Grid1.get_ColWidths(I));
+						RegIniFile.WriteInteger(CompOwner, "ColumnWidth" + SysUtils.Unit.IntToStr(I), Grid1.get_ColWidths(I));
 					}
 				} finally { RegIniFile.Free(); }
 			}
