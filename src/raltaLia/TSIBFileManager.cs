@@ -40,7 +40,7 @@ namespace raltaLia
   // ------------------------------------------------------
     internal void SetFixedLanguages(TStrings Value)
   {
-    FFixedLanguages = Value;
+    FFixedLanguages.Assign(Value);
   }
 
   // ------------------------------------------------------
@@ -423,13 +423,13 @@ namespace raltaLia
       Count = (ushort) CompCount;
       AStream.Write(Count, sizeof(ushort));
 
-      Count = (ushort)((FFixedLanguages.Text != null) ? FFixedLanguages.Text.Length : 0);
+      AnsiString.Assign(ref FData, AnsiString.TypeCast(FFixedLanguages.Text));
+      Count = (ushort)((FData.Data != null) ? FData.Data.Length : 0);
       
       AStream.Write(Count, 2);
       
-      AnsiString.Assign(ref FData, AnsiString.TypeCast(FFixedLanguages.Text));
       if (Count > 0)
-        AStream.Write((AnsiChar) FData.Data[0], Count << 0);
+        AStream.Write(FData.Data, Count << 0);
       
       for (i = 0; i <= siList.Count - 1; i++)
       {

@@ -50,12 +50,13 @@ namespace raltaLia
 						// The reorder pass runs only when the file's language list differs from
 						// the component's, compared as trimmed text without regard to case.
 						if ( Borland.Vcl.SysUtils.Unit.SameText ( Borland.Vcl.SysUtils.Unit.Trim ( LangNames.Text ), Borland.Vcl.SysUtils.Unit.Trim ( FLangNames.Text ) ) != true ) //check languages order
+						{
 							for (i = LangNames.Count - 1; i >= 0 ; i--)
 							{
 								// Walks the file's languages from last to first so that deleting
 								// entry i from LangNames never shifts an index still to be
 								// visited; a language missing from FLangNames is dropped from
-								// pList, others are moved to their FLangNames position.
+								// pList.
 								langIndex = FLangNames.IndexOf(LangNames.get_Strings(i));  //fix order!!!
 								if ( langIndex != i)
 								  if (langIndex == -1)
@@ -66,8 +67,21 @@ namespace raltaLia
 									Unit.siRemoveLanguageInList ( pList, i + 1, FLangDelim );
 									LangNames.Delete(i);
 								  }
-								  else Unit.siMoveLanguageInList ( pList, i + 1, langIndex + 1, FLangDelim ) ;
 							}
+							// The others are then moved to their FLangNames position, first to
+							// last, LangNames following each move; a language the file lacks
+							// gets an empty field.
+							for (i = 0; i <= FLangNames.Count - 1; i++)
+							{
+								langIndex = LangNames.IndexOf(FLangNames.get_Strings(i));
+								if ( langIndex == -1 ) langIndex = LangNames.Add ( "" );
+								if ( langIndex != i )
+								{
+									Unit.siMoveLanguageInList ( pList, langIndex + 1, i + 1, FLangDelim ) ;
+									LangNames.Move ( langIndex, i );
+								}
+							}
+						}
 						FDontChange = DC;
 						
 						for (i = 0; i <= saveProp.Count - 1; i++)
@@ -489,8 +503,8 @@ namespace raltaLia
 		{
 			TFileStream fs;
 			if ( Borland.Vcl.SysUtils.Unit.FileExists ( FileName ) ) { 
-				// An existing file is opened for writing without being truncated, so if the new
-				// content is shorter, the old tail bytes remain.
+				// An existing file is opened for reading and writing: SaveExtendedToStream merges
+				// into its text, then empties it before writing the result.
 				fs = new TFileStream ( FileName, Borland.Vcl.SysUtils.Unit.fmOpenReadWrite); 
 			} else { 
 				fs = new TFileStream ( FileName, Borland.Vcl.Classes.Unit.fmCreate); 

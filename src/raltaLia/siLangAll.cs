@@ -111,7 +111,7 @@ namespace raltaLia {
             byte[] Buffer = default;
             if (DelphiUnit.String_op_Inequality(FValues, "")) {
                 Buffer = DelphiUnit.BytesOf(FValues);
-                Stream.Write(Buffer, DelphiUnit.Length(FValues));
+                Stream.Write(Buffer, Buffer.Length);
             }
         }
         

@@ -77,6 +77,10 @@ namespace LanveVel.Tests
 				G.siLang1.ActiveLanguage = 2;
 				Assert.Equal("Moin", G.Label1.Hint);
 				Assert.Equal("Hallo", G.Label1.Caption);
+				// A merge puts the file's languages in the component's order.
+				G.siLang1.LangNames.Text = "Deutsch\r\nFrançais\r\nEnglish";
+				Assert.True(G.siLang1.MergeFromFile(TStringsType.stCaptions, File_));
+				Assert.Equal("Label1\u0001Servus\u0001Salut\u0001Hello", G.siLang1.Captions[1]);
 			}
 			finally
 			{
@@ -114,11 +118,16 @@ namespace LanveVel.Tests
 				TSIBFileManager Manager = new TSIBFileManager();
 				Manager.Add(F.siLang1);
 				Manager.CommentsFileName = "comments.txt";
+				TStringList Fixed = new TStringList();
+				Fixed.Text = "Français\r\nO'Brien\r\nFrançais";
+				Manager.FixedLanguages = Fixed;
+				Assert.Equal("Français\r\nO'Brien\r\n", Manager.FixedLanguages.Text);
 				Manager.SaveToFile(File_);
 
 				Manager = new TSIBFileManager();
 				Manager.LoadAllFromFile(File_);
 				Assert.Equal("comments.txt", Manager.CommentsFileName);
+				Assert.Equal("Français\r\nO'Brien\r\n", Manager.FixedLanguages.Text);
 				TLangForm G = NewForm<TLangForm>();
 				G.siLang1.LoadAllFromBinaryFile(File_);
 				Assert.Equal(F.siLang1.LangNames.Text, G.siLang1.LangNames.Text);
